@@ -1,0 +1,89 @@
+namespace ALBEZO.Common
+{
+    /// <summary>
+    /// ALBEZO supports commands like Save, Cancel, Add, Delete.
+    /// </summary>
+    public enum Actions
+    {
+        /// <summary>
+        /// Save Entity
+        /// </summary>
+        SaveEntity,
+        /// <summary>
+        /// Cancel Entity
+        /// </summary>
+        CancelEntity,
+        /// <summary>
+        /// Add Customer
+        /// </summary>
+        AddCustomer,
+        /// <summary>
+        /// Delete Customer
+        /// </summary>
+        DeleteCustomer,
+        /// <summary>
+        /// Add Project
+        /// </summary>
+        AddProject,
+        /// <summary>
+        /// Delete Project
+        /// </summary>
+        DeleteProject,
+        /// <summary>
+        /// Add Task
+        /// </summary>
+        AddTask,
+        /// <summary>
+        /// Delete Task
+        /// </summary>
+        DeleteTask,
+        /// <summary>
+        /// Show Quick Logger
+        /// </summary>
+        ShowQuickLogger,
+        /// <summary>
+        /// Delete Time Entry
+        /// </summary>
+        DeleteTimeEntry,
+        /// <summary>
+        /// Delete Expense Entry
+        /// </summary>
+        DeleteExpenseEntry,
+        /// <summary>
+        /// Database Import
+        /// </summary>
+        DBImport,
+        /// <summary>
+        /// Delete ToDo
+        /// </summary>
+        DeleteToDo,
+        /// <summary>
+        /// User Details
+        /// </summary>
+        UserDetails,
+        /// <summary>
+        /// Offline Help
+        /// </summary>
+        OfflineHelp,
+        /// <summary>
+        /// Show Tips
+        /// </summary>
+        ShowTips,
+        /// <summary>
+        /// Current page refresh
+        /// </summary>
+        Refresh,
+        /// <summary>
+        /// Show MultiTimer
+        /// </summary>
+        ShowMultiTimer,
+        /// <summary>
+        /// Create New Report
+        /// </summary>
+        CreateNewReport,
+        /// <summary>
+        /// Run Configuration Wizard.
+        /// </summary>
+        RunConfigurationWizard,
+    }
+}

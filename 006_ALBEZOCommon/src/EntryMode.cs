@@ -1,0 +1,17 @@
+namespace ALBEZO.Common
+{
+	/// <summary>
+	/// EntryMode is used in time entries management (like TimeEntryPage).
+	/// </summary>
+	public enum EntryMode
+	{
+		/// <summary>
+		/// Via "from-to" mode
+		/// </summary>
+		FormTo = 0,
+		/// <summary>
+		/// Via "duration" mode
+		/// </summary>
+		Duration = 1
+	}
+}

@@ -1,0 +1,17 @@
+namespace ALBEZO.Common
+{
+    /// <summary>
+    /// Tax type.
+    /// </summary>
+    public enum TaxType
+    {
+        /// <summary>
+        /// Tax_1
+        /// </summary>
+        Tax_1 = 0,
+        /// <summary>
+        /// Tax_2
+        /// </summary>
+        Tax_2 = 1
+    }
+}

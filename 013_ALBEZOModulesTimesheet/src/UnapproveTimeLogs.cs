@@ -1,0 +1,164 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using ALBEZO.BusinessLogic.Entities;
+using ALBEZO.BusinessLogic.Operations;
+using ALBEZO.Common;
+using Infragistics.Win.Misc;
+using ALBEZO.Common.Security;
+using ALBEZO.BusinessObjects;
+using ALBEZO.Controls.ItemsOperations;
+using ALBEZO.Common.FunctionalConfiguration;
+
+namespace ALBEZO.Modules.Timesheet
+{
+    /// <summary>
+    /// Group operation, limited to managers, that withdraws approval of the selected time entries.
+    /// </summary>
+    [ApproveUsing]
+    public class UnapproveTimeLogs : GroupOperationControl<TimeEntry>
+    {
+        private UltraButton _btnUnapprove;
+        private ToolTip toolTip1;
+        private System.ComponentModel.IContainer components = null;
+
+        public UnapproveTimeLogs()
+        {
+            InitializeComponent();
+
+            // Translation and the tooltip lookup run only at run time, so the designer can host
+            // the control without localization resources.
+            if (this.IsRunTime())
+            {
+                Localization.GlobalizatorRegisrty.Globalizator.Translate(this);
+
+                toolTip1.SetToolTip(_btnUnapprove,
+GetString(typeof(UnapproveTimeLogs), "ToolTip"));
+            }
+        }
+
+        private void _btnUnapprove_Click(object sender, EventArgs e)
+        {
+            this.ExecuteOperation();
+        }
+
+        /// <summary>
+        /// All selected entries go to the service in a single call, identified by EntryLogID.
+        /// </summary>
+        protected override void OperationImplementation(List<TimeEntry> rows, params object[] p)
+        {
+            List<int> ids = new List<int>();
+
+            foreach (TimeEntry entry in rows)
+            {
+                ids.Add(entry.EntryLogID);
+            }
+
+            TimeEntryService.UnapproveTimeLogs(ids.ToArray());
+        }
+
+        public override bool ValidateRows(List<TimeEntry> rows)
+        {
+            // An empty selection shows a warning and stops the operation before it runs.
+            bool isValid = rows.Count > 0;
+            if (!isValid)
+            {
+                MessageBox.Show(GetString(typeof(UnapproveTimeLogs), "SelectAtLeastOne"),
+                    ApplicationInfo.ALBEZO, 
+                    MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            }
+
+            return isValid;
+        }
+
+        protected override Roles[] SupportedRoles
+        {
+            get
+            {
+                return new Roles[] { Roles.Manager };
+            }
+        }
+
+        protected override Versions[] SupportedVersions
+        {
+            get
+            {
+                return new Versions[] { Versions.Online, Versions.NotOnline };
+            }
+        }
+
+        protected override bool ExecuteConfirmation()
+        {
+            return true;
+        }
+
+        protected override bool ShowWaitWindow
+        {
+            get
+            {
+                return true;
+            }
+        }
+
+        public override ItemType ItemType
+        {
+            get
+            {
+                return ItemType.TimeEntry;
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            Infragistics.Win.Appearance appearance1 = new Infragistics.Win.Appearance();
+            Infragistics.Win.Appearance appearance2 = new Infragistics.Win.Appearance();
+            this._btnUnapprove = new Infragistics.Win.Misc.UltraButton();
+            this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
+            this.SuspendLayout();
+            // 
+            // _btnUnapprove
+            // 
+            appearance1.BackColor = System.Drawing.Color.FromArgb(205, 205, 205);
+            appearance1.BackColor2 = System.Drawing.Color.White;
+            appearance1.BackGradientStyle = Infragistics.Win.GradientStyle.Vertical;
+            appearance1.BorderColor = System.Drawing.Color.FromArgb(180, 180, 180);
+            appearance1.BorderColor3DBase = System.Drawing.Color.FromArgb(180, 180, 180);
+            this._btnUnapprove.Appearance = appearance1;
+            this._btnUnapprove.ButtonStyle = Infragistics.Win.UIElementButtonStyle.Flat;
+            this._btnUnapprove.Dock = System.Windows.Forms.DockStyle.Fill;
+            appearance2.BackColor = System.Drawing.Color.FromArgb(192, 192, 200);
+            appearance2.BackColor2 = System.Drawing.Color.FromArgb(192, 192, 200);
+            appearance2.BorderColor = System.Drawing.Color.Black;
+            appearance2.BorderColor3DBase = System.Drawing.Color.Black;
+            this._btnUnapprove.HotTrackAppearance = appearance2;
+            this._btnUnapprove.HotTracking = true;
+            this._btnUnapprove.Location = new System.Drawing.Point(0, 0);
+            this._btnUnapprove.Name = "_btnUnapprove";
+            this._btnUnapprove.Size = new System.Drawing.Size(71, 22);
+            this._btnUnapprove.TabIndex = 2;
+            this._btnUnapprove.Text = "Unapprove";
+            this._btnUnapprove.Click += new System.EventHandler(this._btnUnapprove_Click);
+            // 
+            // UnapproveTimeLogs
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoSize = false;
+            this.Controls.Add(this._btnUnapprove);
+            this.Name = "UnapproveTimeLogs";
+            this.RightToLeft = System.Windows.Forms.RightToLeft.No;
+            this.Size = new System.Drawing.Size(71, 22);
+            this.ResumeLayout(false);
+        }
+    }
+}

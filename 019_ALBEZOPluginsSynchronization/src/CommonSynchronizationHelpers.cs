@@ -1,0 +1,5 @@
+using ALBEZO.Common;
+
+namespace ALBEZO.Plugins.Synchronization
+{
+}

@@ -1,0 +1,12 @@
+namespace ALBEZO.Reports
+{
+    /// <summary>
+    /// Grouping choices: by task, by category, or by day.
+    /// </summary>
+    public enum GroupSE
+    {
+        Task,
+        Category,
+        Day
+    }
+}

@@ -1,0 +1,19 @@
+namespace ALBEZO.Reports
+{
+    /// <summary>
+    /// Preset date ranges a report can cover; SelectedPeriod uses explicit From and To dates.
+    /// </summary>
+    public enum ReportDateRange
+    {
+        AllDates,
+        SelectedPeriod,
+        Yesterday,
+        ThisWeek,
+        ThisMonth,
+        LastWeek,
+        LastMonth,
+        ThisYear,
+        LastYear,
+        Today
+    }
+}

@@ -1,0 +1,14 @@
+namespace Solvetix.Core.Data.QueryBuilder
+{
+	public enum CriteriaEnum
+	{
+		NotSpecified,
+		Equal,
+		NotEqual,
+		GreaterThan,
+		GreaterThanEqual,
+		LessThan,
+		LessThanEqual,
+		In
+	}
+}
