@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Proxies;
-using System.Runtime.Remoting.Contexts;
+using Context = System.Runtime.Remoting.Contexts.Context;
 using System.Runtime.Remoting.Activation;
 using System.Runtime.Remoting.Messaging;
 using Solvetix.Core.Interception;

@@ -131,7 +131,7 @@ namespace Solvetix.Core.Licensing
 			return (MarshalByRefObject)new PerSeatLicenseProxy(serverType).GetTransparentProxy();
 		}
 
-		public override RealProxy CreateProxy(ObjRef objRef, Type serverType, 
+		public override RealProxy CreateProxy(System.Runtime.Remoting.ObjRef objRef, Type serverType, 
 			Object serverObject, System.Runtime.Remoting.Contexts.Context serverContext)
 		{
 			PerSeatLicenseProxy proxy = new PerSeatLicenseProxy(serverType);
