@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Proxies;
-using Context = System.Runtime.Remoting.Contexts.Context;
+using System.Runtime.Remoting.Contexts;
 using System.Runtime.Remoting.Activation;
 using System.Runtime.Remoting.Messaging;
 using Solvetix.Core.Interception;
@@ -11,7 +11,6 @@ using System.Security.Permissions;
 
 namespace Solvetix.Core
 {
-
     /// <summary>
     /// Класс-перехватчик, используемый библиотеокй для перехвата всех вызовов методов 
     /// прокси-класса объекта, помеченного как <code>[SolvetixProxy]</code>
@@ -45,9 +44,9 @@ namespace Solvetix.Core
     /// </summary>
     public class SolvetixProxy : RealProxy
     {
-		private Context       _innerContext;
+		private System.Runtime.Remoting.Contexts.Context       _innerContext;
 
-		public Context Context
+		public System.Runtime.Remoting.Contexts.Context Context
 		{
 			get { return _innerContext; }
 		}
@@ -64,7 +63,7 @@ namespace Solvetix.Core
 		public SolvetixProxy( Type serverType ) : base(serverType)
 		{
 			//Create a new Context
-			_innerContext = new Context();
+			_innerContext = new System.Runtime.Remoting.Contexts.Context();
 			
 			// The inner Context is ready to go, so we freeze it so that
 			// messages targeted for it can be dispatched.
