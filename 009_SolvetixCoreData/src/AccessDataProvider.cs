@@ -7,13 +7,13 @@ using Solvetix.Core.Mapping;
 using Solvetix.Core.Attributes;
 using Solvetix.Core.Interfaces;
 using System.Transactions;
-using System.Runtime.Remoting.Contexts;
 using System.Threading;
 using System.Diagnostics;
 
 
 namespace Solvetix.Core.Data
 {
+using System.Runtime.Remoting.Contexts;
     public class AccessDataProvider : IDataProvider
     {
         #region Fields, constructors

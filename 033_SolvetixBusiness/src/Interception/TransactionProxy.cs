@@ -4,7 +4,6 @@ using System.Runtime.Remoting;
 using System.Runtime.Remoting.Proxies;
 using System.Runtime.Remoting.Activation;
 using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Contexts;
 using System.Reflection;
 using System.Diagnostics;
 using Solvetix.Core;
@@ -12,6 +11,7 @@ using Solvetix.Business.Attributes;
 
 namespace Solvetix.Business.Interception
 {
+using System.Runtime.Remoting.Contexts;
 	class TransactionProxy:SolvetixProxy
 	{
 		const string connSlotName = "_connection";

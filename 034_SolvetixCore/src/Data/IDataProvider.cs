@@ -1,11 +1,11 @@
 using System;
 using System.Data;
 using System.Transactions;
-using System.Runtime.Remoting.Contexts;
 using Solvetix.Core.Mapping;
 using Solvetix.Core.Interfaces;
 
 namespace Solvetix.Core.Data {
+using System.Runtime.Remoting.Contexts;
 	/// <summary>
 	/// Defines interface of the classes that can be used to get access to a data source
 	/// </summary>
