@@ -38,7 +38,6 @@ namespace OleDbSqlite
             s = Regex.Replace(s, @"\btrue\b", "-1", Ci);
             s = Regex.Replace(s, @"\bfalse\b", "0", Ci);
             s = Regex.Replace(s, @"@@identity\b", "last_insert_rowid()", Ci);
-            s = Regex.Replace(s, @"(?<![@\w])@\w+", "?", Ci);
 
             // SELECT TOP n ... -> SELECT ... LIMIT n
             Match top = Regex.Match(s, @"^(\s*select\s+(?:distinct\s+)?)top\s+(\d+)\s+", Ci);
@@ -149,11 +148,13 @@ namespace OleDbSqlite
 
         /// <summary>
         /// A value read from SQLite as Jet gives it: Jet has no 64-bit integers (Long is Int32,
-        /// COUNT too), and a date computed in an expression (MIN/MAX, GetDate()) is a DateTime.
+        /// COUNT too; only a column declared BIGINT keeps Int64), and a date computed in an
+        /// expression (MIN/MAX, GetDate()) is a DateTime.
         /// </summary>
-        public static object FromSqlite(object value, bool declared)
+        public static object FromSqlite(object value, string declType)
         {
-            if (value is long)
+            bool declared = !string.IsNullOrEmpty(declType);
+            if (value is long && declType != "BIGINT")
             {
                 long l = (long)value;
                 if (l >= int.MinValue && l <= int.MaxValue) return (int)l;
@@ -163,9 +164,9 @@ namespace OleDbSqlite
             return value;
         }
 
-        public static Type JetType(Type sqliteType)
+        public static Type JetType(Type sqliteType, string declType)
         {
-            return sqliteType == typeof(long) ? typeof(int) : sqliteType;
+            return sqliteType == typeof(long) && declType != "BIGINT" ? typeof(int) : sqliteType;
         }
     }
 }

@@ -24,13 +24,13 @@ namespace OleDbSqlite
         internal static OleDbDataReader Buffer(SqliteDataReader r)
         {
             int n = r.FieldCount;
-            bool[] declared = new bool[n];
+            string[] decl = new string[n];
             Type[] types = new Type[n];
             for (int i = 0; i < n; i++)
             {
-                declared[i] = !string.IsNullOrEmpty(r.GetDataTypeName(i));
-                if (declared[i])
-                    types[i] = JetSql.JetType(r.GetFieldType(i));
+                decl[i] = r.GetDataTypeName(i).ToUpperInvariant();
+                if (decl[i].Length > 0)
+                    types[i] = JetSql.JetType(r.GetFieldType(i), decl[i]);
             }
             List<object[]> rows = new List<object[]>();
             while (r.Read())
@@ -38,8 +38,8 @@ namespace OleDbSqlite
                 object[] row = new object[n];
                 for (int i = 0; i < n; i++)
                 {
-                    row[i] = JetSql.FromSqlite(r.GetValue(i), declared[i]);
-                    if (!declared[i] && !(row[i] is DBNull))
+                    row[i] = JetSql.FromSqlite(r.GetValue(i), decl[i]);
+                    if (decl[i].Length == 0 && !(row[i] is DBNull))
                         types[i] = types[i] == null || types[i] == row[i].GetType() ? row[i].GetType() : typeof(object);
                 }
                 rows.Add(row);
