@@ -294,7 +294,7 @@ namespace ALBEZO.GUI
                 // splash control's Load event on a separate thread.
                 Application.Run(new Launcher());
             }
-            catch (System.Data.OleDb.OleDbException ex)
+            catch (OleDbException ex)
             {
                 MessageBox.Show(GetString("DBLocaleError") + " " + ex.Message);
              }
@@ -547,7 +547,7 @@ namespace ALBEZO.GUI
                 ObjectsTree.FillData();
                 Application.Run(ALBEZOContext.Instance);
             }
-            catch ( System.Data.OleDb.OleDbException ex)
+            catch ( OleDbException ex)
             {
                 MessageBox.Show(GetString("CheckDB"), ApplicationInfo.ALBEZO, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 Application.Exit();

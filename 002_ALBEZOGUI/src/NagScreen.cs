@@ -297,7 +297,7 @@ namespace ALBEZO.GUI
 				try
 				{
 					string connStr = ALBEZO.DataFacade.Gateway.ConnectionString;
-					System.Data.OleDb.OleDbConnection con = new System.Data.OleDb.OleDbConnection(connStr);
+					OleDbConnection con = new OleDbConnection(connStr);
 					// The licence goes beside the database file; if ALBEZO.config already exists
 					// there, the copy throws and the error message is shown.
 					string dest = (Path.Combine(Path.GetDirectoryName(con.DataSource), "ALBEZO.config"));

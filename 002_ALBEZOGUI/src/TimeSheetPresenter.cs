@@ -160,7 +160,7 @@ namespace ALBEZO.GUI
 			// here.
 			string cmdText = @"SELECT cd.CustomerID, pj.ProjectID, el.EntryLogID, el.CategoryID, el.TaskID, el.Description, el.EntryDate, el.TimeFrom, el.TimeTo, el.Duration, TT_Tasks.Completed, el.Billable FROM TT_CustomerDetails AS cd INNER JOIN (tt_projects AS pj INNER JOIN (TT_Statuses INNER JOIN (tt_entrylog AS el INNER JOIN TT_Tasks ON el.TaskID=TT_Tasks.TaskID) ON (TT_Statuses.Number=TT_Tasks.Status) AND (TT_Statuses.ProjectID=el.ProjectID)) ON pj.ProjectID=el.ProjectID) ON pj.CustomerID=cd.CustomerID WHERE (((TT_Statuses.StatusType)='Task'));";
             string connStr = Gateway.ConnectionString;
-			OleDbConnection conn = new System.Data.OleDb.OleDbConnection(connStr);
+			OleDbConnection conn = new OleDbConnection(connStr);
 
 			OleDbCommand cmd;
 			OleDbDataAdapter da;
