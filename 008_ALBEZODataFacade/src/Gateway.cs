@@ -1,7 +1,6 @@
 namespace ALBEZO.DataFacade {
     using System;
     using System.Data;
-    using System.Data.OleDb;
     using Solvetix.Core;
     using Solvetix.Core.Data;
     using Solvetix.Core.Interfaces;
