@@ -130,5 +130,5 @@ INSERT INTO TT_Terms (TermsID, Title) VALUES (2, 'Net 15');
 INSERT INTO TT_Terms (TermsID, Title) VALUES (3, 'Net 30');
 
 
-INSERT INTO AlbezoOptions (Id, [Name], OptionsValue) VALUES (1, 'LockoutDate', '2000-01-01 00:00:00');
+INSERT INTO AlbezoOptions (Id, [Name], OptionsValue) VALUES (1, 'LockoutDate', NULL);
 INSERT INTO AlbezoOptions (Id, [Name], OptionsValue) VALUES (2, 'LockoutDateEnabled', 0);
