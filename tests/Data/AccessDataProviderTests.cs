@@ -37,6 +37,7 @@ namespace ALBEZO.Tests.Data
         public override string PersistentType { get { return typeof(TermsRow).FullName; } }
         public override string PersistentCollectionType { get { return null; } }
         public override string PKName { get { return "TermsID"; } }
+        public override IDomainObject CreateObject() { return new TermsRow(); }
     }
 
     /// <summary>A fresh database from the schema file, configured through the SolvetixConfig section handler.</summary>
