@@ -13,21 +13,12 @@ namespace Infragistics.Win.Misc
     /// <summary>A captioned group of controls.</summary>
     public class UltraGroupBox : GroupBox, ISupportInitialize
     {
-        private Appearance _appearance;
 
         public GroupBoxBorderStyle BorderStyle { get; set; }
         public GroupBoxViewStyle ViewStyle { get; set; }
         public bool SupportThemes { get; set; }
         public GroupBoxContentPadding ContentPadding { get { return _contentPadding ?? (_contentPadding = new GroupBoxContentPadding(this)); } }
         private GroupBoxContentPadding _contentPadding;
-        public Appearance HeaderAppearance { get; set; }
-        public Appearance ContentAreaAppearance { get; set; }
-
-        public Appearance Appearance
-        {
-            get { return _appearance ?? (_appearance = new Appearance()); }
-            set { _appearance = value; if (value != null) value.ApplyTo(this); }
-        }
 
         public void BeginInit() { }
         public void EndInit() { }

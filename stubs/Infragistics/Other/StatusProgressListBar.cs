@@ -71,17 +71,13 @@ namespace Infragistics.Win.UltraWinListBar
         private string _text = string.Empty;
         internal Button Button;
 
-        public Item() { }
-        public Item(string text) { _text = text ?? string.Empty; }
-
         public object Tag { get; set; }
-        public string Key { get; set; }
         public Appearance Appearance { get; set; }
         public string Text { get { return _text; } set { _text = value ?? string.Empty; if (Button != null) Button.Text = _text; } }
     }
 
     /// <summary>The entries of a group.</summary>
-    public class ItemsCollection : IEnumerable
+    public class ItemsCollection
     {
         private readonly List<Item> _items = new List<Item>();
         internal event EventHandler Changed;
@@ -89,11 +85,7 @@ namespace Infragistics.Win.UltraWinListBar
         public int Count { get { return _items.Count; } }
         public Item this[int index] { get { return _items[index]; } }
         public Item Add(Item item) { _items.Add(item); OnChanged(); return item; }
-        public Item Add(string text) { return Add(new Item(text)); }
         public void AddRange(Item[] items) { _items.AddRange(items); OnChanged(); }
-        public void Remove(Item item) { _items.Remove(item); OnChanged(); }
-        public void Clear() { _items.Clear(); OnChanged(); }
-        public IEnumerator GetEnumerator() { return _items.ToArray().GetEnumerator(); }
         private void OnChanged() { if (Changed != null) Changed(this, EventArgs.Empty); }
     }
 
@@ -102,26 +94,20 @@ namespace Infragistics.Win.UltraWinListBar
     {
         private readonly ItemsCollection _items = new ItemsCollection();
 
-        public Group() { }
         public Group(bool initialize) { }
-        public Group(string key) { Key = key; Text = key; }
 
-        public string Key { get; set; }
-        public string Text { get; set; }
         public ItemsCollection Items { get { return _items; } }
     }
 
-    public class GroupsCollection : IEnumerable
+    public class GroupsCollection
     {
         private readonly List<Group> _groups = new List<Group>();
         internal event EventHandler Changed;
 
-        public int Count { get { return _groups.Count; } }
+        internal int Count { get { return _groups.Count; } }
         public Group this[int index] { get { return _groups[index]; } }
         public Group Add(Group group) { _groups.Add(group); group.Items.Changed += OnChanged; OnChanged(this, EventArgs.Empty); return group; }
         public void AddRange(Group[] groups) { foreach (Group g in groups) Add(g); }
-        public void Clear() { _groups.Clear(); OnChanged(this, EventArgs.Empty); }
-        public IEnumerator GetEnumerator() { return _groups.ToArray().GetEnumerator(); }
         private void OnChanged(object sender, EventArgs e) { if (Changed != null) Changed(this, e); }
     }
 

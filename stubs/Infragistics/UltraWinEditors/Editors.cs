@@ -11,13 +11,7 @@ namespace Infragistics.Win
     /// <summary>Holds the delegate type the check editor's BeforeCheckStateChanged event uses.</summary>
     public class CheckEditor
     {
-        public delegate void BeforeCheckStateChangedHandler(object sender, BeforeCheckStateChangedEventArgs e);
-    }
-
-    public class BeforeCheckStateChangedEventArgs : CancelEventArgs
-    {
-        public BeforeCheckStateChangedEventArgs(CheckState newValue) { NewValue = newValue; }
-        public CheckState NewValue { get; private set; }
+        public delegate void BeforeCheckStateChangedHandler(object sender, CancelEventArgs e);
     }
 }
 
@@ -28,7 +22,6 @@ namespace Infragistics.Win.UltraWinEditors
     {
         private readonly ValueListItemsCollection _items = new ValueListItemsCollection();
         private Infragistics.Win.DropDownStyle _dropDownStyle = Infragistics.Win.DropDownStyle.DropDown;
-        private ValueListSortStyle _sortStyle;
         private readonly Appearance _appearance = new Appearance();
         private bool _syncing;
 
@@ -55,8 +48,8 @@ namespace Infragistics.Win.UltraWinEditors
 
         public ValueListSortStyle SortStyle
         {
-            get { return _sortStyle; }
-            set { _sortStyle = value; _items.Sort(value); }
+            get { return _items.SortStyle; }
+            set { _items.SortStyle = value; }
         }
 
         public new ValueListItem SelectedItem
@@ -141,7 +134,6 @@ namespace Infragistics.Win.UltraWinEditors
         public object MaxValue { get { return Maximum; } set { Maximum = Convert.ToDecimal(value); } }
         public string NullText { get; set; }
         public char PromptChar { get; set; }
-        public Appearance Appearance { get; set; }
 
         /// <summary>Digits after the point come from the mask ("nnn" has none, "nnn.nn" two).</summary>
         public string MaskInput
@@ -217,7 +209,7 @@ namespace Infragistics.Win.UltraWinEditors
         {
             if (BeforeCheckStateChanged != null)
             {
-                BeforeCheckStateChangedEventArgs args = new BeforeCheckStateChangedEventArgs(Checked ? CheckState.Unchecked : CheckState.Checked);
+                CancelEventArgs args = new CancelEventArgs();
                 BeforeCheckStateChanged(this, args);
                 if (args.Cancel) return;
             }

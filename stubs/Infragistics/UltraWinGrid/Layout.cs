@@ -49,29 +49,23 @@ namespace Infragistics.Win.UltraWinGrid
         public DefaultableBoolean RowSelectors { get; set; }
         public DefaultableBoolean SummaryFooterCaptionVisible { get; set; }
         public UIElementBorderStyle BorderStyleCell { get; set; }
-        public UIElementBorderStyle BorderStyleRow { get; set; }
         public CellClickAction CellClickAction { get; set; }
         public int CellPadding { get; set; }
         public RowSizing RowSizing { get; set; }
         public RowSizingArea RowSizingArea { get; set; }
         public int RowSelectorWidth { get; set; }
         public int RowSpacingBefore { get; set; }
-        public int RowSpacingAfter { get; set; }
         public RowFilterAction RowFilterAction { get; set; }
         public SupportDataErrorInfo SupportDataErrorInfo { get; set; }
         public Appearance CardAreaAppearance { get { return Get("CardArea"); } set { _appearances["CardArea"] = value; } }
         public Appearance HeaderAppearance { get { return Get("Header"); } set { _appearances["Header"] = value; } }
         public Appearance RowAppearance { get { return Get("Row"); } set { _appearances["Row"] = value; } }
-        public Appearance RowAlternateAppearance { get { return Get("RowAlternate"); } set { _appearances["RowAlternate"] = value; } }
         public Appearance RowSelectorAppearance { get { return Get("RowSelector"); } set { _appearances["RowSelector"] = value; } }
         public Appearance SelectedRowAppearance { get { return Get("SelectedRow"); } set { _appearances["SelectedRow"] = value; } }
-        public Appearance ActiveRowAppearance { get { return Get("ActiveRow"); } set { _appearances["ActiveRow"] = value; } }
-        public Appearance CellAppearance { get { return Get("Cell"); } set { _appearances["Cell"] = value; } }
         public Appearance FilteredInCellAppearance { get { return Get("FilteredInCell"); } set { _appearances["FilteredInCell"] = value; } }
         public Appearance FilteredOutCellAppearance { get { return Get("FilteredOutCell"); } set { _appearances["FilteredOutCell"] = value; } }
         public Appearance SummaryValueAppearance { get { return Get("SummaryValue"); } set { _appearances["SummaryValue"] = value; } }
         public Appearance SummaryFooterAppearance { get { return Get("SummaryFooter"); } set { _appearances["SummaryFooter"] = value; } }
-        public Appearance TemplateAddRowAppearance { get { return Get("TemplateAddRow"); } set { _appearances["TemplateAddRow"] = value; } }
     }
 
     /// <summary>The layout of a grid: its bands and overall settings.</summary>
@@ -104,14 +98,12 @@ namespace Infragistics.Win.UltraWinGrid
         public ViewStyleBand ViewStyleBand { get; set; }
     }
 
-    public class BandsCollection : IEnumerable
+    public class BandsCollection
     {
         private readonly List<UltraGridBand> _bands = new List<UltraGridBand>();
         private readonly UltraGridLayout _layout;
 
         internal BandsCollection(UltraGridLayout layout) { _layout = layout; }
-
-        public int Count { get { return _bands.Count; } }
 
         /// <summary>A band by position; the first band always exists.</summary>
         public UltraGridBand this[int index]
@@ -124,7 +116,6 @@ namespace Infragistics.Win.UltraWinGrid
         }
 
         public UltraGridBand Add(UltraGridBand band) { band.Layout = _layout; _bands.Add(band); return band; }
-        public IEnumerator GetEnumerator() { return _bands.ToArray().GetEnumerator(); }
     }
 
     /// <summary>A column caption and its place among the columns.</summary>
@@ -156,15 +147,11 @@ namespace Infragistics.Win.UltraWinGrid
             _header = new ColumnHeader(this);
         }
 
-        public UltraGridColumn(string key, int index, object valueList, int sortIndex, SortIndicator sortIndicator, bool descending) : this(key)
-        {
-            SortIndicator = sortIndicator;
-        }
+        public UltraGridColumn(string key, int index, object valueList, int sortIndex, SortIndicator sortIndicator, bool descending) : this(key) { }
 
         public string Key { get; private set; }
         public UltraGridBand Band { get; internal set; }
         public ColumnHeader Header { get { return _header; } }
-        public SortIndicator SortIndicator { get; set; }
         public ColumnStyle Style { get; set; }
         public ButtonDisplayStyle ButtonDisplayStyle { get; set; }
         public DefaultableBoolean AllowRowFiltering { get; set; }
@@ -211,9 +198,6 @@ namespace Infragistics.Win.UltraWinGrid
 
         internal ColumnsCollection(UltraGridBand band) { _band = band; }
 
-        public int Count { get { return _columns.Count; } }
-        public UltraGridColumn this[int index] { get { return _columns[index]; } }
-
         /// <summary>The column of the key, made on first use when the bound data has it.</summary>
         public UltraGridColumn this[string key]
         {
@@ -224,9 +208,9 @@ namespace Infragistics.Win.UltraWinGrid
             }
         }
 
-        public bool Exists(string key) { foreach (UltraGridColumn c in _columns) if (string.Equals(c.Key, key, StringComparison.OrdinalIgnoreCase)) return true; return false; }
-        public UltraGridColumn Add(string key) { return Add(new UltraGridColumn(key)); }
-        public UltraGridColumn Add(UltraGridColumn column) { column.Band = _band; _columns.Add(column); column.Apply(); return column; }
+        internal bool Exists(string key) { foreach (UltraGridColumn c in _columns) if (string.Equals(c.Key, key, StringComparison.OrdinalIgnoreCase)) return true; return false; }
+        private UltraGridColumn Add(string key) { return Add(new UltraGridColumn(key)); }
+        private UltraGridColumn Add(UltraGridColumn column) { column.Band = _band; _columns.Add(column); column.Apply(); return column; }
         public void AddRange(object[] columns) { foreach (object c in columns) Add((UltraGridColumn)c); }
         public IEnumerator GetEnumerator() { return _columns.ToArray().GetEnumerator(); }
     }
@@ -251,10 +235,10 @@ namespace Infragistics.Win.UltraWinGrid
             DisplayFormat = "{0}";
         }
 
-        public SummaryType SummaryType { get; private set; }
-        public ICustomSummaryCalculator CustomSummaryCalculator { get; private set; }
+        internal SummaryType SummaryType { get; private set; }
+        internal ICustomSummaryCalculator CustomSummaryCalculator { get; private set; }
         public UltraGridColumn SourceColumn { get; private set; }
-        public SummaryPosition SummaryPosition { get; private set; }
+        internal SummaryPosition SummaryPosition { get; private set; }
         public string DisplayFormat { get; set; }
 
         /// <summary>The summary over the rows, formatted with DisplayFormat.</summary>
@@ -282,14 +266,14 @@ namespace Infragistics.Win.UltraWinGrid
         }
     }
 
-    public class SummarySettingsCollection : IEnumerable
+    public class SummarySettingsCollection
     {
         private readonly List<SummarySettings> _items = new List<SummarySettings>();
         private readonly UltraGridBand _band;
 
         internal SummarySettingsCollection(UltraGridBand band) { _band = band; }
 
-        public int Count { get { return _items.Count; } }
+        internal int Count { get { return _items.Count; } }
         public SummarySettings this[int index] { get { return _items[index]; } }
 
         public SummarySettings Add(SummaryType type, ICustomSummaryCalculator calculator, UltraGridColumn column, SummaryPosition position, UltraGridColumn positionColumn)
@@ -301,11 +285,11 @@ namespace Infragistics.Win.UltraWinGrid
         }
 
         public void Clear() { _items.Clear(); }
-        public IEnumerator GetEnumerator() { return _items.ToArray().GetEnumerator(); }
+        internal IEnumerable<SummarySettings> All { get { return _items.ToArray(); } }
     }
 
     /// <summary>A condition a column's values must meet for a row to be shown.</summary>
-    public class FilterCondition
+    internal class FilterCondition
     {
         public FilterCondition(FilterComparisionOperator op, object value) { ComparisionOperator = op; CompareValue = value; }
         public FilterComparisionOperator ComparisionOperator { get; private set; }
@@ -330,27 +314,26 @@ namespace Infragistics.Win.UltraWinGrid
         }
     }
 
-    public class FilterConditionsCollection : IEnumerable
+    public class FilterConditionsCollection
     {
         private readonly List<FilterCondition> _items = new List<FilterCondition>();
         private readonly UltraGridBand _band;
 
         internal FilterConditionsCollection(UltraGridBand band) { _band = band; }
 
-        public int Count { get { return _items.Count; } }
-        public FilterCondition Add(FilterComparisionOperator op, object value) { FilterCondition c = new FilterCondition(op, value); _items.Add(c); _band.FiltersChanged(); return c; }
+        public void Add(FilterComparisionOperator op, object value) { _items.Add(new FilterCondition(op, value)); _band.FiltersChanged(); }
         public void Clear() { _items.Clear(); _band.FiltersChanged(); }
-        public IEnumerator GetEnumerator() { return _items.ToArray().GetEnumerator(); }
+        internal IEnumerable<FilterCondition> All { get { return _items.ToArray(); } }
     }
 
     public class ColumnFilter
     {
         internal ColumnFilter(UltraGridBand band, string key) { Key = key; FilterConditions = new FilterConditionsCollection(band); }
-        public string Key { get; private set; }
+        internal string Key { get; private set; }
         public FilterConditionsCollection FilterConditions { get; private set; }
     }
 
-    public class ColumnFiltersCollection : IEnumerable
+    public class ColumnFiltersCollection
     {
         private readonly Dictionary<string, ColumnFilter> _filters = new Dictionary<string, ColumnFilter>(StringComparer.OrdinalIgnoreCase);
         private readonly UltraGridBand _band;
@@ -367,10 +350,10 @@ namespace Infragistics.Win.UltraWinGrid
             }
         }
 
-        public IEnumerator GetEnumerator() { return new List<ColumnFilter>(_filters.Values).GetEnumerator(); }
+        internal IEnumerable<ColumnFilter> All { get { return new List<ColumnFilter>(_filters.Values); } }
     }
 
-    public class SortedColumnsCollection : IEnumerable
+    public class SortedColumnsCollection
     {
         private readonly UltraGridBand _band;
         internal SortedColumnsCollection(UltraGridBand band) { _band = band; }
@@ -383,8 +366,6 @@ namespace Infragistics.Win.UltraWinGrid
             System.Data.DataView view = grid.BoundView;
             if (view != null) view.Sort = string.Empty;
         }
-
-        public IEnumerator GetEnumerator() { return new object[0].GetEnumerator(); }
     }
 
     /// <summary>The columns and settings for one level of rows.</summary>
@@ -397,15 +378,13 @@ namespace Infragistics.Win.UltraWinGrid
 
         public UltraGridBand(string key, int parentIndex)
         {
-            Key = key;
             _columns = new ColumnsCollection(this);
             _summaries = new SummarySettingsCollection(this);
             _filters = new ColumnFiltersCollection(this);
             _sorted = new SortedColumnsCollection(this);
         }
 
-        public string Key { get; private set; }
-        public UltraGridLayout Layout { get; internal set; }
+        internal UltraGridLayout Layout { get; set; }
         public ColumnsCollection Columns { get { return _columns; } }
         public SummarySettingsCollection Summaries { get { return _summaries; } }
         public ColumnFiltersCollection ColumnFilters { get { return _filters; } }
@@ -421,8 +400,8 @@ namespace Infragistics.Win.UltraWinGrid
         /// <summary>True when the row meets every condition of the column filters.</summary>
         internal bool Passes(UltraGridRow row)
         {
-            foreach (ColumnFilter f in _filters)
-                foreach (FilterCondition c in f.FilterConditions)
+            foreach (ColumnFilter f in _filters.All)
+                foreach (FilterCondition c in f.FilterConditions.All)
                     if (row.Cells.HasCell(f.Key) && !c.Matches(row.Cells[f.Key].Value)) return false;
             return true;
         }

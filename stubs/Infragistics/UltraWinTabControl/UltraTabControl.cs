@@ -17,7 +17,6 @@ namespace Infragistics.Win.UltraWinTabControl
     public class UltraTabPageControl : Panel
     {
         public UltraTabPageControl() { Dock = DockStyle.Fill; }
-        public UltraTab Tab { get; internal set; }
     }
 
     /// <summary>The page whose controls every tab without a page of its own shows.</summary>
@@ -32,14 +31,13 @@ namespace Infragistics.Win.UltraWinTabControl
         internal ToolStripButton Button;
 
         public UltraTab() { }
-        public UltraTab(string key, string text) { Key = key; _text = text ?? string.Empty; }
+        internal UltraTab(string key, string text) { Key = key; _text = text ?? string.Empty; }
 
-        public string Key { get; set; }
+        internal string Key { get; set; }
         public object Tag { get; set; }
         public string ToolTipText { get; set; }
         public Appearance Appearance { get; set; }
         public Appearance SelectedAppearance { get; set; }
-        public bool Visible { get; set; } = true;
 
         public string Text
         {
@@ -50,11 +48,10 @@ namespace Infragistics.Win.UltraWinTabControl
         public UltraTabPageControl TabPage
         {
             get { return _tabPage; }
-            set { _tabPage = value; if (value != null) value.Tab = this; }
+            set { _tabPage = value; }
         }
 
         public int Index { get { return Owner == null ? -1 : Owner.Tabs.IndexOf(this); } }
-        public bool Selected { get { return Owner != null && Owner.SelectedTab == this; } }
     }
 
     /// <summary>The tabs of a tab control.</summary>
@@ -76,12 +73,11 @@ namespace Infragistics.Win.UltraWinTabControl
             }
         }
 
-        public bool Exists(string key) { foreach (UltraTab t in _tabs) if (t.Key == key) return true; return false; }
-        public int IndexOf(UltraTab tab) { return _tabs.IndexOf(tab); }
+        internal int IndexOf(UltraTab tab) { return _tabs.IndexOf(tab); }
         public UltraTab Add(string key, string text) { return Add(new UltraTab(key, text)); }
         public UltraTab Add(UltraTab tab) { _tabs.Add(tab); _owner.TabAdded(tab); return tab; }
         public void AddRange(UltraTab[] tabs) { foreach (UltraTab t in tabs) Add(t); }
-        public void Remove(UltraTab tab) { _tabs.Remove(tab); _owner.TabRemoved(tab); }
+        private void Remove(UltraTab tab) { _tabs.Remove(tab); _owner.TabRemoved(tab); }
         public void Clear() { foreach (UltraTab t in _tabs.ToArray()) Remove(t); }
         public IEnumerator GetEnumerator() { return _tabs.ToArray().GetEnumerator(); }
     }
@@ -94,8 +90,7 @@ namespace Infragistics.Win.UltraWinTabControl
 
     public class SelectedTabChangedEventArgs : EventArgs
     {
-        public SelectedTabChangedEventArgs(UltraTab previousTab, UltraTab tab) { PreviousSelectedTab = previousTab; Tab = tab; }
-        public UltraTab PreviousSelectedTab { get; private set; }
+        public SelectedTabChangedEventArgs(UltraTab tab) { Tab = tab; }
         public UltraTab Tab { get; private set; }
     }
 
@@ -150,11 +145,10 @@ namespace Infragistics.Win.UltraWinTabControl
                     if (SelectedTabChanging != null) SelectedTabChanging(this, changing);
                     if (changing.Cancel) { MarkButtons(); return; }
                 }
-                UltraTab previous = _selectedTab;
                 _selectedTab = value;
                 MarkButtons();
                 ShowPage();
-                if (SelectedTabChanged != null) SelectedTabChanged(this, new SelectedTabChangedEventArgs(previous, value));
+                if (SelectedTabChanged != null) SelectedTabChanged(this, new SelectedTabChangedEventArgs(value));
             }
         }
 

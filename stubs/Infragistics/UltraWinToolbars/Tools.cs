@@ -34,7 +34,6 @@ namespace Infragistics.Win.UltraWinToolbars
         private bool _enabled = true;
         private bool _visible = true;
         private ToolDisplayStyle _displayStyle;
-        private Shortcut _shortcut;
         private readonly AppearancePropsHolder _small = new AppearancePropsHolder();
         private readonly AppearancePropsHolder _large = new AppearancePropsHolder();
 
@@ -49,8 +48,6 @@ namespace Infragistics.Win.UltraWinToolbars
         public bool Enabled { get { return _enabled; } set { _enabled = value; OnChanged(); } }
         public bool Visible { get { return _visible; } set { _visible = value; OnChanged(); } }
         public ToolDisplayStyle DisplayStyle { get { return _displayStyle; } set { _displayStyle = value; OnChanged(); } }
-        public Shortcut Shortcut { get { return _shortcut; } set { _shortcut = value; OnChanged(); } }
-        public string Category { get; set; }
         public string CustomizerCaption { get; set; }
         public AppearancePropsHolder AppearancesSmall { get { return _small; } }
         public AppearancePropsHolder AppearancesLarge { get { return _large; } }
@@ -63,7 +60,6 @@ namespace Infragistics.Win.UltraWinToolbars
     {
         internal event EventHandler Changed;
         private bool _isFirstInGroup;
-        private string _caption;
         private readonly AppearancePropsHolder _small = new AppearancePropsHolder();
         private readonly AppearancePropsHolder _large = new AppearancePropsHolder();
 
@@ -74,7 +70,6 @@ namespace Infragistics.Win.UltraWinToolbars
         }
 
         public bool IsFirstInGroup { get { return _isFirstInGroup; } set { _isFirstInGroup = value; OnChanged(); } }
-        public string Caption { get { return _caption; } set { _caption = value; OnChanged(); } }
         public ToolDisplayStyle DisplayStyle { get; set; }
         public AppearancePropsHolder AppearancesSmall { get { return _small; } }
         public AppearancePropsHolder AppearancesLarge { get { return _large; } }
@@ -209,12 +204,10 @@ namespace Infragistics.Win.UltraWinToolbars
             InstanceProps instance = tool.InstanceProps;
             EventHandler apply = delegate
             {
-                item.Text = instance.Caption ?? shared.Caption;
+                item.Text = shared.Caption;
                 item.ToolTipText = shared.ToolTipText;
                 item.Enabled = shared.Enabled;
                 item.Visible = shared.Visible;
-                if (item is ToolStripMenuItem && shared.Shortcut != Shortcut.None)
-                    ((ToolStripMenuItem)item).ShortcutKeys = (Keys)shared.Shortcut;
                 item.Image = manager.ResolveImage(tool, onMenu, large);
                 ToolDisplayStyle style = shared.DisplayStyle;
                 if (!onMenu && !(item is ToolStripLabel))
@@ -241,9 +234,6 @@ namespace Infragistics.Win.UltraWinToolbars
 
         internal ToolsCollection(object owner) { _owner = owner; }
 
-        public int Count { get { return _tools.Count; } }
-        public ToolBase this[int index] { get { return _tools[index]; } }
-
         /// <summary>The tool with the key; throws when there is none.</summary>
         public ToolBase this[string key]
         {
@@ -261,17 +251,6 @@ namespace Infragistics.Win.UltraWinToolbars
             return null;
         }
 
-        public bool Exists(string key) { return Find(key) != null; }
-
-        public ToolBase Add(ToolBase tool)
-        {
-            Attach(tool);
-            _tools.Add(tool);
-            tool.Index = _tools.Count - 1;
-            OnChanged();
-            return tool;
-        }
-
         public void AddRange(ToolBase[] tools)
         {
             foreach (ToolBase tool in tools)
@@ -283,23 +262,7 @@ namespace Infragistics.Win.UltraWinToolbars
             OnChanged();
         }
 
-        public void Insert(int index, ToolBase tool)
-        {
-            Attach(tool);
-            _tools.Insert(index, tool);
-            Renumber();
-            OnChanged();
-        }
-
-        public void Remove(ToolBase tool) { _tools.Remove(tool); Renumber(); OnChanged(); }
-        public void RemoveAt(int index) { _tools.RemoveAt(index); Renumber(); OnChanged(); }
-        public void Clear() { _tools.Clear(); OnChanged(); }
-        public bool Contains(ToolBase tool) { return _tools.Contains(tool); }
-        public int IndexOf(ToolBase tool) { return _tools.IndexOf(tool); }
-
         public IEnumerator GetEnumerator() { return _tools.ToArray().GetEnumerator(); }
-
-        private void Renumber() { for (int i = 0; i < _tools.Count; i++) _tools[i].Index = i; }
 
         private UltraToolbarsManager Manager
         {

@@ -14,9 +14,6 @@ namespace Infragistics.Win.UltraWinToolbars
     public class ToolbarSettings
     {
         public TextPlacement CaptionPlacement { get; set; }
-        public ToolDisplayStyle ToolDisplayStyle { get; set; }
-        public DefaultableBoolean AllowHiding { get; set; }
-        public DefaultableBoolean AllowCustomize { get; set; }
     }
 
     /// <summary>A toolbar (or the main menu bar) of a manager.</summary>
@@ -24,8 +21,6 @@ namespace Infragistics.Win.UltraWinToolbars
     {
         private readonly ToolsCollection _tools;
         private readonly ToolbarSettings _settings = new ToolbarSettings();
-        private bool _visible = true;
-        private DockedPosition _dockedPosition = DockedPosition.Top;
 
         public UltraToolbar(string key)
         {
@@ -34,7 +29,7 @@ namespace Infragistics.Win.UltraWinToolbars
             _tools = new ToolsCollection(this);
         }
 
-        public string Key { get; private set; }
+        internal string Key { get; private set; }
         public string Text { get; set; }
         public ToolsCollection Tools { get { return _tools; } }
         public ToolbarSettings Settings { get { return _settings; } }
@@ -43,10 +38,7 @@ namespace Infragistics.Win.UltraWinToolbars
         public Point FloatingLocation { get; set; }
         public Size FloatingSize { get; set; }
         public bool IsMainMenuBar { get; set; }
-        public bool ShowInToolbarList { get; set; }
-        public DockedPosition DockedPosition { get { return _dockedPosition; } set { _dockedPosition = value; Changed(); } }
-        public bool Visible { get { return _visible; } set { _visible = value; Changed(); } }
-        public UltraToolbarsManager ToolbarsManager { get; internal set; }
+        internal UltraToolbarsManager ToolbarsManager { get; set; }
 
         internal void Changed()
         {
@@ -62,23 +54,8 @@ namespace Infragistics.Win.UltraWinToolbars
 
         internal UltraToolbarsCollection(UltraToolbarsManager manager) { _manager = manager; }
 
-        public int Count { get { return _toolbars.Count; } }
-        public UltraToolbar this[int index] { get { return _toolbars[index]; } }
-        public UltraToolbar this[string key]
-        {
-            get
-            {
-                foreach (UltraToolbar t in _toolbars) if (t.Key == key) return t;
-                throw new KeyNotFoundException("No toolbar with key '" + key + "'.");
-            }
-        }
-
-        public bool Exists(string key) { foreach (UltraToolbar t in _toolbars) if (t.Key == key) return true; return false; }
-        public UltraToolbar Add(UltraToolbar toolbar) { AddOne(toolbar); _manager.Rebuild(); return toolbar; }
-        public UltraToolbar AddToolbar(string key) { return Add(new UltraToolbar(key)); }
+        internal int Count { get { return _toolbars.Count; } }
         public void AddRange(UltraToolbar[] toolbars) { foreach (UltraToolbar t in toolbars) AddOne(t); _manager.Rebuild(); }
-        public void Remove(UltraToolbar toolbar) { _toolbars.Remove(toolbar); _manager.Rebuild(); }
-        public void Clear() { _toolbars.Clear(); _manager.Rebuild(); }
         public IEnumerator GetEnumerator() { return _toolbars.ToArray().GetEnumerator(); }
 
         private void AddOne(UltraToolbar toolbar)
@@ -98,7 +75,7 @@ namespace Infragistics.Win.UltraWinToolbars
         private UltraToolbarsDockArea _ownTopArea;
         private int _initializing;
 
-        public UltraToolbarsManager()
+        private UltraToolbarsManager()
         {
             _tools = new ToolsCollection(this);
             _toolbars = new UltraToolbarsCollection(this);
@@ -115,7 +92,6 @@ namespace Infragistics.Win.UltraWinToolbars
         public ImageList ImageListSmall { get; set; }
         public ImageList ImageListLarge { get; set; }
         public bool UseLargeImagesOnToolbar { get; set; }
-        public bool UseLargeImagesOnMenu { get; set; }
         public int DesignerFlags { get; set; }
         public int ShowFullMenusDelay { get; set; }
         public bool ShowQuickCustomizeButton { get; set; }
@@ -175,7 +151,7 @@ namespace Infragistics.Win.UltraWinToolbars
         {
             List<UltraToolbar> bars = new List<UltraToolbar>();
             foreach (UltraToolbar bar in _toolbars)
-                if (bar.DockedPosition == position && bar.Visible) bars.Add(bar);
+                if (position == DockedPosition.Top) bars.Add(bar);
             bars.Sort((a, b) => a.DockedRow != b.DockedRow ? a.DockedRow.CompareTo(b.DockedRow) : a.DockedColumn.CompareTo(b.DockedColumn));
 
             List<ToolStrip> strips = new List<ToolStrip>();
@@ -206,7 +182,7 @@ namespace Infragistics.Win.UltraWinToolbars
             {
                 tool.ToolbarsManager = this;
                 if (tool.InstanceProps.IsFirstInGroup && !first) items.Add(new ToolStripSeparator());
-                items.Add(tool.CreateItem(this, true, UseLargeImagesOnMenu));
+                items.Add(tool.CreateItem(this, true, false));
                 first = false;
             }
         }

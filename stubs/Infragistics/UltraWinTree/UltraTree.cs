@@ -30,8 +30,6 @@ namespace Infragistics.Win.UltraWinTree
     /// <summary>Column layout of a tree; the tree shows only the node text here.</summary>
     public class UltraTreeColumnSet
     {
-        public UltraTreeColumnSet() { }
-        public string Key { get; set; }
     }
 
     public class UltraTreeColumnSettings
@@ -45,8 +43,6 @@ namespace Infragistics.Win.UltraWinTree
         private readonly TreeNodesCollection _nodes;
         private Override _override;
 
-        public UltraTreeNode() : this(null, string.Empty) { }
-        public UltraTreeNode(string key) : this(key, key) { }
         public UltraTreeNode(string key, string text) : base(text)
         {
             Name = key ?? string.Empty;
@@ -58,7 +54,6 @@ namespace Infragistics.Win.UltraWinTree
         public new UltraTreeNode Parent { get { return base.Parent as UltraTreeNode; } }
         public new UltraTreeNode NextVisibleNode { get { return base.NextVisibleNode as UltraTreeNode; } }
         public new UltraTreeNode PrevVisibleNode { get { return base.PrevVisibleNode as UltraTreeNode; } }
-        public UltraTree Control { get { return TreeView as UltraTree; } }
 
         public UltraTreeNode RootNode
         {
@@ -137,32 +132,22 @@ namespace Infragistics.Win.UltraWinTree
         internal TreeNodesCollection(TreeNodeCollection inner, UltraTreeNode parent)
         {
             _inner = inner;
-            ParentNode = parent;
         }
 
-        public UltraTreeNode ParentNode { get; private set; }
         public int Count { get { return _inner.Count; } }
         public UltraTreeNode this[int index] { get { return (UltraTreeNode)_inner[index]; } }
-        public UltraTreeNode this[string key] { get { return _inner[key] as UltraTreeNode; } }
 
         public UltraTreeNode Add(UltraTreeNode node) { _inner.Add(node); node.ApplyOverride(); return node; }
-        public UltraTreeNode Add(string key) { return Add(new UltraTreeNode(key)); }
         public UltraTreeNode Add(string key, string text) { return Add(new UltraTreeNode(key, text)); }
-        public void AddRange(UltraTreeNode[] nodes) { foreach (UltraTreeNode n in nodes) Add(n); }
-        public void Insert(int index, UltraTreeNode node) { _inner.Insert(index, node); node.ApplyOverride(); }
         public void Remove(UltraTreeNode node) { _inner.Remove(node); }
-        public void RemoveAt(int index) { _inner.RemoveAt(index); }
         public void Clear() { _inner.Clear(); }
-        public bool Contains(UltraTreeNode node) { return _inner.Contains(node); }
-        public int IndexOf(UltraTreeNode node) { return _inner.IndexOf(node); }
-        public bool Exists(string key) { return _inner.ContainsKey(key); }
 
         public NodeEnumerator GetEnumerator() { return new NodeEnumerator(_inner.GetEnumerator()); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 
     /// <summary>The selected nodes (the tree selects one node at a time).</summary>
-    public class SelectedNodesCollection : IEnumerable
+    public class SelectedNodesCollection
     {
         private readonly List<UltraTreeNode> _nodes = new List<UltraTreeNode>();
         private readonly UltraTree _tree;
@@ -184,7 +169,6 @@ namespace Infragistics.Win.UltraWinTree
         public int Count { get { return Nodes.Count; } }
         public UltraTreeNode this[int index] { get { return Nodes[index]; } }
         public void Clear() { if (_tree != null) _tree.SelectedNode = null; else _nodes.Clear(); }
-        public IEnumerator GetEnumerator() { return Nodes.ToArray().GetEnumerator(); }
     }
 
     public class NodeEventArgs : EventArgs
@@ -201,8 +185,7 @@ namespace Infragistics.Win.UltraWinTree
 
     public class BeforeCheckEventArgs : CancelableNodeEventArgs
     {
-        public BeforeCheckEventArgs(UltraTreeNode node, CheckState newValue) : base(node) { NewValue = newValue; }
-        public CheckState NewValue { get; private set; }
+        public BeforeCheckEventArgs(UltraTreeNode node) : base(node) { }
     }
 
     public class SelectEventArgs : EventArgs
@@ -218,7 +201,6 @@ namespace Infragistics.Win.UltraWinTree
     }
 
     public delegate void AfterNodeChangedEventHandler(object sender, NodeEventArgs e);
-    public delegate void BeforeNodeChangedEventHandler(object sender, CancelableNodeEventArgs e);
     public delegate void BeforeCheckEventHandler(object sender, BeforeCheckEventArgs e);
     public delegate void AfterNodeSelectEventHandler(object sender, SelectEventArgs e);
     public delegate void BeforeNodeSelectEventHandler(object sender, BeforeSelectEventArgs e);
@@ -230,7 +212,6 @@ namespace Infragistics.Win.UltraWinTree
         private readonly SelectedNodesCollection _selectedNodes;
         private readonly UltraTreeColumnSettings _columnSettings = new UltraTreeColumnSettings();
         private Override _override = new Override();
-        private readonly Appearance _appearance = new Appearance();
 
         public UltraTree()
         {
@@ -242,7 +223,6 @@ namespace Infragistics.Win.UltraWinTree
         public new TreeNodesCollection Nodes { get { return _nodes; } }
         public SelectedNodesCollection SelectedNodes { get { return _selectedNodes; } }
         public UltraTreeColumnSettings ColumnSettings { get { return _columnSettings; } }
-        public Appearance Appearance { get { return _appearance; } set { } }
 
         public Override Override
         {
@@ -274,24 +254,17 @@ namespace Infragistics.Win.UltraWinTree
         public new event AfterNodeSelectEventHandler AfterSelect;
         public new event BeforeNodeSelectEventHandler BeforeSelect;
         public new event AfterNodeChangedEventHandler AfterExpand;
-        public new event BeforeNodeChangedEventHandler BeforeExpand;
-        public new event AfterNodeChangedEventHandler AfterCollapse;
         public new event AfterNodeChangedEventHandler AfterCheck;
         public new event BeforeCheckEventHandler BeforeCheck;
 
-        protected virtual void OnAfterSelect(SelectEventArgs e) { if (AfterSelect != null) AfterSelect(this, e); }
-        protected virtual void OnBeforeSelect(BeforeSelectEventArgs e) { if (BeforeSelect != null) BeforeSelect(this, e); }
         protected virtual void OnAfterExpand(NodeEventArgs e) { if (AfterExpand != null) AfterExpand(this, e); }
-        protected virtual void OnBeforeExpand(CancelableNodeEventArgs e) { if (BeforeExpand != null) BeforeExpand(this, e); }
-        protected virtual void OnAfterCollapse(NodeEventArgs e) { if (AfterCollapse != null) AfterCollapse(this, e); }
-        protected virtual void OnAfterCheck(NodeEventArgs e) { if (AfterCheck != null) AfterCheck(this, e); }
-        protected virtual void OnBeforeCheck(BeforeCheckEventArgs e) { if (BeforeCheck != null) BeforeCheck(this, e); }
+        protected virtual void OnBeforeExpand(CancelableNodeEventArgs e) { }
 
         protected override void OnAfterSelect(TreeViewEventArgs e)
         {
             base.OnAfterSelect(e);
             UltraTreeNode node = e.Node as UltraTreeNode;
-            OnAfterSelect(new SelectEventArgs(new SelectedNodesCollection(node == null ? new UltraTreeNode[0] : new[] { node })));
+            if (AfterSelect != null) AfterSelect(this, new SelectEventArgs(new SelectedNodesCollection(node == null ? new UltraTreeNode[0] : new[] { node })));
         }
 
         protected override void OnBeforeSelect(TreeViewCancelEventArgs e)
@@ -300,7 +273,7 @@ namespace Infragistics.Win.UltraWinTree
             UltraTreeNode node = e.Node as UltraTreeNode;
             BeforeSelectEventArgs args = new BeforeSelectEventArgs(new SelectedNodesCollection(node == null ? new UltraTreeNode[0] : new[] { node }));
             args.Cancel = e.Cancel;
-            OnBeforeSelect(args);
+            if (BeforeSelect != null) BeforeSelect(this, args);
             e.Cancel = args.Cancel;
         }
 
@@ -319,25 +292,19 @@ namespace Infragistics.Win.UltraWinTree
             OnAfterExpand(new NodeEventArgs(e.Node as UltraTreeNode));
         }
 
-        protected override void OnAfterCollapse(TreeViewEventArgs e)
-        {
-            base.OnAfterCollapse(e);
-            OnAfterCollapse(new NodeEventArgs(e.Node as UltraTreeNode));
-        }
-
         protected override void OnBeforeCheck(TreeViewCancelEventArgs e)
         {
             base.OnBeforeCheck(e);
-            BeforeCheckEventArgs args = new BeforeCheckEventArgs(e.Node as UltraTreeNode, e.Node.Checked ? CheckState.Unchecked : CheckState.Checked);
+            BeforeCheckEventArgs args = new BeforeCheckEventArgs(e.Node as UltraTreeNode);
             args.Cancel = e.Cancel;
-            OnBeforeCheck(args);
+            if (BeforeCheck != null) BeforeCheck(this, args);
             e.Cancel = args.Cancel;
         }
 
         protected override void OnAfterCheck(TreeViewEventArgs e)
         {
             base.OnAfterCheck(e);
-            OnAfterCheck(new NodeEventArgs(e.Node as UltraTreeNode));
+            if (AfterCheck != null) AfterCheck(this, new NodeEventArgs(e.Node as UltraTreeNode));
         }
 
         public void BeginInit() { }

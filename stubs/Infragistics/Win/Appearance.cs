@@ -22,9 +22,6 @@ namespace Infragistics.Win
     {
         public string BoldAsString { get; set; }
         public string UnderlineAsString { get; set; }
-        public string ItalicAsString { get; set; }
-        public string Name { get; set; }
-        public float SizeInPoints { get; set; }
 
         internal Font Apply(Font baseFont)
         {
@@ -32,11 +29,8 @@ namespace Infragistics.Win
             FontStyle style = baseFont.Style;
             style = Flag(style, FontStyle.Bold, BoldAsString);
             style = Flag(style, FontStyle.Underline, UnderlineAsString);
-            style = Flag(style, FontStyle.Italic, ItalicAsString);
-            float size = SizeInPoints > 0 ? SizeInPoints : baseFont.SizeInPoints;
-            string name = string.IsNullOrEmpty(Name) ? baseFont.FontFamily.Name : Name;
-            if (style == baseFont.Style && size == baseFont.SizeInPoints && name == baseFont.FontFamily.Name) return baseFont;
-            return new Font(name, size, style);
+            if (style == baseFont.Style) return baseFont;
+            return new Font(baseFont, style);
         }
 
         private static FontStyle Flag(FontStyle style, FontStyle flag, string value)
@@ -52,10 +46,6 @@ namespace Infragistics.Win
     {
         private readonly FontData _fontData = new FontData();
 
-        public Appearance() { }
-        public Appearance(string key) { Key = key; }
-
-        public string Key { get; set; }
         public Color ForeColor { get; set; }
         public Color BackColor { get; set; }
         public Color BackColor2 { get; set; }
@@ -81,19 +71,6 @@ namespace Infragistics.Win
             if (!BackColor.IsEmpty && BackColor != Color.Transparent) control.BackColor = BackColor;
             Font f = _fontData.Apply(control.Font);
             if (f != null && f != control.Font) control.Font = f;
-        }
-    }
-
-    /// <summary>A set of appearances, reached by index or key.</summary>
-    public class AppearancesCollection : System.Collections.ObjectModel.Collection<Appearance>
-    {
-        public Appearance this[string key]
-        {
-            get
-            {
-                foreach (Appearance a in this) if (a.Key == key) return a;
-                return null;
-            }
         }
     }
 }

@@ -12,7 +12,6 @@ namespace Infragistics.Win
     /// <summary>Drawing parameters handed to a draw filter.</summary>
     public struct UIElementDrawParams
     {
-        public Graphics Graphics { get; set; }
     }
 
     /// <summary>Lets a caller take over drawing phases of a control.</summary>

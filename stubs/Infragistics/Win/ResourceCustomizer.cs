@@ -10,12 +10,10 @@ namespace Infragistics.Shared
 
         public void SetCustomizedString(string name, string value) { _strings[name] = value; }
 
-        public string GetCustomizedString(string name)
+        internal string GetCustomizedString(string name)
         {
             string value;
             return _strings.TryGetValue(name, out value) ? value : null;
         }
-
-        public void ResetCustomizedString(string name) { _strings.Remove(name); }
     }
 }

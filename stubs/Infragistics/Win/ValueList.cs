@@ -10,7 +10,6 @@ namespace Infragistics.Win
     public class ValueListItem
     {
         public ValueListItem() { }
-        public ValueListItem(object dataValue) : this(dataValue, dataValue == null ? string.Empty : dataValue.ToString()) { }
         public ValueListItem(object dataValue, string displayText)
         {
             DataValue = dataValue;
@@ -19,8 +18,6 @@ namespace Infragistics.Win
 
         public object DataValue { get; set; }
         public string DisplayText { get; set; }
-        public object Tag { get; set; }
-        public Appearance Appearance { get; set; }
 
         public override string ToString()
         {
@@ -30,81 +27,61 @@ namespace Infragistics.Win
     }
 
     /// <summary>The items of a value list; tells its owner when it changes.</summary>
-    public class ValueListItemsCollection : IEnumerable<ValueListItem>, IList
+    public class ValueListItemsCollection : IEnumerable<ValueListItem>
     {
         private readonly List<ValueListItem> _items = new List<ValueListItem>();
+        private ValueListSortStyle _sortStyle;
         internal event EventHandler Changed;
 
         public int Count { get { return _items.Count; } }
         public ValueListItem this[int index] { get { return _items[index]; } }
 
-        public ValueListItem Add(object dataValue) { return Add(new ValueListItem(dataValue)); }
+        public ValueListItem Add(object dataValue) { return Add(new ValueListItem(dataValue, dataValue == null ? string.Empty : dataValue.ToString())); }
         public ValueListItem Add(object dataValue, string displayText) { return Add(new ValueListItem(dataValue, displayText)); }
         public ValueListItem Add(ValueListItem item) { _items.Add(item); OnChanged(); return item; }
         public void AddRange(ValueListItem[] items) { _items.AddRange(items); OnChanged(); }
-        public void Insert(int index, ValueListItem item) { _items.Insert(index, item); OnChanged(); }
-        public void Remove(ValueListItem item) { _items.Remove(item); OnChanged(); }
-        public void RemoveAt(int index) { _items.RemoveAt(index); OnChanged(); }
-        public void Clear() { _items.Clear(); OnChanged(); }
-        public int IndexOf(ValueListItem item) { return _items.IndexOf(item); }
-        public bool Contains(ValueListItem item) { return _items.Contains(item); }
-
-        internal void Sort(ValueListSortStyle style)
+        public ValueListItem Insert(int index, object dataValue, string displayText)
         {
-            if (style == ValueListSortStyle.None) return;
-            _items.Sort((a, b) => string.Compare(a.ToString(), b.ToString(), StringComparison.CurrentCultureIgnoreCase)
-                                  * (style == ValueListSortStyle.Descending ? -1 : 1));
+            ValueListItem item = new ValueListItem(dataValue, displayText);
+            _items.Insert(index, item);
             OnChanged();
+            return item;
+        }
+        public void Remove(ValueListItem item) { _items.Remove(item); OnChanged(); }
+        public void Clear() { _items.Clear(); OnChanged(); }
+
+        /// <summary>Keeps the items in text order from now on (None leaves the order as added).</summary>
+        internal ValueListSortStyle SortStyle
+        {
+            get { return _sortStyle; }
+            set { _sortStyle = value; OnChanged(); }
         }
 
-        private void OnChanged() { if (Changed != null) Changed(this, EventArgs.Empty); }
+        private void OnChanged()
+        {
+            if (_sortStyle != ValueListSortStyle.None)
+                _items.Sort((a, b) => string.Compare(a.ToString(), b.ToString(), StringComparison.CurrentCultureIgnoreCase)
+                                      * (_sortStyle == ValueListSortStyle.Descending ? -1 : 1));
+            if (Changed != null) Changed(this, EventArgs.Empty);
+        }
 
         // Walks a copy, so a caller may remove items while it walks them.
         public IEnumerator<ValueListItem> GetEnumerator() { return ((IEnumerable<ValueListItem>)_items.ToArray()).GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
-
-        object IList.this[int index] { get { return _items[index]; } set { _items[index] = (ValueListItem)value; OnChanged(); } }
-        int IList.Add(object value) { Add((ValueListItem)value); return _items.Count - 1; }
-        bool IList.Contains(object value) { return _items.Contains(value as ValueListItem); }
-        int IList.IndexOf(object value) { return _items.IndexOf(value as ValueListItem); }
-        void IList.Insert(int index, object value) { Insert(index, (ValueListItem)value); }
-        void IList.Remove(object value) { Remove(value as ValueListItem); }
-        bool IList.IsFixedSize { get { return false; } }
-        bool IList.IsReadOnly { get { return false; } }
-        void ICollection.CopyTo(Array array, int index) { ((ICollection)_items).CopyTo(array, index); }
-        bool ICollection.IsSynchronized { get { return false; } }
-        object ICollection.SyncRoot { get { return this; } }
     }
 
-    /// <summary>A list of choices a grid column or editor offers.</summary>
+    /// <summary>A list of choices a grid column or cell offers.</summary>
     public class ValueList
     {
         private readonly ValueListItemsCollection _items = new ValueListItemsCollection();
-        private ValueListSortStyle _sortStyle;
 
-        public ValueList() { }
-        public ValueList(int key) { Key = key.ToString(); }
-
-        public string Key { get; set; }
         public ValueListItemsCollection ValueListItems { get { return _items; } }
 
-        public ValueListSortStyle SortStyle
-        {
-            get { return _sortStyle; }
-            set { _sortStyle = value; _items.Sort(value); }
-        }
-
         /// <summary>The text shown for a data value, or null when no item holds it.</summary>
-        public string GetText(object dataValue)
-        {
-            ValueListItem item = FindByDataValue(dataValue);
-            return item == null ? null : item.DisplayText;
-        }
-
-        public ValueListItem FindByDataValue(object dataValue)
+        internal string GetText(object dataValue)
         {
             foreach (ValueListItem item in _items)
-                if (Equals(item.DataValue, dataValue)) return item;
+                if (Equals(item.DataValue, dataValue)) return item.DisplayText;
             return null;
         }
     }
