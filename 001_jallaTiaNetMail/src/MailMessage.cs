@@ -940,7 +940,7 @@ namespace jallaTia.Net.Mail
 					m_charset = charset;
 				// Use default Windows setting
 				else
-					charset = Encoding.Default.BodyName;
+					charset = System.Text.Encoding.Default.BodyName;
 			}
 
 			m_organization = WordCodec.DecodeLine("" + m_headers.ValueOf("Organization"), ref charset);

@@ -1354,7 +1354,7 @@ namespace jallaTia.Net.Mail
 		// This function is a highly recursive from the built-in Load mechanism...
 		// Only the specified content-types are displayable ... other types are attachments...
 		// inlines & attchments should be exclusive (you unster attachments if you unenster inlines)
-		internal void AnalyseStructure(ArrayList displayableParts, ArrayList attachments, ArrayList inlines, string[] contentTypePreference)
+		internal void AnalyseStructure(ArrayList displayableParts, ArrayList attachments, ArrayList inlines, params string[] contentTypePreference)
 		{
 			// Flags are reset on every pass so that a second analysis does not keep stale
 			// classifications.

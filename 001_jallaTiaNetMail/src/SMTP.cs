@@ -7,7 +7,7 @@ using System.Data;
 using System.Runtime.Remoting.Messaging;
 using System.ComponentModel;
 
-using jallaTia.Net.Mail.Utility;
+using jallaTia.Net.Mail.Utils;
 using jallaTia.Net.Mail.IO;
 using jallaTia.Net.Mail.Codecs;
 
