@@ -1137,10 +1137,9 @@ namespace jallaTia.Net.Mail
 								alternating.m_ownerPart = relation;
 								alternating.m_mimeBoundary = NextPart + "0002_" + boundaryID;
 								m_subParts.Add(relation);
-								// In demo mode the loop runs a fixed 2 times, not
-								// m_inlineAttachments.Count. The same bound is used in every
-								// attachment loop in this method.
-								for(int i = 0; i < (m_demoMode ? 2 : m_inlineAttachments.Count); i++) 
+								// In demo mode at most 2 of m_inlineAttachments are added. The
+								// same bound is used in every attachment loop in this method.
+								for(int i = 0; i < (m_demoMode ? Math.Min(2, m_inlineAttachments.Count) : m_inlineAttachments.Count); i++) 
 								{
 									relation.m_subParts.Add(m_inlineAttachments[i].InnerPart);
 									// Each reused part is re-parented to this message and its new
@@ -1166,7 +1165,7 @@ namespace jallaTia.Net.Mail
 							relationPart.m_mimeBoundary = NextPart + "0001_" + boundaryID;
 							m_subParts.Add(relationPart);
 							relationPart.m_subParts.Add(m_htmlMessage);
-							for(int i = 0; i < (m_demoMode ? 2 : m_inlineAttachments.Count); i++) 
+							for(int i = 0; i < (m_demoMode ? Math.Min(2, m_inlineAttachments.Count) : m_inlineAttachments.Count); i++) 
 							{
 								relationPart.m_subParts.Add(m_inlineAttachments[i].InnerPart);
 								m_inlineAttachments[i].InnerPart.m_ownerMessage = this;
@@ -1188,7 +1187,7 @@ namespace jallaTia.Net.Mail
 							// $ Plain text
 							m_subParts.Add(m_plainMessage);
 						}
-						for(int i = 0; i < (m_demoMode ? 2 : m_inlineAttachments.Count); i++) 
+						for(int i = 0; i < (m_demoMode ? Math.Min(2, m_inlineAttachments.Count) : m_inlineAttachments.Count); i++) 
 						{
 							// $ Inlines
 							m_subParts.Add(m_inlineAttachments[i].InnerPart);
@@ -1209,7 +1208,7 @@ namespace jallaTia.Net.Mail
 					Body = "This is a multi-part message in MIME format.\r\n";
 
 					// Adding attachments
-					for(int i = 0; i < (m_demoMode ? 2 : m_attachments.Count); i++) 
+					for(int i = 0; i < (m_demoMode ? Math.Min(2, m_attachments.Count) : m_attachments.Count); i++) 
 					{
 						m_subParts.Add(m_attachments[i].InnerPart);
 						m_attachments[i].InnerPart.m_ownerMessage = this;
@@ -1246,7 +1245,7 @@ namespace jallaTia.Net.Mail
 							alternating.SubParts.Add(m_htmlMessage);
 							m_subParts.Add(alternating);
 
-							for(int i = 0; i < (m_demoMode ? 2 : m_inlineAttachments.Count); i++) 
+							for(int i = 0; i < (m_demoMode ? Math.Min(2, m_inlineAttachments.Count) : m_inlineAttachments.Count); i++) 
 							{
 								m_subParts.Add(m_inlineAttachments[i].InnerPart);
 								m_inlineAttachments[i].InnerPart.m_ownerMessage = this;
@@ -1278,7 +1277,7 @@ namespace jallaTia.Net.Mail
 						Body = "This is a multi-part message in MIME format.\r\n";
 
 						m_subParts.Add(m_htmlMessage);
-						for(int i = 0; i < (m_demoMode ? 2 : m_inlineAttachments.Count); i++) 
+						for(int i = 0; i < (m_demoMode ? Math.Min(2, m_inlineAttachments.Count) : m_inlineAttachments.Count); i++) 
 						{
 							m_subParts.Add(m_inlineAttachments[i].InnerPart);
 							m_inlineAttachments[i].InnerPart.m_ownerMessage = this;
@@ -1308,7 +1307,7 @@ namespace jallaTia.Net.Mail
 						m_mimeBoundary = NextPart + "0000_" + boundaryID;
 						Body = "This is a multi-part message in MIME format.\r\n";
 
-						for(int i = 0; i < (m_demoMode ? 2 : m_inlineAttachments.Count); i++) 
+						for(int i = 0; i < (m_demoMode ? Math.Min(2, m_inlineAttachments.Count) : m_inlineAttachments.Count); i++) 
 						{
 							m_subParts.Add(m_inlineAttachments[i].InnerPart);
 							m_inlineAttachments[i].InnerPart.m_ownerMessage = this;
@@ -1350,7 +1349,7 @@ namespace jallaTia.Net.Mail
 					m_mimeBoundary = NextPart + "0000_" + boundaryID;
 					Body = "This is a multi-part message in MIME format.\r\n";
 
-					for(int i = 0; i < (m_demoMode ? 2 : m_inlineAttachments.Count); i++) 
+					for(int i = 0; i < (m_demoMode ? Math.Min(2, m_inlineAttachments.Count) : m_inlineAttachments.Count); i++) 
 					{
 						m_subParts.Add(m_inlineAttachments[i].InnerPart);
 						m_inlineAttachments[i].InnerPart.m_ownerMessage = this;

@@ -1709,10 +1709,10 @@ namespace jallaTia.Net.Mail
 			m_headers.SaveToStream(m_mimeStream, true, true);
 			// The body is written in its own charset, but boundaries and sub-parts are written
 			// through a writer in the reader encoding.
-			StreamWriter mimeWriter = new StreamWriter(m_mimeStream, BodyEncoding);
+			StreamWriter mimeWriter = new StreamWriter(m_mimeStream, BodyEncoding) { NewLine = "\r\n" };
 			WriteBodyTo(mimeWriter);
 
-			StreamWriter rawTxWtr = new StreamWriter(m_mimeStream, m_readerEncoding );
+			StreamWriter rawTxWtr = new StreamWriter(m_mimeStream, m_readerEncoding ) { NewLine = "\r\n" };
 			for (int i = 0; i<m_subParts.Count; i++) 
 			{
 				// Each sub-part is introduced as CRLF "--boundary". The CRLF before the delimiter

@@ -139,7 +139,7 @@ namespace jallaTia.Net.Mail
 			
 			// Capacity of 1.5 times the input leaves room for the inserted line breaks and fold
 			// characters.
-			StringWriter retVal = new StringWriter(new System.Text.StringBuilder((int)(line.Length * 1.5)));
+			StringWriter retVal = new StringWriter(new System.Text.StringBuilder((int)(line.Length * 1.5))) { NewLine = "\r\n" };
 			StringReader stReader = new StringReader(line);
 			while(stReader.Peek() > -1)
 			{				
@@ -978,7 +978,7 @@ namespace jallaTia.Net.Mail
 		{	
 			// The writer is not disposed, so the caller's stream stays open; AutoFlush pushes each
 			// line through without an explicit flush.
-			StreamWriter sw = new StreamWriter(stream);
+			StreamWriter sw = new StreamWriter(stream) { NewLine = "\r\n" };
 			sw.AutoFlush = true;
 			// save message headers
 			for(int hl=0;hl<this.Count;hl++)

@@ -66,12 +66,14 @@ namespace jallaTia.Net.Mail.Codecs
 		/// <summary>
 		/// Writes line as encoded words in charset (empty: the system default) with the "B"
 		/// (Base64) or "Q" (QuotedPrintable) encoding; any other encoding leaves it as it is.
-		/// With splitLongLines the text is cut into words of at most 75 characters, separated by
-		/// a space where the header may be folded; otherwise it is one word.
+		/// With onlyIfNeeded, a line of printable US-ASCII stays as it is. Long text is cut into
+		/// words of at most 75 characters, separated by a space where the header may be folded.
 		/// </summary>
-		public static string EncodeLine(string line, MimeEncoding encoding, string charset, bool splitLongLines)
+		public static string EncodeLine(string line, MimeEncoding encoding, string charset, bool onlyIfNeeded)
 		{
 			if (("" + line).Length == 0 || (encoding != MimeEncoding.Base64 && encoding != MimeEncoding.QuotedPrintable))
+				return line;
+			if (onlyIfNeeded && !Regex.IsMatch(line, "[^\\x20-\\x7E]"))
 				return line;
 
 			Encoding textEncoding = MailUtils.GetEncoding(charset);
@@ -87,7 +89,7 @@ namespace jallaTia.Net.Mail.Codecs
 				int length = char.IsHighSurrogate(line[i]) && i + 1 < line.Length ? 2 : 1;
 				string next = chunk + line.Substring(i, length);
 				string nextWord = Word(next, encoding, charset, textEncoding);
-				if (splitLongLines && word != null && nextWord.Length > 75)
+				if (word != null && nextWord.Length > 75)
 				{
 					sb.Append(sb.Length > 0 ? " " : "").Append(word);
 					next = line.Substring(i, length);
