@@ -852,7 +852,7 @@ namespace jallaTia.Net.Mail
 			m_bodyStream = new MessageStream(1024);
 			m_mimeStream = new MessageStream(2048);
 			m_headers = new MessageHeaders();
-			m_readerEncoding = System.Text.Encoding.Default;
+			m_readerEncoding = MailUtils.GetEncoding(System.Text.Encoding.Default.BodyName);
 			m_subParts = new MailPartCollection(this);	
 		}
 

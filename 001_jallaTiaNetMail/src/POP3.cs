@@ -2198,7 +2198,7 @@ namespace jallaTia.Net.Mail
 			{
 				// Rewinds the mime stream so that a repeated download writes from the start.
 				message.m_mimeStream.Seek(0, SeekOrigin.Begin);
-				StreamWriter streamWriter = new StreamWriter(message.m_mimeStream, Encoding.Default) { NewLine = "\r\n" };
+				StreamWriter streamWriter = new StreamWriter(message.m_mimeStream, message.m_readerEncoding) { NewLine = "\r\n" };
 				// The size is replaced by the character count actually written.
 				message.m_messageSize = this.DownloadMessageContentTo(streamWriter, message.m_messageSize);
 				

@@ -78,10 +78,6 @@ namespace jallaTia.Net.Mail.IO
 				}
 				line.Append((char)c);
 			}
-			// A part stream written from its start by a writer with a byte-order mark carries
-			// that mark, which is no text of the message.
-			if (line.Length > 0 && line[0] == '\uFEFF')
-				line.Remove(0, 1);
 			return line.ToString();
 		}
 
