@@ -1779,7 +1779,7 @@ namespace jallaTia.Net.Mail
 							if (demoInsAtIndx >= 0) 
 								nextLine = nextLine.Insert(
 									demoInsAtIndx, 
-									QPCodec.Encode("<br><hr><br><font face=Verdana size=2>Powered by <b><a href=http://www.mailcomponent.example>devMail.Net</a></b> (Free Version) - The Most Powerful .Net Email Component.<br>devMail.Net is not the sender of this email nor responsible for the content.</font>", encoding)
+									"<br><hr><br><font face=Verdana size=2>Powered by <b><a href=http://www.mailcomponent.example>devMail.Net</a></b> (Free Version) - The Most Powerful .Net Email Component.<br>devMail.Net is not the sender of this email nor responsible for the content.</font>"
 								);
 						}
 

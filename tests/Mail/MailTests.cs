@@ -28,6 +28,7 @@ namespace ALBEZO.Tests.Mail
             message.To.Add("Bob", "bob@example.com");
             message.Subject = subject;
             message.PlainMessage.Body = "Hours attached.\r\n.\r\nAnn";
+            message.HTMLMessage.Body = "<html><body>Hours attached.</body></html>";
             message.AttachFile(new MemoryStream(Encoding.ASCII.GetBytes("Task;Hours\r\n.Design;2\r\n")), "hours.csv");
             return message;
         }
@@ -82,6 +83,8 @@ namespace ALBEZO.Tests.Mail
             Assert.Equal("First", first.Subject);
             Assert.Equal("ann@example.com", first.From.EMail);
             Assert.StartsWith("Hours attached.\r\n.\r\nAnn", first.PlainMessage.Body);
+            // Unlicensed, the HTML text gets the footer before its end tag.
+            Assert.StartsWith("<html><body>Hours attached.<br><hr><br><font face=Verdana size=2>Powered by", first.HTMLMessage.Body);
             Assert.Equal(1, first.Attachments.Count);
             Attachment attachment = first.Attachments[0];
             Assert.Equal("hours.csv", attachment.ProposedFilename);
