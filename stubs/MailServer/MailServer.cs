@@ -17,9 +17,9 @@ namespace MailServer
 		private readonly string m_password;
 		private readonly TcpListener m_smtp;
 		private readonly TcpListener m_pop3;
-		private readonly List<string> m_messages = new List<string>();
+		private readonly List<KeyValuePair<int, string>> m_messages = new List<KeyValuePair<int, string>>();
 		private volatile bool m_running;
-		private static int s_uid;
+		private int m_lastUid;
 
 		/// <summary>Port 0 takes a free port; SmtpPort and Pop3Port tell which.</summary>
 		public MailServer(IPAddress address, int smtpPort, int pop3Port, string user, string password)
@@ -36,7 +36,7 @@ namespace MailServer
 		/// <summary>The stored messages, as received after DATA (dots unstuffed, CRLF line ends).</summary>
 		public string[] Messages
 		{
-			get { lock (m_messages) return m_messages.ToArray(); }
+			get { lock (m_messages) return m_messages.ConvertAll(m => m.Value).ToArray(); }
 		}
 
 		public void Start()
@@ -152,7 +152,7 @@ namespace MailServer
 					while ((line = r.ReadLine()) != null && line != ".")
 						message.Append(line.StartsWith(".") ? line.Substring(1) : line).Append("\r\n");
 					lock (m_messages)
-						m_messages.Add(message.ToString());
+						m_messages.Add(new KeyValuePair<int, string>(++m_lastUid, message.ToString()));
 					from = null;
 					w.WriteLine("250 2.0.0 Queued");
 				}
@@ -177,8 +177,7 @@ namespace MailServer
 		{
 			string user = null;
 			bool authenticated = false;
-			List<string> box = null;
-			List<int> uids = null;
+			List<KeyValuePair<int, string>> box = null;
 			bool[] deleted = null;
 			w.WriteLine("+OK MailServer POP3 ready");
 			string line;
@@ -212,10 +211,7 @@ namespace MailServer
 						{
 							authenticated = true;
 							lock (m_messages)
-								box = new List<string>(m_messages);
-							uids = new List<int>();
-							foreach (string m in box)
-								uids.Add(Interlocked.Increment(ref s_uid));
+								box = new List<KeyValuePair<int, string>>(m_messages);
 							deleted = new bool[box.Count];
 							w.WriteLine("+OK Logged in");
 						}
@@ -229,7 +225,7 @@ namespace MailServer
 				{
 					int count = 0, size = 0;
 					for (int i = 0; i < box.Count; i++)
-						if (!deleted[i]) { count++; size += box[i].Length; }
+						if (!deleted[i]) { count++; size += box[i].Value.Length; }
 					w.WriteLine("+OK {0} {1}", count, size);
 				}
 				else if ((cmd == "LIST" || cmd == "UIDL") && args.Length == 1)
@@ -237,11 +233,11 @@ namespace MailServer
 					w.WriteLine("+OK");
 					for (int i = 0; i < box.Count; i++)
 						if (!deleted[i])
-							w.WriteLine("{0} {1}", i + 1, cmd == "LIST" ? box[i].Length : uids[i]);
+							w.WriteLine("{0} {1}", i + 1, cmd == "LIST" ? box[i].Value.Length : box[i].Key);
 					w.WriteLine(".");
 				}
 				else if ((cmd == "LIST" || cmd == "UIDL") && valid)
-					w.WriteLine("+OK {0} {1}", n, cmd == "LIST" ? box[n - 1].Length : uids[n - 1]);
+					w.WriteLine("+OK {0} {1}", n, cmd == "LIST" ? box[n - 1].Value.Length : box[n - 1].Key);
 				else if ((cmd == "RETR" || cmd == "TOP") && valid)
 				{
 					int bodyLines = int.MaxValue;
@@ -250,9 +246,9 @@ namespace MailServer
 						w.WriteLine("-ERR Usage: TOP msg n");
 						continue;
 					}
-					w.WriteLine("+OK {0} octets", box[n - 1].Length);
+					w.WriteLine("+OK {0} octets", box[n - 1].Value.Length);
 					bool inBody = false;
-					StringReader text = new StringReader(box[n - 1]);
+					StringReader text = new StringReader(box[n - 1].Value);
 					string l;
 					while ((l = text.ReadLine()) != null && (!inBody || bodyLines-- > 0))
 					{
