@@ -852,7 +852,7 @@ namespace jallaTia.Net.Mail
 			m_bodyStream = new MessageStream(1024);
 			m_mimeStream = new MessageStream(2048);
 			m_headers = new MessageHeaders();
-			m_readerEncoding = System.Text.Encoding.Default;
+			m_readerEncoding = MailUtils.GetEncoding(System.Text.Encoding.Default.BodyName);
 			m_subParts = new MailPartCollection(this);	
 		}
 
@@ -1354,7 +1354,7 @@ namespace jallaTia.Net.Mail
 		// This function is a highly recursive from the built-in Load mechanism...
 		// Only the specified content-types are displayable ... other types are attachments...
 		// inlines & attchments should be exclusive (you unster attachments if you unenster inlines)
-		internal void AnalyseStructure(ArrayList displayableParts, ArrayList attachments, ArrayList inlines, string[] contentTypePreference)
+		internal void AnalyseStructure(ArrayList displayableParts, ArrayList attachments, ArrayList inlines, params string[] contentTypePreference)
 		{
 			// Flags are reset on every pass so that a second analysis does not keep stale
 			// classifications.
@@ -1709,10 +1709,10 @@ namespace jallaTia.Net.Mail
 			m_headers.SaveToStream(m_mimeStream, true, true);
 			// The body is written in its own charset, but boundaries and sub-parts are written
 			// through a writer in the reader encoding.
-			StreamWriter mimeWriter = new StreamWriter(m_mimeStream, BodyEncoding);
+			StreamWriter mimeWriter = new StreamWriter(m_mimeStream, BodyEncoding) { NewLine = "\r\n" };
 			WriteBodyTo(mimeWriter);
 
-			StreamWriter rawTxWtr = new StreamWriter(m_mimeStream, m_readerEncoding );
+			StreamWriter rawTxWtr = new StreamWriter(m_mimeStream, m_readerEncoding ) { NewLine = "\r\n" };
 			for (int i = 0; i<m_subParts.Count; i++) 
 			{
 				// Each sub-part is introduced as CRLF "--boundary". The CRLF before the delimiter
@@ -1779,7 +1779,7 @@ namespace jallaTia.Net.Mail
 							if (demoInsAtIndx >= 0) 
 								nextLine = nextLine.Insert(
 									demoInsAtIndx, 
-									QPCodec.Encode("<br><hr><br><font face=Verdana size=2>Powered by <b><a href=http://www.mailcomponent.example>devMail.Net</a></b> (Free Version) - The Most Powerful .Net Email Component.<br>devMail.Net is not the sender of this email nor responsible for the content.</font>", encoding)
+									"<br><hr><br><font face=Verdana size=2>Powered by <b><a href=http://www.mailcomponent.example>devMail.Net</a></b> (Free Version) - The Most Powerful .Net Email Component.<br>devMail.Net is not the sender of this email nor responsible for the content.</font>"
 								);
 						}
 
