@@ -318,7 +318,7 @@ namespace SourceGrid3
         {
             if (EditingDataRow != null && _editingRow == gridRow)
                 return;
-            EndEditingRow(false);
+            EndRow(false);
             DataRowView row = Rows.IndexToDataSourceRow(gridRow);
             if (row == null)
             {
@@ -335,6 +335,11 @@ namespace SourceGrid3
         public void EndEditingRow(bool cancel)
         {
             EndEdit(cancel);
+            EndRow(cancel);
+        }
+
+        private void EndRow(bool cancel)
+        {
             DataRowView row = EditingDataRow;
             EditingDataRow = null;
             _editingRow = -1;
