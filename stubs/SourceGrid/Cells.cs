@@ -191,6 +191,7 @@ namespace SourceGrid3.Cells.Models
             grid.Controller.OnValueChanging(cellContext, e);
             grid.BeginEditRow(cellContext.Position.Row);
             grid.EditingDataRow[_column.ColumnName] = e.Value ?? DBNull.Value;
+            grid.OnEditingRowChanged();
             grid.Controller.OnValueChanged(cellContext, EventArgs.Empty);
         }
     }

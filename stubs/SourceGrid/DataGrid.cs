@@ -230,6 +230,7 @@ namespace SourceGrid3
         private readonly DataGridColumns _columns;
         private readonly DataGridRows _rows;
         private int _editingRow = -1;
+        private bool _editingRowChanged;
 
         public DataGrid()
         {
@@ -313,6 +314,13 @@ namespace SourceGrid3
             return column >= 0 && column < _columns.Count ? _columns[column].HeaderCell : null;
         }
 
+        /// <summary>Editing a cell begins the edit of its row, so a new row is in the DataView meanwhile.</summary>
+        protected override void OnCellEditStarting(CellContext context)
+        {
+            if (context.Position.Row >= FixedRows && (Rows.IndexToDataSourceRow(context.Position.Row) != null || (_dataSource != null && _dataSource.AllowNew)))
+                BeginEditRow(context.Position.Row);
+        }
+
         /// <summary>Begins editing the DataView row of a grid row (a new row for the last one).</summary>
         internal void BeginEditRow(int gridRow)
         {
@@ -329,6 +337,14 @@ namespace SourceGrid3
             row.BeginEdit();
             EditingDataRow = row;
             _editingRow = gridRow;
+            _editingRowChanged = false;
+            RefreshRowCount();
+        }
+
+        /// <summary>Set when a cell of the row being edited gets a value.</summary>
+        internal void OnEditingRowChanged()
+        {
+            _editingRowChanged = true;
         }
 
         /// <summary>Ends (or cancels) the edit of the row being edited.</summary>
@@ -345,7 +361,8 @@ namespace SourceGrid3
             _editingRow = -1;
             if (row == null)
                 return;
-            if (cancel)
+            // A new row that got no value through the grid is dropped, not added empty.
+            if (cancel || (row.IsNew && !_editingRowChanged))
                 row.CancelEdit();
             else
                 row.EndEdit();

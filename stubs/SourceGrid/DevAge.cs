@@ -389,6 +389,11 @@ namespace DevAge.Windows.Forms
             }
         }
 
+        internal bool IsDroppedDown
+        {
+            get { return _dropDown.Visible; }
+        }
+
         public void ShowDropDown()
         {
             if (DropDownOpen != null)

@@ -131,7 +131,10 @@ namespace SourceGrid3.Cells.Editors
             GridVirtual grid = context.Grid;
             Control control = Control;
             if (control.Parent != grid.Surface)
+            {
                 grid.Surface.Controls.Add(control);
+                control.Leave += delegate { grid.OnEditorLeave(this, control); };
+            }
             control.Bounds = grid.GetCellRectangle(context.Position);
             control.Font = grid.Font;
             SetEditValue(context.Value);

@@ -427,8 +427,11 @@ namespace SourceGrid3
         {
             if (context.Cell == null || context.Cell.Editor == null || !context.Cell.Editor.EnableEdit || context.Cell.Model.ValueModel == null)
                 return false;
+            if (_editing == context.Cell.Editor && _editing.EditCellContext.Position.Equals(context.Position))
+                return true;
             if (!EndEdit(false))
                 return false;
+            OnCellEditStarting(context);
             EditorBase editor = context.Cell.Editor;
             if (!(editor is EditorControlBase))
             {
@@ -446,6 +449,24 @@ namespace SourceGrid3
             editor.BeginEdit(context);
             ControllersOf(context).OnEditStarted(context, EventArgs.Empty);
             return true;
+        }
+
+        /// <summary>Called before a cell of a row is edited (the DataGrid begins editing the row).</summary>
+        protected virtual void OnCellEditStarting(CellContext context) { }
+
+        /// <summary>The editor control lost the focus to this window: the edit ends, or is undone when refused.</summary>
+        internal void OnEditorLeave(EditorBase editor, Control control)
+        {
+            BeginInvokeIfCreated(delegate
+            {
+                if (_editing != editor || control.ContainsFocus || control.FindForm() != Form.ActiveForm)
+                    return;
+                DevAge.Windows.Forms.ComboBoxTyped combo = control as DevAge.Windows.Forms.ComboBoxTyped;
+                if (combo != null && combo.IsDroppedDown)
+                    return;
+                if (!EndEdit(false))
+                    EndEdit(true);
+            });
         }
 
         /// <summary>Ends the edit in progress; false when the value is refused.</summary>
