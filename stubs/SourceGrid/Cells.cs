@@ -209,7 +209,6 @@ namespace SourceGrid3.Cells.Views
         Font Font { get; set; }
         ContentAlignment TextAlignment { get; set; }
         ContentAlignment ImageAlignment { get; set; }
-        bool WordWrap { get; set; }
         Font GetDrawingFont(GridVirtual grid);
         void DrawCell(CellContext cellContext, PaintEventArgs e, Rectangle rectangle);
     }
@@ -217,14 +216,11 @@ namespace SourceGrid3.Cells.Views
     /// <summary>Draws a cell: background, then the display text (and image) of its value.</summary>
     public class Cell : IView
     {
-        public static readonly Cell Default = new Cell();
-
         public Color BackColor { get; set; } = Color.Empty;
         public Color ForeColor { get; set; } = SystemColors.WindowText;
         public Font Font { get; set; }
         public ContentAlignment TextAlignment { get; set; } = ContentAlignment.MiddleLeft;
         public ContentAlignment ImageAlignment { get; set; } = ContentAlignment.MiddleLeft;
-        public bool WordWrap { get; set; }
 
         public virtual object Clone()
         {
@@ -256,7 +252,7 @@ namespace SourceGrid3.Cells.Views
             string text = cellContext.DisplayText;
             if (string.IsNullOrEmpty(text))
                 return;
-            TextFormatFlags flags = TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix | (WordWrap ? TextFormatFlags.WordBreak : TextFormatFlags.SingleLine);
+            TextFormatFlags flags = TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix | TextFormatFlags.SingleLine;
             flags |= ToTextFlags(TextAlignment);
             TextRenderer.DrawText(e.Graphics, text, GetDrawingFont(cellContext.Grid), area, ForeColor, flags);
         }
@@ -312,34 +308,26 @@ namespace SourceGrid3.Cells.Controllers
     public interface IController
     {
         void OnClick(CellContext sender, EventArgs e);
-        void OnDoubleClick(CellContext sender, EventArgs e);
         void OnKeyDown(CellContext sender, KeyEventArgs e);
-        void OnKeyPress(CellContext sender, KeyPressEventArgs e);
         void OnMouseDown(CellContext sender, MouseEventArgs e);
         void OnMouseUp(CellContext sender, MouseEventArgs e);
         void OnEditStarted(CellContext sender, EventArgs e);
         void OnEditEnded(CellContext sender, EventArgs e);
         void OnValueChanging(CellContext sender, ValueEventArgs e);
         void OnValueChanged(CellContext sender, EventArgs e);
-        void OnFocusEntered(CellContext sender, EventArgs e);
-        void OnFocusLeft(CellContext sender, EventArgs e);
     }
 
     /// <summary>Does nothing by itself; callers override the events they handle.</summary>
     public class ControllerBase : IController
     {
         public virtual void OnClick(CellContext sender, EventArgs e) { }
-        public virtual void OnDoubleClick(CellContext sender, EventArgs e) { }
         public virtual void OnKeyDown(CellContext sender, KeyEventArgs e) { }
-        public virtual void OnKeyPress(CellContext sender, KeyPressEventArgs e) { }
         public virtual void OnMouseDown(CellContext sender, MouseEventArgs e) { }
         public virtual void OnMouseUp(CellContext sender, MouseEventArgs e) { }
         public virtual void OnEditStarted(CellContext sender, EventArgs e) { }
         public virtual void OnEditEnded(CellContext sender, EventArgs e) { }
         public virtual void OnValueChanging(CellContext sender, ValueEventArgs e) { }
         public virtual void OnValueChanged(CellContext sender, EventArgs e) { }
-        public virtual void OnFocusEntered(CellContext sender, EventArgs e) { }
-        public virtual void OnFocusLeft(CellContext sender, EventArgs e) { }
     }
 
     /// <summary>Hands each event on to every controller it holds, in the order they were added.</summary>
@@ -353,26 +341,17 @@ namespace SourceGrid3.Cells.Controllers
                 _controllers.Add(controller);
         }
 
-        public void RemoveController(IController controller)
-        {
-            _controllers.Remove(controller);
-        }
-
         public IEnumerator<IController> GetEnumerator() { return ((IEnumerable<IController>)_controllers.ToArray()).GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
 
         public override void OnClick(CellContext sender, EventArgs e) { foreach (IController c in this) c.OnClick(sender, e); }
-        public override void OnDoubleClick(CellContext sender, EventArgs e) { foreach (IController c in this) c.OnDoubleClick(sender, e); }
         public override void OnKeyDown(CellContext sender, KeyEventArgs e) { foreach (IController c in this) c.OnKeyDown(sender, e); }
-        public override void OnKeyPress(CellContext sender, KeyPressEventArgs e) { foreach (IController c in this) c.OnKeyPress(sender, e); }
         public override void OnMouseDown(CellContext sender, MouseEventArgs e) { foreach (IController c in this) c.OnMouseDown(sender, e); }
         public override void OnMouseUp(CellContext sender, MouseEventArgs e) { foreach (IController c in this) c.OnMouseUp(sender, e); }
         public override void OnEditStarted(CellContext sender, EventArgs e) { foreach (IController c in this) c.OnEditStarted(sender, e); }
         public override void OnEditEnded(CellContext sender, EventArgs e) { foreach (IController c in this) c.OnEditEnded(sender, e); }
         public override void OnValueChanging(CellContext sender, ValueEventArgs e) { foreach (IController c in this) c.OnValueChanging(sender, e); }
         public override void OnValueChanged(CellContext sender, EventArgs e) { foreach (IController c in this) c.OnValueChanged(sender, e); }
-        public override void OnFocusEntered(CellContext sender, EventArgs e) { foreach (IController c in this) c.OnFocusEntered(sender, e); }
-        public override void OnFocusLeft(CellContext sender, EventArgs e) { foreach (IController c in this) c.OnFocusLeft(sender, e); }
     }
 }
 

@@ -79,12 +79,6 @@ namespace SourceGrid3
             set { _surfaceColumn.Width = Math.Max(value, _surfaceColumn.MinimumWidth); }
         }
 
-        public bool Visible
-        {
-            get { return _surfaceColumn.Visible; }
-            set { _surfaceColumn.Visible = value; }
-        }
-
         /// <summary>The cell of a grid row: the header cell for the fixed rows, else DataCell.</summary>
         public virtual ICellVirtual GetDataCell(int gridRow)
         {
@@ -126,7 +120,7 @@ namespace SourceGrid3
             get { return _columns[index]; }
         }
 
-        public int IndexOf(DataGridColumn column)
+        internal int IndexOf(DataGridColumn column)
         {
             return _columns.IndexOf(column);
         }
@@ -138,18 +132,6 @@ namespace SourceGrid3
             _grid.Surface.Columns.Insert(index, column.SurfaceColumn);
             if (column.HeaderCell is DataGridColumnHeader)
                 column.SurfaceColumn.HeaderText = ((DataGridColumnHeader)column.HeaderCell).Caption;
-        }
-
-        public void Add(DataGridColumn column)
-        {
-            Insert(_columns.Count, column);
-        }
-
-        public void Remove(DataGridColumn column)
-        {
-            _grid.EndEdit(true);
-            _columns.Remove(column);
-            _grid.Surface.Columns.Remove(column.SurfaceColumn);
         }
 
         public void Clear()
@@ -208,18 +190,6 @@ namespace SourceGrid3
             if (index < view.Count)
                 return view[index];
             return null;
-        }
-
-        /// <summary>The grid row showing a DataView row, or -1.</summary>
-        public int DataSourceRowToIndex(DataRowView row)
-        {
-            DataView view = _grid.DataSource;
-            if (view == null || row == null)
-                return -1;
-            for (int i = 0; i < view.Count; i++)
-                if (view[i].Row == row.Row)
-                    return i + _grid.FixedRows;
-            return -1;
         }
     }
 

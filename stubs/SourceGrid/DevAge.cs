@@ -10,18 +10,13 @@ namespace DevAge.ComponentModel
 {
     public class ConvertingObjectEventArgs : EventArgs
     {
-        public ConvertingObjectEventArgs(object value, Type destinationType)
+        public ConvertingObjectEventArgs(object value)
         {
             Value = value;
-            DestinationType = destinationType;
         }
 
         public object Value { get; set; }
-        public Type DestinationType { get; set; }
-        public ConvertingStatus ConvertingStatus { get; set; }
     }
-
-    public enum ConvertingStatus { Working, Completed, Error }
 
     public delegate void ConvertingObjectEventHandler(object sender, ConvertingObjectEventArgs e);
 
@@ -43,7 +38,7 @@ namespace DevAge.ComponentModel.Validator
         string NullDisplayString { get; set; }
         object DefaultValue { get; set; }
         object ObjectToValue(object obj);
-        object ValueToObject(object value, Type destinationType);
+        object ValueToObject(object value);
         string ValueToDisplayString(object value);
         bool IsValidObject(object obj, out object value);
         bool IsStringConversionSupported();
@@ -64,7 +59,6 @@ namespace DevAge.ComponentModel.Validator
             set { _standardValues = value; }
         }
 
-        public bool StandardValuesExclusive { get; set; }
         public bool AllowNull { get; set; } = true;
         public string NullDisplayString { get; set; } = string.Empty;
         public object DefaultValue { get; set; }
@@ -77,13 +71,9 @@ namespace DevAge.ComponentModel.Validator
 
         public virtual object ObjectToValue(object obj)
         {
-            ConvertingObjectEventArgs e = new ConvertingObjectEventArgs(obj, ValueType);
+            ConvertingObjectEventArgs e = new ConvertingObjectEventArgs(obj);
             if (ConvertingObjectToValue != null)
                 ConvertingObjectToValue(this, e);
-            if (e.ConvertingStatus == ConvertingStatus.Error)
-                throw new FormatException("Invalid value");
-            if (e.ConvertingStatus == ConvertingStatus.Completed)
-                return e.Value;
             object value = e.Value;
             if (value == null || value == DBNull.Value || (value is string && ((string)value).Length == 0 && ValueType != typeof(string)))
             {
@@ -100,21 +90,18 @@ namespace DevAge.ComponentModel.Validator
             return Convert.ChangeType(value, ValueType);
         }
 
-        public virtual object ValueToObject(object value, Type destinationType)
+        /// <summary>The entry of the standard values that a stored value stands for.</summary>
+        public virtual object ValueToObject(object value)
         {
-            ConvertingObjectEventArgs e = new ConvertingObjectEventArgs(value, destinationType);
+            ConvertingObjectEventArgs e = new ConvertingObjectEventArgs(value);
             if (ConvertingValueToObject != null)
                 ConvertingValueToObject(this, e);
-            if (e.ConvertingStatus == ConvertingStatus.Completed || e.Value == null || destinationType == null || destinationType.IsInstanceOfType(e.Value))
-                return e.Value;
-            if (destinationType == typeof(string))
-                return ValueToDisplayString(e.Value);
             return e.Value;
         }
 
         public virtual string ValueToDisplayString(object value)
         {
-            ConvertingObjectEventArgs e = new ConvertingObjectEventArgs(value, typeof(string));
+            ConvertingObjectEventArgs e = new ConvertingObjectEventArgs(value);
             if (ConvertingValueToDisplayString != null)
                 ConvertingValueToDisplayString(this, e);
             if (e.Value == null || e.Value == DBNull.Value)
@@ -168,7 +155,7 @@ namespace DevAge.Windows.Forms
     public enum BorderStyle { None, System }
 
     [Flags]
-    public enum DropDownFlags { None = 0, CloseOnEscape = 1, HandleOwner = 2 }
+    public enum DropDownFlags { None = 0, CloseOnEscape = 1 }
 
     /// <summary>A control of a text part and a button; the base of the typed editors.</summary>
     public class EditableControlBase : UserControl
@@ -312,8 +299,6 @@ namespace DevAge.Windows.Forms
         public event EventHandler AddNewSelected;
         public event EventHandler ValueChanged;
 
-        public ComboBoxTyped() : this(false, null) { }
-
         public ComboBoxTyped(bool isAddNewAllowed, string addNewString)
         {
             _isAddNewAllowed = isAddNewAllowed;
@@ -404,6 +389,10 @@ namespace DevAge.Windows.Forms
                     _list.Items.Add(item);
             if (_isAddNewAllowed && !string.IsNullOrEmpty(_addNewString))
                 _list.Items.Add(new AddNewItem());
+            // The entry of the current value is the one selected.
+            object current = Validator == null ? _value : Validator.ValueToObject(_value);
+            if (current != null && _list.Items.Contains(current))
+                _list.SelectedItem = current;
             ToolStripControlHost host = (ToolStripControlHost)_dropDown.Items[0];
             host.Size = new Size(Math.Max(Width, 120), Math.Min(200, Math.Max(1, _list.Items.Count) * _list.ItemHeight + 4));
             _dropDown.Show(this, new Point(0, Height));

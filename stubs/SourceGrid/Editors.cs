@@ -23,7 +23,7 @@ namespace SourceGrid3.Cells.Editors
         public EditableMode EditableMode { get; set; }
         public ICellVirtual EditCell { get; private set; }
         public CellContext EditCellContext { get; private set; }
-        public bool IsEditing { get; private set; }
+        internal bool IsEditing { get; private set; }
 
         internal static EditorBase Create(Type type)
         {
@@ -191,7 +191,6 @@ namespace SourceGrid3.Cells.Editors
             : base(type, isAddNewAllowed)
         {
             StandardValues = standardValues;
-            StandardValuesExclusive = standardValuesExclusive;
         }
 
         public string AddNewString { get; set; } = "<Add new...>";

@@ -26,11 +26,6 @@ namespace SourceGrid3
 
         public int Row { get; }
         public int Column { get; }
-
-        public bool IsEmpty()
-        {
-            return Row < 0 || Column < 0;
-        }
     }
 
     /// <summary>A cell at a position of a grid.</summary>
@@ -68,16 +63,6 @@ namespace SourceGrid3
                 }
                 return Cell.Editor != null ? Cell.Editor.ValueToDisplayString(value) : Convert.ToString(value);
             }
-        }
-
-        public bool IsEditing()
-        {
-            return Cell != null && Cell.Editor != null && Cell.Editor.IsEditing && Cell.Editor.EditCellContext.Position.Equals(Position);
-        }
-
-        public bool StartEdit()
-        {
-            return Grid.StartEdit(this);
         }
 
         public bool EndEdit(bool cancel)
@@ -221,13 +206,6 @@ namespace SourceGrid3
             return rows.ToArray();
         }
 
-        public void Focus(Position position)
-        {
-            int row = position.Row - _grid.FixedRows;
-            if (row >= 0 && row < _grid.Surface.RowCount && position.Column >= 0 && position.Column < _grid.Surface.ColumnCount)
-                _grid.Surface.CurrentCell = _grid.Surface[position.Column, row];
-        }
-
         internal bool OnFocusRowLeaving(int row)
         {
             RowCancelEventArgs e = new RowCancelEventArgs(row);
@@ -303,7 +281,6 @@ namespace SourceGrid3
             {
                 if (e.RowIndex < 0 || e.ColumnIndex < 0) return;
                 CellContext context = ContextAt(e.RowIndex, e.ColumnIndex);
-                ControllersOf(context).OnDoubleClick(context, EventArgs.Empty);
                 if (IsEditableBy(context, EditableMode.DoubleClick))
                     StartEdit(context);
             };
@@ -574,8 +551,7 @@ namespace SourceGrid3
             if (current == null || char.IsControl(e.KeyChar))
                 return;
             CellContext context = ContextAt(current.RowIndex, current.ColumnIndex);
-            ControllersOf(context).OnKeyPress(context, e);
-            if (e.Handled || !IsEditableBy(context, EditableMode.AnyKey) || context.Cell.View is Cells.Views.CheckBox)
+            if (!IsEditableBy(context, EditableMode.AnyKey) || context.Cell.View is Cells.Views.CheckBox)
                 return;
             if (StartEdit(context) && context.Cell.Editor is EditorControlBase)
             {
@@ -633,7 +609,6 @@ namespace SourceGrid3
             if (current != null)
             {
                 CellContext context = ContextAt(current.RowIndex, current.ColumnIndex);
-                ControllersOf(context).OnFocusEntered(context, EventArgs.Empty);
                 if (IsEditableBy(context, EditableMode.Focus) && !(context.Cell.View is Cells.Views.CheckBox))
                     BeginInvokeIfCreated(delegate { if (_surface.CurrentCell == current) StartEdit(context); });
             }

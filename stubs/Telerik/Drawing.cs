@@ -29,18 +29,14 @@ namespace Telerik.Reporting.Drawing
         public UnitType Type { get; }
 
         public static Unit Cm(double value) { return new Unit(value, UnitType.Cm); }
-        public static Unit Inch(double value) { return new Unit(value, UnitType.Inch); }
-        public static Unit Point(double value) { return new Unit(value, UnitType.Point); }
-        public static Unit Pixel(double value) { return new Unit(value, UnitType.Pixel); }
 
-        public Unit To(UnitType type)
+        private Unit To(UnitType type)
         {
             return new Unit(Value * PointsPer[Type] / PointsPer[type], type);
         }
 
         public Unit Add(Unit other) { return new Unit(Value + other.To(Type).Value, Type); }
         public Unit Subtract(Unit other) { return new Unit(Value - other.To(Type).Value, Type); }
-        public Unit Multiply(double factor) { return new Unit(Value * factor, Type); }
         public Unit Divide(double divisor) { return new Unit(Value / divisor, Type); }
 
         public static Unit operator +(Unit a, Unit b) { return a.Add(b); }
@@ -122,7 +118,6 @@ namespace Telerik.Reporting.Drawing
 
     public class BorderStyle : SidesValue<BorderType> { }
     public class BorderWidth : SidesValue<Unit> { }
-    public class BorderColor : SidesValue<Color> { }
     public class Padding : SidesValue<Unit> { }
 
     public class Style
@@ -134,7 +129,6 @@ namespace Telerik.Reporting.Drawing
         public VerticalAlign VerticalAlign { get; set; }
         public BorderStyle BorderStyle { get; } = new BorderStyle();
         public BorderWidth BorderWidth { get; } = new BorderWidth();
-        public BorderColor BorderColor { get; } = new BorderColor();
         public Padding Padding { get; } = new Padding();
         public Unit LineWidth { get; set; }
         public bool Visible { get; set; } = true;

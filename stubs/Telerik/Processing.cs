@@ -76,10 +76,8 @@ namespace Telerik.Reporting.Processing
             definition.OnNeedDataSource(report);
             DataView rows = RowsOf(report.DataSource, report.DataMember);
 
-            // Headers, then the group headers, the detail once per row, group footers, footers.
+            // The header, then the group headers, the detail once per row, group footers, footer.
             foreach (ReportSectionBase section in Sections<ReportHeaderSection>(definition))
-                WriteItems(text, section, report, FirstRow(rows));
-            foreach (ReportSectionBase section in Sections<PageHeaderSection>(definition))
                 WriteItems(text, section, report, FirstRow(rows));
             foreach (Group group in definition.Groups)
                 if (group.GroupHeader != null)
@@ -95,8 +93,6 @@ namespace Telerik.Reporting.Processing
             for (int i = definition.Groups.Count - 1; i >= 0; i--)
                 if (definition.Groups[i].GroupFooter != null)
                     WriteItems(text, definition.Groups[i].GroupFooter, report, FirstRow(rows));
-            foreach (ReportSectionBase section in Sections<ReportFooterSection>(definition))
-                WriteItems(text, section, report, FirstRow(rows));
             foreach (ReportSectionBase section in Sections<PageFooterSection>(definition))
                 WriteItems(text, section, report, FirstRow(rows));
         }

@@ -105,8 +105,6 @@ namespace Telerik.Reporting
     public class ReportSectionBase : ReportItemContainer { }
     public class DetailSection : ReportSectionBase { }
     public class ReportHeaderSection : ReportSectionBase { }
-    public class ReportFooterSection : ReportSectionBase { }
-    public class PageHeaderSection : ReportSectionBase { }
     public class PageFooterSection : ReportSectionBase { }
     public class GroupHeaderSection : ReportSectionBase
     {
