@@ -208,6 +208,22 @@ namespace SourceGrid3
             _rows = new DataGridRows(this);
             DeleteQuestionMessage = "Are you sure to delete all the selected rows?";
             DeleteRowsWithDeleteKey = true;
+            Surface.ColumnHeaderMouseClick += delegate(object sender, DataGridViewCellMouseEventArgs e)
+            {
+                if (e.Button == MouseButtons.Left && e.ColumnIndex >= 0 && e.ColumnIndex < _columns.Count && _columns[e.ColumnIndex].DataColumn != null && _dataSource != null)
+                {
+                    DataColumn column = _columns[e.ColumnIndex].DataColumn;
+                    bool ascending = _dataSource.Sort != "[" + column.ColumnName + "] ASC";
+                    SortByColumn(_columns[e.ColumnIndex], ascending);
+                }
+            };
+        }
+
+        /// <summary>A click on a column header sorts the DataView by its column, ascending then descending.</summary>
+        protected virtual void SortByColumn(DataGridColumn column, bool ascending)
+        {
+            EndEditingRow(false);
+            _dataSource.Sort = "[" + column.DataColumn.ColumnName + "] " + (ascending ? "ASC" : "DESC");
         }
 
         public DataView DataSource

@@ -281,7 +281,8 @@ namespace SourceGrid3
             {
                 if (e.RowIndex < 0 || e.ColumnIndex < 0) return;
                 CellContext context = ContextAt(e.RowIndex, e.ColumnIndex);
-                if (IsEditableBy(context, EditableMode.DoubleClick))
+                // A check box already toggled on each click.
+                if (IsEditableBy(context, EditableMode.DoubleClick) && !(context.Cell.View is Cells.Views.CheckBox))
                     StartEdit(context);
             };
             _surface.CellMouseDown += delegate(object sender, DataGridViewCellMouseEventArgs e)
