@@ -8,7 +8,7 @@ using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.BusinessObjects;
 
 using ALBEZO.DataFacade;
-using ALBEZO.DataFacade.Gateway;
+using static ALBEZO.DataFacade.Gateway;
 using ALBEZO.DataFacade.Exceptions;
 
 using Solvetix.Core;

@@ -17,7 +17,7 @@ namespace ALBEZO.Common
         public static string CurrentView = null;
         public static object CurrentItem = null;
         public static IPresenter CurrentPresenter = null;
-        public static TreeNodeDynamicPresenter CurrentTreePresenter = null;
+        public static object CurrentTreePresenter = null;
         public static IMainPage CurrentMainPage = null;
         public static int CustomersCount = 0;
 

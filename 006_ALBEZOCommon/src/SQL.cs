@@ -1,5 +1,5 @@
 using System;
-using ALBEZO.DataFacade.Gateway;
+using static ALBEZO.DataFacade.Gateway;
 
 namespace ALBEZO.Common
 {

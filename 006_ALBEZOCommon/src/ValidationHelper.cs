@@ -1,6 +1,6 @@
 using System;
 
-using ALBEZO.DataFacade.Gateway;
+using static ALBEZO.DataFacade.Gateway;
 using System.Data;
 using System.Transactions;
 

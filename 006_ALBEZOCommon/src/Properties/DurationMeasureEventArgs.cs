@@ -1,6 +1,5 @@
 using System;
 using ALBEZO.Common;
-using ALBEZO.DataFacade.Helpers;
 
 namespace ALBEZO.Common.Properties
 {

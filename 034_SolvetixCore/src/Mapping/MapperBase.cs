@@ -14,7 +14,7 @@ namespace Solvetix.Core.Mapping
 	/// <summary>
 	/// Defines the base mapper. Inherit from it to define your own mappers
 	/// </summary>
-	public abstract class MapperBase
+	public abstract class MapperBase : IMapper
 	{
 		protected const string ctextSelectSingleObject = "SELECT * FROM {0} WHERE {1}={2}";
 
