@@ -31,7 +31,7 @@ namespace ALBEZO.BusinessLogic.Entities
 		public Nullable<Int32> UserId { get; set; }
 
 		[SimpleFieldMapping("Status")]
-		public String Status { get; set; }
+		public Int32 Status { get; set; }
 
 		[SimpleFieldMapping("Description")]
 		public String Description { get; set; }
