@@ -47,7 +47,9 @@ namespace OleDbSqlite
             DataTable table = new DataTable();
             for (int i = 0; i < n; i++)
             {
-                string name = r.GetName(i);
+                // SQLite marks a column of a nested join that shares its name with another as
+                // "Name:1"; Jet keeps the plain name.
+                string name = System.Text.RegularExpressions.Regex.Replace(r.GetName(i), @":\d+$", "");
                 string unique = name;
                 for (int k = 1; table.Columns.Contains(unique); k++)
                     unique = name + k;
