@@ -9,7 +9,7 @@ namespace ALBEZO.BusinessLogic.Entities
 	/// it by name.
 	/// </summary>
 	[TableMapping("TT_NewCategories")]
-	public class NewCategory : Entity
+	public class NewCategory : SynchronizableEntity
 	{
 		private Int32 _categoryID;
 

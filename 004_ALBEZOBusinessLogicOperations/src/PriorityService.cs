@@ -1,7 +1,6 @@
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.BusinessObjects;
 using ALBEZO.DataFacade;
-using ALBEZO.DataFacade.DataProviders;
 using ALBEZO.DataFacade.Exceptions;
 using System;
 using System.Data;

@@ -4,7 +4,7 @@ using System.Transactions;
 using Solvetix.Core;
 using Solvetix.Core.Interfaces;
 using Solvetix.Core.Mapping;
-using Solvetix.Core.Configuration;
+using static Solvetix.Core.Configuration;
 using ALBEZO.DataFacade;
 using ALBEZO.BusinessLogic.Entities;
 

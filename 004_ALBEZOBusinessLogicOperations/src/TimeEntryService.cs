@@ -10,6 +10,7 @@ using ALBEZO.BusinessObjects;
 using ALBEZO.DataFacade;
 using static ALBEZO.DataFacade.Gateway;
 using ALBEZO.DataFacade.Exceptions;
+using ALBEZO.BusinessLogic.Operations.Validators;
 
 using Solvetix.Core;
 using Solvetix.Core.Mapping;
@@ -24,6 +25,17 @@ namespace ALBEZO.BusinessLogic.Operations
 	/// </summary>
 	public class TimeEntryService
 	{
+        /// <summary>
+        /// The time log mapper refuses writes until its lockout date checks are set; they are set
+        /// before any service call reaches it.
+        /// </summary>
+        static TimeEntryService()
+        {
+            LockoutDateValidator validator = new LockoutDateValidator();
+            Mapper.InsertDeleteValidator = validator.ValidateInsertDelete;
+            Mapper.UpdateValidator = validator.ValidateUpdate;
+        }
+
         public static DACTimeEntries Mapper
         {
             get { return MapperRegistry.GetMapper(typeof(TimeEntry)) as DACTimeEntries; }

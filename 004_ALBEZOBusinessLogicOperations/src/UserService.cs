@@ -216,7 +216,7 @@ namespace ALBEZO.BusinessLogic.Operations{
 			for (int i = str.Length-1; i >=0 ; i--)
 			{
 				mul = Char2Int(str[i]);
-				hash = hash + mul*Convert.ToInt64(Math.Pow(36, k));
+				hash = hash + mul*Convert.ToInt64(System.Math.Pow(36, k));
 				k++; k = k%13;
 			}
 			string strMd5 = hash.ToString();
