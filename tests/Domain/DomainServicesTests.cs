@@ -20,6 +20,7 @@ namespace ALBEZO.Tests.Domain
     public class DomainServicesTests : IDisposable
     {
         private readonly string _folder;
+        private readonly string _otherConnectionString = Gateway.ConnectionString;
 
         static DomainServicesTests()
         {
@@ -45,6 +46,7 @@ namespace ALBEZO.Tests.Domain
 
         public void Dispose()
         {
+            Gateway.ConnectionString = _otherConnectionString;
             Directory.Delete(_folder, true);
         }
 
