@@ -16,6 +16,10 @@ namespace ALBEZO.Common
         /// <summary>
         /// Synchronization before closing.
         /// </summary>
-        BaforeClosing = 2
+        BaforeClosing = 2,
+        /// <summary>
+        /// Not set yet.
+        /// </summary>
+        Unknown = 3
     }
 }

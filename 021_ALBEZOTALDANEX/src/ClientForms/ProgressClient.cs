@@ -9,7 +9,7 @@ namespace ALBEZO.TALDANEX.ClientForms
 	using System.Windows.Forms;
 
 	
-	internal  class ProgressClient : WebService.ALBEZOService
+	internal  class ProgressClient : TALDANEX.WebService.ALBEZOService
 	{
 		public ProgressBar Progress = null;
 		public int TransferSize=0;
