@@ -1,3 +1,4 @@
+using System;
 using ALBEZO.Common;
 using ALBEZO.Common.Security;
 using Microsoft.Win32;
@@ -12,8 +13,12 @@ namespace ALBEZO.Tests.StartAux
         [Fact]
         public void ChangeConnectionStringIsRecordedForTheProgram()
         {
-            NavigationHelper.WorkingFolder = System.AppDomain.CurrentDomain.BaseDirectory;
-            string before = SecurityRegistry.ReadConnectionString();
+            // Mono keeps an open registry key's values in memory: the key read here is closed
+            // again, so the read after the utility finds what the utility wrote.
+            object before;
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(ConnectionStringKey))
+                before = key == null ? null : key.GetValue("ConnectionString");
+            NavigationHelper.WorkingFolder = AppDomain.CurrentDomain.BaseDirectory;
             string connectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source={0}\\data test\\ALBEZO.mdb";
             try
             {
@@ -22,10 +27,10 @@ namespace ALBEZO.Tests.StartAux
             }
             finally
             {
-                if (before != null)
-                    SecurityRegistry.WriteConnectionString(before);
-                else
-                    using (RegistryKey key = Registry.LocalMachine.OpenSubKey(ConnectionStringKey, true))
+                using (RegistryKey key = Registry.LocalMachine.CreateSubKey(ConnectionStringKey))
+                    if (before != null)
+                        key.SetValue("ConnectionString", before);
+                    else
                         key.DeleteValue("ConnectionString", false);
             }
         }

@@ -80,7 +80,7 @@ namespace ALBEZO.TALDANEX.UIHelper
 			if (! wsInProgress)
 			{
 				//create new web service proxy
-				_webservice = new ALBEZOService("http://feedback.example/ALBEZOFeedback/ALBEZOService.asmx");
+				_webservice = new ALBEZOService(Properties.Settings.Default.FeedbackServiceUrl);
 
 				//flag to signal that contactserver in progress
 				wsInProgress = true;
