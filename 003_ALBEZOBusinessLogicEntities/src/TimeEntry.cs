@@ -61,9 +61,7 @@ namespace ALBEZO.BusinessLogic.Entities
 		[SimpleFieldMapping("TaskID")]
 		public Int32 TaskID { get; set; }
 
-		/// <summary>
-		/// The task's category; not stored with the log.
-		/// </summary>
+		[SimpleFieldMapping("CategoryID")]
 		public Int32 CategoryID { get; set; }
 
 		[SimpleFieldMapping("EntryDate")]
