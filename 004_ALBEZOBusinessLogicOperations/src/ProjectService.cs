@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Transactions;
 using ALBEZO.BusinessLogic.Entities;
-using ALBEZO.BusinessLogic.Entities.Collections;
 using ALBEZO.DataFacade;
 using Solvetix.Core;
 using Solvetix.Core.Interfaces;
