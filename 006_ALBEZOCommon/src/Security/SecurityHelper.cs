@@ -1,10 +1,12 @@
 using System;
 using Microsoft.Win32;
+using RenmeVio.ALBEZOLicensing;
 
 namespace ALBEZO.Common.Security
 {
 	/// <summary>
-	/// The program's security state. So far: the installation date that passwords are hashed with.
+	/// The program's security state: the installation date that passwords are hashed with and the
+	/// licence read at start-up.
 	/// </summary>
 	public class SecurityHelper
 	{
@@ -12,6 +14,28 @@ namespace ALBEZO.Common.Security
 		private const string INSTALLATION_DATE_KEY_VALUE = "InstallationDate";
 
 		private static DateTime? _installationDate;
+
+		/// <summary>
+		/// The licence of this installation; until a signed licence file verifies, it is the
+		/// trial that ALBEZOLicFile gives from the installation date (_isOK false).
+		/// </summary>
+		public static ALBEZOLicFile Licence;
+
+		/// <summary>
+		/// Reads the licence file beside the database. A missing or unreadable file leaves the
+		/// trial in force.
+		/// </summary>
+		public static void StartSecurity()
+		{
+			Licence = new ALBEZOLicFile(InstallationDate);
+			try
+			{
+				Licence.CheckLicense(null);
+			}
+			catch (Exception)
+			{
+			}
+		}
 
 		/// <summary>
 		/// The day of the first start, kept in the registry beside the other ALBEZO values; the

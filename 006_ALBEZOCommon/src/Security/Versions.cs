@@ -14,7 +14,8 @@ namespace ALBEZO.Common.Security
 	{ 
 		Lite=0,
 		Pro=1,
-		ProTrial=2
+		ProTrial=2,
+		Professional=Pro
 
 	}
 }
