@@ -77,5 +77,19 @@ namespace ALBEZO.Tests.StartAux
             string feedback = Received(1).Single();
             Assert.Contains("<lastName>Lee</lastName><firstName>Ann</firstName><description>Nice program</description>", feedback);
         }
+
+        [Fact]
+        public void UninstallSurveyArrives()
+        {
+            using (UninstallReasonForm form = new UninstallReasonForm())
+            {
+                form.Show();
+                form.Controls["_txtName"].Text = "Ann";
+                form.Controls["_txtMessage"].Text = "No longer needed";
+                ((Button)form.Controls["_btnSubmit"]).PerformClick();
+
+                Assert.Contains("<name>Ann</name><email /><message>No longer needed</message>", Received(1).Single());
+            }
+        }
     }
 }
