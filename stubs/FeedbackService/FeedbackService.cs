@@ -32,6 +32,7 @@ namespace FeedbackService
 			}
 			m_folder = folder;
 			Directory.CreateDirectory(folder);
+			m_count = Directory.GetFiles(folder).Length;
 			Url = string.Format("http://127.0.0.1:{0}/ALBEZOFeedback/ALBEZOService.asmx", port);
 			m_listener.Prefixes.Add(string.Format("http://127.0.0.1:{0}/", port));
 		}
