@@ -3,10 +3,6 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Windows.Controls;
 using System.Windows;
-using Microsoft.Windows.Design.Features;
-using Microsoft.Windows.Design.Metadata;
-using Microsoft.Windows.Design.Model;
-using Microsoft.Windows.Design.PropertyEditing;
 
 namespace RalleLio.WPF.Controls
 {
@@ -57,7 +53,8 @@ namespace RalleLio.WPF.Controls
         FORMAT_HH,
         FORMAT_AMPM,
         Character,
-        ReadOnly
+        ReadOnly,
+        DefaultValue
     }
 
     public enum DefaultDateTimePatterns
