@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using RenmeVio.ALBEZO.Timer.ViewModel;
-using System.Windows.Interactivity;
 using RenmeVio.ALBEZO.Timer.Components;
 using RenmeVio.ALBEZO.Timer.DataProvider;
 using RenmeVio.ALBEZO.Timer.Model;

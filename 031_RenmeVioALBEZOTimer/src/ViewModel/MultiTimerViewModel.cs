@@ -416,6 +416,9 @@ namespace RenmeVio.ALBEZO.Timer.ViewModel
 
         public ICommand ResetTimerComamnd { get; set; }
 
+        public DateTime EditingFrom { get; set; }
+        public bool IsFromOnEditingMode { get; set; }
+
         public DateTime ActualFrom
         {
             get { return _actualFrom; }
