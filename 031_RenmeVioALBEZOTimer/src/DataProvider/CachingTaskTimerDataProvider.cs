@@ -223,9 +223,10 @@ namespace RenmeVio.ALBEZO.Timer.DataProvider
             {
                 this.ReloadTasksCache();
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                this.OnOperationFailed(e);
+                // The cache stays as it was. This runs off the UI thread, where the window's
+                // OperationFailed handler cannot show its message; GetTasks reports failures.
             }
             this.AutoRefreshComplete(this, EventArgs.Empty);
         }
