@@ -488,7 +488,7 @@ namespace ALBEZO.GUI
                 MainSettings.Default.LastUser = NavigationHelper.CurrentUser.UserName;
                 if (SecurityRegistry.IsFirstRun())
                 {
-                    ConfigurationWizard cw = new ConfigurationWizard(ConfigurationWizardMode.Startup);
+                    ConfigurationWizard cw = new ConfigurationWizard(ConfigurationWizardMode.FromFirstLaunch);
                     cw.ShowDialog(this);
                     SecurityRegistry.WriteFirstRun(false);
                 }

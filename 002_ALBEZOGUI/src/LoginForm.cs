@@ -7,6 +7,7 @@ namespace ALBEZO.GUI
     using ALBEZO.Localization;
     using ALBEZO.Common;
     using ALBEZO.Common.Properties;
+    using MainSettings = ALBEZO.Common.Properties.MainSettings;
 
 	/// <summary>
 	/// Login dialog. The caller reads User, Password and RememberPassword after it closes; OK

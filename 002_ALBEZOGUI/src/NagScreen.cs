@@ -6,7 +6,6 @@ using System.Threading;
 using System.Diagnostics;
 using System.IO;
 
-using ALBEZO.Tools;
 using ALBEZO.Common;
 using ALBEZO.Common.Security;
 

@@ -12,6 +12,8 @@ namespace ALBEZO.Common
         /// <summary>
         /// FractionsOfHour
         /// </summary>
-        FractionsOfHour = 2
+        FractionsOfHour = 2,
+        Time = Minutes,
+        Decimal = FractionsOfHour
     }
 }

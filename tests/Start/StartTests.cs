@@ -1,0 +1,77 @@
+using System;
+using System.IO;
+using System.Xml;
+using ALBEZO.BusinessLogic.Entities;
+using ALBEZO.BusinessLogic.Operations;
+using ALBEZO.Common;
+using ALBEZO.Common.Security;
+using ALBEZO.Controls;
+using ALBEZO.DataFacade;
+using Solvetix.Core;
+using Xunit;
+
+namespace ALBEZO.Tests.Start
+{
+    /// <summary>
+    /// The start path's own steps on a new database in a temporary folder: the database is made
+    /// and filled as Launcher does, the licence is read, the administrator logs in and the lookups
+    /// load.
+    /// </summary>
+    [Collection("Database")]
+    public class StartTests : IDisposable
+    {
+        private readonly string _folder;
+        private readonly string _otherConnectionString = Gateway.ConnectionString;
+
+        static StartTests()
+        {
+            XmlDocument section = new XmlDocument();
+            section.LoadXml("<SolvetixConfig><Storage mode=\"Access\"/>" +
+                            "<DataProvider mode=\"Access\" assembly=\"Solvetix.Core.Data\"/>" +
+                            "<EntityAssembly name=\"ALBEZO.BusinessLogic.Entities\"/>" +
+                            "<MapperAssembly name=\"ALBEZO.DataFacade\"/></SolvetixConfig>");
+            new SolvetixConfigSectionHanlder().Create(null, null, section.DocumentElement);
+        }
+
+        public StartTests()
+        {
+            _folder = Path.Combine(Path.GetTempPath(), "albezo-start-" + Guid.NewGuid().ToString("N"));
+            Gateway.ConnectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + Path.Combine(_folder, "ALBEZO.mdb");
+            ExporterHelper exporter = new ExporterHelper();
+            exporter.ExpandDB();
+            DefaultDataService.Fill();
+        }
+
+        public void Dispose()
+        {
+            Gateway.ConnectionString = _otherConnectionString;
+            Directory.Delete(_folder, true);
+        }
+
+        [Fact]
+        public void AdministratorLogsInAndTheLookupsLoad()
+        {
+            User admin = UserService.GetAdminWithMinId();
+            User current = null;
+            Assert.True(UserService.LogInEx(admin.UserName, admin.Password, true, ref current));
+            NavigationHelper.CurrentUser = current;
+
+            ObjectsTree.FillData();
+
+            Project project = (Project)ObjectsTree.AllProjects[((Project)ProjectService.GetAllProject()[0]).ProjectID];
+            Assert.Same(project, ((System.Collections.ArrayList)ObjectsTree.Projects[project.CustomerID])[0]);
+            Assert.True(ObjectsTree.Customers.ContainsKey(project.CustomerID));
+            Assert.True(ObjectsTree.AllUsers.ContainsKey(current.UserId));
+        }
+
+        [Fact]
+        public void UnlicensedProStartIsInTheTrialTheNagReads()
+        {
+            SecurityHelper.StartSecurity();
+
+            Assert.True(SecurityManager.IsProVersion());
+            Assert.False(SecurityHelper.Licence._isOK);
+            Assert.True(SecurityHelper.Licence.InstallationDate > SecurityHelper.InstallationDate);
+        }
+    }
+}
