@@ -19,7 +19,7 @@ using Infragistics.Win.Misc;
 using Infragistics.Win;
 using System.Security.AccessControl;
 using System.Collections;
-using ALBEZO.Localization.GlobalizatorRegisrty;
+using ALBEZO.Localization;
 using ALBEZO.GUI.Properties;
 using ALBEZO.Common.GUI;
 using ALBEZO.Controls;

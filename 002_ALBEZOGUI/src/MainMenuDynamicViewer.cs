@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Windows.Forms;
-using ALBEZO.Localization.GlobalizatorRegisrty;
+using ALBEZO.Localization;
 using Infragistics.Win.UltraWinStatusBar;
 using System.Resources;
 using ALBEZO.Controls;

@@ -3,7 +3,7 @@ using System.Data;
 using System.Windows.Forms;
 using ALBEZO.Controls;
 using Solvetix.Core.Interfaces;
-using ALBEZO.Localization.GlobalizatorRegisrty;
+using ALBEZO.Localization;
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.BusinessLogic.Operations;
 

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using Solvetix.Core.Interfaces;
-using ALBEZO.Localization.GlobalizatorRegisrty;
+using ALBEZO.Localization;
 using ALBEZO.Controls;
 using ALBEZO.DataFacade;
 using ALBEZO.BusinessLogic.Entities;

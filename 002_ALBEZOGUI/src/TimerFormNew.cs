@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.BusinessLogic.Operations;
 using ALBEZO.Common;
-using ALBEZO.Localization.GlobalizatorRegisrty;
+using ALBEZO.Localization;
 using ALBEZO.Controls;
 using Rensatix.Windows.UI.Framework.Shell;
 

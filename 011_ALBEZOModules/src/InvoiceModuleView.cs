@@ -1,6 +1,6 @@
 using System;
 using Rensatix.Windows.UI.Framework;
-using ALBEZO.Localization.GlobalizatorRegisrty;
+using ALBEZO.Localization;
 using ALBEZO.Modules.Invoices;
 
 namespace ALBEZO.Modules

@@ -4,7 +4,7 @@ using System.Text;
 using System.Xml;
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.Common;
-using ALBEZO.Localization.GlobalizatorRegisrty;
+using ALBEZO.Localization;
 
 namespace ALBEZO.Reports
 {

@@ -5,7 +5,7 @@ using System.Collections;
 using ALBEZO.Common;
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.BusinessLogic.Operations;
-using ALBEZO.Localization.GlobalizatorRegisrty;
+using ALBEZO.Localization;
 using ALBEZO.Common.Properties;
 using ALBEZO.Reports;
 using Solvetix.Core;

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.Common;
-using ALBEZO.Localization.GlobalizatorRegisrty;
+using ALBEZO.Localization;
 using ALBEZO.Modules.Controls;
 
 namespace ALBEZO.Modules.Forms

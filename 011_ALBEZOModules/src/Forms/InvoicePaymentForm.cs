@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using ALBEZO.BusinessLogic.Entities;
-using ALBEZO.Localization.GlobalizatorRegisrty;
+using ALBEZO.Localization;
 using ALBEZO.Modules.Controls;
 
 namespace ALBEZO.Modules.Forms

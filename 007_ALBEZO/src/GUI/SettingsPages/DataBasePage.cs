@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using Infragistics.Win.Misc;
 using ALBEZO.Common;
 using ALBEZO.Common.Properties;
-using ALBEZO.Localization.GlobalizatorRegisrty;
+using ALBEZO.Localization;
 
 namespace ALBEZO.GUI.SettingsPages
 {

@@ -9,7 +9,7 @@ using ALBEZO.BusinessLogic.Operations;
 using ALBEZO.Common;
 using ALBEZO.Common.Security;
 using ALBEZO.Controls;
-using ALBEZO.Localization.GlobalizatorRegisrty;
+using ALBEZO.Localization;
 
 namespace ALBEZO.GUI.SettingsPages
 {

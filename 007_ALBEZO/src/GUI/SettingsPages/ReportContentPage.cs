@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.Common.Properties;
 using ALBEZO.Common.Security;
-using ALBEZO.Localization.GlobalizatorRegisrty;
+using ALBEZO.Localization;
 
 namespace ALBEZO.GUI.SettingsPages
 {
