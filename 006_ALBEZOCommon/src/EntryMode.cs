@@ -8,10 +8,11 @@ namespace ALBEZO.Common
 		/// <summary>
 		/// Via "from-to" mode
 		/// </summary>
-		FormTo = 0,
+		FromTo = 0,
 		/// <summary>
 		/// Via "duration" mode
 		/// </summary>
-		Duration = 1
+		Duration = 1,
+		Duaration = Duration
 	}
 }

@@ -13,5 +13,7 @@ namespace ALBEZO.Common
 		/// Entry by timer
 		/// </summary>
 		ByTimer = 1,
+		NewEntry = Manual,
+		CurrentEntry = ByTimer
 	}
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using ALBEZO.Common.Data;
 using SourceGrid3;
 using SourceGrid3.Cells;
 using SourceGrid3.Cells.Editors;

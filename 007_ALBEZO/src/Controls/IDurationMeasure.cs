@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using ALBEZO.Common.Data;
 using SourceGrid3;
 using SourceGrid3.Cells;
 using SourceGrid3.Cells.Editors;

@@ -1,0 +1,11 @@
+using System;
+
+namespace ALBEZO.BusinessLogic.Operations
+{
+    /// <summary>
+    /// An error of a task operation.
+    /// </summary>
+    public class TaskException : Exception
+    {
+    }
+}
