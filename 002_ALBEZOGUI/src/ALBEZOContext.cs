@@ -119,6 +119,7 @@ namespace ALBEZO.GUI
             Trace.WriteLineIf(LogHelper.BoolSwitch.Enabled, "enter Create main form");
             
             _MainForm = new ALBEZOMainForm();
+            MainForm = _MainForm;
             
             string copyRight = ApplicationInfo.Version;
 
@@ -338,7 +339,7 @@ namespace ALBEZO.GUI
         {
             FavoriteTaskInfo fTaskInfo = (FavoriteTaskInfo)((MenuItem)sender).Tag;
 
-            EntityForm entityForm = new EntityForm(EntityType.TimeEntry, fTaskInfo.CustomerForFTask, fTaskInfo.ProjectForFTask, fTaskInfo.TaskForFTask);
+            EntityForm entityForm = new EntityForm(EntityType.TimeLog, fTaskInfo.CustomerForFTask, fTaskInfo.ProjectForFTask, fTaskInfo.TaskForFTask);
             entityForm.ShowDialog();
         }
 
@@ -369,7 +370,7 @@ namespace ALBEZO.GUI
 
         private void ShowMultiTimer(object sender, EventArgs e)
         {
-            GUIHelper.Manager.Commands[Actions.MTTimer.ToString()].Execute();
+            GUIHelper.Manager.Commands[Actions.ShowMultiTimer.ToString()].Execute();
         }
 
         /// <summary>

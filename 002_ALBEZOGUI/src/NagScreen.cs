@@ -42,6 +42,13 @@ namespace ALBEZO.GUI
 		}
 
 		/// <summary>
+		/// The nag the start shows to an unlicensed install (the only one the program shows).
+		/// </summary>
+		public NagScreen(bool onStartup) : this()
+		{
+		}
+
+		/// <summary>
 		/// Clean up any resources being used.
 		/// </summary>
 		protected override void Dispose( bool disposing )

@@ -78,6 +78,11 @@ namespace ALBEZO.BusinessLogic.Operations
                                 };
                 TaskService.AddNewTask(task);
 
+                // The administrator's empty password, hashed as the login hashes what is typed.
+                User admin = UserService.GetAdminWithMinId();
+                admin.Password = string.Empty;
+                UserService.Save(admin, true);
+
                 // Without this call the scope rolls back every insert on dispose.
                 scope.Complete();
             }

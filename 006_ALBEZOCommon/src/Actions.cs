@@ -42,6 +42,10 @@ namespace ALBEZO.Common
         /// </summary>
         ShowQuickLogger,
         /// <summary>
+        /// Add Time Entry
+        /// </summary>
+        AddTimeEntry,
+        /// <summary>
         /// Delete Time Entry
         /// </summary>
         DeleteTimeEntry,

@@ -40,7 +40,7 @@ namespace ALBEZO.Controls.Wizard
 	public class AdvancedWizard : UserControl
 	{
 		private readonly WizardPagesCollection _pages = new WizardPagesCollection();
-		private readonly Panel _buttonPanel = new Panel();
+		private readonly FlowLayoutPanel _buttonPanel = new FlowLayoutPanel();
 		private readonly Button _btnBack = new Button();
 		private readonly Button _btnNext = new Button();
 		private readonly Button _btnFinish = new Button();
@@ -59,14 +59,12 @@ namespace ALBEZO.Controls.Wizard
 		{
 			_buttonPanel.Dock = DockStyle.Bottom;
 			_buttonPanel.Height = 40;
+			_buttonPanel.FlowDirection = FlowDirection.RightToLeft;
+			_buttonPanel.Padding = new Padding(4, 6, 4, 0);
 			Button[] buttons = { _btnHelp, _btnCancel, _btnFinish, _btnNext, _btnBack };
-			int right = 8;
 			foreach (Button button in buttons)
 			{
 				button.Size = new Size(80, 24);
-				button.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-				button.Location = new Point(Width - right - button.Width, 8);
-				right += button.Width + 6;
 				_buttonPanel.Controls.Add(button);
 			}
 			_btnBack.Click += delegate { _strategy.Back(null); };

@@ -1,0 +1,203 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Windows.Forms;
+using Infragistics.Win.UltraWinToolbars;
+using Rensatix.Windows.UI.Framework;
+using ALBEZO.Common;
+using ALBEZO.Common.FunctionalConfiguration;
+using ALBEZO.Common.GUI;
+using ALBEZO.Common.Security;
+using ALBEZO.Controls;
+
+namespace ALBEZO.GUI
+{
+	/// <summary>
+	/// The main window. It hosts the Rensatix modules of the config section "RensatixConfig": a
+	/// button per module the user may use, the module's views on the landing panel, its tools in
+	/// the menus and toolbar, its options pages; and it holds the commands that the modules and
+	/// the tray menu name (one per Actions value, handed to the shown view).
+	/// </summary>
+	public class ALBEZOMainForm : Shell
+	{
+		public const string ConfigSectionName = "RensatixConfig";
+
+		private System.ComponentModel.IContainer components = new System.ComponentModel.Container();
+		private UltraToolbarsManager _tbrManager;
+		private UltraToolbar _mainMenu;
+		private UltraToolbar _toolBar;
+		private Panel _landingPanel;
+		private FlowLayoutPanel _modulesPanel;
+		private readonly List<Type> _moduleOptionsPages = new List<Type>();
+
+		/// <summary>
+		/// The splash window, set by the Launcher (by reflection) before this form is made; it is
+		/// closed once this form is shown.
+		/// </summary>
+		public static Form SplashScreen { get; set; }
+
+		public static Label SplashScreenStatusLabel { get; set; }
+
+		public ALBEZOMainForm()
+		{
+			InitializeComponent();
+			InitializeCommands();
+			Shell.ViewManager = new ViewManager(_landingPanel);
+			Shell.NavigationManager = (NavigationManager)ConfigurationManager.GetSection(ConfigSectionName);
+			LoadModules();
+		}
+
+		/// <summary>
+		/// The option page types the loaded modules add (IModuleOptions).
+		/// </summary>
+		public List<Type> ModuleOptionsPages
+		{
+			get { return _moduleOptionsPages; }
+		}
+
+		private void InitializeComponent()
+		{
+			_landingPanel = new Panel();
+			_landingPanel.Dock = DockStyle.Fill;
+			_modulesPanel = new FlowLayoutPanel();
+			_modulesPanel.Dock = DockStyle.Left;
+			_modulesPanel.FlowDirection = FlowDirection.TopDown;
+			_modulesPanel.Width = 140;
+			Controls.Add(_landingPanel);
+			Controls.Add(_modulesPanel);
+
+			_tbrManager = new UltraToolbarsManager(components);
+			_tbrManager.BeginInit();
+			_tbrManager.DockWithinContainer = this;
+			_mainMenu = new UltraToolbar("MainMenu");
+			_mainMenu.IsMainMenuBar = true;
+			_toolBar = new UltraToolbar("Command");
+			_toolBar.DockedRow = 1;
+			_tbrManager.Toolbars.AddRange(new UltraToolbar[] { _mainMenu, _toolBar });
+			_mainMenu.Tools.AddRange(new ToolBase[] { NewMenu("File", "&File"), NewMenu("Tools", "&Tools"), NewMenu("Help", "&Help") });
+			_tbrManager.EndInit();
+
+			Text = ApplicationInfo.EasyTimeTracking;
+			Icon = (System.Drawing.Icon)new System.ComponentModel.ComponentResourceManager(typeof(ALBEZOMainForm)).GetObject("SysTrayIcon");
+			ClientSize = new System.Drawing.Size(800, 560);
+			Shown += delegate
+			{
+				if (SplashScreen != null && !SplashScreen.IsDisposed)
+					SplashScreen.BeginInvoke(new MethodInvoker(SplashScreen.Close));
+			};
+		}
+
+		private static PopupMenuTool NewMenu(string key, string caption)
+		{
+			PopupMenuTool menu = new PopupMenuTool(key);
+			menu.SharedProps.Caption = caption;
+			return menu;
+		}
+
+		private ButtonTool NewButton(string key, string caption, string menu)
+		{
+			ButtonTool button = new ButtonTool(key);
+			button.SharedProps.Caption = caption;
+			((PopupMenuTool)_mainMenu.Tools[menu]).Tools.AddRange(new ToolBase[] { button });
+			return button;
+		}
+
+		/// <summary>
+		/// A command per Actions value, run by the view shown; AddTimeEntry opens the time entry
+		/// form when no view is shown; Exit and About for the menus.
+		/// </summary>
+		private void InitializeCommands()
+		{
+			foreach (Actions action in Enum.GetValues(typeof(Actions)))
+				GUIHelper.Manager.Commands.Add(new Command(action.ToString(), OnCmdAction));
+			GUIHelper.Manager.Commands.Add(new Command("Exit", delegate { Close(); }));
+			GUIHelper.Manager.Commands.Add(new Command("About", delegate { new AboutForm().ShowDialog(this); }));
+
+			GUIHelper.Manager.Commands[Actions.AddTimeEntry.ToString()].CommandInstances.Add(NewButton("Menu Add Time Entry", "&Add Time Entry", "File"));
+			GUIHelper.Manager.Commands["Exit"].CommandInstances.Add(NewButton("Menu Exit", "E&xit", "File"));
+			GUIHelper.Manager.Commands["About"].CommandInstances.Add(NewButton("Menu About", "&About", "Help"));
+		}
+
+		private void OnCmdAction(Command cmd)
+		{
+			Actions action = (Actions)Enum.Parse(typeof(Actions), cmd.Tag);
+			if (Shell.ViewManager.LastView != null && Shell.ViewManager.LastView.Visible)
+				Shell.ViewManager.LastView.PerformAction(action);
+			else if (action == Actions.AddTimeEntry)
+				new EntityForm(EntityType.TimeLog, null, null, null).ShowDialog(this);
+		}
+
+		/// <summary>
+		/// Makes each listed module the user may use (edition, role and its Is…Using setting), with
+		/// its button, tools and options pages; then tells every module which configured modules
+		/// are loaded and which are skipped.
+		/// </summary>
+		private void LoadModules()
+		{
+			List<ConfiguredModule> loadedModules = new List<ConfiguredModule>();
+			List<ConfiguredModule> skipedModules = new List<ConfiguredModule>();
+			foreach (ModuleInfo moduleInfo in Shell.NavigationManager.Modules)
+			{
+				Type type = moduleInfo.Assembly.GetType(moduleInfo.Type);
+				SystemFunctionalUsingAttribute usingAttribute = (SystemFunctionalUsingAttribute)Attribute.GetCustomAttribute(type, typeof(SystemFunctionalUsingAttribute));
+				ModuleFunctionalUsingAttribute moduleUsing = usingAttribute as ModuleFunctionalUsingAttribute;
+				if (!SecurityManager.IsAccessGranted(type) || (usingAttribute != null && !usingAttribute.IsUsing))
+				{
+					if (moduleUsing != null)
+						skipedModules.Add(moduleUsing.ConfiguredModule);
+					continue;
+				}
+				if (moduleUsing != null)
+					loadedModules.Add(moduleUsing.ConfiguredModule);
+
+				moduleInfo.ModuleInstance = (Module)moduleInfo.Assembly.CreateInstance(moduleInfo.Type);
+				AddModuleButton(moduleInfo);
+				if (moduleInfo.ModuleInstance is IAddMenu)
+					AddMenu((IAddMenu)moduleInfo.ModuleInstance);
+				if (moduleInfo.ModuleInstance is IModuleOptions)
+					_moduleOptionsPages.AddRange(((IModuleOptions)moduleInfo.ModuleInstance).ModuleOptionsPage);
+			}
+			foreach (ModuleInfo moduleInfo in Shell.NavigationManager.Modules)
+				if (moduleInfo.ModuleInstance is IModuleDependencyResolve)
+					((IModuleDependencyResolve)moduleInfo.ModuleInstance).Resolve(loadedModules, skipedModules);
+		}
+
+		private void AddModuleButton(ModuleInfo moduleInfo)
+		{
+			Button button = new Button();
+			button.Text = moduleInfo.Name;
+			button.Image = moduleInfo.Image;
+			button.TextImageRelation = TextImageRelation.ImageBeforeText;
+			button.Size = new System.Drawing.Size(130, 40);
+			button.Click += delegate
+			{
+				Shell.NavigationManager.ActivateModule(moduleInfo);
+				if (Shell.NavigationManager.LastError.Length > 0)
+					MessageBox.Show(this, Shell.NavigationManager.LastError, ApplicationInfo.ALBEZO, MessageBoxButtons.OK, MessageBoxIcon.Error);
+			};
+			_modulesPanel.Controls.Add(button);
+		}
+
+		/// <summary>
+		/// The tools of a module or plug-in: its menu item under Tools, its toolbar button, and
+		/// the extra items under the menus their keys name ("File", …).
+		/// </summary>
+		public void AddMenu(IAddMenu item)
+		{
+			if (item.MenuToolItem != null)
+				((PopupMenuTool)_mainMenu.Tools["Tools"]).Tools.AddRange(new ToolBase[] { item.MenuToolItem });
+			if (item.ToolBarItem != null)
+				_toolBar.Tools.AddRange(new ToolBase[] { item.ToolBarItem });
+			if (item.ExtraMenuItems != null)
+				foreach (KeyValuePair<string, ToolBase> extra in item.ExtraMenuItems)
+					((PopupMenuTool)_mainMenu.Tools[extra.Key]).Tools.AddRange(new ToolBase[] { extra.Value });
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && components != null)
+				components.Dispose();
+			base.Dispose(disposing);
+		}
+	}
+}
