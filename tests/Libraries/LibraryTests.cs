@@ -95,7 +95,7 @@ namespace ALBEZO.Tests.Libraries
     }
 
     [ModuleDescription("Test module", CacheOptions.Cache)]
-    public class NavigationTestModule : Module
+    public partial class NavigationTestModule : Module
     {
         [NavigationItem("/Tests", "Open", "", "")]
         public void Open() { }

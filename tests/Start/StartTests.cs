@@ -65,6 +65,17 @@ namespace ALBEZO.Tests.Start
         }
 
         [Fact]
+        public void TheFirstRunsEmptyPasswordLogsInAndAWrongOneIsRefused()
+        {
+            string name = UserService.GetAdminWithMinId().UserName;
+            User user = null;
+            Assert.False(UserService.LogInEx(name, "wrong", false, ref user));
+            Assert.Null(user);
+            Assert.True(UserService.LogInEx(name, "", false, ref user));
+            Assert.Equal(name, user.UserName);
+        }
+
+        [Fact]
         public void UnlicensedProStartIsInTheTrialTheNagReads()
         {
             SecurityHelper.StartSecurity();
