@@ -94,7 +94,7 @@ namespace ALBEZO.Controls.Grid
             
 
 			int rem = 0;
-			Math.DivRem(gridRow, 2, out rem);
+			System.Math.DivRem(gridRow, 2, out rem);
 			if (rem == 0)
 				return DataCell;
 			else
