@@ -1,5 +1,4 @@
 using ALBEZO.BusinessLogic.Entities;
-using ALBEZO.Common.Entities;
 
 namespace ALBEZO.Controls
 {
