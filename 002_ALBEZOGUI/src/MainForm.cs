@@ -17,7 +17,7 @@ namespace ALBEZO.GUI {
     using ALBEZO.BusinessLogic;
     using ALBEZO.BusinessLogic.Entities;
     using ALBEZO.BusinessLogic.Operations;
-    using ALBEZO.Localization;
+    using static ALBEZO.Localization.GlobalizatorRegisrty;
     using ALBEZO.Localization.Localizator;
     using Category = ALBEZO.BusinessLogic.Entities.Category;
     using System.Configuration;

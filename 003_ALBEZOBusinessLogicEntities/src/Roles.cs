@@ -11,6 +11,8 @@ namespace ALBEZO.BusinessLogic.Entities
 		User = 2,
 		Admin = Administrator,
 		Manager = Administrator,
-		Employee = User
+		Employee = User,
+		SystemManager = Administrator,
+		SystemAdministrator = Administrator
 	}
 }

@@ -14,6 +14,7 @@ namespace ALBEZO.Common
         /// </summary>
         FractionsOfHour = 2,
         Time = Minutes,
-        Decimal = FractionsOfHour
+        Decimal = FractionsOfHour,
+        TimeSpan = Minutes
     }
 }

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using Rensatix.Windows.UI.Framework;
 using ALBEZO.BusinessLogic.Entities;
 using Infragistics.Win.UltraWinEditors;
-using ALBEZO.Localization;
+using static ALBEZO.Localization.GlobalizatorRegisrty;
 using ALBEZO.BusinessLogic.Operations;
 using ALBEZO.Common;
 using ALBEZO.Common.GUI;

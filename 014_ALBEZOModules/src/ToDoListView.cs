@@ -10,7 +10,7 @@ using SourceGrid3;
 using Rensatix.Windows.UI.Framework;
 using ALBEZO.Common;
 using ALBEZO.Controls;
-using ALBEZO.Localization;
+using static ALBEZO.Localization.GlobalizatorRegisrty;
 
 namespace ALBEZO.Modules
 {

@@ -4,7 +4,7 @@ using System.Text;
 using System.Xml;
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.Common;
-using ALBEZO.Localization;
+using static ALBEZO.Localization.GlobalizatorRegisrty;
 
 namespace ALBEZO.Reports
 {

@@ -2,7 +2,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Text;
 using System.Xml;
-using ALBEZO.Localization;
+using static ALBEZO.Localization.GlobalizatorRegisrty;
 using ALBEZO.Common;
 using ALBEZO.BusinessLogic.Entities;
 

@@ -15,7 +15,9 @@ namespace ALBEZO.Common.Security
 		Lite=0,
 		Pro=1,
 		ProTrial=2,
-		Professional=Pro
+		Professional=Pro,
+		Trial=ProTrial,
+		Full=Pro
 
 	}
 }

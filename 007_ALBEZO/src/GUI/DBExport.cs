@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using ALBEZO.Controls.Wizard;
 using System.Data.OleDb;
 
-using ALBEZO.Localization;
+using static ALBEZO.Localization.GlobalizatorRegisrty;
 
 namespace ALBEZO.GUI
 {

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.Common;
-using ALBEZO.Localization;
+using static ALBEZO.Localization.GlobalizatorRegisrty;
 using ALBEZO.Modules.Controls;
 
 namespace ALBEZO.Modules.Forms

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using ALBEZO.BusinessLogic.Entities;
-using ALBEZO.Localization;
+using static ALBEZO.Localization.GlobalizatorRegisrty;
 using ALBEZO.Modules.Controls;
 
 namespace ALBEZO.Modules.Forms

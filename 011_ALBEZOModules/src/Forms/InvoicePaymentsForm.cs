@@ -3,7 +3,7 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using ALBEZO.Modules.Controls;
-using ALBEZO.Localization;
+using static ALBEZO.Localization.GlobalizatorRegisrty;
 using SourceGrid3.Cells;
 using ALBEZO.Controls.Grid;
 using ALBEZO.BusinessLogic.Entities;

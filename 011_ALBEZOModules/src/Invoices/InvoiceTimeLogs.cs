@@ -7,7 +7,7 @@ using ALBEZO.Common.ExceptionHandling;
 using ALBEZO.Controls;
 using ALBEZO.Controls.ItemsOperations;
 using ALBEZO.Modules.Invoices.Forms;
-using ALBEZO.Localization;
+using static ALBEZO.Localization.GlobalizatorRegisrty;
 using ALBEZO.Common;
 using ALBEZO.Common.Security;
 

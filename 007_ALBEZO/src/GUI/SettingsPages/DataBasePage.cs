@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using Infragistics.Win.Misc;
 using ALBEZO.Common;
 using ALBEZO.Common.Properties;
-using ALBEZO.Localization;
+using static ALBEZO.Localization.GlobalizatorRegisrty;
 
 namespace ALBEZO.GUI.SettingsPages
 {

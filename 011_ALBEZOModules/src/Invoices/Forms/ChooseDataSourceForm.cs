@@ -3,7 +3,7 @@ using System.Text;
 using System.Windows.Forms;
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.Common.Properties;
-using ALBEZO.Localization;
+using static ALBEZO.Localization.GlobalizatorRegisrty;
 using Invoices.Module.Controls;
 
 namespace ALBEZO.Modules.Invoices.Forms
