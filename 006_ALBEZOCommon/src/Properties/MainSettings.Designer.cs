@@ -46,7 +46,7 @@ namespace ALBEZO.Common.Properties {
 
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool UpgradePermissionsEnabled {
             get {
                 return ((bool)(this["UpgradePermissionsEnabled"]));
