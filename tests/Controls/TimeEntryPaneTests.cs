@@ -1,12 +1,8 @@
 using System;
-using System.IO;
-using System.Xml;
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.BusinessLogic.Operations;
 using ALBEZO.Common;
 using ALBEZO.Controls;
-using ALBEZO.DataFacade;
-using Solvetix.Core;
 using Xunit;
 
 namespace ALBEZO.Tests.Controls
@@ -16,40 +12,18 @@ namespace ALBEZO.Tests.Controls
     /// "Add time entry" and favourite tasks use them, with the administrator logged in.
     /// </summary>
     [Collection("Database")]
-    public class TimeEntryPaneTests : IDisposable
+    public class TimeEntryPaneTests : FirstStartDatabase
     {
-        private readonly string _folder;
-        private readonly string _otherConnectionString = Gateway.ConnectionString;
         private readonly Task _task;
-
-        static TimeEntryPaneTests()
-        {
-            XmlDocument section = new XmlDocument();
-            section.LoadXml("<SolvetixConfig><Storage mode=\"Access\"/>" +
-                            "<DataProvider mode=\"Access\" assembly=\"Solvetix.Core.Data\"/>" +
-                            "<EntityAssembly name=\"ALBEZO.BusinessLogic.Entities\"/>" +
-                            "<MapperAssembly name=\"ALBEZO.DataFacade\"/></SolvetixConfig>");
-            new SolvetixConfigSectionHanlder().Create(null, null, section.DocumentElement);
-        }
 
         public TimeEntryPaneTests()
         {
-            _folder = Path.Combine(Path.GetTempPath(), "albezo-pane-" + Guid.NewGuid().ToString("N"));
-            Gateway.ConnectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + Path.Combine(_folder, "ALBEZO.mdb");
-            new ExporterHelper().ExpandDB();
-            DefaultDataService.Fill();
             User admin = UserService.GetAdminWithMinId();
             User current = null;
             UserService.LogInEx(admin.UserName, admin.Password, true, ref current);
             NavigationHelper.CurrentUser = current;
             ObjectsTree.FillData();
             _task = (Task)TaskService.GetAllTasks()[0];
-        }
-
-        public void Dispose()
-        {
-            Gateway.ConnectionString = _otherConnectionString;
-            Directory.Delete(_folder, true);
         }
 
         [Fact]

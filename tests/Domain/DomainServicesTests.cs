@@ -1,13 +1,10 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Xml;
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.BusinessLogic.Operations;
 using ALBEZO.Common;
 using ALBEZO.DataFacade;
 using ALBEZO.DataFacade.Exceptions;
-using Solvetix.Core;
 using Xunit;
 
 namespace ALBEZO.Tests.Domain
@@ -17,37 +14,11 @@ namespace ALBEZO.Tests.Domain
     /// sample data of DefaultDataService.Fill, with the administrator signed in.
     /// </summary>
     [Collection("Database")]
-    public class DomainServicesTests : IDisposable
+    public class DomainServicesTests : FirstStartDatabase
     {
-        private readonly string _folder;
-        private readonly string _otherConnectionString = Gateway.ConnectionString;
-
-        static DomainServicesTests()
-        {
-            XmlDocument section = new XmlDocument();
-            section.LoadXml("<SolvetixConfig><Storage mode=\"Access\"/>" +
-                            "<DataProvider mode=\"Access\" assembly=\"Solvetix.Core.Data\"/>" +
-                            "<EntityAssembly name=\"ALBEZO.BusinessLogic.Entities\"/>" +
-                            "<MapperAssembly name=\"ALBEZO.DataFacade\"/></SolvetixConfig>");
-            new SolvetixConfigSectionHanlder().Create(null, null, section.DocumentElement);
-        }
-
         public DomainServicesTests()
         {
-            _folder = Path.Combine(Path.GetTempPath(), "albezo-domain-" + Guid.NewGuid().ToString("N"));
-            Gateway.ConnectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + Path.Combine(_folder, "ALBEZO.mdb");
-            ExporterHelper exporter = new ExporterHelper();
-            Assert.True(exporter.IsNewInstallation);
-            exporter.ExpandDB();
-            Assert.True(exporter.IsDBCorrect());
-            DefaultDataService.Fill();
             NavigationHelper.CurrentUser = UserService.GetUserByID(1);
-        }
-
-        public void Dispose()
-        {
-            Gateway.ConnectionString = _otherConnectionString;
-            Directory.Delete(_folder, true);
         }
 
         private static Task SampleTask()

@@ -1,13 +1,9 @@
 using System;
-using System.IO;
-using System.Xml;
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.BusinessLogic.Operations;
 using ALBEZO.Common;
 using ALBEZO.Common.Security;
 using ALBEZO.Controls;
-using ALBEZO.DataFacade;
-using Solvetix.Core;
 using Xunit;
 
 namespace ALBEZO.Tests.Start
@@ -18,36 +14,8 @@ namespace ALBEZO.Tests.Start
     /// load.
     /// </summary>
     [Collection("Database")]
-    public class StartTests : IDisposable
+    public class StartTests : FirstStartDatabase
     {
-        private readonly string _folder;
-        private readonly string _otherConnectionString = Gateway.ConnectionString;
-
-        static StartTests()
-        {
-            XmlDocument section = new XmlDocument();
-            section.LoadXml("<SolvetixConfig><Storage mode=\"Access\"/>" +
-                            "<DataProvider mode=\"Access\" assembly=\"Solvetix.Core.Data\"/>" +
-                            "<EntityAssembly name=\"ALBEZO.BusinessLogic.Entities\"/>" +
-                            "<MapperAssembly name=\"ALBEZO.DataFacade\"/></SolvetixConfig>");
-            new SolvetixConfigSectionHanlder().Create(null, null, section.DocumentElement);
-        }
-
-        public StartTests()
-        {
-            _folder = Path.Combine(Path.GetTempPath(), "albezo-start-" + Guid.NewGuid().ToString("N"));
-            Gateway.ConnectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + Path.Combine(_folder, "ALBEZO.mdb");
-            ExporterHelper exporter = new ExporterHelper();
-            exporter.ExpandDB();
-            DefaultDataService.Fill();
-        }
-
-        public void Dispose()
-        {
-            Gateway.ConnectionString = _otherConnectionString;
-            Directory.Delete(_folder, true);
-        }
-
         [Fact]
         public void AdministratorLogsInAndTheLookupsLoad()
         {

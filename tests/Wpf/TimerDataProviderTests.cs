@@ -1,15 +1,11 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Xml;
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.BusinessLogic.Operations;
 using ALBEZO.Common;
-using ALBEZO.DataFacade;
 using RenmeVio.ALBEZO.Timer;
 using RenmeVio.ALBEZO.Timer.DataProvider;
 using RenmeVio.ALBEZO.Timer.ViewModel;
-using Solvetix.Core;
 using Xunit;
 using TimerTask = RenmeVio.ALBEZO.Timer.Model.Task;
 
@@ -18,34 +14,8 @@ namespace ALBEZO.Tests.Wpf
     // The WPF timer's job on a first-start database: the task list, a favourite, and an entry that
     // is saved on a pause and updated on the next.
     [Collection("Database")]
-    public class TimerDataProviderTests : IDisposable
+    public class TimerDataProviderTests : FirstStartDatabase
     {
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), "albezo-timer-" + Guid.NewGuid().ToString("N"));
-        private readonly string _otherConnectionString = Gateway.ConnectionString;
-
-        static TimerDataProviderTests()
-        {
-            XmlDocument section = new XmlDocument();
-            section.LoadXml("<SolvetixConfig><Storage mode=\"Access\"/>" +
-                            "<DataProvider mode=\"Access\" assembly=\"Solvetix.Core.Data\"/>" +
-                            "<EntityAssembly name=\"ALBEZO.BusinessLogic.Entities\"/>" +
-                            "<MapperAssembly name=\"ALBEZO.DataFacade\"/></SolvetixConfig>");
-            new SolvetixConfigSectionHanlder().Create(null, null, section.DocumentElement);
-        }
-
-        public TimerDataProviderTests()
-        {
-            Gateway.ConnectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + Path.Combine(_folder, "ALBEZO.mdb");
-            new ExporterHelper().ExpandDB();
-            DefaultDataService.Fill();
-        }
-
-        public void Dispose()
-        {
-            Gateway.ConnectionString = _otherConnectionString;
-            Directory.Delete(_folder, true);
-        }
-
         [Fact]
         public void TimedTaskIsSavedOnPauseAndUpdatedOnTheNext()
         {
