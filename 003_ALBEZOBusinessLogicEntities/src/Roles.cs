@@ -13,6 +13,11 @@ namespace ALBEZO.BusinessLogic.Entities
 		Manager = Administrator,
 		Employee = User,
 		SystemManager = Administrator,
-		SystemAdministrator = Administrator
+		SystemAdministrator = Administrator,
+		// the role names the modules' and plug-ins' attributes and column settings give
+		Supervisor = Administrator, SuperAdmin = Administrator, SystemAdmin = Administrator, SuperUser = Administrator,
+		Internal = Administrator, ModuleEasyProjects = Administrator, Admininstrator = Administrator,
+		CustomerManager = Administrator, Freelancer = Administrator, TimeTracking = Administrator,
+		Normal = User, TimesheetUser = User, MyContractor = User, Operator = User, FreshBooksMember = User, ModuleEasyTime = User
 	}
 }

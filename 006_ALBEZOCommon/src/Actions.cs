@@ -89,5 +89,53 @@ namespace ALBEZO.Common
         /// Run Configuration Wizard.
         /// </summary>
         RunConfigurationWizard,
+        /// <summary>
+        /// Filters updated: reload the filters' lists
+        /// </summary>
+        FilterUpdated,
+        /// <summary>
+        /// Add or increase a budget
+        /// </summary>
+        AddOrIncreaseBudget,
+        /// <summary>
+        /// New invoice
+        /// </summary>
+        NEW_INVOICE,
+        /// <summary>
+        /// Delete view
+        /// </summary>
+        DeleteView,
+        /// <summary>
+        /// Copy
+        /// </summary>
+        Copy,
+        /// <summary>
+        /// Cut
+        /// </summary>
+        Cut,
+        /// <summary>
+        /// Paste
+        /// </summary>
+        Paste,
+        /// <summary>
+        /// Clear format
+        /// </summary>
+        ClearFormat,
+        /// <summary>
+        /// Formatting
+        /// </summary>
+        Formatting,
+        /// <summary>
+        /// Increment
+        /// </summary>
+        Increment,
+        /// <summary>
+        /// Decrement
+        /// </summary>
+        Decrement,
+        /// <summary>
+        /// Clone
+        /// </summary>
+        Clone,
     }
 }

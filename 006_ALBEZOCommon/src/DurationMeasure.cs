@@ -15,6 +15,8 @@ namespace ALBEZO.Common
         FractionsOfHour = 2,
         Time = Minutes,
         Decimal = FractionsOfHour,
-        TimeSpan = Minutes
+        TimeSpan = Minutes,
+        HoursMinutes = Minutes,
+        FractionOfHour = FractionsOfHour
     }
 }

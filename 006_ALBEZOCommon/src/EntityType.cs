@@ -17,5 +17,10 @@ namespace ALBEZO.Common
         /// Inventory
         /// </summary>
         Inventory,
+        /// <summary>
+        /// None (an invoice item of no entity)
+        /// </summary>
+        None,
+        TimeEntry = TimeLog, Timelog = TimeLog, Expense = Expenses, ExpenseEntry = Expenses
     }
 }

@@ -13,6 +13,7 @@ namespace ALBEZO.Common
 		/// Via "duration" mode
 		/// </summary>
 		Duration = 1,
-		Duaration = Duration
+		Duaration = Duration,
+		TimeValueExpression = FromTo
 	}
 }

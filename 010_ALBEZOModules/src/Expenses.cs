@@ -1,6 +1,7 @@
 using ALBEZO.Localization;
 using Rensatix.Windows.UI.Framework;
 using ALBEZO.Common.Security;
+using ALBEZO.BusinessLogic.Entities;
 
 namespace ALBEZO.Modules
 {

@@ -748,11 +748,11 @@ namespace ALBEZO.Modules
 		{
 			switch((Actions)action)
 			{
-				case Actions.SaveGrid: 
+				case Actions.SaveEntity: 
 					this._expenseSheetPresenter.saveEntries(true); break;
                 case Actions.Refresh:
                     this.Activate(); break;
-					case Actions.Delete: 
+					case Actions.DeleteExpenseEntry: 
 					this._expenseSheetPresenter.DeteteTimeEntry(); break;
 				case Actions.FilterUpdated:
 					this.RefreshServiceFilter(); break;
@@ -857,8 +857,8 @@ namespace ALBEZO.Modules
 		{
 			public void UpdateActions()
 			{
-				GUIHelper.Manager.Commands[Actions.Delete.ToString()].Enabled = false;
-				GUIHelper.Manager.Commands[Actions.Delete.ToString()].Visible = true;
+				GUIHelper.Manager.Commands[Actions.DeleteExpenseEntry.ToString()].Enabled = false;
+				GUIHelper.Manager.Commands[Actions.DeleteExpenseEntry.ToString()].Visible = true;
 			}
 		}
 		#endregion

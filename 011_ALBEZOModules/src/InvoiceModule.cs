@@ -6,6 +6,7 @@ using Infragistics.Win.UltraWinToolbars;
 using ALBEZO.Common;
 using System.Drawing;
 using ALBEZO.Common.Security;
+using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.Localization;
 
 namespace ALBEZO.Modules

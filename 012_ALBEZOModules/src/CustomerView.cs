@@ -703,7 +703,7 @@ namespace ALBEZO.Modules
         {
             // Validate runs on every change, so the company name error icon updates as the user
             // types; the Save button also needs the global Save command to be enabled.
-            btnOK.Enabled = enabled && _editingCustomer != null && Validate() && GUIHelper.Manager.Commands[Actions.Save.ToString()].Enabled;
+            btnOK.Enabled = enabled && _editingCustomer != null && Validate() && GUIHelper.Manager.Commands[Actions.SaveEntity.ToString()].Enabled;
             btnCancel.Enabled = enabled && _editingCustomer != null;
         }
 

@@ -966,7 +966,7 @@ namespace ALBEZO.Modules
 			// OK needs four things at once: a change was made, a task is loaded, Validate passes,
 			// and the global Save command is enabled. Validate runs on every keystroke, so the
 			// task name error icon updates live.
-			btnOK.Enabled = enabled && _editingTask != null && Validate() && GUIHelper.Manager.Commands[Actions.Save.ToString()].Enabled;
+			btnOK.Enabled = enabled && _editingTask != null && Validate() && GUIHelper.Manager.Commands[Actions.SaveEntity.ToString()].Enabled;
 			btnCancel.Enabled = enabled && _editingTask != null;
 		}
 

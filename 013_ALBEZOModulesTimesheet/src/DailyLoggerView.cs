@@ -27,8 +27,8 @@ namespace ALBEZO.Modules.Timesheet
             public void UpdateActions()
             {
                 // The delete command stays visible for this view but starts disabled.
-                GUIHelper.Manager.Commands[Actions.Delete_File.ToString()].Visible = true;
-                GUIHelper.Manager.Commands[Actions.Delete_File.ToString()].Enabled = false;
+                GUIHelper.Manager.Commands[Actions.DeleteTimeEntry.ToString()].Visible = true;
+                GUIHelper.Manager.Commands[Actions.DeleteTimeEntry.ToString()].Enabled = false;
             }
 
             #endregion
@@ -100,7 +100,7 @@ namespace ALBEZO.Modules.Timesheet
 
             switch (viewAction)
             {
-                case Actions.Delete_File:
+                case Actions.DeleteTimeEntry:
                         _dailyTimeLogger.DeleteSelectedTimeLog();
                     break;
                 default:

@@ -665,13 +665,13 @@ namespace ALBEZO.Modules.Timesheet
         {
             switch ((Actions)action)
             {
-                case Actions.Reload:
+                case Actions.Refresh:
                     Activate();
                     break;
-                case Actions.DeleteTime:
+                case Actions.DeleteTimeEntry:
                     _timeLogGrid.DeleteSelectedTimeLog();
                     break;
-                case Actions.ResfreshServiceFilter:
+                case Actions.FilterUpdated:
                     RefreshServiceFilter();
                     break;
                 default:
@@ -859,8 +859,8 @@ namespace ALBEZO.Modules.Timesheet
         {
             public void UpdateActions()
             {
-                GUIHelper.Manager.Commands[Actions.DeleteTime.ToString()].Visible = true;
-                GUIHelper.Manager.Commands[Actions.DeleteTime.ToString()].Enabled = false;
+                GUIHelper.Manager.Commands[Actions.DeleteTimeEntry.ToString()].Visible = true;
+                GUIHelper.Manager.Commands[Actions.DeleteTimeEntry.ToString()].Enabled = false;
             }
         }
     }

@@ -2288,7 +2288,7 @@ namespace ALBEZO.Modules.Timesheet
         {
             // The Delete command is shared through GUIHelper.Manager, so this switches it wherever
             // that command is used.
-            GUIHelper.Manager.Commands[Actions.Delete.ToString()].Enabled = enabled;
+            GUIHelper.Manager.Commands[Actions.DeleteTimeEntry.ToString()].Enabled = enabled;
         }
         #endregion
 

@@ -337,10 +337,10 @@ namespace ALBEZO.Modules
         {
             switch ((Actions)action)
             {
-                case Actions.SaveView:
+                case Actions.SaveEntity:
                     _presenter.saveTodo(true);
                     break;
-                case Actions.RefreshView:
+                case Actions.Refresh:
                     this.Activate();
 					break;
 				case Actions.DeleteView:
@@ -351,10 +351,10 @@ namespace ALBEZO.Modules
                 case Actions.AddTimeEntry:
                     _presenter.AddTimeEntry();
                     break;
-                case Actions.DelTimeEntry:
+                case Actions.DeleteToDo:
                     _presenter.DeteteTimeEntry();
                     break;
-                case Actions.UpdateFilters:
+                case Actions.FilterUpdated:
                     _presenter.updateFilters();
                     break;
                 default:

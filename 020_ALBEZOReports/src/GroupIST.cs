@@ -7,6 +7,15 @@ namespace ALBEZO.Reports
     {
         Daily,
         Weekly,
-        Monthly
+        Monthly,
+        Day = Daily,
+        /// <summary>
+        /// By task
+        /// </summary>
+        Task = 3,
+        /// <summary>
+        /// By category
+        /// </summary>
+        Category = 4
     }
 }

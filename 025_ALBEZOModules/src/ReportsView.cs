@@ -708,13 +708,13 @@ namespace ALBEZO.Modules
             var castAction = (Common.Actions)action;
             switch (castAction)
             {
-                case Common.Actions.Add_Customer:
+                case Common.Actions.AddCustomer:
                     ALBEZO.Controls.AddEntityHelper.AddCustomer();
                     break;
-                case Common.Actions.Add_Project:
+                case Common.Actions.AddProject:
                     ALBEZO.Controls.AddEntityHelper.AddProject();
                     break;
-                case Common.Actions.Add_Task:
+                case Common.Actions.AddTask:
                     ALBEZO.Controls.AddEntityHelper.AddTask();
                     break;
                 default:

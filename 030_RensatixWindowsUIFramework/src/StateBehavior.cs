@@ -10,6 +10,8 @@ namespace Rensatix.Windows.UI.Framework
 		Ok = 1,
 		OkCancel = 2,
 		SaveCancel = 3,
-		ApplyDiscard = 4
+		ApplyDiscard = 4,
+		// the names the modules' views give: their own OK/Cancel buttons, or none on the views that host other panes
+		ButtonsOnOK = OkCancel, NotSaveCache = OkCancel, Closing = OkCancel, Hiding = None, SaveCache = None, Child = None, SavingNoRestoring = None
 	}
 }

@@ -3,7 +3,9 @@ using System.Collections;
 
 namespace Rensatix.Windows.UI.Framework
 {
-	public enum CacheOptions { Cache, NoCache }
+	public enum CacheOptions { Cache, NoCache,
+		// the names the modules' descriptions give
+		Static = Cache, Very = Cache, None = NoCache, Dynamic = NoCache, Never = NoCache, Factory = NoCache, AlwaysLoad = NoCache }
 
 	public class ViewManager
 	{

@@ -20,6 +20,7 @@ namespace ALBEZO.Common.FunctionalConfiguration
         /// <summary>
         /// Reports
         /// </summary>
-        Reports = 3
+        Reports = 3,
+        Timesheet = TimeTracking, ExpensesCenter = Expenses, Invoice = Invoices, InvoiceModule = Invoices
     }
 }

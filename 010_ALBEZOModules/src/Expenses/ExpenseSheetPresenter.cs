@@ -178,7 +178,7 @@ namespace ALBEZO.Modules.Expenses
 
         private void Selection_FocusRowEntered(object sender, RowEventArgs e)
         {
-            GUIHelper.Manager.Commands[Actions.Delete.ToString()].Enabled = (grid.SelectedDataRows.Length > 0);
+            GUIHelper.Manager.Commands[Actions.DeleteExpenseEntry.ToString()].Enabled = (grid.SelectedDataRows.Length > 0);
         }
 
 
@@ -647,7 +647,7 @@ namespace ALBEZO.Modules.Expenses
             // recompute totals.
             if (skipCheck) return;
 
-            GUIHelper.Manager.Commands[Actions.Save.ToString()].Enabled = false ;
+            GUIHelper.Manager.Commands[Actions.SaveEntity.ToString()].Enabled = false ;
             GUIHelper.Manager.Commands[Actions.AddOrIncreaseBudget.ToString()].Enabled =false ;
            
 
@@ -1017,7 +1017,7 @@ namespace ALBEZO.Modules.Expenses
                     catch
                     {
                     }
-                    GUIHelper.Manager.Commands[Actions.Save.ToString()].Enabled = false;
+                    GUIHelper.Manager.Commands[Actions.SaveEntity.ToString()].Enabled = false;
                     GUIHelper.Manager.Commands[Actions.AddOrIncreaseBudget.ToString()].Enabled = false;
                 }
                 else if (dr.RowState == DataRowState.Modified && grid.IsDataRowChanged(dr))
@@ -1066,7 +1066,7 @@ namespace ALBEZO.Modules.Expenses
                         ExpenseEntry IdOfUpdatedEntry = new ExpenseEntry(entryID, userID, customerID, proj, 0, task, dt, notes, amount, quantity, billable, approved, insertTimestamp, updateTimestamp, deleteTimestamp, rowID);
                         ExpenseEntryService.UpdateExpenseEntryInfo(IdOfUpdatedEntry);
 
-                        GUIHelper.Manager.Commands[Actions.Save.ToString()].Enabled = false;
+                        GUIHelper.Manager.Commands[Actions.SaveEntity.ToString()].Enabled = false;
                         GUIHelper.Manager.Commands[Actions.AddOrIncreaseBudget.ToString()].Enabled = false;
                     }
                     catch (AttemptOfEditApprovedObjectException)

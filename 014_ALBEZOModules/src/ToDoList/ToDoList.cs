@@ -1,5 +1,6 @@
 using System.Xml.Serialization;
 using ALBEZO.Common.Security;
+using ALBEZO.BusinessLogic.Entities;
 using Rensatix.Windows.UI.Framework;
 
 namespace ALBEZO.Modules.ToDoList

@@ -225,8 +225,8 @@ namespace ALBEZO.Modules.Todo
         public void UpdateActions()
         {          
             // Delete stays visible but starts disabled.
-            GUIHelper.Manager.Commands[Actions.DeleteEntry.ToString()].Enabled = false;
-            GUIHelper.Manager.Commands[Actions.DeleteEntry.ToString()].Visible = true;
+            GUIHelper.Manager.Commands[Actions.DeleteToDo.ToString()].Enabled = false;
+            GUIHelper.Manager.Commands[Actions.DeleteToDo.ToString()].Visible = true;
         }
 
         #endregion
@@ -367,29 +367,29 @@ namespace ALBEZO.Modules.Todo
         {
             switch ((Actions)action)
             {
-                case Actions.Save:
+                case Actions.SaveEntity:
                     _presenter.saveTodo(true);
                     break;
-                case Actions.DocumentProperties:
+                case Actions.Refresh:
                     Activate();
                     break;
-                case Actions.DeleteEntry:
+                case Actions.DeleteToDo:
                     _presenter.DeteteTimeEntry();
                     break;
-                case Actions.SynchronizeValues:
+                case Actions.FilterUpdated:
                     _presenter.updateFilters();
                     break;
-                case Actions.AddNewCustomer:
+                case Actions.AddCustomer:
                     AddEntityHelper.AddCustomer();
                     break;
-                case Actions.AddNewProject:
+                case Actions.AddProject:
                     // Filters are reloaded only when the project dialog returns OK.
                     if (AddEntityHelper.AddProject().DialogResult == DialogResult.OK)
                     {
                         _presenter.updateFilters();
                     }
                     break;
-                case Actions.AddNewTask:
+                case Actions.AddTask:
                     AddEntityHelper.AddTask();
                     break;
                 default:

@@ -203,7 +203,7 @@ namespace ALBEZO.Modules.Invoices.InvoiceDependent
                 // Throws a null reference for a time entry with no Task. Run ValidateSourceItems
                 // first.
                 IEnumerable<DependentInvoiceItem> fixedCost = from item in sourceItems
-                                                where (item.Type == (EntityType)TypeSource.TimeEntry && item.Task.RateType == (int)ALBEZO.Common.RateType.FixedCost)
+                                                where (item.Type == (EntityType)TypeSource.TimeEntry && item.Task.RateType == (int)ALBEZO.Common.RateTypes.FixedCost)
                                                 select item;
                 
                 Fill(viewItems, fixedCost, Settings.Default.Customization.TimeLogCaption);
@@ -216,7 +216,7 @@ namespace ALBEZO.Modules.Invoices.InvoiceDependent
             {
                 IEnumerable<DependentInvoiceItem> items = from item in sourceItems
                                                           where (item.Type == (EntityType)TypeSource.TimeEntry
-                                                          && item.Task.RateType != (int)ALBEZO.Common.RateType.FixedCost)
+                                                          && item.Task.RateType != (int)ALBEZO.Common.RateTypes.FixedCost)
                                                           orderby item.Date, item.Project.Name, item.Task.Title
                                                           select item;
                 

@@ -922,21 +922,21 @@ namespace ALBEZO.Modules
             GUIHelper.Manager.Commands[Actions.Copy.ToString()].Enabled = false;
             GUIHelper.Manager.Commands[Actions.Cut.ToString()].Enabled = false;
             GUIHelper.Manager.Commands[Actions.Paste.ToString()].Enabled = false;
-            GUIHelper.Manager.Commands[Actions.Delete.ToString()].Enabled = false;
+            GUIHelper.Manager.Commands[Actions.DeleteTimeEntry.ToString()].Enabled = false;
             GUIHelper.Manager.Commands[Actions.ClearFormat.ToString()].Enabled = false;
             GUIHelper.Manager.Commands[Actions.Formatting.ToString()].Enabled = false;
             GUIHelper.Manager.Commands[Actions.Increment.ToString()].Enabled = false;
             GUIHelper.Manager.Commands[Actions.Decrement.ToString()].Enabled = false;
             GUIHelper.Manager.Commands[Actions.Clone.ToString()].Enabled = false;
-            GUIHelper.Manager.Commands[Actions.Save.ToString()].Enabled = false;
+            GUIHelper.Manager.Commands[Actions.SaveEntity.ToString()].Enabled = false;
             GUIHelper.Manager.Commands[Actions.Refresh.ToString()].Enabled = false;
             UpdateTimeEntryActionsStatus();
         }
 
         private void UpdateTimeEntryActionsStatus()
         {
-            GUIHelper.Manager.Commands[Actions.TimeEntryNew.ToString()].Enabled = true;
-            GUIHelper.Manager.Commands[Actions.TimeEntryDelete.ToString()].Enabled = false;
+            GUIHelper.Manager.Commands[Actions.AddTimeEntry.ToString()].Enabled = true;
+            GUIHelper.Manager.Commands[Actions.DeleteTimeEntry.ToString()].Enabled = false;
         }
 
         public override void PerformAction(object action)
@@ -947,7 +947,7 @@ namespace ALBEZO.Modules
 
             switch (actionType)
             {
-                case Actions.Save:
+                case Actions.SaveEntity:
                     this._timeSheetPresenter.SaveCurrentRow(true);
                     break;
 
@@ -957,15 +957,15 @@ namespace ALBEZO.Modules
                     this.Activate();
                     break;
 
-                case Actions.TimeEntryNew:
+                case Actions.AddTimeEntry:
                     this._timeSheetPresenter.AddTimeEntry();
                     break;
 
-                case Actions.TimeEntryDelete:
+                case Actions.DeleteTimeEntry:
                     this._timeSheetPresenter.DeteteTimeEntry();
                     break;
 
-                case Actions.FilterRefresh:
+                case Actions.FilterUpdated:
                     this._timeSheetPresenter.updateFilters();
                     break;
 
