@@ -6,10 +6,32 @@ using System.Windows.Forms;
 namespace ALBEZO.Controls.Wizard
 {
 	public delegate void PageChangedEventHandler(object sender, PageChangedEventArgs e);
+	public delegate void WizardEventHandler(object sender, WizardEventArgs e);
 
 	public enum ButtonLayoutKind
 	{
-		Default
+		Default,
+		RightAndLeft,
+		NoLines,
+		DefaultLayout = Default
+	}
+
+	/// <summary>
+	/// Event data for Next: the page shown, the page asked for; a handler that sets
+	/// AllowPageChange to false keeps the page shown.
+	/// </summary>
+	public class WizardEventArgs : EventArgs
+	{
+		public WizardEventArgs(int currentTabIndex, int newTabIndex)
+		{
+			CurrentTabIndex = currentTabIndex;
+			NewTabIndex = newTabIndex;
+			AllowPageChange = true;
+		}
+
+		public int CurrentTabIndex { get; private set; }
+		public int NewTabIndex { get; private set; }
+		public bool AllowPageChange { get; set; }
 	}
 
 	/// <summary>
@@ -54,6 +76,10 @@ namespace ALBEZO.Controls.Wizard
 		public event EventHandler Finish;
 		public event EventHandler Help;
 		public event PageChangedEventHandler PageChanged;
+		/// <summary>
+		/// Raised by the Next button before the next page is shown.
+		/// </summary>
+		public event WizardEventHandler Next;
 
 		public AdvancedWizard()
 		{
@@ -124,6 +150,17 @@ namespace ALBEZO.Controls.Wizard
 			GoToPage(_pages.IndexOf(page));
 		}
 
+		/// <summary>
+		/// Raises Next; true when no handler refused the page change.
+		/// </summary>
+		internal bool RaiseNext(int newIndex)
+		{
+			WizardEventArgs e = new WizardEventArgs(_currentIndex, newIndex);
+			if (Next != null)
+				Next(this, e);
+			return e.AllowPageChange;
+		}
+
 		internal void RaiseCancel()
 		{
 			if (Cancel != null)
@@ -181,6 +218,7 @@ namespace ALBEZO.Controls.Wizard
 		public string FinishButtonText { get { return _btnFinish.Text; } set { _btnFinish.Text = value; } }
 		public bool FinishButtonEnabled { get { return _btnFinish.Enabled; } set { _btnFinish.Enabled = value; } }
 		public bool FinishButtonVisible { get { return _btnFinish.Visible; } set { _btnFinish.Visible = value; } }
+		public Button ButtonCancel { get { return _btnCancel; } }
 		public string CancelButtonText { get { return _btnCancel.Text; } set { _btnCancel.Text = value; } }
 		public bool CancelButtonVisible { get { return _btnCancel.Visible; } set { _btnCancel.Visible = value; } }
 		public string HelpButtonText { get { return _btnHelp.Text; } set { _btnHelp.Text = value; } }
@@ -227,7 +265,8 @@ namespace ALBEZO.Controls.Wizard
 
 		public override void Next(System.ComponentModel.Design.ISelectionService selection)
 		{
-			advWizard.GoToPage(advWizard.CurrentIndex + 1);
+			if (advWizard.RaiseNext(advWizard.CurrentIndex + 1))
+				advWizard.GoToPage(advWizard.CurrentIndex + 1);
 		}
 
 		public override void Back(System.ComponentModel.Design.ISelectionService selection)
@@ -252,6 +291,11 @@ namespace ALBEZO.Controls.Wizard
 	/// </summary>
 	internal class DesignWizardStrategy : RuntimeWizardStrategy
 	{
+		public override void Next(System.ComponentModel.Design.ISelectionService selection)
+		{
+			advWizard.GoToPage(advWizard.CurrentIndex + 1);
+		}
+
 		public override void Cancel()
 		{
 		}
