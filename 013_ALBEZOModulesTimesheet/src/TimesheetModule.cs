@@ -39,7 +39,7 @@ namespace ALBEZO.Modules.Timesheet
         {
             UpdateViewActions = new BaseModuleUpdateActions();
 
-            EmptyTaskView emptyTV = new EmptyTaskView();
+            EmptyView emptyTV = new EmptyView();
 
             _tev = new TimeEntryView();
             _tev.Caption = GetString("TableView");

@@ -14,6 +14,9 @@ namespace ALBEZO.Reports
         LastMonth,
         ThisYear,
         LastYear,
-        Today
+        Today,
+        // the names the day navigators give
+        AnyTime = AllDates,
+        Select = SelectedPeriod
     }
 }

@@ -166,7 +166,7 @@ namespace ALBEZO.Modules.Invoices
                                         // whatever its duration. Other tasks add the rate times
                                         // the hours, for example 1.5 h at 40 gives 60 before the
                                         // service applies its rounding.
-                                        if (task.RateType != (int)Task.RateTypes.PROJECT)
+                                        if (task.RateType != (int)ALBEZO.Common.RateTypes.FixedCost)
                                         {
                                             amount += BillingService.CalculateCost(fractionsOfHour, rate);
                                         }

@@ -7,6 +7,7 @@ using Rensatix.Windows.UI.Framework;
 using ALBEZO.Localization;
 
 using ALBEZO.Common;
+using DateRange = ALBEZO.Reports.ReportDateRange;
 using System.Drawing;
 using System.Data;
 using System.Collections;
