@@ -12,6 +12,7 @@ namespace ALBEZO.Common
         /// <summary>
         /// Tax_2
         /// </summary>
-        Tax_2 = 1
+        Tax_2 = 1,
+        NotCumulative = Tax_1, Cumulative = Tax_2
     }
 }

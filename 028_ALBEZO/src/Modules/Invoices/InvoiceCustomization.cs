@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 using System.Drawing;
 using System.Windows.Forms;
 
-using RALVADOR.Invoices.TextRender;
 
 namespace ALBEZO.Modules.Invoices
 {   
