@@ -213,7 +213,7 @@ namespace ALBEZO.Modules
             this._dayNavigator.AutoSize = true;
             this._dayNavigator.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             this._dayNavigator.BackColor = System.Drawing.Color.FromArgb(242, 242, 242);
-            this._dayNavigator.DateRange = ALBEZO.Common.DateRange.AnyTime;
+            this._dayNavigator.DateRange = ALBEZO.Modules.Invoices.ReportDateRange.AllDates;
             this._dayNavigator.Location = new System.Drawing.Point(6, 24);
             this._dayNavigator.Name = "_dayNavigator";
             this._dayNavigator.Size = new System.Drawing.Size(219, 71);

@@ -4,7 +4,7 @@ using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.DataFacade;
 using ALBEZO.Modules.Invoices;
 using Solvetix.Core;
-using Solvetix.Core.Configuration;
+using static Solvetix.Core.Configuration;
 using Solvetix.Core.Mapping;
 
 namespace ALBEZO.Modules.Invoices

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.Math.Interfaces;
-using ALBEZO.Common.Hepler;
+using static ALBEZO.Common.Hepler;
 using System;
 using System.Linq;
 using ALBEZO.Math;

@@ -2,24 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using ALBEZO.BusinessLogic.Attributes;
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.Common;
-using ALBEZO.Common.Reports;
 using ALBEZO.Controls;
 using ALBEZO.DataFacade;
-using ALBEZO.DataFacade.Delete;
-using ALBEZO.DataFacade.Get;
-using ALBEZO.DataFacade.Save;
 using ALBEZO.Math;
 using ALBEZO.Math.Interfaces;
-using ALBEZO.Modules.Invoices.MetadataViewLayer.DataSources;
 using ALBEZO.Reports.Common;
 using Entity = ALBEZO.BusinessLogic.Entities.Entity;
 using Solvetix.Core;
 using Customer = ALBEZO.BusinessLogic.Entities.Customer;
-using ALBEZO.Common.Sql;
-using ALBEZO.Opers;
 
 namespace ALBEZO.Modules.Invoices
 {

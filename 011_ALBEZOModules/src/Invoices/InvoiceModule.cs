@@ -18,7 +18,6 @@ using System.IO;
 using System.Drawing;
 using System.Linq;
 using System.Text;
-using System.Reflection;
 
 
 namespace ALBEZO.Modules.Invoices

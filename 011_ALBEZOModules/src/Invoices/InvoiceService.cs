@@ -7,7 +7,7 @@ using System.Transactions;
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.BusinessLogic.Operations;
 using ALBEZO.Common;
-using ALBEZO.DataFacade.Gateway;
+using static ALBEZO.DataFacade.Gateway;
 using ALBEZO.Modules.Invoices.InvoiceDependent;
 using ALBEZO.Reports.Common;
 using Solvetix.Core;

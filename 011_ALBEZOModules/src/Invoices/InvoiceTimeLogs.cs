@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using ALBEZO.BusinessLogic.Entities;
-using ALBEZO.Common.ExceptionHandling;
 using ALBEZO.Controls;
 using ALBEZO.Controls.ItemsOperations;
 using ALBEZO.Modules.Invoices.Forms;

@@ -28,7 +28,7 @@ namespace ALBEZO.Modules.Invoices.Forms
         /// </summary>
         private void InitializeComponent()
         {
-            global::Invoices.Module.Controls.DetailedItemsAppearance detailedItemsAppearance1 = new global::Invoices.Module.Controls.DetailedItemsAppearance();
+            ALBEZO.Modules.Invoices.DetailedItemsAppearance detailedItemsAppearance1 = new ALBEZO.Modules.Invoices.DetailedItemsAppearance();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ChooseDataSourceForm));
             this._wizard = new ALBEZO.Controls.Wizard.AdvancedWizard();
             this._wpSelectType = new ALBEZO.Controls.Wizard.WizardPage();

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.Common.Properties;
 using static ALBEZO.Localization.GlobalizatorRegisrty;
-using Invoices.Module.Controls;
 
 namespace ALBEZO.Modules.Invoices.Forms
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using ALBEZO.Modules.Invoices.Controls;
-using ALBEZO.Localization.Forms;
 using ALBEZO.Localization;
 using ALBEZO.Common;
 using System.Collections.Generic;

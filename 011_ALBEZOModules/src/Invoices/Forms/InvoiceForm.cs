@@ -5,10 +5,6 @@ using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.Localization;
 using ALBEZO.Common;
 using ALBEZO.Modules.Invoices.Properties;
-using ALBEZO.Controls.Extensions;
-using ALBEZO.BO;
-using ALBEZO.BusinessLogic.BO;
-using ALBEZO.Invoicing;
 using Rensatix.Windows.UI.Framework;
 
 namespace ALBEZO.Modules.Invoices.Forms

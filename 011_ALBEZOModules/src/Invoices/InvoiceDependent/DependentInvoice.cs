@@ -4,7 +4,6 @@ using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.Common;
 using ALBEZO.Controls;
 using ALBEZO.DataFacade;
-using ALBEZO.DataFacade.Get;
 using ALBEZO.Modules.Invoices.Properties;
 using System.Linq;
 using System.Linq.Dynamic;

@@ -4,8 +4,6 @@ using ALBEZO.Common;
 using System.Data;
 using System.Windows.Forms;
 using ALBEZO.Localization;
-using ALBEZO.BO;
-using ALBEZO.BusinessLogic.BO;
 
 namespace ALBEZO.Modules.Invoices.InvoiceDependent
 {

@@ -4,7 +4,7 @@ using System;
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.BusinessLogic.Operations;
 using ALBEZO.Common;
-using ALBEZO.Common.Hepler;
+using static ALBEZO.Common.Hepler;
 
 #endregion
 

@@ -1,7 +1,7 @@
 using System;
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.Common;
-using ALBEZO.Common.Hepler;
+using static ALBEZO.Common.Hepler;
 
 namespace ALBEZO.Modules.Invoices.InvoiceIndependent
 {

@@ -86,9 +86,9 @@ namespace ALBEZO.Modules.Invoices.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        public global::ALBEZO.BusinessObjects.Tax Tax1 {
+        public global::ALBEZO.Modules.Invoices.Tax Tax1 {
             get {
-                return ((global::ALBEZO.BusinessObjects.Tax)(this["Tax1"]));
+                return ((global::ALBEZO.Modules.Invoices.Tax)(this["Tax1"]));
             }
             set {
                 this["Tax1"] = value;
@@ -97,9 +97,9 @@ namespace ALBEZO.Modules.Invoices.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        public global::ALBEZO.BusinessObjects.Tax2 Tax2 {
+        public global::ALBEZO.Modules.Invoices.Tax2 Tax2 {
             get {
-                return ((global::ALBEZO.BusinessObjects.Tax2)(this["Tax2"]));
+                return ((global::ALBEZO.Modules.Invoices.Tax2)(this["Tax2"]));
             }
             set {
                 this["Tax2"] = value;
@@ -108,9 +108,9 @@ namespace ALBEZO.Modules.Invoices.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        public global::ALBEZO.BusinessObjects.WindowSettings MasterScreenWndSetting {
+        public global::ALBEZO.Modules.Invoices.WindowSettings MasterScreenWndSetting {
             get {
-                return ((global::ALBEZO.BusinessObjects.WindowSettings)(this["MasterScreenWndSetting"]));
+                return ((global::ALBEZO.Modules.Invoices.WindowSettings)(this["MasterScreenWndSetting"]));
             }
             set {
                 this["MasterScreenWndSetting"] = value;
@@ -119,9 +119,9 @@ namespace ALBEZO.Modules.Invoices.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        public global::ALBEZO.BusinessObjects.WindowSettings CustomizationWndSettings {
+        public global::ALBEZO.Modules.Invoices.WindowSettings CustomizationWndSettings {
             get {
-                return ((global::ALBEZO.BusinessObjects.WindowSettings)(this["CustomizationWndSettings"]));
+                return ((global::ALBEZO.Modules.Invoices.WindowSettings)(this["CustomizationWndSettings"]));
             }
             set {
                 this["CustomizationWndSettings"] = value;
