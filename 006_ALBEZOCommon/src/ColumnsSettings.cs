@@ -1,4 +1,5 @@
 using System;
+using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.Common.Security;
 using Infragistics.Win;
 
@@ -596,7 +597,7 @@ namespace ALBEZO.Common
         }
 
         /// <summary>
-        /// Key is fixed at construction and has no setter; after creation only Width and the stored
+        /// Key is fixed at construction and has no setter; after creation only Width, Mandatory and the stored
         /// visible flag can change.
         /// </summary>
         public string Key
@@ -608,7 +609,7 @@ namespace ALBEZO.Common
         }
 
         /// <summary>
-        /// Mandatory is read-only; this class does not use it when computing Visible, so a
+        /// This class does not use Mandatory when computing Visible, so a
         /// mandatory column can still read as not visible when the role or version check fails.
         /// </summary>
         public bool Mandatory
@@ -616,6 +617,10 @@ namespace ALBEZO.Common
             get
             {
                 return _mandatory;
+            }
+            set
+            {
+                _mandatory = value;
             }
         }
 

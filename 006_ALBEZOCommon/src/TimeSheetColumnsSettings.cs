@@ -1,4 +1,5 @@
 using System;
+using ALBEZO.BusinessLogic.Entities;
 
 namespace ALBEZO.Common
 {
@@ -29,44 +30,44 @@ namespace ALBEZO.Common
             // Arguments are caption, two visibility flags, the roles allowed, the editions that
             // apply, and the width. User is limited to Administrator and to the two Pro editions,
             // and both of its flags start false.
-            UserColumn = new ColumnSettings("User", false, false, new[] { Security.Roles.Administrator },
+            UserColumn = new ColumnSettings("User", false, false, new[] { Roles.Administrator },
                 new[] { Security.Versions.ProTrial, Security.Versions.Pro }, 100);
-            // default(Security.Roles) and default(Security.Versions) are the enum zero values.
+            // default(Roles) and default(Security.Versions) are the enum zero values.
             // Listing them beside the named members widens a column to that zero role or edition,
             // so removing them narrows who sees it.
-            CustomerColumn = new ColumnSettings("Customer", true, true, new[] { Security.Roles.Administrator, default(Security.Roles) },
+            CustomerColumn = new ColumnSettings("Customer", true, true, new[] { Roles.Administrator, default(Roles) },
                 new[] { Security.Versions.ProTrial, Security.Versions.Pro, default(Security.Versions) }, 100);
-            ProjectColumn = new ColumnSettings("Project", true, true, new[] { Security.Roles.Administrator, default(Security.Roles) },
+            ProjectColumn = new ColumnSettings("Project", true, true, new[] { Roles.Administrator, default(Roles) },
                 new[] { Security.Versions.ProTrial, Security.Versions.Pro, default(Security.Versions) }, 100);
-            TaskColumn = new ColumnSettings("Task", true, true, new[] { Security.Roles.Administrator, default(Security.Roles) },
+            TaskColumn = new ColumnSettings("Task", true, true, new[] { Roles.Administrator, default(Roles) },
                 new[] { Security.Versions.ProTrial, Security.Versions.Pro, default(Security.Versions) }, 100);
             // Description is 150 wide, the widest column. Its first flag is false while the second
             // is true, so the two flags are independent and must not be merged.
-            DescriptionColumn = new ColumnSettings("Description", false, true, new[] { Security.Roles.Administrator, default(Security.Roles) },
+            DescriptionColumn = new ColumnSettings("Description", false, true, new[] { Roles.Administrator, default(Roles) },
                 new[] { Security.Versions.ProTrial, Security.Versions.Pro, default(Security.Versions) }, 150);
-            DateColumn = new ColumnSettings("Date", true, true, new[] { Security.Roles.Administrator, default(Security.Roles) },
+            DateColumn = new ColumnSettings("Date", true, true, new[] { Roles.Administrator, default(Roles) },
                 new[] { Security.Versions.ProTrial, Security.Versions.Pro, default(Security.Versions) }, 75);
-            FromColumn = new ColumnSettings("From", true, true, new[] { Security.Roles.Administrator, default(Security.Roles) },
+            FromColumn = new ColumnSettings("From", true, true, new[] { Roles.Administrator, default(Roles) },
                 new[] { Security.Versions.ProTrial, Security.Versions.Pro, default(Security.Versions) }, 75);
-            ToColumn = new ColumnSettings("To", true, true, new[] { Security.Roles.Administrator, default(Security.Roles) },
+            ToColumn = new ColumnSettings("To", true, true, new[] { Roles.Administrator, default(Roles) },
                 new[] { Security.Versions.ProTrial, Security.Versions.Pro, default(Security.Versions) }, 75);
-            DurationColumn = new ColumnSettings("Duration", true, true, new[] { Security.Roles.Administrator, default(Security.Roles) },
+            DurationColumn = new ColumnSettings("Duration", true, true, new[] { Roles.Administrator, default(Roles) },
                 new[] { Security.Versions.ProTrial, Security.Versions.Pro, default(Security.Versions) }, 75);
             // Billable keeps the zero role but starts with both flags off, like the other
             // money-related columns below.
-            BillableColumn = new ColumnSettings("Billable", false, false, new[] { Security.Roles.Administrator, default(Security.Roles) },
+            BillableColumn = new ColumnSettings("Billable", false, false, new[] { Roles.Administrator, default(Roles) },
                 new[] { Security.Versions.ProTrial, Security.Versions.Pro, default(Security.Versions) }, 50);
             // Rate is Administrator-only but still includes the zero edition. Amount drops that
             // edition, so the two must not be assumed to share a rule.
-            RateColumn = new ColumnSettings("Rate", false, false, new[] { Security.Roles.Administrator },
+            RateColumn = new ColumnSettings("Rate", false, false, new[] { Roles.Administrator },
                 new[] { Security.Versions.ProTrial, Security.Versions.Pro, default(Security.Versions) }, 50);
-            AmountColumn = new ColumnSettings("Amount", false, false, new[] { Security.Roles.Administrator },
+            AmountColumn = new ColumnSettings("Amount", false, false, new[] { Roles.Administrator },
                 new[] { Security.Versions.ProTrial, Security.Versions.Pro }, 50);
             // Invoiced and Approved allow the zero role but only the Pro editions, the opposite
             // pattern to Rate. They are 35 wide, the narrowest default.
-            InvoicedColumn = new ColumnSettings("Invoiced", false, false, new[] { Security.Roles.Administrator, default(Security.Roles) },
+            InvoicedColumn = new ColumnSettings("Invoiced", false, false, new[] { Roles.Administrator, default(Roles) },
                 new[] { Security.Versions.ProTrial, Security.Versions.Pro }, 35);
-            ApprovedColumn = new ColumnSettings("Approved", false, false, new[] { Security.Roles.Administrator, default(Security.Roles) },
+            ApprovedColumn = new ColumnSettings("Approved", false, false, new[] { Roles.Administrator, default(Roles) },
                 new[] { Security.Versions.ProTrial, Security.Versions.Pro }, 35);
         }
 
