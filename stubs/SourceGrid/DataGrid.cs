@@ -79,6 +79,12 @@ namespace SourceGrid3
             set { _surfaceColumn.Width = Math.Max(value, _surfaceColumn.MinimumWidth); }
         }
 
+        public bool Visible
+        {
+            get { return _surfaceColumn.Visible; }
+            set { _surfaceColumn.Visible = value; }
+        }
+
         /// <summary>The cell of a grid row: the header cell for the fixed rows, else DataCell.</summary>
         public virtual ICellVirtual GetDataCell(int gridRow)
         {

@@ -111,6 +111,19 @@ namespace SourceGrid3
 
     public delegate void ColumnInfoEventHandler(object sender, ColumnInfoEventArgs e);
 
+    /// <summary>A sort of the rows by a column.</summary>
+    public class SortRangeRowsEventArgs : EventArgs
+    {
+        public SortRangeRowsEventArgs(int absoluteColKeys, bool ascending)
+        {
+            AbsoluteColKeys = absoluteColKeys;
+            Ascending = ascending;
+        }
+
+        public int AbsoluteColKeys { get; }
+        public bool Ascending { get; }
+    }
+
     public class SourceGridException : Exception
     {
         public SourceGridException(string message) : base(message) { }
