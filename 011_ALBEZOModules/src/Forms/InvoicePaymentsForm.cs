@@ -6,6 +6,7 @@ using ALBEZO.Modules.Controls;
 using static ALBEZO.Localization.GlobalizatorRegisrty;
 using SourceGrid3.Cells;
 using ALBEZO.Controls.Grid;
+using ALBEZO.Common;
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.Common.Security;
 using System.Collections.Generic;

@@ -20,6 +20,7 @@ using DevAge.ComponentModel.Validator;
 using DevAge.Drawing;
 using DevAge.Windows.Forms;
 using ALBEZO.Controls.Grid;
+using ALBEZO.Common;
 using ALBEZO.Modules.Forms;
 
 namespace ALBEZO.Modules.Invoices

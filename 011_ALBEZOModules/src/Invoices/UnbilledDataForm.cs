@@ -20,7 +20,7 @@ using ALBEZO.Common.Security;
 using SourceGrid3.Cells.Controllers;
 using SourceGrid3.Cells.Views.Indicator;
 using DataGridColumnAlternate = ALBEZO.Controls.Grid.DataGridColumnAlternate;
-using ColumnSettings = ALBEZO.Controls.Grid.ColumnSettings;
+using ColumnSettings = ALBEZO.Common.ColumnSettings;
 using SourceGrid3.Cells.Real;
 using DevAge.Drawing;
 using DevAge.ComponentModel.Validator;

@@ -8,6 +8,7 @@ using SourceGrid = SourceGrid3;
 using DevAgeControls = DevAge.Windows.Forms;
 
 using ALBEZO.Common;
+using ALBEZO.Controls.Grid;
 using ALBEZO.BusinessLogic;
 using ALBEZO.BusinessLogic.Entities;
 
