@@ -137,6 +137,8 @@ namespace ALBEZO.GUI
             _MainForm.Closing
                 += new System.ComponentModel.CancelEventHandler(_MainForm_Closing);
 
+            _MainForm.Resize += new EventHandler(_MainForm_Resize);
+
             _NotifyIconContextMenu.Popup 
                 += new EventHandler(_NotifyIconContextMenu_Popup);
         }
@@ -215,6 +217,18 @@ namespace ALBEZO.GUI
                 {
                     TimerController.Instance.StopTimer();
                 }
+            }
+        }
+
+        /// <summary>
+        /// With "Hide when minimized" set, a minimized main window leaves the taskbar; the tray
+        /// icon's Restore brings it back.
+        /// </summary>
+        private void _MainForm_Resize(object sender, EventArgs e)
+        {
+            if (_MainForm.WindowState == FormWindowState.Minimized && MainSettings.Default.IsHideThenMinimazed)
+            {
+                _MainForm.Hide();
             }
         }
 
@@ -374,7 +388,7 @@ namespace ALBEZO.GUI
         }
 
         /// <summary>
-        /// Toggles the check mark and stores the new value in the settings.
+        /// Toggles the check mark and saves the new value in the settings.
         /// </summary>
         private void _HideThenMinimazedContextMenuItem_Click(object sender, EventArgs e)
         {
@@ -383,6 +397,7 @@ namespace ALBEZO.GUI
 
             MainSettings.Default.IsHideThenMinimazed
                 = _HideThenMinimazedContextMenuItem.Checked;
+            MainSettings.Default.Save();
         }
 
         /// <summary>

@@ -9,6 +9,7 @@ using ALBEZO.Common.FunctionalConfiguration;
 using ALBEZO.Common.GUI;
 using ALBEZO.Common.Security;
 using ALBEZO.Controls;
+using ALBEZO.GUI.SettingsPages;
 
 namespace ALBEZO.GUI
 {
@@ -74,7 +75,7 @@ namespace ALBEZO.GUI
 			_toolBar = new UltraToolbar("Command");
 			_toolBar.DockedRow = 1;
 			_tbrManager.Toolbars.AddRange(new UltraToolbar[] { _mainMenu, _toolBar });
-			_mainMenu.Tools.AddRange(new ToolBase[] { NewMenu("File", "&File"), NewMenu("Tools", "&Tools"), NewMenu("Help", "&Help") });
+			_mainMenu.Tools.AddRange(new ToolBase[] { NewMenu("File", "&File"), NewMenu("Tools", "&Tools"), NewMenu("Options", "&Options"), NewMenu("Help", "&Help") });
 			_tbrManager.EndInit();
 
 			Text = ApplicationInfo.EasyTimeTracking;
@@ -112,16 +113,25 @@ namespace ALBEZO.GUI
 				GUIHelper.Manager.Commands.Add(new Command(action.ToString(), OnCmdAction));
 			GUIHelper.Manager.Commands.Add(new Command("Exit", delegate { Close(); }));
 			GUIHelper.Manager.Commands.Add(new Command("About", delegate { new AboutForm().ShowDialog(this); }));
+			GUIHelper.Manager.Commands.Add(new Command("ProgrammSettings", delegate { new OptionsForm(ModuleOptionsPages).ShowDialog(this); }));
 
 			GUIHelper.Manager.Commands[Actions.AddTimeEntry.ToString()].CommandInstances.Add(NewButton("Menu Add Time Entry", "&Add Time Entry", "File"));
 			GUIHelper.Manager.Commands["Exit"].CommandInstances.Add(NewButton("Menu Exit", "E&xit", "File"));
 			GUIHelper.Manager.Commands["About"].CommandInstances.Add(NewButton("Menu About", "&About", "Help"));
+			GUIHelper.Manager.Commands["ProgrammSettings"].CommandInstances.Add(NewButton("Menu Programm Settings", "&Preferences...", "Options"));
+			GUIHelper.Manager.Commands[Actions.UserDetails.ToString()].CommandInstances.Add(NewButton("Menu User Details", "&User Details...", "Options"));
 		}
 
 		private void OnCmdAction(Command cmd)
 		{
 			Actions action = (Actions)Enum.Parse(typeof(Actions), cmd.Tag);
-			if (Shell.ViewManager.LastView != null && Shell.ViewManager.LastView.Visible)
+			if (action == Actions.ShowMultiTimer)
+				MultiTimer.Show();
+			else if (action == Actions.RunConfigurationWizard)
+				new ConfigurationWizard(ConfigurationWizardMode.FromOptions).ShowDialog(this);
+			else if (action == Actions.UserDetails)
+				new EditUserFrom(NavigationHelper.CurrentUser, false).ShowDialog(this);
+			else if (Shell.ViewManager.LastView != null && Shell.ViewManager.LastView.Visible)
 				Shell.ViewManager.LastView.PerformAction(action);
 			else if (action == Actions.AddTimeEntry)
 				new EntityForm(EntityType.TimeLog, null, null, null).ShowDialog(this);

@@ -34,6 +34,7 @@ namespace ALBEZO.GUI.SettingsPages
 		string _selectedCategory = "";
 
 		List<Type> _categoryPanelTypes = null;
+		List<Type> _moduleOptionsPages;
 		Dictionary<string, OptionsPageBase> _categoryPanels =
 			new Dictionary<string, OptionsPageBase>();
 
@@ -42,11 +43,14 @@ namespace ALBEZO.GUI.SettingsPages
 		/// </summary>
 		private System.ComponentModel.IContainer components = null;
 
-        public OptionsForm()
+        /// <param name="moduleOptionsPages">The pages the loaded modules add, listed after the
+        /// program's own.</param>
+        public OptionsForm(List<Type> moduleOptionsPages)
         {
             // Required for Windows Form Designer support
             //
             InitializeComponent();
+            _moduleOptionsPages = moduleOptionsPages;
             // Load can run more than once for a reused form; the flag keeps the tree from being
             // rebuilt.
             this.TreeViewInitialized = false;
@@ -200,6 +204,8 @@ namespace ALBEZO.GUI.SettingsPages
                     this._categoryPanelTypes.Add(typeof(ToDoListPrioritiesPage));
 					this._categoryPanelTypes.Add(typeof(PaymentTermsPage));
 					this._categoryPanelTypes.Add(typeof(ReportLayoutAndLogoPage));
+					this._categoryPanelTypes.Add(typeof(DateLockoutPage));
+					this._categoryPanelTypes.AddRange(_moduleOptionsPages);
 				}
 
 				return _categoryPanelTypes;
