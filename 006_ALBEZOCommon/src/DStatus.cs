@@ -44,6 +44,12 @@ namespace ALBEZO.Common
         /// <summary>
         /// Time expired
         /// </summary>
-        timeout
+        timeout,
+        /// <summary>
+        /// The file to download is not there
+        /// </summary>
+        NoFile,
+        Error = failed,
+        Successful = success
     }
 }
