@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Configuration;
+using System.IO;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinToolbars;
 using Rensatix.Windows.UI.Framework;
@@ -9,6 +10,7 @@ using ALBEZO.Common.FunctionalConfiguration;
 using ALBEZO.Common.GUI;
 using ALBEZO.Common.Security;
 using ALBEZO.Controls;
+using ALBEZO.Localization;
 
 namespace ALBEZO.GUI
 {
@@ -21,6 +23,11 @@ namespace ALBEZO.GUI
 	public class ALBEZOMainForm : Shell
 	{
 		public const string ConfigSectionName = "RensatixConfig";
+
+		/// <summary>
+		/// The plug-in assemblies in the program's folder (015–019, named by their namespace).
+		/// </summary>
+		public const string PluginFiles = "ALBEZO.Plugins.*.dll";
 
 		private System.ComponentModel.IContainer components = new System.ComponentModel.Container();
 		private UltraToolbarsManager _tbrManager;
@@ -45,6 +52,7 @@ namespace ALBEZO.GUI
 			Shell.ViewManager = new ViewManager(_landingPanel);
 			Shell.NavigationManager = (NavigationManager)ConfigurationManager.GetSection(ConfigSectionName);
 			LoadModules();
+			LoadPlugins();
 		}
 
 		/// <summary>
@@ -112,8 +120,10 @@ namespace ALBEZO.GUI
 				GUIHelper.Manager.Commands.Add(new Command(action.ToString(), OnCmdAction));
 			GUIHelper.Manager.Commands.Add(new Command("Exit", delegate { Close(); }));
 			GUIHelper.Manager.Commands.Add(new Command("About", delegate { new AboutForm().ShowDialog(this); }));
+			GUIHelper.Manager.Commands.Add(new Command("CreateBackup", delegate { new ExporterHelper().CreateBackup(MainSettings.Default.PathToDBBackup); }));
 
 			GUIHelper.Manager.Commands[Actions.AddTimeEntry.ToString()].CommandInstances.Add(NewButton("Menu Add Time Entry", "&Add Time Entry", "File"));
+			GUIHelper.Manager.Commands["CreateBackup"].CommandInstances.Add(NewButton("Menu Create Backup", "&Back Up Database", "File"));
 			GUIHelper.Manager.Commands["Exit"].CommandInstances.Add(NewButton("Menu Exit", "E&xit", "File"));
 			GUIHelper.Manager.Commands["About"].CommandInstances.Add(NewButton("Menu About", "&About", "Help"));
 		}
@@ -160,6 +170,32 @@ namespace ALBEZO.GUI
 			foreach (ModuleInfo moduleInfo in Shell.NavigationManager.Modules)
 				if (moduleInfo.ModuleInstance is IModuleDependencyResolve)
 					((IModuleDependencyResolve)moduleInfo.ModuleInstance).Resolve(loadedModules, skipedModules);
+		}
+
+		/// <summary>
+		/// Makes each plug-in the user may use (edition and role) once, from the plug-in
+		/// assemblies in the program's folder: one with menus adds them through AddMenu, a plain
+		/// one gets a Tools item (its localized name, its image) that runs it.
+		/// </summary>
+		private void LoadPlugins()
+		{
+			foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, PluginFiles))
+				foreach (Type type in System.Reflection.Assembly.LoadFrom(file).GetExportedTypes())
+				{
+					if (type.IsAbstract || !typeof(IPlugin).IsAssignableFrom(type) || !SecurityManager.IsAccessGranted(type))
+						continue;
+					IPlugin plugin = (IPlugin)Activator.CreateInstance(type);
+					if (plugin is IPluginWithMenu)
+					{
+						AddMenu((IPluginWithMenu)plugin);
+						continue;
+					}
+					Infragistics.Win.Appearance appearance = new Infragistics.Win.Appearance();
+					appearance.Image = plugin.Image;
+					ButtonTool tool = NewButton(type.FullName, GlobalizatorRegisrty.Globalizator.GetString(type, plugin.Name), "Tools");
+					tool.SharedProps.AppearancesSmall.Appearance = appearance;
+					tool.ToolClick += delegate { plugin.Process(); };
+				}
 		}
 
 		private void AddModuleButton(ModuleInfo moduleInfo)

@@ -19,7 +19,6 @@ using ALBEZO.Common.GUI.DataTimeBase;
 
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.BusinessLogic.Operations;
-using ALBEZO.IPlugin;
 using ALBEZO.DataFacade;
 
 using TPLib;
@@ -27,7 +26,6 @@ using TPLib;
 using ALBEZO.BusinessLogic.Prj;
 using ALBEZO.Localization;
 
-using ALBEZO.Plugins.DBBackup;
 using ALBEZO.TALDANEX;
 
 using Rensatix.Windows.UI;

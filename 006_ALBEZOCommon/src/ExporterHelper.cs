@@ -138,6 +138,17 @@ namespace ALBEZO.Common
 		}
 
 		/// <summary>
+		/// Copies the database into the folder as a new backup, "ALBEZO &lt;date time&gt;.mdb" (the
+		/// name the restore dialog looks for), and gives its path.
+		/// </summary>
+		public string CreateBackup(string folder)
+		{
+			string path = Path.Combine(folder, "ALBEZO " + DateTime.Now.ToString("yyyy-MM-dd HH-mm-ss") + ".mdb");
+			File.Copy(DbPath, path);
+			return path;
+		}
+
+		/// <summary>
 		/// Backs the database up and removes it, so that a new one can be made in its place.
 		/// </summary>
 		public bool CreateBackUpAndDeleteCurrent()

@@ -17,7 +17,8 @@ namespace ALBEZO.Common.Security
 		ProTrial=2,
 		Professional=Pro,
 		Trial=ProTrial,
-		Full=Pro
+		Full=Pro,
+		Local=Pro, Extended=Pro
 
 	}
 }
