@@ -100,6 +100,21 @@ namespace ALBEZO.Common
             return result;
         }
         /// <summary>
+        /// Retrieves the duration formatted in the given duration measure.
+        /// </summary>
+        public string ConvertToString(DurationMeasure durationMeasure)
+        {
+            switch (durationMeasure)
+            {
+                case DurationMeasure.FractionsOfHour:
+                    return Hepler.DurationMeasureConvert.ToFractionsOfHourString(this.Hours, this.Minutes);
+                case DurationMeasure.Minutes:
+                    return Hepler.DurationMeasureConvert.ToMinutes(this.Hours, this.Minutes);
+                default:
+                    throw new NotImplementedException();
+            }
+        }
+        /// <summary>
         /// Adds the hours to the current storage.
         /// </summary>
         public virtual void AddHours(int hour)

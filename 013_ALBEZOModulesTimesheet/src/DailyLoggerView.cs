@@ -7,7 +7,6 @@ using Rensatix.Windows.UI.Framework;
 using ALBEZO.Common;
 using ALBEZO.Controls;
 using ALBEZO.BusinessObjects;
-using ALBEZO.Common.AppEvents;
 using ALBEZO.Common.Properties;
 using ALBEZO.Common.GUI;
 using ALBEZO.Controls.ItemsOperations;

@@ -8,7 +8,6 @@ using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.Controls;
 using ALBEZO.Controls.BaseGrid;
 using ALBEZO.Modules.Timesheet.Properties;
-using ALBEZO.Common.Utils;
 
 namespace ALBEZO.Modules.Timesheet
 {

@@ -76,7 +76,7 @@ namespace ALBEZO.Modules.Timesheet
 					// other column, and never gives more than the other is short. For example,
 					// with BoundWidth 400 the shares are 100/100/200. A customer need of 75 leaves
 					// 25 spare. A task need of 250 is 50 short, so Task gets 25 and becomes 225.
-					moved = CustomerRestWidth - Math.Abs(TaskRestWidth) > 0 ? Math.Abs(TaskRestWidth) : CustomerRestWidth;
+					moved = CustomerRestWidth - System.Math.Abs(TaskRestWidth) > 0 ? System.Math.Abs(TaskRestWidth) : CustomerRestWidth;
 					taskWidth_ += moved;
 					TaskRestWidth += moved;
 					CustomerRestWidth -= moved;
@@ -84,7 +84,7 @@ namespace ALBEZO.Modules.Timesheet
 
 				if (ProjectRestWidth < 0 && CustomerRestWidth > 0)
 				{
-					moved = CustomerRestWidth - Math.Abs(ProjectRestWidth) > 0 ? Math.Abs(ProjectRestWidth) : CustomerRestWidth;
+					moved = CustomerRestWidth - System.Math.Abs(ProjectRestWidth) > 0 ? System.Math.Abs(ProjectRestWidth) : CustomerRestWidth;
 					projectWidth_ += moved;
 					ProjectRestWidth += moved;
 					CustomerRestWidth -= moved;
@@ -99,7 +99,7 @@ namespace ALBEZO.Modules.Timesheet
 
 				if (TaskRestWidth < 0)
 				{
-					moved = ProjectRestWidth - Math.Abs(TaskRestWidth) > 0 ? Math.Abs(TaskRestWidth) : ProjectRestWidth;
+					moved = ProjectRestWidth - System.Math.Abs(TaskRestWidth) > 0 ? System.Math.Abs(TaskRestWidth) : ProjectRestWidth;
 					taskWidth_ += moved;
 					TaskRestWidth += moved;
 					ProjectRestWidth -= moved;
@@ -107,7 +107,7 @@ namespace ALBEZO.Modules.Timesheet
 
 				if (CustomerRestWidth < 0 && ProjectRestWidth > 0)
 				{
-					moved = ProjectRestWidth - Math.Abs(CustomerRestWidth) > 0 ? Math.Abs(CustomerRestWidth) : ProjectRestWidth;
+					moved = ProjectRestWidth - System.Math.Abs(CustomerRestWidth) > 0 ? System.Math.Abs(CustomerRestWidth) : ProjectRestWidth;
 					customerWidth_ += moved;
 					CustomerRestWidth += moved;
 					ProjectRestWidth -= moved;
@@ -120,7 +120,7 @@ namespace ALBEZO.Modules.Timesheet
 
 				if (ProjectRestWidth < 0)
 				{
-					moved = TaskRestWidth - Math.Abs(ProjectRestWidth) > 0 ? Math.Abs(ProjectRestWidth) : TaskRestWidth;
+					moved = TaskRestWidth - System.Math.Abs(ProjectRestWidth) > 0 ? System.Math.Abs(ProjectRestWidth) : TaskRestWidth;
 					projectWidth_ += moved;
 					ProjectRestWidth += moved;
 					TaskRestWidth -= moved;
@@ -128,7 +128,7 @@ namespace ALBEZO.Modules.Timesheet
 
 				if (CustomerRestWidth < 0 && TaskRestWidth > 0)
 				{
-					moved = TaskRestWidth - Math.Abs(CustomerRestWidth) > 0 ? Math.Abs(CustomerRestWidth) : TaskRestWidth;
+					moved = TaskRestWidth - System.Math.Abs(CustomerRestWidth) > 0 ? System.Math.Abs(CustomerRestWidth) : TaskRestWidth;
 					customerWidth_ += moved;
 					CustomerRestWidth += moved;
 					TaskRestWidth -= moved;

@@ -6,7 +6,7 @@ using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.BusinessObjects;
 using ALBEZO.Common;
 using ALBEZO.Common.GUI;
-using ALBEZO.Common.Hepler;
+using static ALBEZO.Common.Hepler;
 using ALBEZO.Common.Properties;
 using ALBEZO.Common.Security;
 using ALBEZO.Controls;
