@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Diagnostics;
 using ALBEZO.Localization;
-using ALBEZO.Localization.Providers;
 using ALBEZO.BusinessLogic;
 using ALBEZO.BusinessLogic.Operations;
 using ALBEZO.BusinessLogic.Entities;
