@@ -17,7 +17,7 @@ using Rensatix.Windows.UI.Framework;
 
 namespace ALBEZO.Modules.Timesheet
 {
-    public class TimeEntryView : SinglepaneView, ITimesheetListsUpdate, IUpdateViewActions
+    public class TimeEntryView : SinglepaneView, ITimesheetListsUpdate, IUpdateViewActions, IMainWindowStateChanged
     {
         private Panel _pnFilter;
         private GroupBox gbDayNavigator;
@@ -120,6 +120,7 @@ namespace ALBEZO.Modules.Timesheet
                            new DeleteTimeLogsFromGrid(),
                            new ApproveTimeLogs(),
                            new UnapproveTimeLogs(),
+                           new MoveTimeLogsToTask(),
                        };
         }
 

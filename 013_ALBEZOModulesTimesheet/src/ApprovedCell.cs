@@ -1,0 +1,22 @@
+using System.Data;
+
+namespace ALBEZO.Modules.Timesheet
+{
+    /// <summary>
+    /// The Approved column's cell: a tick for an approved time log. It is not edited in the grid;
+    /// logs are approved and unapproved through the group operations.
+    /// </summary>
+    public class ApprovedCell : SourceGrid3.Cells.DataGrid.CheckBox
+    {
+        private readonly string _approvedToolTip;
+        private readonly string _notApprovedToolTip;
+
+        public ApprovedCell(DataColumn dataColumn, string approvedToolTip, string notApprovedToolTip)
+            : base(dataColumn)
+        {
+            Editor = null;
+            _approvedToolTip = approvedToolTip;
+            _notApprovedToolTip = notApprovedToolTip;
+        }
+    }
+}
