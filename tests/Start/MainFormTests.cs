@@ -23,7 +23,7 @@ namespace ALBEZO.Tests.Start
         public void AUsedModuleGetsItsButtonToolsAndTheLoadedList()
         {
             string[] result = RunInDomain(true);
-            Assert.Equal(new[] { "Test module", "1", "Sample tool", "TimeTracking", "" }, result);
+            Assert.Equal(new[] { "Test module", "1", "Sample tool", ConfiguredModule.TimeTracking.ToString(), "" }, result);
         }
 
         [Fact]
