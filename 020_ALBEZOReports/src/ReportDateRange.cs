@@ -15,8 +15,7 @@ namespace ALBEZO.Reports
         ThisYear,
         LastYear,
         Today,
-        // the names the day navigators give
-        AnyTime = AllDates,
+        // the name the timesheet's day navigator gives
         Select = SelectedPeriod
     }
 }
