@@ -6,7 +6,7 @@ using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.BusinessObjects;
 using ALBEZO.Common;
 using ALBEZO.Common.GUI;
-using ALBEZO.Common.Hepler;
+using static ALBEZO.Common.Hepler;
 using ALBEZO.Common.Properties;
 using ALBEZO.Common.Security;
 using ALBEZO.Controls;
@@ -17,7 +17,7 @@ using Rensatix.Windows.UI.Framework;
 
 namespace ALBEZO.Modules.Timesheet
 {
-    public class TimeEntryView : SinglepaneView, ITimesheetListsUpdate, IUpdateViewActions
+    public class TimeEntryView : SinglepaneView, ITimesheetListsUpdate, IUpdateViewActions, IMainWindowStateChanged
     {
         private Panel _pnFilter;
         private GroupBox gbDayNavigator;
@@ -120,6 +120,7 @@ namespace ALBEZO.Modules.Timesheet
                            new DeleteTimeLogsFromGrid(),
                            new ApproveTimeLogs(),
                            new UnapproveTimeLogs(),
+                           new MoveTimeLogsToTask(),
                        };
         }
 
@@ -665,13 +666,13 @@ namespace ALBEZO.Modules.Timesheet
         {
             switch ((Actions)action)
             {
-                case Actions.Reload:
+                case Actions.Refresh:
                     Activate();
                     break;
-                case Actions.DeleteTime:
+                case Actions.DeleteTimeEntry:
                     _timeLogGrid.DeleteSelectedTimeLog();
                     break;
-                case Actions.ResfreshServiceFilter:
+                case Actions.FilterUpdated:
                     RefreshServiceFilter();
                     break;
                 default:
@@ -859,8 +860,8 @@ namespace ALBEZO.Modules.Timesheet
         {
             public void UpdateActions()
             {
-                GUIHelper.Manager.Commands[Actions.DeleteTime.ToString()].Visible = true;
-                GUIHelper.Manager.Commands[Actions.DeleteTime.ToString()].Enabled = false;
+                GUIHelper.Manager.Commands[Actions.DeleteTimeEntry.ToString()].Visible = true;
+                GUIHelper.Manager.Commands[Actions.DeleteTimeEntry.ToString()].Enabled = false;
             }
         }
     }

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.Math.Interfaces;
-using ALBEZO.Common.Hepler;
+using static ALBEZO.Common.Hepler;
 using System;
 using System.Linq;
 using ALBEZO.Math;
@@ -166,7 +166,7 @@ namespace ALBEZO.Modules.Invoices
                                         // whatever its duration. Other tasks add the rate times
                                         // the hours, for example 1.5 h at 40 gives 60 before the
                                         // service applies its rounding.
-                                        if (task.RateType != (int)RateType.Project)
+                                        if (task.RateType != (int)Task.RateTypes.PROJECT)
                                         {
                                             amount += BillingService.CalculateCost(fractionsOfHour, rate);
                                         }
