@@ -10,6 +10,8 @@ using ALBEZO.Common.FunctionalConfiguration;
 using ALBEZO.Common.GUI;
 using ALBEZO.Common.Security;
 using ALBEZO.Controls;
+using ALBEZO.Controls.ExportImportItemsOperation;
+using ALBEZO.Controls.ItemsOperations;
 using ALBEZO.GUI.SettingsPages;
 using ALBEZO.Localization;
 
@@ -150,7 +152,8 @@ namespace ALBEZO.GUI
 		/// <summary>
 		/// Makes each listed module the user may use (edition, role and its Is…Using setting), with
 		/// its button, tools and options pages; then tells every module which configured modules
-		/// are loaded and which are skipped.
+		/// are loaded and which are skipped, and hands it the group operations the modules export
+		/// for its items.
 		/// </summary>
 		private void LoadModules()
 		{
@@ -180,6 +183,18 @@ namespace ALBEZO.GUI
 			foreach (ModuleInfo moduleInfo in Shell.NavigationManager.Modules)
 				if (moduleInfo.ModuleInstance is IModuleDependencyResolve)
 					((IModuleDependencyResolve)moduleInfo.ModuleInstance).Resolve(loadedModules, skipedModules);
+			// The group operations a module exports go to the modules whose items they work on.
+			foreach (ModuleInfo importer in Shell.NavigationManager.Modules)
+			{
+				IImportItemsOperation import = importer.ModuleInstance as IImportItemsOperation;
+				if (import == null)
+					continue;
+				List<IGroupOperation> operations = new List<IGroupOperation>();
+				foreach (ModuleInfo exporter in Shell.NavigationManager.Modules)
+					if (exporter.ModuleInstance is IExportItemsOperation)
+						operations.AddRange(((IExportItemsOperation)exporter.ModuleInstance).GetExportedOperations.FindAll(operation => operation.ItemType == import.SupportedOperationsType));
+				import.AddItemOperations(operations);
+			}
 		}
 
 		/// <summary>

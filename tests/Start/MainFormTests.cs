@@ -23,7 +23,7 @@ namespace ALBEZO.Tests.Start
         public void AUsedModuleGetsItsButtonToolsAndTheLoadedList()
         {
             string[] result = RunInDomain(true);
-            Assert.Equal(new[] { "Test module", "1", "Sample tool", "TimeTracking", "" }, result);
+            Assert.Equal(new[] { "Test module", "1", "Sample tool", "TimeTracking", "", "TimeLog" }, result);
         }
 
         [Fact]
@@ -71,6 +71,7 @@ namespace ALBEZO.Tests.Start
                         .Where(i => i.Text == "Sample tool").Select(i => i.Text)));
                     result.Add(string.Join(",", module.Loaded));
                     result.Add(string.Join(",", module.Skiped));
+                    result.Add(string.Join(",", module.Imported.Select(o => o.ItemType)));
                 }
                 AppDomain.CurrentDomain.SetData("result", result.ToArray());
             }
