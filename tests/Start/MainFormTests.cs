@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using ALBEZO.Common.FunctionalConfiguration;
 using ALBEZO.Common.GUI;
+using ALBEZO.Controls.ItemsOperations;
 using ALBEZO.GUI;
 using Infragistics.Win.UltraWinToolbars;
 using Rensatix.Windows.UI.Framework;
@@ -23,7 +24,7 @@ namespace ALBEZO.Tests.Start
         public void AUsedModuleGetsItsButtonToolsAndTheLoadedList()
         {
             string[] result = RunInDomain(true);
-            Assert.Equal(new[] { "Test module", "1", "Sample tool", "TimeTracking", "", "TimeLog" }, result);
+            Assert.Equal(new[] { "Test module", "1", "Sample tool", ConfiguredModule.TimeTracking.ToString(), "", ItemType.TimeLog.ToString() }, result);
         }
 
         [Fact]
