@@ -119,4 +119,11 @@ namespace ALBEZO.Controls.Filters
 	public class LogDateRangeFilterValue : DateRangeFilterValue
 	{
 	}
+
+	/// <summary>
+	/// The date range of the invoice list: this week at first.
+	/// </summary>
+	public class InvoiceDateRangeFilterValue : DateRangeFilterValue
+	{
+	}
 }
