@@ -119,13 +119,18 @@ namespace ALBEZO.Common
 		}
 
 		/// <summary>
-		/// Databases of an older version are carried over by the upgrade wizard (DBExport), which
-		/// backs this one up, makes a new one and copies the data; this build holds only the
-		/// current schema, so the database is left as it is and the version check that follows
-		/// reports the difference.
+		/// Carries a database of an older version over with the upgrade wizard (DBExport, in the
+		/// program ALBEZO.exe, found by name as this library cannot reference it): the wizard backs
+		/// this database up, makes a new one in its place and copies the data of the backup into
+		/// it, or, as the user chooses, keeps the new one or puts the old one back.
 		/// </summary>
 		public void DoUpgrade()
 		{
+			Type wizard = Type.GetType("ALBEZO.GUI.DBExport, ALBEZO", true);
+			using (System.Windows.Forms.Form form = (System.Windows.Forms.Form)Activator.CreateInstance(wizard, this))
+			{
+				form.ShowDialog();
+			}
 		}
 
 		/// <summary>

@@ -35,6 +35,9 @@ namespace OleDbSqlite
             s = Regex.Replace(s, @"\bgetdate\s*\(\s*\)", "strftime('%Y-%m-%d %H:%M:%S','now','localtime')", Ci);
             s = Regex.Replace(s, @"\bdate\s*\(\s*\)", "strftime('%Y-%m-%d 00:00:00','now','localtime')", Ci);
             s = Regex.Replace(s, @"\bchr\s*\(", "char(", Ci);
+            // Jet's + joins text: beside a text literal or Chr(n) it is SQLite's ||
+            s = Regex.Replace(s, "(\u0001\\d+\u0002|char\\(\\d+\\))\\s*\\+", "$1 ||", Ci);
+            s = Regex.Replace(s, "\\+(\\s*)(?=\u0001\\d+\u0002|char\\()", "||$1", Ci);
             s = Regex.Replace(s, @"\btrue\b", "-1", Ci);
             s = Regex.Replace(s, @"\bfalse\b", "0", Ci);
             s = Regex.Replace(s, @"@@identity\b", "last_insert_rowid()", Ci);

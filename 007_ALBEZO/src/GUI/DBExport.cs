@@ -377,7 +377,7 @@ namespace ALBEZO.GUI
 			this.rbDonot.Name = "rbDonot";
 			this.rbDonot.Size = new System.Drawing.Size(288, 24);
 			this.rbDonot.TabIndex = 3;
-			this.rbDonot.Text = "Create a new database ";
+			this.rbDonot.Text = "Do not upgrade, keep my database as it is";
 			// 
 			// DBExport
 			// 

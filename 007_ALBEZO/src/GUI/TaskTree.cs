@@ -1,11 +1,8 @@
 using Infragistics.Win;
 using Infragistics.Win.UltraWinTree;
 using System.Windows.Forms;
-using ALBEZO.Data;
 using ALBEZO.Localization;
 using ALBEZO.BusinessLogic.Entities;
-using ALBEZO.BusinessLogic.Entities.Common;
-using ALBEZO.BusinessLogic.Entities.Support;
 using ALBEZO.BusinessLogic.Operations;
 using ETTGUI=ALBEZO.GUI;
 using Infragistics.Win.UltraWinToolbars;
