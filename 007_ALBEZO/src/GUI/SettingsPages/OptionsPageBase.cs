@@ -4,11 +4,17 @@ using ALBEZO.Common.Properties;
 namespace ALBEZO.GUI.SettingsPages
 {
     /// <summary>
-    /// A page of the Preferences dialog. LoadSettings fills it from the settings when it is
-    /// shown; SaveSettings, on OK, stores it and then saves all settings.
+    /// A page of the Preferences dialog, filling the dialog's page area. LoadSettings fills it
+    /// from the settings when it is shown; SaveSettings, on OK, stores it and then saves all
+    /// settings.
     /// </summary>
     public class OptionsPageBase : UserControl
     {
+        public OptionsPageBase()
+        {
+            Dock = DockStyle.Fill;
+        }
+
         public virtual void LoadSettings()
         {
         }
