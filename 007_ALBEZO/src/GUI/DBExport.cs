@@ -59,7 +59,7 @@ namespace ALBEZO.GUI
 			InitializeComponent();
 			Globalizator.Translate(this);
 			advancedWizard1.CancelButtonText = string.Empty;
-			advancedWizard1.CancelButtonText	= string.Empty;
+			advancedWizard1.CancelButtonVisible = false;
 			advancedWizard1.BackButtonText = GetString("btnBack");
 			advancedWizard1.NextButtonText = GetString("btnNext");
 			advancedWizard1.NextButtonText = GetString("btnNext");
