@@ -113,7 +113,8 @@ namespace ALBEZO.GUI
 
 		/// <summary>
 		/// A command per Actions value, run by the view shown; AddTimeEntry opens the time entry
-		/// form when no view is shown; Exit and About for the menus.
+		/// form when no view is shown; the timer window, the setup wizard and the user's details
+		/// are the main window's own; Exit, About and Preferences (ProgrammSettings) for the menus.
 		/// </summary>
 		private void InitializeCommands()
 		{
