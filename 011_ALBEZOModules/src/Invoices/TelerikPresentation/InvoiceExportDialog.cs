@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Telerik.Reporting;
 using Telerik.Reporting.Processing;
+using Report = Telerik.Reporting.Report;
 using System.IO;
 
 namespace ALBEZO.Modules.Invoices.TelerikPresentation

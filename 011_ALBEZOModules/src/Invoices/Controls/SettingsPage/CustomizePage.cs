@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.Common.Security;
 using ALBEZO.GUI.SettingsPages;
 using ALBEZO.Modules.Invoices.Forms;

@@ -1,3 +1,4 @@
+using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.Common.Security;
 using ALBEZO.GUI.SettingsPages;
 using ALBEZO.Modules.Invoices.Properties;
