@@ -374,6 +374,9 @@ namespace DevAge.Windows.Forms
             }
         }
 
+        /// <summary>The list entry last picked (before ValueChanged tells of it).</summary>
+        public object SelectedListItem { get; private set; }
+
         internal bool IsDroppedDown
         {
             get { return _dropDown.Visible; }
@@ -411,6 +414,7 @@ namespace DevAge.Windows.Forms
                     AddNewSelected(this, EventArgs.Empty);
                 return;
             }
+            SelectedListItem = item;
             Value = Validator == null ? item : Validator.ObjectToValue(item);
             if (ValueChanged != null)
                 ValueChanged(this, EventArgs.Empty);
