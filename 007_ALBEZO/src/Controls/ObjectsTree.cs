@@ -12,6 +12,8 @@ namespace ALBEZO.Controls
 	{
 		/// <summary>Customers by CustomerID.</summary>
 		public static Hashtable Customers = new Hashtable();
+		/// <summary>Customers by id, the deleted ones too (an invoice keeps its customer).</summary>
+		public static Hashtable CustomersWithDeleted = new Hashtable();
 		/// <summary>ArrayList of the projects of each customer, by CustomerID.</summary>
 		public static Hashtable Projects = new Hashtable();
 		/// <summary>ArrayList of the tasks of each project, by ProjectID.</summary>
@@ -32,6 +34,7 @@ namespace ALBEZO.Controls
 		public static void FillData()
 		{
 			Customers.Clear();
+			CustomersWithDeleted.Clear();
 			Projects.Clear();
 			Tasks.Clear();
 			AllProjects.Clear();
@@ -41,6 +44,8 @@ namespace ALBEZO.Controls
 
 			foreach (Customer customer in CustomerService.GetAllCustomers(false))
 				Customers[customer.CustomerID] = customer;
+			foreach (Customer customer in CustomerService.GetAllCustomers(true))
+				CustomersWithDeleted[customer.CustomerID] = customer;
 			foreach (Project project in ProjectService.GetAllProject())
 			{
 				AllProjects[project.ProjectID] = project;

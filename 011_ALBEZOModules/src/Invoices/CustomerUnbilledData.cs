@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using ALBEZO.BusinessLogic.Entities;
+using ALBEZO.Controls;
 using ALBEZO.Math.Interfaces;
 using static ALBEZO.Common.Hepler;
 using System;

@@ -1,4 +1,5 @@
 using System.Data;
+using ALBEZO.Controls;
 using ALBEZO.Reports.Common;
 
 namespace ALBEZO.Modules.Invoices

@@ -1,5 +1,5 @@
 using System.Windows.Forms;
-using ALBEZO.Controls;
+using ALBEZO.Controls.EmailUtility;
 using ALBEZO.Modules.Invoices.TelerikPresentation;
 
 namespace ALBEZO.Modules.Invoices

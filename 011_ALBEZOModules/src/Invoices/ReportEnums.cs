@@ -97,5 +97,24 @@ namespace ALBEZO.Modules.Invoices
         /// </summary>
         WebArchive,
     }
+
+    /// <summary>
+    /// The source of an invoice item, as an EntityType value.
+    /// </summary>
+    public enum TypeSource
+    {
+        TimeEntry = ALBEZO.Common.EntityType.TimeLog,
+        Expense = ALBEZO.Common.EntityType.Expenses
+    }
+
+    /// <summary>
+    /// The kind of a line of the invoice's totals: a plain line, a tax, or the amount due.
+    /// </summary>
+    public enum BillingItemType
+    {
+        Regular,
+        TaxItem,
+        AmountTotalItem
+    }
 	#endregion
 }

@@ -173,7 +173,7 @@ namespace ALBEZO.Modules.Invoices
 
             DataColumn dc;
             DataGridColumnAlternate dataCol;
-            ICellVirtual cellVirtual;
+            SourceGrid3.Cells.ICellVirtual cellVirtual;
             // Alternating row colour. It matches the form's own background.
             Color exStyle = Color.FromArgb(242, 242, 242);
             // Customers

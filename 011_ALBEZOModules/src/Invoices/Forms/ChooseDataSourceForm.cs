@@ -2,6 +2,7 @@ using System;
 using System.Text;
 using System.Windows.Forms;
 using ALBEZO.BusinessLogic.Entities;
+using ALBEZO.Controls;
 using ALBEZO.Common.Properties;
 using static ALBEZO.Localization.GlobalizatorRegisrty;
 

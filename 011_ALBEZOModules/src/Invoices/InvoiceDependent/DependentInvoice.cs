@@ -6,7 +6,7 @@ using ALBEZO.Controls;
 using ALBEZO.DataFacade;
 using ALBEZO.Modules.Invoices.Properties;
 using System.Linq;
-using System.Linq.Dynamic;
+using System.Linq.Dynamic.Core;
 using Customer = ALBEZO.BusinessLogic.Entities.Customer;
 
 namespace ALBEZO.Modules.Invoices.InvoiceDependent

@@ -2,6 +2,7 @@
 
 using System;
 using ALBEZO.BusinessLogic.Entities;
+using ALBEZO.Controls;
 using ALBEZO.BusinessLogic.Operations;
 using ALBEZO.Common;
 

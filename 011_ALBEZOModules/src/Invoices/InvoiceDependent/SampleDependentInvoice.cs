@@ -18,7 +18,7 @@ namespace ALBEZO.Modules.Invoices.InvoiceDependent
             Entities.Task tsk = new Entities.Task();
             tsk.Title = "Task";
             string tlDesc = "Time entry description";
-            Entities.User user = new Entities.User(-1, "User", Entities.Roles.User, null, true, null, 0, null, null, "User", null);
+            Entities.User user = new Entities.User("User", null, -1, "User", Entities.Roles.User, null, true, 0, null, null);
             items.Add(new SampleInvoiceItem(user, project, tsk, tlDesc));
             // Assigned before the taxes are set, so the billing from the setter uses the default
             // metadata taxes and zero discount.
