@@ -23,9 +23,9 @@ namespace ALBEZO.Reports
 		/// </summary>
 		public decimal CalculateTax2(decimal taxableAmount, decimal amountTax1, IInvoice invoice) {
 
-			if (invoice.TaxType == Common.TaxType.Tax2_ON_Total_WithOUT_Tax1)
+			if (invoice.TaxType == ALBEZO.Common.TaxType.Tax2_ON_Total_WithOUT_Tax1)
 				return (taxableAmount * invoice.Tax2) / 100;
-			else if (invoice.TaxType == Common.TaxType.Tax2_ON_Total_WITH_Tax1)
+			else if (invoice.TaxType == ALBEZO.Common.TaxType.Tax2_ON_Total_WITH_Tax1)
 				return ((taxableAmount + amountTax1) * invoice.Tax2) / 100;
 			else
 				throw new NotImplementedException(string.Format(@"Tax type {0} not implement", invoice.TaxType.ToString()));

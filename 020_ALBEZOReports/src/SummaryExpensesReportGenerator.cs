@@ -180,8 +180,50 @@ namespace ALBEZO.Reports
 			writer.WriteElementString("Total", projectsTotal.ToString("c"));
 		}
 
+		/// <summary>
+		/// Writes Customer &gt; Project &gt; Category elements: the project's task expenses in the
+		/// range summed by their task's category, the project's SubTotal, then one Total.
+		/// </summary>
 		private void GroupByCategory(XmlTextWriter writer, DataSet ds, DateTime from, DateTime to)
 		{
+			double projectsTotal = 0;
+			Hashtable categoryNames = new Hashtable();
+			foreach (Category category in TaskService.GetCategoriesForTask(null))
+				categoryNames[category.CategoryID] = category.Name;
+
+			foreach (DataRow customerRow in ds.Tables["Customers"].Rows)
+			{
+				writer.WriteStartElement("Customer");
+				writer.WriteAttributeString("Name", (string)customerRow["CompanyName"]);
+				foreach (DataRow projectRow in customerRow.GetChildRows(ds.Relations["CustProjects"]))
+				{
+					writer.WriteStartElement("Project");
+					writer.WriteAttributeString("Name", (string)projectRow["ProjectName"]);
+					SortedList amounts = new SortedList();
+					foreach (DataRow row in ds.Tables["ExpensesLogInfo"].Select(String.Format("TaskID is not null and ProjectID = {0}", projectRow["ProjectID"])))
+					{
+						DateTime d = (DateTime)row["EntryDate"];
+						if (d < from || d > to)
+							continue;
+						string name = (string)categoryNames[row["CategoryID"]] ?? String.Empty;
+						amounts[name] = (amounts.Contains(name) ? (double)amounts[name] : 0) + Convert.ToDouble(row["Quantity"]) * Convert.ToDouble(row["Cost"]);
+					}
+					double subTotal = 0;
+					foreach (DictionaryEntry amount in amounts)
+					{
+						writer.WriteStartElement("Category");
+						writer.WriteAttributeString("Name", (string)amount.Key);
+						writer.WriteAttributeString("Amount", ((double)amount.Value).ToString("c"));
+						writer.WriteEndElement();
+						subTotal += (double)amount.Value;
+					}
+					writer.WriteElementString("SubTotal", subTotal.ToString("c"));
+					projectsTotal += subTotal;
+					writer.WriteEndElement();
+				}
+				writer.WriteEndElement();
+			}
+			writer.WriteElementString("Total", projectsTotal.ToString("c"));
 		}
 
 		/// <summary>

@@ -1,5 +1,4 @@
 using System.Xml.Serialization;
-using ALBEZO.Reports.Localization;
 using ALBEZO.BusinessLogic;
 using ALBEZO.Reports.Common;
 

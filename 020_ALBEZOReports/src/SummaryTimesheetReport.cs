@@ -1,5 +1,4 @@
 using ALBEZO.Reports.Common;
-using ALBEZO.Reports.ST;
 using ALBEZO.Localization;
 
 namespace ALBEZO.Reports
