@@ -75,6 +75,9 @@ namespace ALBEZO.Controls
             Infragistics.Win.UltraWinToolbars.ButtonTool _buttonTool2 = new Infragistics.Win.UltraWinToolbars.ButtonTool("_Preview");
             Infragistics.Win.UltraWinToolbars.LabelTool _labelTool2 = new Infragistics.Win.UltraWinToolbars.LabelTool("|");
             Infragistics.Win.UltraWinToolbars.ButtonTool _buttonTool3 = new Infragistics.Win.UltraWinToolbars.ButtonTool("_Setup");
+            Infragistics.Win.UltraWinToolbars.ButtonTool _buttonTool4 = new Infragistics.Win.UltraWinToolbars.ButtonTool("SendMail");
+            Infragistics.Win.UltraWinToolbars.ButtonTool _buttonTool5 = new Infragistics.Win.UltraWinToolbars.ButtonTool("Invoiced");
+            Infragistics.Win.UltraWinToolbars.ButtonTool _toolInvoiced = new Infragistics.Win.UltraWinToolbars.ButtonTool("Invoiced");
             Infragistics.Win.UltraWinToolbars.ButtonTool ultraToolbar1_Tools_ButtonTool_e = new Infragistics.Win.UltraWinToolbars.ButtonTool("_Setup");
             Infragistics.Win.UltraWinToolbars.ButtonTool ultraToolbar1_Tools_ButtonTool_f = new Infragistics.Win.UltraWinToolbars.ButtonTool("_Preview");
             Infragistics.Win.UltraWinToolbars.ButtonTool ultraToolbar1_Tools_ButtonTool_g = new Infragistics.Win.UltraWinToolbars.ButtonTool("_Print");
@@ -133,7 +136,9 @@ namespace ALBEZO.Controls
             _labelTool1,
             _buttonTool2,
             _labelTool2,
-            _buttonTool3});
+            _buttonTool3,
+            _buttonTool4,
+            _buttonTool5});
             this.ultraToolbarsManager1.Toolbars.AddRange(new Infragistics.Win.UltraWinToolbars.UltraToolbar[] {
             _HtmlViewer_Toolbars_Dock_Area_Top_Toolbar});
             ultraToolbar1_Tools_ButtonTool_e.SharedProps.Caption = "Page &setup";
@@ -144,13 +149,17 @@ namespace ALBEZO.Controls
             _tool.SharedProps.Caption = "Send(Outlook)";
             _tool.SharedProps.CustomizerCaption = "Send mail";
             _tool.SharedProps.DisplayStyle = Infragistics.Win.UltraWinToolbars.ToolDisplayStyle.ImageOnlyOnLeft;
+            _toolInvoiced.SharedProps.Caption = "Mark as &invoiced";
+            // Only an invoice's expenses are marked as invoiced.
+            _toolInvoiced.SharedProps.Visible = ReportHelper.Instance.CurrentReport is ALBEZO.Reports.IInvoice;
             this.ultraToolbarsManager1.Tools.AddRange(new Infragistics.Win.UltraWinToolbars.ToolBase[] {
             ultraToolbar1_Tools_ButtonTool_e,
             ultraToolbar1_Tools_ButtonTool_f,
             ultraToolbar1_Tools_ButtonTool_g,
             ultraToolbar1_Tools_LabelTool,
             _tool,
-            _tool1});
+            _tool1,
+            _toolInvoiced});
             this.ultraToolbarsManager1.ToolClick += new Infragistics.Win.UltraWinToolbars.ToolClickEventHandler(this.ultraToolbarsManager1_ToolClick);
             // 
             // HtmlViewer_Fill_Panel
@@ -368,12 +377,13 @@ namespace ALBEZO.Controls
 						{
 							if(0 == String.Compare(e.Tool.Key,"Invoiced"))
 							{
-							    
+								ReportHelper.Instance.Invoiced();
 							}
 							else
 							{
 								if(String.Compare(e.Tool.Key,"SendMail")==0)
 								{
+									SendReportByEMail(GenerateMht(_path, Path.GetFileNameWithoutExtension(_path)), GetMail());
                                 }
 							}
 						}
