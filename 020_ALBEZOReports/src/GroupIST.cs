@@ -8,14 +8,12 @@ namespace ALBEZO.Reports
         Daily,
         Weekly,
         Monthly,
-        Day = Daily,
         /// <summary>
-        /// By task
+        /// The report wizard's three subtotal choices for the detailed reports, top to bottom:
+        /// by day, by week, by month.
         /// </summary>
-        Task = 3,
-        /// <summary>
-        /// By category
-        /// </summary>
-        Category = 4
+        Task = Daily,
+        Category = Weekly,
+        Day = Monthly
     }
 }
