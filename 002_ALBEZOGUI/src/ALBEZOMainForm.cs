@@ -10,6 +10,7 @@ using ALBEZO.Common.FunctionalConfiguration;
 using ALBEZO.Common.GUI;
 using ALBEZO.Common.Security;
 using ALBEZO.Controls;
+using ALBEZO.Controls.ExportImportItemsOperation;
 using ALBEZO.GUI.SettingsPages;
 using ALBEZO.Localization;
 
@@ -150,7 +151,8 @@ namespace ALBEZO.GUI
 		/// <summary>
 		/// Makes each listed module the user may use (edition, role and its Is…Using setting), with
 		/// its button, tools and options pages; then tells every module which configured modules
-		/// are loaded and which are skipped.
+		/// are loaded and which are skipped, and hands the group operations modules export (e.g.
+		/// invoice these time logs) to the modules taking operations on that type of items.
 		/// </summary>
 		private void LoadModules()
 		{
@@ -180,6 +182,14 @@ namespace ALBEZO.GUI
 			foreach (ModuleInfo moduleInfo in Shell.NavigationManager.Modules)
 				if (moduleInfo.ModuleInstance is IModuleDependencyResolve)
 					((IModuleDependencyResolve)moduleInfo.ModuleInstance).Resolve(loadedModules, skipedModules);
+			foreach (ModuleInfo exporter in Shell.NavigationManager.Modules)
+				if (exporter.ModuleInstance is IExportItemsOperation)
+					foreach (ModuleInfo importer in Shell.NavigationManager.Modules)
+						if (importer.ModuleInstance is IImportItemsOperation)
+						{
+							IImportItemsOperation importing = (IImportItemsOperation)importer.ModuleInstance;
+							importing.AddItemOperations(((IExportItemsOperation)exporter.ModuleInstance).GetExportedOperations.FindAll(operation => operation.ItemType == importing.SupportedOperationsType));
+						}
 		}
 
 		/// <summary>

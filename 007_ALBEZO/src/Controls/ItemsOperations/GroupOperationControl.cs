@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.Common;
+using ALBEZO.Common.FunctionalConfiguration;
 using ALBEZO.Common.Security;
 using ALBEZO.Localization;
 
@@ -47,13 +48,16 @@ namespace ALBEZO.Controls.ItemsOperations
 		protected abstract void OperationImplementation(List<T> rows, params object[] p);
 
 		/// <summary>
-		/// True when the current user's role and the current version are supported.
+		/// True when the current user's role and the current version are supported, and the part
+		/// of the program its functional-using attribute names (e.g. approval) is switched on.
 		/// </summary>
 		public bool IsSupported
 		{
 			get
 			{
-				return Array.IndexOf(SupportedRoles, NavigationHelper.CurrentUser.RoleId) >= 0
+				SystemFunctionalUsingAttribute usingAttribute = (SystemFunctionalUsingAttribute)Attribute.GetCustomAttribute(GetType(), typeof(SystemFunctionalUsingAttribute));
+				return (usingAttribute == null || usingAttribute.IsUsing)
+					&& Array.IndexOf(SupportedRoles, NavigationHelper.CurrentUser.RoleId) >= 0
 					&& Array.IndexOf(SupportedVersions, SecurityManager.GetCurrentVersion()) >= 0;
 			}
 		}
