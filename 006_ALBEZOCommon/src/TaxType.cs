@@ -19,6 +19,7 @@ namespace ALBEZO.Common
         /// <summary>
         /// A fixed amount
         /// </summary>
-        Fixed = 2
+        Fixed = 2,
+        NotCumulative = Tax_1, Cumulative = Tax_2
     }
 }
