@@ -19,6 +19,7 @@ using ALBEZO.Controls.Grid;
 using ALBEZO.Controls.BaseGrid;
 using ALBEZO.Controls.ItemsOperations;
 using ALBEZO.Reports.Common;
+using TimeLogInfo = ALBEZO.BusinessObjects.TimeLogInfo;
 using ALBEZO.BusinessLogic.Operations;
 using ALBEZO.BusinessLogic.Operations.Validators;
 using ALBEZO.Common.GUI;
