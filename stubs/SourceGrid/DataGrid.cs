@@ -232,6 +232,9 @@ namespace SourceGrid3
             _dataSource.Sort = "[" + column.DataColumn.ColumnName + "] " + (ascending ? "ASC" : "DESC");
         }
 
+        /// <summary>What starts editing the grid's cells; callers hand it to the editors they set.</summary>
+        public EditableMode EditableMode { get; set; } = EditableMode.Default;
+
         public DataView DataSource
         {
             get { return _dataSource; }

@@ -106,11 +106,13 @@ namespace ALBEZO.Controls.Grid
 		}
 
 		/// <summary>
-		/// Begins creating the columns: the caller inserts its columns after this.
+		/// Begins creating the columns anew (the columns of an earlier data source go): the caller
+		/// inserts its columns after this.
 		/// </summary>
 		public void StartColumnsAdding()
 		{
 			Columns.SuspendLayout();
+			Columns.Clear();
 		}
 
 		/// <summary>
@@ -131,7 +133,12 @@ namespace ALBEZO.Controls.Grid
 			{
 				ColumnSettings settings = GetColumnSettings(column);
 				if (settings == null)
+				{
+					// A tagged column the view has no setting for is not part of the view.
+					if (column.Tag is string)
+						column.Visible = false;
 					continue;
+				}
 				column.Visible = settings.Visible;
 				column.Width = settings.Width;
 			}
