@@ -405,6 +405,10 @@ namespace ALBEZO.GUI
             try
             {
                 Application.ThreadException += Application_ThreadException;
+                // This thread runs the program's windows: what is posted back to it (the
+                // BackgroundWorker completions) runs here, not on the splash's thread.
+                WindowsFormsSynchronizationContext.AutoInstall = false;
+                SynchronizationContext.SetSynchronizationContext(new ThreadSynchronizationContext());
                 if (GUIHelper.IsOSThemed())
                 {
                     Application.EnableVisualStyles();

@@ -76,12 +76,12 @@ namespace ALBEZO.Modules.Timesheet
 
 
         /// <summary>
-        /// GetActiveWindow reports the active window for the calling thread only, so this is
-        /// meaningful only from the UI thread.
+        /// Whether the program's active window is the view's form (Form.ActiveForm: user32's
+        /// GetActiveWindow is not there on Mono).
         /// </summary>
         private bool IsParentFormActive
         {
-            get { return ParentForm != null && (GetActiveWindow() == ParentForm.Handle); }
+            get { return ParentForm != null && Form.ActiveForm == ParentForm; }
         }
 
         private static string GetString(string name)
@@ -161,8 +161,6 @@ namespace ALBEZO.Modules.Timesheet
 
         #region Component Designer generated code
         private System.ComponentModel.Container components = null;
-        [System.Runtime.InteropServices.DllImport("user32.dll")]
-        private static extern IntPtr GetActiveWindow();
 
         protected override void Dispose(bool disposing)
         {

@@ -664,7 +664,9 @@ namespace SourceGrid3
             {
                 if (selected)
                 {
-                    view.BackColor = Color.Empty;
+                    // The selection colour is painted by the view: Mono's PaintBackground leaves a
+                    // selected cell white, which hid its highlight-coloured text.
+                    view.BackColor = SystemColors.Highlight;
                     view.ForeColor = SystemColors.HighlightText;
                 }
                 else if (e.RowIndex < 0)

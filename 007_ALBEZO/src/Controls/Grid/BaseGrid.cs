@@ -45,7 +45,7 @@ namespace ALBEZO.Controls.Grid
 		public event EventHandler<BeforeSortingEventArgs> BeforeSorting;
 
 		/// <summary>
-		/// Raised when the grid has painted its rows.
+		/// Raised when the grid is about to paint its rows.
 		/// </summary>
 		public event EventHandler<EventArgs> PaintRowRange;
 
@@ -67,7 +67,11 @@ namespace ALBEZO.Controls.Grid
 			_columnsPopup = new ColumnsPopup(this);
 			Controller.AddController(new EditEndedController(this));
 			Columns.ColumnWidthChanged += Columns_ColumnWidthChanged;
-			Surface.Paint += delegate { OnPaintRowRange(EventArgs.Empty); };
+			Surface.RowPrePaint += delegate(object sender, DataGridViewRowPrePaintEventArgs e)
+			{
+				if (e.RowIndex == Surface.FirstDisplayedScrollingRowIndex)
+					OnPaintRowRange(EventArgs.Empty);
+			};
 			Surface.ColumnHeaderMouseClick += delegate(object sender, DataGridViewCellMouseEventArgs e)
 			{
 				if (e.Button == MouseButtons.Right && ShowGridColumnMenuOnRightClick)
