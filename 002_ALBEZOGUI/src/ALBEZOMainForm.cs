@@ -128,6 +128,9 @@ namespace ALBEZO.GUI
 			GUIHelper.Manager.Commands.Add(new Command("CreateBackup", delegate { new ExporterHelper().CreateBackup(MainSettings.Default.PathToDBBackup); }));
 
 			GUIHelper.Manager.Commands[Actions.AddTimeEntry.ToString()].CommandInstances.Add(NewButton("Menu Add Time Entry", "&Add Time Entry", "File"));
+			GUIHelper.Manager.Commands[Actions.AddCustomer.ToString()].CommandInstances.Add(NewButton("Menu New Customer", "New &Customer...", "File"));
+			GUIHelper.Manager.Commands[Actions.AddProject.ToString()].CommandInstances.Add(NewButton("Menu New Project", "New &Project...", "File"));
+			GUIHelper.Manager.Commands[Actions.AddTask.ToString()].CommandInstances.Add(NewButton("Menu New Task", "New &Task...", "File"));
 			GUIHelper.Manager.Commands["CreateBackup"].CommandInstances.Add(NewButton("Menu Create Backup", "&Back Up Database", "File"));
 			GUIHelper.Manager.Commands["Exit"].CommandInstances.Add(NewButton("Menu Exit", "E&xit", "File"));
 			GUIHelper.Manager.Commands["About"].CommandInstances.Add(NewButton("Menu About", "&About", "Help"));

@@ -31,15 +31,21 @@ namespace ALBEZO.Modules.Timesheet
             _treeView.ExpandAll();
         }
 
+        /// <summary>
+        /// The node selected last: Mono's TreeView forgets its SelectedNode when the closed
+        /// dialog's handle goes, before the caller reads SelectedTask.
+        /// </summary>
+        private TreeNode _selectedNode;
+
         public Task SelectedTask
         {
             get
             {
                 // A node whose Tag is not a Task yields null, which leaves OK disabled. A node
                 // without a Tag throws.
-                if (_treeView.SelectedNode.Tag != null)
+                if (_selectedNode.Tag != null)
                 {
-                    return _treeView.SelectedNode.Tag as Task;
+                    return _selectedNode.Tag as Task;
                 }
                 else
                 {
@@ -50,6 +56,7 @@ namespace ALBEZO.Modules.Timesheet
 
         private void _treeView_AfterSelect(object sender, TreeViewEventArgs e)
         {
+            _selectedNode = e.Node;
             _btnOK.Enabled = SelectedTask != null;
         }
 

@@ -165,6 +165,11 @@ namespace ALBEZO.Modules.Timesheet
 
                 switch ((Actions)action)
                 {
+                    case Actions.AddTimeEntry:
+                        {
+                            AddTimeEntry();
+                        }
+                        break;
                     case Actions.AddCustomer:
                         {
                             AddCustomer();
@@ -254,6 +259,20 @@ namespace ALBEZO.Modules.Timesheet
             if (activeView is IUpdateViewActions)
             {
                 ((IUpdateViewActions)activeView).UpdateViewActions.UpdateActions();
+            }
+        }
+
+        /// <summary>
+        /// The entry is added in the time entry dialog; the shown pane then reloads to show it, as
+        /// for an entry the timer adds.
+        /// </summary>
+        void AddTimeEntry()
+        {
+            if (new ALBEZO.GUI.EntityForm(EntityType.TimeLog, null, null, null).ShowDialog(this) == DialogResult.OK)
+            {
+                bool ch = false;
+                this.Deactivate(ref ch);
+                this.Activate();
             }
         }
 
