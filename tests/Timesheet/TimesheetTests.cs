@@ -9,7 +9,8 @@ using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.BusinessLogic.Operations;
 using ALBEZO.Common;
 using ALBEZO.Common.GUI;
-using ALBEZO.Common.Properties;
+using MainSettings = ALBEZO.Common.Properties.MainSettings;
+using ALBEZO.Common.Security;
 using ALBEZO.Controls;
 using ALBEZO.Controls.Filters;
 using ALBEZO.Controls.Grid;
@@ -253,6 +254,127 @@ namespace ALBEZO.Tests.Timesheet
             Run<DeleteTimeLogsFromGrid>(table);
             Assert.True(Stored(first.EntryLogID).IsDeleted);
             Assert.True(Stored(second.EntryLogID).IsDeleted);
+        }
+
+        [Fact]
+        public void DateRangeAndUserFiltersNarrowTheTable()
+        {
+            User ann = UserService.AddNewUser(new User { UserName = "ann", DisplayName = "Ann", Password = "", RoleId = Roles.User, IsEnabled = true });
+            ObjectsTree.FillData();
+            DateTime weekStart = DateTime.Today.AddDays(-(((int)DateTime.Today.DayOfWeek - (int)MainSettings.Default.DayOfWeekStart + 7) % 7));
+            TimeEntry mine = Log(NavigationHelper.CurrentUser.UserId, DateTime.Today, new TimeSpan(1, 0, 0), true);
+            TimeEntry annS = Log(ann.UserId, DateTime.Today, new TimeSpan(2, 0, 0), true);
+            TimeEntry lastWeek = Log(NavigationHelper.CurrentUser.UserId, weekStart.AddDays(-1), new TimeSpan(3, 0, 0), true);
+            BaseGrid grid = ShowTable(2);
+            Func<List<int>> shown = () => grid.GetRows().ConvertAll(row => (int)row["EntryLogId"]);
+            Assert.Equal(new[] { mine.EntryLogID, annS.EntryLogID }, shown().OrderBy(id => id));
+
+            // The user filter reports a check once it is done, through its window (as shown).
+            IntPtr handle = Find<LogUserFilter>(_view.Panes[1]).Handle;
+            CheckedListBox users = AllControls(_view.Panes[1]).OfType<CheckedListBox>().First();
+            users.SetItemChecked(users.Items.Cast<User>().ToList().FindIndex(user => user.UserId == ann.UserId), true);
+            Pump(() => shown().Count == 1);
+            Assert.Equal(new[] { annS.EntryLogID }, shown());
+
+            users.SetItemChecked(0, true);
+            Pump(() => shown().Count == 2);
+            ComboBox range = AllControls(Find<DateRangeFilter>(_view.Panes[1])).OfType<ComboBox>().First();
+            range.SelectedIndex = (int)DateRangeKind.LastWeek;
+            Pump(() => shown().Count == 1);
+            Assert.Equal(new[] { lastWeek.EntryLogID }, shown());
+        }
+
+        [Fact]
+        public void ApproveColumnAndActionsAreLeftOutWhenApprovalIsOff()
+        {
+            bool approve = MainSettings.Default.IsApproveUsing;
+            try
+            {
+                MainSettings.Default.IsApproveUsing = false;
+                Log(NavigationHelper.CurrentUser.UserId, DateTime.Today, new TimeSpan(1, 0, 0), true);
+                BaseGrid grid = ShowTable(1);
+                Assert.DoesNotContain(grid.Columns.Cast<DataGridColumn>(), column => "Approved".Equals(column.Tag));
+                Assert.False(Find<ApproveTimeLogs>(_view.Panes[1]).IsSupported);
+                Assert.False(Find<UnapproveTimeLogs>(_view.Panes[1]).IsSupported);
+
+                MainSettings.Default.IsApproveUsing = true;
+                grid = ShowTable(1);
+                Assert.Contains(grid.Columns.Cast<DataGridColumn>(), column => "Approved".Equals(column.Tag));
+                Assert.True(Find<ApproveTimeLogs>(_view.Panes[1]).IsSupported);
+            }
+            finally
+            {
+                MainSettings.Default.IsApproveUsing = approve;
+            }
+        }
+
+        [Fact]
+        public void TotalsAreShownInBothDurationMeasures()
+        {
+            DurationMeasure measure = MainSettings.Default.DurationMeasure;
+            try
+            {
+                MainSettings.Default.DurationMeasure = DurationMeasure.HoursMinutes;
+                Log(NavigationHelper.CurrentUser.UserId, DateTime.Today, new TimeSpan(1, 45, 0), true);
+                Log(NavigationHelper.CurrentUser.UserId, DateTime.Today, new TimeSpan(0, 30, 0), false);
+                ShowTable(2);
+                Control table = _view.Panes[1];
+                Func<string, string> label = name => table.Controls.Find(name, true)[0].Text;
+                // The totals follow the rows shown, after the load.
+                Pump(() => label("lbDuration") != "00:00");
+                Assert.Equal(new[] { "01:45", "00:30", "02:15" }, new[] { label("lbbDuration"), label("lbnDuration"), label("lbDuration") });
+
+                MainSettings.Default.DurationMeasure = DurationMeasure.FractionOfHour;
+                Assert.Equal(new[] { 1.75m, 0.5m, 2.25m }, new[] { label("lbbDuration"), label("lbnDuration"), label("lbDuration") }.Select(decimal.Parse));
+            }
+            finally
+            {
+                MainSettings.Default.DurationMeasure = measure;
+            }
+        }
+
+        [Fact]
+        public void OperationAnotherModuleExportsRunsOnTheCheckedLogsOfTheTable()
+        {
+            TimeEntry entry = Log(NavigationHelper.CurrentUser.UserId, DateTime.Today, new TimeSpan(1, 0, 0), true);
+            Shell.ViewManager = new ViewManager(new Panel());
+            TimesheetModule module = new TimesheetModule();
+            ExportedOperation exported = new ExportedOperation();
+            Assert.Equal(exported.ItemType, module.SupportedOperationsType);
+            module.AddItemOperations(new List<ALBEZO.Controls.ItemsOperations.IGroupOperation> { exported });
+            module.OnLoad();
+            _view = (TimesheetView)Shell.ViewManager.LastView;
+            _view.SelectPane(1, false);
+            BaseGrid grid = Find<BaseGrid>(_view.Panes[1]);
+            Pump(() => grid.DataSource != null && grid.GetRows().Count == 1);
+            grid.SelectAll();
+
+            Run<ExportedOperation>(_view.Panes[1]);
+            Assert.Equal(new[] { entry.EntryLogID }, exported.Rows.ConvertAll(log => log.EntryLogID));
+        }
+
+        /// <summary>
+        /// An operation on time logs as a module exports it (the invoice module's "Create
+        /// invoice"): a button that takes the checked logs.
+        /// </summary>
+        public class ExportedOperation : ALBEZO.Controls.ItemsOperations.GroupOperationControl<TimeEntry>
+        {
+            public List<TimeEntry> Rows;
+
+            public ExportedOperation()
+            {
+                Button button = new Button();
+                button.Click += delegate { ExecuteOperation(); };
+                Controls.Add(button);
+            }
+
+            public override ALBEZO.Controls.ItemsOperations.ItemType ItemType { get { return ALBEZO.Controls.ItemsOperations.ItemType.TimeLog; } }
+            protected override Roles[] SupportedRoles { get { return new[] { Roles.Administrator }; } }
+            protected override Versions[] SupportedVersions { get { return new[] { Versions.Pro, Versions.ProTrial }; } }
+            protected override bool ShowWaitWindow { get { return false; } }
+            protected override bool ExecuteConfirmation() { return true; }
+            public override bool ValidateRows(List<TimeEntry> rows) { return true; }
+            protected override void OperationImplementation(List<TimeEntry> rows, params object[] p) { Rows = rows; }
         }
 
         private static bool SelectTask(SelectTaskForm form, int taskId)
