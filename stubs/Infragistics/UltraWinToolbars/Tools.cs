@@ -20,7 +20,8 @@ namespace Infragistics.Win.UltraWinToolbars
         private Appearance _appearance;
         private Appearance _appearanceOnMenu;
 
-        public Appearance Appearance { get { return _appearance; } set { _appearance = value; OnChanged(); } }
+        /// <summary>Made when first read, so an image can be given through it.</summary>
+        public Appearance Appearance { get { if (_appearance == null) _appearance = new Appearance(); return _appearance; } set { _appearance = value; OnChanged(); } }
         public Appearance AppearanceOnMenu { get { return _appearanceOnMenu; } set { _appearanceOnMenu = value; OnChanged(); } }
         private void OnChanged() { if (Changed != null) Changed(this, EventArgs.Empty); }
     }
