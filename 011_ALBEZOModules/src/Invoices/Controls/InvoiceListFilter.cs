@@ -29,6 +29,8 @@ namespace ALBEZO.Modules.Invoices.Controls
 			_cbCustomer.DropDownStyle = ComboBoxStyle.DropDownList;
 			_cbCustomer.SetBounds(66, 3, 150, 20);
 			_dateRangeFilter.Location = new Point(0, 28);
+			_dateRangeFilter.AutoSize = true;
+			_dateRangeFilter.AutoSizeMode = AutoSizeMode.GrowAndShrink;
 			Controls.AddRange(new Control[] { lblCustomer, _cbCustomer, _dateRangeFilter });
 			_cbCustomer.SelectedIndexChanged += _cbCustomer_SelectedIndexChanged;
 			_dateRangeFilter.FilterValueChanged += delegate { OnFilterValueChanged(); };

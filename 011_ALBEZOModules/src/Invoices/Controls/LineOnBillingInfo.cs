@@ -19,11 +19,7 @@ namespace ALBEZO.Modules.Invoices.Controls
 		public LineOnBillingInfo()
 		{
 			_lblName.AutoSize = true;
-			_lblName.Dock = DockStyle.Left;
-			_lblName.TextAlign = ContentAlignment.MiddleLeft;
 			_lblAmount.AutoSize = true;
-			_lblAmount.Dock = DockStyle.Right;
-			_lblAmount.TextAlign = ContentAlignment.MiddleRight;
 			Controls.Add(_lblName);
 			Controls.Add(_lblAmount);
 			Size = new Size(185, 18);
@@ -43,6 +39,7 @@ namespace ALBEZO.Modules.Invoices.Controls
 			{
 				_amountValue = value;
 				_lblAmount.Text = BillingInfo.RoundAmount(value).ToString("N2");
+				PerformLayout();
 			}
 		}
 
@@ -61,6 +58,21 @@ namespace ALBEZO.Modules.Invoices.Controls
 				_lineFontStyle = value;
 				_lblName.Font = _lblAmount.Font = new Font(Font, value);
 			}
+		}
+
+		/// <summary>
+		/// Wide enough for the caption and the amount with a gap (at least 180), one line high.
+		/// </summary>
+		public override Size GetPreferredSize(Size proposedSize)
+		{
+			return new Size(System.Math.Max(180, _lblName.PreferredWidth + _lblAmount.PreferredWidth + 20), 19);
+		}
+
+		protected override void OnLayout(LayoutEventArgs e)
+		{
+			base.OnLayout(e);
+			_lblName.Location = new Point(0, 3);
+			_lblAmount.Location = new Point(Width - _lblAmount.PreferredWidth, 3);
 		}
 
 		protected override void OnPaint(PaintEventArgs e)
