@@ -664,7 +664,8 @@ namespace SourceGrid3
             {
                 if (selected)
                 {
-                    view.BackColor = Color.Empty;
+                    // Mono's PaintBackground leaves a selected cell white: the view fills it.
+                    view.BackColor = SystemColors.Highlight;
                     view.ForeColor = SystemColors.HighlightText;
                 }
                 else if (e.RowIndex < 0)

@@ -213,9 +213,11 @@ namespace ALBEZO.Modules.Invoices
 
             foreach (DependentInvoiceItem item in items)
             {
-                if (result.ContainsKey(item.Customer))
+                // Each item reads its own copy of the customer, so the customer is found by id.
+                Customer customer = result.Keys.FirstOrDefault(key => key.CustomerID == item.Customer.CustomerID);
+                if (customer != null)
                 {
-                    result[item.Customer].Add(item);
+                    result[customer].Add(item);
                 }
                 else
                 {

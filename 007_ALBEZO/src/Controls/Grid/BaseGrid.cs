@@ -111,6 +111,8 @@ namespace ALBEZO.Controls.Grid
 		public void StartColumnsAdding()
 		{
 			Columns.SuspendLayout();
+			// The callers make all their columns again each time they bind a table.
+			Columns.Clear();
 		}
 
 		/// <summary>

@@ -194,7 +194,8 @@ namespace ALBEZO.Modules.Invoices.Controls
 		private void ShowInvoice()
 		{
 			InvoiceMetaData metaData = _invoice.MetaData;
-			_lblCustomer.Text = string.Format("{0}\r\n{1}", metaData.CustomerName, metaData.CustomerInfo);
+			Customer customer = _invoice.Customer;
+			_lblCustomer.Text = customer == null ? metaData.CustomerName : string.Format("{0}\r\n{1}", customer.CompanyName, customer.AddressInfo);
 			_txtInvoiceNumber.Text = metaData.InvoiceNumber;
 			if (metaData.Date > DateTimePicker.MinimumDateTime)
 				_dtpDate.Value = metaData.Date;
