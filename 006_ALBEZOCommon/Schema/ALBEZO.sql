@@ -110,6 +110,21 @@ CREATE TABLE CustomItems (
   ID INTEGER PRIMARY KEY AUTOINCREMENT, ItemName TEXT COLLATE NOCASE, Description TEXT COLLATE NOCASE, Cost CURRENCY DEFAULT 0,
   Qty CURRENCY DEFAULT 1, Taxable BIT DEFAULT 0);
 
+-- The invoice code deletes an invoice, or its items before writing them again, by the parent row
+-- alone: the children go with it (cascading deletes), so deleted invoices free their time logs
+-- and expenses and leave no payments behind.
+CREATE TRIGGER InvoiceDeleted AFTER DELETE ON Invoice BEGIN
+  DELETE FROM InvoiceItem WHERE InvoiceID = old.ID;
+  DELETE FROM ItemViews WHERE InvoiceID = old.ID;
+  DELETE FROM Payments WHERE InvoiceID = old.ID;
+END;
+
+CREATE TRIGGER InvoiceItemDeleted AFTER DELETE ON InvoiceItem BEGIN
+  DELETE FROM InvoiceTimeLog WHERE InvoiceItemID = old.ID;
+  DELETE FROM InvoiceExpenses WHERE InvoiceItemID = old.ID;
+  DELETE FROM InvoiceInventory WHERE InvoiceItemID = old.ID;
+END;
+
 INSERT INTO Version (Version) VALUES ('5.0');
 
 INSERT INTO TT_Users (UserID, DisplayName, [Password], UserName, RoleID, Enabled, HourlyRate, EPID, IsDeleted)
