@@ -38,6 +38,7 @@ namespace ALBEZO.Modules.Invoices.TelerikPresentation
 
 			byte[] bytes = new ReportProcessor().RenderReport("TEXT", report, null).DocumentBytes;
 			_txtReport.Text = Encoding.UTF8.GetString(bytes).Replace("\r\n", "\n").Replace("\n", "\r\n");
+			Shown += delegate { _txtReport.Select(0, 0); };
 		}
 
 		private static string GetString(string name)
