@@ -1,0 +1,229 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using ALBEZO.BusinessLogic.Entities;
+using ALBEZO.BusinessLogic.Operations;
+using ALBEZO.Common;
+using ALBEZO.Controls;
+using ALBEZO.Modules.Invoices;
+using ALBEZO.Modules.Invoices.Controls;
+using ALBEZO.Modules.Invoices.InvoiceDependent;
+using ALBEZO.Modules.Invoices.TelerikPresentation;
+using Xunit;
+
+namespace ALBEZO.Tests.Invoices
+{
+    /// <summary>
+    /// The invoices module (011) on a first-start database: invoices made from unbilled time and
+    /// by hand in the invoice editor, edited, deleted, paid and exported; custom items; the
+    /// taxes and grouping rules the totals rest on. The sample task bills 50 an hour.
+    /// </summary>
+    [Collection("Database")]
+    public class InvoicesTests : FirstStartDatabase
+    {
+        private readonly Task _task;
+
+        public InvoicesTests()
+        {
+            NavigationHelper.CurrentUser = UserService.GetUserByID(1);
+            _task = (Task)TaskService.GetAllTasks()[0];
+            _task.Rate = 50m;
+            _task.RateType = (int)RatesEnum.ProjWorkTypeBasedPricing;
+            _task.Taxable = true;
+            Assert.True(TaskService.UpdateTaskInfo(_task));
+            ObjectsTree.FillData();
+        }
+
+        private TimeEntry LogTime(int hours, int minutes, DateTime day)
+        {
+            return TimeEntryService.AddNewTimeEntry(0, 1, _task.ProjectID, _task.CategoryID, _task.TaskID, "work " + day.Day,
+                DateTime.Today.AddHours(hours).AddMinutes(minutes), day, null, null, true, false);
+        }
+
+        /// <summary>InvoiceService is the module's own (internal) store of invoices.</summary>
+        private static List<Invoice> SavedInvoices()
+        {
+            Type service = typeof(Invoice).Assembly.GetType("ALBEZO.Modules.Invoices.InvoiceService");
+            return (List<Invoice>)service.GetMethod("GetAllInvoices", Type.EmptyTypes).Invoke(null, null);
+        }
+
+        private static void DeleteInvoice(Invoice invoice)
+        {
+            Type service = typeof(Invoice).Assembly.GetType("ALBEZO.Modules.Invoices.InvoiceService");
+            service.GetMethod("DeleteInvoice").Invoke(null, new object[] { invoice });
+        }
+
+        /// <summary>Saves the invoice as its editor's Save button does.</summary>
+        private static Invoice SaveInEditor(Invoice invoice)
+        {
+            Invoice saved = null;
+            using (InvoicePane pane = new InvoicePane(invoice, false))
+            {
+                pane.InvoiceSaved += delegate(object sender, InvoiceSavedByUIEventArgs e) { saved = e.SavedInvoice; };
+                pane.SaveCurrentInvoice();
+                Assert.False(pane.HasChanges);
+            }
+            return saved;
+        }
+
+        private DependentInvoice HandMadeInvoice(params ItemView[] lines)
+        {
+            DependentInvoice invoice = new DependentInvoice();
+            invoice.MetaData.CustomerID = ((Customer)CustomerService.GetAllCustomers(false)[0]).CustomerID;
+            invoice.MetaData.InvoiceNumber = "INV-0009";
+            invoice.MetaData.Date = DateTime.Today;
+            invoice.InvoiceItems = new List<InvoiceItem>();
+            invoice.ItemViews = lines.ToList();
+            return invoice;
+        }
+
+        private static ItemView Line(string description, decimal unitCost, decimal qty, bool taxable)
+        {
+            return new ItemView(null, null, TypeAdded.Manual, "Item", description, unitCost, qty, 0, taxable, 0);
+        }
+
+        [Fact]
+        public void QuickBillingInvoiceHoldsTheUnbilledLogsAtTheirRateAndMarksThemInvoiced()
+        {
+            LogTime(2, 0, new DateTime(2026, 3, 2));
+            LogTime(1, 30, new DateTime(2026, 3, 3));
+            List<TimeEntry> unbilled = TimeEntryService.GetUninvoicedTimeLogs().Where(t => t.IsBillable).ToList();
+
+            List<Invoice> invoices = new GenerateInvoiceHelper().BuildInvoices(unbilled, new List<ExpenseEntry>());
+
+            Invoice invoice = Assert.Single(invoices);
+            Invoice saved = SaveInEditor(invoice);
+            Assert.True(saved.InvoiceID > 0);
+            Assert.Equal(new[] { 100m, 75m }, saved.ItemViews.Select(v => v.Price).OrderByDescending(p => p));
+            Assert.Equal(175m, Assert.Single(SavedInvoices()).StaticBilling.GetSubTotal());
+            Assert.Empty(TimeEntryService.GetUninvoicedTimeLogs());
+        }
+
+        [Fact]
+        public void InvoiceByHandWithALineAndATaxHasItsTotal()
+        {
+            DependentInvoice invoice = HandMadeInvoice(Line("Consulting", 40m, 2.5m, true), Line("Travel", 30m, 1m, false));
+            invoice.MetaData.Tax1 = new Tax("VAT", 10m);
+            invoice.MetaData.Tax2.Tax1 = invoice.MetaData.Tax1;
+
+            SaveInEditor(invoice);
+
+            BillingInfo billing = Assert.Single(SavedInvoices()).StaticBilling;
+            Assert.Equal(130m, billing.GetSubTotal());
+            Assert.Equal(10m, billing.GetTaxes());
+            Assert.Equal(140m, billing.GetTotal());
+        }
+
+        [Fact]
+        public void InvoiceIsEditedAndDeletedAndItsLogsAreFreed()
+        {
+            LogTime(2, 0, new DateTime(2026, 3, 2));
+            Invoice invoice = new GenerateInvoiceHelper().BuildInvoices(TimeEntryService.GetUninvoicedTimeLogs(), new List<ExpenseEntry>())[0];
+            SaveInEditor(invoice);
+
+            Invoice stored = Assert.Single(SavedInvoices());
+            stored.MetaData.Notes = "second look";
+            stored.MetaData.Discount = 10m;
+            SaveInEditor(stored);
+            Invoice edited = Assert.Single(SavedInvoices());
+            Assert.Equal("second look", edited.MetaData.Notes);
+            Assert.Equal(90m, edited.StaticBilling.GetTotal());
+            Assert.Empty(TimeEntryService.GetUninvoicedTimeLogs());
+
+            DeleteInvoice(edited);
+            Assert.Empty(SavedInvoices());
+            Assert.Single(TimeEntryService.GetUninvoicedTimeLogs());
+        }
+
+        [Fact]
+        public void PaymentsReduceTheBalanceAndDeletingOneRestoresIt()
+        {
+            SaveInEditor(HandMadeInvoice(Line("Consulting", 100m, 1m, false)));
+            int invoiceId = Assert.Single(SavedInvoices()).InvoiceID;
+
+            Payment first = PaymentsService.AddPayment(new Payment(invoiceId, DateTime.Today, 30m, "cheque"));
+            PaymentsService.AddPayment(new Payment(invoiceId, DateTime.Today, 20m, "cash"));
+            Assert.Equal(50m, Assert.Single(SavedInvoices()).StaticBilling.GetBalanceDue());
+
+            Assert.True(PaymentsService.DeletePayment(first));
+            Assert.Equal(80m, Assert.Single(SavedInvoices()).StaticBilling.GetBalanceDue());
+            Assert.Equal(new[] { "cash" }, PaymentsService.LoadPayments(invoiceId).Select(p => p.Notes));
+        }
+
+        [Fact]
+        public void CustomItemIsAddedEditedAndDeleted()
+        {
+            CustomItem item = CustomItemService.AddCustomItem(new CustomItem { ItemName = "Setup", Description = "once", Cost = 25m, Qty = 1m, Taxable = true });
+            Assert.NotNull(item);
+
+            item.Cost = 30m;
+            Assert.NotNull(CustomItemService.UpdateCustomItem(item));
+            Assert.Equal(30m, Assert.Single(CustomItemService.LoadItems()).Cost);
+
+            Assert.True(CustomItemService.DeleteCustomItem(item));
+            Assert.Empty(CustomItemService.LoadItems());
+        }
+
+        [Fact]
+        public void ExportWritesTheInvoiceToAFile()
+        {
+            SaveInEditor(HandMadeInvoice(Line("Consulting", 100m, 1m, false)));
+
+            string path = new TelerikInvoicePresenter(Assert.Single(SavedInvoices())).ExportToTmp(ExportTypes.PDF);
+
+            try
+            {
+                string text = File.ReadAllText(path);
+                Assert.Contains("INV-0009", text);
+                Assert.Contains("Consulting", text);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void CumulativeSecondTaxIsChargedOnTheFirstTaxToo()
+        {
+            Tax tax1 = new Tax("Tax 1", 10m);
+            List<Tax> notCumulative = new List<Tax> { tax1, new Tax2("Tax 2", 5m, tax1, TaxType.NotCumulative) };
+            List<Tax> cumulative = new List<Tax> { tax1, new Tax2("Tax 2", 5m, tax1, TaxType.Cumulative) };
+
+            Assert.Equal(15m, new BillingInfo(100m, 0m, 0m, 0m, notCumulative).GetTaxes());
+            Assert.Equal(15.5m, new BillingInfo(100m, 0m, 0m, 0m, cumulative).GetTaxes());
+            // The discount (percent) lowers the taxed amount: 10% off 100 taxes 90.
+            Assert.Equal(103.5m, new BillingInfo(100m, 0m, 0m, 10m, notCumulative).GetTotal());
+        }
+
+        [Fact]
+        public void SummaryGroupingJoinsLogsOfOneTaskWhileDetailedKeepsALinePerLog()
+        {
+            LogTime(2, 0, new DateTime(2026, 3, 2));
+            LogTime(1, 30, new DateTime(2026, 3, 3));
+            Invoice invoice = new GenerateInvoiceHelper().BuildInvoices(TimeEntryService.GetUninvoicedTimeLogs(), new List<ExpenseEntry>())[0];
+
+            Assert.Equal(2, invoice.ItemViews.Count);
+
+            invoice.ItemsAppearance = new SummaryItemsAppearance { GroupBy = new GroupBy { TaskName = true } };
+            ItemView summary = Assert.Single(invoice.BuildItemsViewGroups(invoice.InvoiceItems, invoice.ItemsAppearance));
+            Assert.Equal(3.5m, summary.Qty);
+            Assert.Equal(175m, summary.Price);
+            Assert.Contains(_task.Title, summary.Description);
+        }
+
+        [Fact]
+        public void BalanceAfterSeveralPaymentsIsTheTotalLessTheirSum()
+        {
+            List<Tax> taxes = new List<Tax> { new Tax("Tax 1", 0m), new Tax2() };
+            decimal paid = PaymentsHelper.CalculatePayments(new List<Payment> { new Payment(1, DateTime.Today, 30m, ""), new Payment(1, DateTime.Today, 45.5m, "") });
+
+            BillingInfo billing = new BillingInfo(60m, 40m, paid, 0m, taxes);
+
+            Assert.Equal(75.5m, billing.GetPayments());
+            Assert.Equal(24.5m, billing.GetBalanceDue());
+        }
+    }
+}
