@@ -176,9 +176,17 @@ namespace ALBEZO.Tests.Controls
                 return rows.Count > 0;
             }
 
+            /// <summary>
+            /// A row of user 2 fails.
+            /// </summary>
             protected override void OperationImplementation(List<DataRow> rows, params object[] p)
             {
-                Done.AddRange(rows);
+                foreach (DataRow row in rows)
+                {
+                    if ((int)row["UserId"] == 2 && ProcessExecuteFailed("Not allowed"))
+                        return;
+                    Done.Add(row);
+                }
             }
         }
 
@@ -198,7 +206,7 @@ namespace ALBEZO.Tests.Controls
             Assert.Equal(new[] { _table.Rows[1] }, grid.GetCheckedRows());
             // A check is no change of the data.
             Assert.False(grid.IsDataRowChanged(_table.Rows[1]));
-            _table.Rows[1]["UserId"] = 2;
+            _table.Rows[1]["Billable"] = true;
             Assert.True(grid.IsDataRowChanged(_table.Rows[1]));
 
             RecordingOperation operation = new RecordingOperation();
@@ -215,8 +223,13 @@ namespace ALBEZO.Tests.Controls
             operation.Run();
             Assert.Equal(new[] { _table.Rows[1] }, operation.Done);
 
+            // With every row checked, a failed row whose handler cancels stops the rest.
             grid.SelectAll();
             Assert.Equal(3, grid.GetCheckedRows().Count);
+            operation.Done.Clear();
+            operation.ExecuteFailed += delegate(object sender, ExecuteFailedCancelEventArgs e) { e.Cancel = e.Message == "Not allowed"; };
+            operation.Run();
+            Assert.Equal(new[] { _table.Rows[0], _table.Rows[1] }, operation.Done);
             grid.DeselectAll();
             Assert.Empty(grid.GetCheckedRows());
         }

@@ -291,6 +291,11 @@ namespace ALBEZO.Controls.Grid
 		}
 
 		/// <summary>
+		/// What starts editing the grid's cells; a cell's editor made later takes it.
+		/// </summary>
+		public EditableMode EditableMode { get; set; } = EditableMode.Default;
+
+		/// <summary>
 		/// Shows the editing state of the rows.
 		/// </summary>
 		public bool DispayEditingState { get; set; }

@@ -92,11 +92,30 @@ namespace ALBEZO.Controls.ItemsOperations
 		}
 
 		/// <summary>
-		/// Shows why an item failed; true when the user stops the operation (Cancel).
+		/// An item failed; a handler may stop the operation (Cancel).
+		/// </summary>
+		public event EventHandler<ExecuteFailedCancelEventArgs> ExecuteFailed;
+
+		/// <summary>
+		/// Reports a failed item to the ExecuteFailed handlers; with none, the user is shown why
+		/// and stops the operation with Cancel.
+		/// </summary>
+		protected void onExecuteFailed(ExecuteFailedCancelEventArgs e)
+		{
+			if (ExecuteFailed != null)
+				ExecuteFailed(this, e);
+			else
+				e.Cancel = MessageBox.Show(e.Message, ApplicationInfo.ALBEZO, MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.Cancel;
+		}
+
+		/// <summary>
+		/// Reports why an item failed; true when the operation stops.
 		/// </summary>
 		protected bool ProcessExecuteFailed(string message)
 		{
-			return MessageBox.Show(message, ApplicationInfo.ALBEZO, MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.Cancel;
+			ExecuteFailedCancelEventArgs e = new ExecuteFailedCancelEventArgs(message);
+			onExecuteFailed(e);
+			return e.Cancel;
 		}
 
 		protected bool IsRunTime()
