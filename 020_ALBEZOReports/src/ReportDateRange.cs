@@ -14,6 +14,8 @@ namespace ALBEZO.Reports
         LastMonth,
         ThisYear,
         LastYear,
-        Today
+        Today,
+        // the name the timesheet's day navigator gives
+        Select = SelectedPeriod
     }
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using ALBEZO.BusinessLogic.Entities;
+using ALBEZO.Controls;
 using ALBEZO.Math.Interfaces;
 using static ALBEZO.Common.Hepler;
 using System;
@@ -166,7 +167,7 @@ namespace ALBEZO.Modules.Invoices
                                         // whatever its duration. Other tasks add the rate times
                                         // the hours, for example 1.5 h at 40 gives 60 before the
                                         // service applies its rounding.
-                                        if (task.RateType != (int)Task.RateTypes.PROJECT)
+                                        if (task.RateType != (int)ALBEZO.Common.RateTypes.FixedCost)
                                         {
                                             amount += BillingService.CalculateCost(fractionsOfHour, rate);
                                         }
