@@ -112,8 +112,8 @@ CREATE TABLE CustomItems (
 
 INSERT INTO Version (Version) VALUES ('5.0');
 
-INSERT INTO TT_Users (UserID, DisplayName, [Password], UserName, RoleID, Enabled, HourlyRate, EPID, IsDeleted)
-  VALUES (1, 'Administrator', '', 'Administrator', 1, -1, 0, 0, 0);
+INSERT INTO TT_Users (UserID, DisplayName, [Password], UserName, RoleID, Enabled, HourlyRate, EPID, IsDeleted, InsertTimestamp, UpdateTimestamp)
+  VALUES (1, 'Administrator', '', 'Administrator', 1, -1, 0, 0, 0, datetime('now', 'localtime'), datetime('now', 'localtime'));
 
 INSERT INTO TT_NewProjectStatuses (ID, [Name], Disabled, EPID, IsDeleted) VALUES (1, 'Opened', 0, 0, 0);
 INSERT INTO TT_NewProjectStatuses (ID, [Name], Disabled, EPID, IsDeleted) VALUES (2, 'Closed', 0, 0, 0);

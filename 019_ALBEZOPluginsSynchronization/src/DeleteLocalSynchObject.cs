@@ -9,7 +9,7 @@ namespace ALBEZO.Plugins.Synchronization
     /// Synchronization generic for deletion of existing _object in ALBEZO application
     /// </summary>
     /// <typeparam name="TLocal"></typeparam>
-    internal abstract class DeleteLocalSynchObject<TLocal> : IExistingSynchObject<TLocal>, ISynchronize
+    internal abstract class DeleteLocalSynchObject<TLocal> : CommonSynchronizationHelpers, IExistingSynchObject<TLocal>, ISynchronize
         where TLocal : SynchronizableEntity
     {
         /// <summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ALBEZO.TALDANEX.Entities;
 
 namespace ALBEZO.Plugins.Synchronization
 {

@@ -1,4 +1,3 @@
-using ALBEZO.TALDANEX.Entities;
 
 namespace ALBEZO.Plugins.Synchronization
 {

@@ -2,8 +2,6 @@ using System;
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.BusinessLogic.Operations;
 using ALBEZO.Plugins.Synchronization;
-using ALBEZO.Plugins.Synchronization.WebLoggerTwoWaySynchronizer.Entities;
-using WebLoggerSyncService;
 
 namespace ALBEZO.Plugins.Synchronization.WebLoggerSynhronizer
 {

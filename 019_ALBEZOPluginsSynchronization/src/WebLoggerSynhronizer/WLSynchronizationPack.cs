@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.BusinessLogic.Operations;
 using ALBEZO.Common.Security;
-using ALBEZO.Plugins.Synchronization.LocalEntities;
-using ALBEZO.Plugins.Synchronization.ProviderFacade;
 using ALBEZO.Plugins.Synchronization.SynchServiceReference;
-using ALBEZO.Repositories.SynchronizationData;
 using User = ALBEZO.BusinessLogic.Entities.User;
+using Customer = ALBEZO.BusinessLogic.Entities.Customer;
+using Project = ALBEZO.BusinessLogic.Entities.Project;
+using Task = ALBEZO.BusinessLogic.Entities.Task;
 using ALBEZO.Plugins.Synchronization.WebLoggerSynhronizer.LocalEntities;
 using ALBEZO.Plugins.Synchronization.WebLoggerSynhronizer;
 using ALBEZO.Plugins.Synchronization;
@@ -83,6 +83,32 @@ namespace ALBEZO.Plugins.Synchronization.WebLoggerSynhronizer
             // This function will be correct data to UPDATE existing local timelog.
             AnalyseAndCorrectInsertingObject(_wlChnages);
 
+            // Users, customers, projects and tasks come before the timelogs that refer to them,
+            // parents before children, each with inserts before updates and deletes.
+            EntitySynchPack wlUsers = new EntitySynchPack("Synchronize  WebLogger users...");
+            _wlChnages.Users.Inserted.ForEach(item => wlUsers.Add(new WLUserLocalInsert(new LocalEntities.User(item))));
+            _wlChnages.Users.Updated.ForEach(item => wlUsers.Add(new WLUserLocalUpdate(new LocalEntities.User(item))));
+            _wlChnages.Users.Deleted.ForEach(item => wlUsers.Add(new WLUserLocalDelete(new LocalEntities.User(item))));
+            result.Add(wlUsers);
+
+            EntitySynchPack wlCustomers = new EntitySynchPack("Synchronize  WebLogger customers...");
+            _wlChnages.Customers.Inserted.ForEach(item => wlCustomers.Add(new WLCustomerLocalInsert(new LocalEntities.Customer(item))));
+            _wlChnages.Customers.Updated.ForEach(item => wlCustomers.Add(new WLCustomerLocalUpdate(new LocalEntities.Customer(item))));
+            _wlChnages.Customers.Deleted.ForEach(item => wlCustomers.Add(new WLCustomerLocalDelete(new LocalEntities.Customer(item))));
+            result.Add(wlCustomers);
+
+            EntitySynchPack wlProjects = new EntitySynchPack("Synchronize  WebLogger projects...");
+            _wlChnages.Projects.Inserted.ForEach(item => wlProjects.Add(new WLProjectLocalInsert(new LocalEntities.Project(item))));
+            _wlChnages.Projects.Updated.ForEach(item => wlProjects.Add(new WLProjectLocalUpdate(new LocalEntities.Project(item))));
+            _wlChnages.Projects.Deleted.ForEach(item => wlProjects.Add(new WLProjectLocalDelete(new LocalEntities.Project(item))));
+            result.Add(wlProjects);
+
+            EntitySynchPack wlTasks = new EntitySynchPack("Synchronize  WebLogger tasks...");
+            _wlChnages.Tasks.Inserted.ForEach(item => wlTasks.Add(new WLTaskLocalInsert(new LocalEntities.Task(item))));
+            _wlChnages.Tasks.Updated.ForEach(item => wlTasks.Add(new WLTaskLocalUpdate(new LocalEntities.Task(item))));
+            _wlChnages.Tasks.Deleted.ForEach(item => wlTasks.Add(new WLTaskLocalDelete(new LocalEntities.Task(item))));
+            result.Add(wlTasks);
+
             // All timelog changes go into one pack, with inserts added before updates and deletes.
             EntitySynchPack wlData = new EntitySynchPack("Synchronize  WebLogger timelogs...");
 
@@ -136,7 +162,7 @@ namespace ALBEZO.Plugins.Synchronization.WebLoggerSynhronizer
 
             var localChange = new ChangeSet();
 
-            localChange.AlbezoInstallationDate = SecurityHelper.InstallationDate;
+            localChange.AlbezoInstallationDate = SecurityHelper.InstallationDate.Ticks;
             //convert users first
             AlbezoUserToWlUser rAlbezoUserTranslation = new AlbezoUserToWlUser(albezoChanges.GetUsers(SynchObjectChangeType.Inserted), albezoChanges.GetUsers(SynchObjectChangeType.Updated), albezoChanges.GetUsers(SynchObjectChangeType.Deleted));
             localChange.Users = rAlbezoUserTranslation.Convert();
@@ -191,7 +217,7 @@ namespace ALBEZO.Plugins.Synchronization.WebLoggerSynhronizer
             if (wlChangeSet.TimeLogs.Inserted.Count > 0)
             {
                 SynchronizationContext.Logger.WriteMessageLine("************** Analyse inserted timelog **************");
-                AnalyseAndCorrectInsertingObjects<TimeLogChange>(wlChangeSet.TimeLogs, ALBEZO.Repositories.SynchronizationData.AlbezoSynchObjectsCache.AllAlbezoTimeLogs.ConvertAll<SynchronizableEntity>(cc => cc));
+                AnalyseAndCorrectInsertingObjects<TimeLogChange>(wlChangeSet.TimeLogs, AlbezoSynchObjectsCache.AllAlbezoTimeLogs.ConvertAll<SynchronizableEntity>(cc => cc));
             }
         }
 

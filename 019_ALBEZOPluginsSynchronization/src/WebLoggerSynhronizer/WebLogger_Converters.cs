@@ -133,7 +133,7 @@ namespace ALBEZO.Plugins.Synchronization.WebLoggerSynhronizer
             return _allAlbezoObjetcs.Find(
                 delegate(TAlbezoEntity albezoObject)
                 {
-                    return albezoObject.ID == albezoLocalId;
+                    return Equals(albezoObject.ID, albezoLocalId);
                 });
         }
     }
