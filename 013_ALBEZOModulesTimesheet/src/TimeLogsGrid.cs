@@ -19,6 +19,7 @@ using ALBEZO.Controls.Grid;
 using ALBEZO.Controls.BaseGrid;
 using ALBEZO.Controls.ItemsOperations;
 using ALBEZO.Reports.Common;
+using TimeLogInfo = ALBEZO.BusinessObjects.TimeLogInfo;
 using ALBEZO.BusinessLogic.Operations;
 using ALBEZO.BusinessLogic.Operations.Validators;
 using ALBEZO.Common.GUI;
@@ -2288,7 +2289,7 @@ namespace ALBEZO.Modules.Timesheet
         {
             // The Delete command is shared through GUIHelper.Manager, so this switches it wherever
             // that command is used.
-            GUIHelper.Manager.Commands[Actions.Delete.ToString()].Enabled = enabled;
+            GUIHelper.Manager.Commands[Actions.DeleteTimeEntry.ToString()].Enabled = enabled;
         }
         #endregion
 

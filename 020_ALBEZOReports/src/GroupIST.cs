@@ -7,6 +7,13 @@ namespace ALBEZO.Reports
     {
         Daily,
         Weekly,
-        Monthly
+        Monthly,
+        /// <summary>
+        /// The report wizard's three subtotal choices for the detailed reports, top to bottom:
+        /// by day, by week, by month.
+        /// </summary>
+        Task = Daily,
+        Category = Weekly,
+        Day = Monthly
     }
 }

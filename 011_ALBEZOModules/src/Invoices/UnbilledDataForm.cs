@@ -6,10 +6,7 @@ using System.Drawing;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using Rensatix.Windows.UI.Framework.Shell.Controls.BusyIndicatior;
-using Rensatix.Windows.UI.Framework.Shell.Operations;
-using Rensatix.Windows.UI.Framework.Shell;
-using Rensatix.Windows.UI.Framework.Shell.Controls;
+using static Rensatix.Windows.UI.Framework.Shell;
 using SourceGrid3;
 using ALBEZO.Common;
 using Infragistics.Win.UltraWinToolbars;
@@ -20,7 +17,7 @@ using ALBEZO.Common.Security;
 using SourceGrid3.Cells.Controllers;
 using SourceGrid3.Cells.Views.Indicator;
 using DataGridColumnAlternate = ALBEZO.Controls.Grid.DataGridColumnAlternate;
-using ColumnSettings = ALBEZO.Controls.Grid.ColumnSettings;
+using ColumnSettings = ALBEZO.Common.ColumnSettings;
 using SourceGrid3.Cells.Real;
 using DevAge.Drawing;
 using DevAge.ComponentModel.Validator;
@@ -176,7 +173,7 @@ namespace ALBEZO.Modules.Invoices
 
             DataColumn dc;
             DataGridColumnAlternate dataCol;
-            ICellVirtual cellVirtual;
+            SourceGrid3.Cells.ICellVirtual cellVirtual;
             // Alternating row colour. It matches the form's own background.
             Color exStyle = Color.FromArgb(242, 242, 242);
             // Customers

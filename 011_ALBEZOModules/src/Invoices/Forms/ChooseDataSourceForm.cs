@@ -2,9 +2,9 @@ using System;
 using System.Text;
 using System.Windows.Forms;
 using ALBEZO.BusinessLogic.Entities;
+using ALBEZO.Controls;
 using ALBEZO.Common.Properties;
 using static ALBEZO.Localization.GlobalizatorRegisrty;
-using Invoices.Module.Controls;
 
 namespace ALBEZO.Modules.Invoices.Forms
 {

@@ -2,9 +2,10 @@
 
 using System;
 using ALBEZO.BusinessLogic.Entities;
+using ALBEZO.Controls;
 using ALBEZO.BusinessLogic.Operations;
 using ALBEZO.Common;
-using ALBEZO.Common.Hepler;
+using static ALBEZO.Common.Hepler;
 
 #endregion
 
