@@ -122,15 +122,6 @@ namespace ALBEZO.Controls.ItemsOperations
 			return e.Cancel;
 		}
 
-		/// <summary>
-		/// Shows why an item failed, as ProcessExecuteFailed does; the user's Cancel is set on the
-		/// arguments.
-		/// </summary>
-		protected void onExecuteFailed(ExecuteFailedCancelEventArgs e)
-		{
-			e.Cancel = ProcessExecuteFailed(e.Message);
-		}
-
 		protected bool IsRunTime()
 		{
 			return LicenseManager.UsageMode == LicenseUsageMode.Runtime;
