@@ -128,6 +128,12 @@ namespace ALBEZO.GUI
 			GUIHelper.Manager.Commands.Add(new Command("CreateBackup", delegate { new ExporterHelper().CreateBackup(MainSettings.Default.PathToDBBackup); }));
 
 			GUIHelper.Manager.Commands[Actions.AddTimeEntry.ToString()].CommandInstances.Add(NewButton("Menu Add Time Entry", "&Add Time Entry", "File"));
+			GUIHelper.Manager.Commands[Actions.AddCustomer.ToString()].CommandInstances.Add(NewButton("Menu New Customer", "New &Customer", "File"));
+			GUIHelper.Manager.Commands[Actions.AddProject.ToString()].CommandInstances.Add(NewButton("Menu New Project", "New &Project", "File"));
+			GUIHelper.Manager.Commands[Actions.AddTask.ToString()].CommandInstances.Add(NewButton("Menu New Task", "New &Task", "File"));
+			GUIHelper.Manager.Commands[Actions.DeleteCustomer.ToString()].CommandInstances.Add(NewButton("Menu Delete Customer", "Delete Customer", "File"));
+			GUIHelper.Manager.Commands[Actions.DeleteProject.ToString()].CommandInstances.Add(NewButton("Menu Delete Project", "Delete Project", "File"));
+			GUIHelper.Manager.Commands[Actions.DeleteTask.ToString()].CommandInstances.Add(NewButton("Menu Delete Task", "Delete Task", "File"));
 			GUIHelper.Manager.Commands["CreateBackup"].CommandInstances.Add(NewButton("Menu Create Backup", "&Back Up Database", "File"));
 			GUIHelper.Manager.Commands["Exit"].CommandInstances.Add(NewButton("Menu Exit", "E&xit", "File"));
 			GUIHelper.Manager.Commands["About"].CommandInstances.Add(NewButton("Menu About", "&About", "Help"));
@@ -230,6 +236,9 @@ namespace ALBEZO.GUI
 			button.Text = moduleInfo.Name;
 			button.Image = moduleInfo.Image;
 			button.TextImageRelation = TextImageRelation.ImageBeforeText;
+			ModuleToolTipAttribute toolTip = (ModuleToolTipAttribute)Attribute.GetCustomAttribute(moduleInfo.ModuleInstance.GetType(), typeof(ModuleToolTipAttribute));
+			if (toolTip != null)
+				new ToolTip(components).SetToolTip(button, toolTip.ModuleToolTip);
 			button.Size = new System.Drawing.Size(130, 40);
 			button.Click += delegate
 			{

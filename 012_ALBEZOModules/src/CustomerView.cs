@@ -556,9 +556,7 @@ namespace ALBEZO.Modules
                                 c.CompanyName.Equals(_txtCompanyName.Text.TrimEnd().TrimStart()) 
                                 && (object)_editingCustomer != node.Tag)
                             {
-                                // The error text is this literal string, not a value looked up
-                                // through GetString.
-                                errorProvider1.SetError(_txtCompanyName, "InvalidCustomerNameMsg");
+                                errorProvider1.SetError(_txtCompanyName, GetString("InvalidCustomerNameMsg"));
                                 return false;
                             }
                         }

@@ -11,7 +11,7 @@ namespace Rensatix.Windows.UI.Framework
 		OkCancel = 2,
 		SaveCancel = 3,
 		ApplyDiscard = 4,
-		// the names the modules' views give: their own OK/Cancel buttons, or none on the views that host other panes
-		ButtonsOnOK = OkCancel, NotSaveCache = OkCancel, Closing = OkCancel, Hiding = None, SaveCache = None, Child = None, SavingNoRestoring = None
+		// the names the modules' views give: their own Save/Cancel buttons (the projects module's panes save on OK), or none on the views that host other panes
+		ButtonsOnOK = SaveCancel, NotSaveCache = SaveCancel, Closing = SaveCancel, Hiding = None, SaveCache = None, Child = None, SavingNoRestoring = None
 	}
 }

@@ -14,9 +14,9 @@ namespace ALBEZO.Controls
 		public static Hashtable Customers = new Hashtable();
 		/// <summary>Customers by id, the deleted ones too (an invoice keeps its customer).</summary>
 		public static Hashtable CustomersWithDeleted = new Hashtable();
-		/// <summary>ArrayList of the projects of each customer, by CustomerID.</summary>
+		/// <summary>ArrayList of the projects of each customer, by CustomerID (empty for none; deleted ones left out).</summary>
 		public static Hashtable Projects = new Hashtable();
-		/// <summary>ArrayList of the tasks of each project, by ProjectID.</summary>
+		/// <summary>ArrayList of the tasks of each project, by ProjectID (empty for none; deleted ones left out).</summary>
 		public static Hashtable Tasks = new Hashtable();
 		/// <summary>Projects by ProjectID.</summary>
 		public static Hashtable AllProjects = new Hashtable();
@@ -43,18 +43,24 @@ namespace ALBEZO.Controls
 			Priorities.Clear();
 
 			foreach (Customer customer in CustomerService.GetAllCustomers(false))
+			{
 				Customers[customer.CustomerID] = customer;
+				Projects[customer.CustomerID] = new ArrayList();
+			}
 			foreach (Customer customer in CustomerService.GetAllCustomers(true))
 				CustomersWithDeleted[customer.CustomerID] = customer;
 			foreach (Project project in ProjectService.GetAllProject())
 			{
 				AllProjects[project.ProjectID] = project;
-				Add(Projects, project.CustomerID, project);
+				Tasks[project.ProjectID] = new ArrayList();
+				if (!project.IsDeleted)
+					Add(Projects, project.CustomerID, project);
 			}
 			foreach (Task task in TaskService.GetAllTasks())
 			{
 				AllTasks[task.TaskID] = task;
-				Add(Tasks, task.ProjectID, task);
+				if (!task.IsDeleted)
+					Add(Tasks, task.ProjectID, task);
 			}
 			foreach (User user in UserService.GetAllUsers())
 				AllUsers[user.UserId] = user;
