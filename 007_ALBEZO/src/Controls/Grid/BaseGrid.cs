@@ -106,12 +106,12 @@ namespace ALBEZO.Controls.Grid
 		}
 
 		/// <summary>
-		/// Begins creating the columns: the caller inserts its columns after this.
+		/// Begins creating the columns anew (the columns of an earlier data source go): the caller
+		/// inserts its columns after this.
 		/// </summary>
 		public void StartColumnsAdding()
 		{
 			Columns.SuspendLayout();
-			// The callers make all their columns again each time they bind a table.
 			Columns.Clear();
 		}
 
@@ -133,7 +133,12 @@ namespace ALBEZO.Controls.Grid
 			{
 				ColumnSettings settings = GetColumnSettings(column);
 				if (settings == null)
+				{
+					// A tagged column the view has no setting for is not part of the view.
+					if (column.Tag is string)
+						column.Visible = false;
 					continue;
+				}
 				column.Visible = settings.Visible;
 				column.Width = settings.Width;
 			}
@@ -291,6 +296,11 @@ namespace ALBEZO.Controls.Grid
 				PlaceSpecialColumns();
 			}
 		}
+
+		/// <summary>
+		/// What starts editing the grid's cells; a cell's editor made later takes it.
+		/// </summary>
+		public EditableMode EditableMode { get; set; } = EditableMode.Default;
 
 		/// <summary>
 		/// Shows the editing state of the rows.

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.Common;
+using ALBEZO.Common.FunctionalConfiguration;
 using ALBEZO.Common.Security;
 using ALBEZO.Localization;
 
@@ -47,13 +48,16 @@ namespace ALBEZO.Controls.ItemsOperations
 		protected abstract void OperationImplementation(List<T> rows, params object[] p);
 
 		/// <summary>
-		/// True when the current user's role and the current version are supported.
+		/// True when the current user's role and the current version are supported, and the part
+		/// of the program its functional-using attribute names (e.g. approval) is switched on.
 		/// </summary>
 		public bool IsSupported
 		{
 			get
 			{
-				return Array.IndexOf(SupportedRoles, NavigationHelper.CurrentUser.RoleId) >= 0
+				SystemFunctionalUsingAttribute usingAttribute = (SystemFunctionalUsingAttribute)Attribute.GetCustomAttribute(GetType(), typeof(SystemFunctionalUsingAttribute));
+				return (usingAttribute == null || usingAttribute.IsUsing)
+					&& Array.IndexOf(SupportedRoles, NavigationHelper.CurrentUser.RoleId) >= 0
 					&& Array.IndexOf(SupportedVersions, SecurityManager.GetCurrentVersion()) >= 0;
 			}
 		}
@@ -92,11 +96,30 @@ namespace ALBEZO.Controls.ItemsOperations
 		}
 
 		/// <summary>
-		/// Shows why an item failed; true when the user stops the operation (Cancel).
+		/// An item failed; a handler may stop the operation (Cancel).
+		/// </summary>
+		public event EventHandler<ExecuteFailedCancelEventArgs> ExecuteFailed;
+
+		/// <summary>
+		/// Reports a failed item to the ExecuteFailed handlers; with none, the user is shown why
+		/// and stops the operation with Cancel.
+		/// </summary>
+		protected void onExecuteFailed(ExecuteFailedCancelEventArgs e)
+		{
+			if (ExecuteFailed != null)
+				ExecuteFailed(this, e);
+			else
+				e.Cancel = MessageBox.Show(e.Message, ApplicationInfo.ALBEZO, MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.Cancel;
+		}
+
+		/// <summary>
+		/// Reports why an item failed; true when the operation stops.
 		/// </summary>
 		protected bool ProcessExecuteFailed(string message)
 		{
-			return MessageBox.Show(message, ApplicationInfo.ALBEZO, MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.Cancel;
+			ExecuteFailedCancelEventArgs e = new ExecuteFailedCancelEventArgs(message);
+			onExecuteFailed(e);
+			return e.Cancel;
 		}
 
 		protected bool IsRunTime()
