@@ -71,6 +71,7 @@ namespace ALBEZO.Controls.Wizard
 		private WizardStrategy _strategy;
 		private int _currentIndex = -1;
 		private bool _finishButton;
+		private bool _currentPageIsFinishPage;
 
 		public event EventHandler Cancel;
 		public event EventHandler Finish;
@@ -181,7 +182,29 @@ namespace ALBEZO.Controls.Wizard
 
 		public ButtonLayoutKind ButtonLayout { get; set; }
 		public bool ProcessKeys { get; set; }
-		public bool CurrentPageIsFinishPage { get; set; }
+		/// <summary>
+		/// True shows Finish in place of Next on the current page.
+		/// </summary>
+		public bool CurrentPageIsFinishPage
+		{
+			get { return _currentPageIsFinishPage; }
+			set
+			{
+				_currentPageIsFinishPage = value;
+				ShowFinishOrNext();
+			}
+		}
+
+		/// <summary>
+		/// Finish stands in place of Next on the last page, on a page marked as a finish page, and
+		/// while FinishButton is set.
+		/// </summary>
+		internal void ShowFinishOrNext()
+		{
+			bool finish = _finishButton || _currentPageIsFinishPage || (WizardPages.Count > 0 && CurrentIndex == WizardPages.Count - 1);
+			NextButtonVisible = !finish;
+			FinishButtonVisible = finish;
+		}
 
 		public FlatStyle FlatStyle
 		{
@@ -240,11 +263,7 @@ namespace ALBEZO.Controls.Wizard
 			int index = advWizard.CurrentIndex;
 			advWizard.BackButtonEnabled = index > 0;
 			bool last = index == advWizard.WizardPages.Count - 1 || advWizard.FinishButton;
-			if (advWizard.FinishButton)
-			{
-				advWizard.NextButtonVisible = false;
-				advWizard.FinishButtonVisible = true;
-			}
+			advWizard.ShowFinishOrNext();
 			advWizard.NextButtonEnabled = !last;
 		}
 
