@@ -110,10 +110,25 @@ CREATE TABLE CustomItems (
   ID INTEGER PRIMARY KEY AUTOINCREMENT, ItemName TEXT COLLATE NOCASE, Description TEXT COLLATE NOCASE, Cost CURRENCY DEFAULT 0,
   Qty CURRENCY DEFAULT 1, Taxable BIT DEFAULT 0);
 
+-- The invoice code deletes an invoice, or its items before writing them again, by the parent row
+-- alone: the children go with it (cascading deletes), so deleted invoices free their time logs
+-- and expenses and leave no payments behind.
+CREATE TRIGGER InvoiceDeleted AFTER DELETE ON Invoice BEGIN
+  DELETE FROM InvoiceItem WHERE InvoiceID = old.ID;
+  DELETE FROM ItemViews WHERE InvoiceID = old.ID;
+  DELETE FROM Payments WHERE InvoiceID = old.ID;
+END;
+
+CREATE TRIGGER InvoiceItemDeleted AFTER DELETE ON InvoiceItem BEGIN
+  DELETE FROM InvoiceTimeLog WHERE InvoiceItemID = old.ID;
+  DELETE FROM InvoiceExpenses WHERE InvoiceItemID = old.ID;
+  DELETE FROM InvoiceInventory WHERE InvoiceItemID = old.ID;
+END;
+
 INSERT INTO Version (Version) VALUES ('5.0');
 
-INSERT INTO TT_Users (UserID, DisplayName, [Password], UserName, RoleID, Enabled, HourlyRate, EPID, IsDeleted)
-  VALUES (1, 'Administrator', '', 'Administrator', 1, -1, 0, 0, 0);
+INSERT INTO TT_Users (UserID, DisplayName, [Password], UserName, RoleID, Enabled, HourlyRate, EPID, IsDeleted, InsertTimestamp, UpdateTimestamp)
+  VALUES (1, 'Administrator', '', 'Administrator', 1, -1, 0, 0, 0, datetime('now', 'localtime'), datetime('now', 'localtime'));
 
 INSERT INTO TT_NewProjectStatuses (ID, [Name], Disabled, EPID, IsDeleted) VALUES (1, 'Opened', 0, 0, 0);
 INSERT INTO TT_NewProjectStatuses (ID, [Name], Disabled, EPID, IsDeleted) VALUES (2, 'Closed', 0, 0, 0);

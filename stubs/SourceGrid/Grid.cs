@@ -664,8 +664,7 @@ namespace SourceGrid3
             {
                 if (selected)
                 {
-                    // The selection colour is painted by the view: Mono's PaintBackground leaves a
-                    // selected cell white, which hid its highlight-coloured text.
+                    // Mono's PaintBackground leaves a selected cell white: the view fills it.
                     view.BackColor = SystemColors.Highlight;
                     view.ForeColor = SystemColors.HighlightText;
                 }

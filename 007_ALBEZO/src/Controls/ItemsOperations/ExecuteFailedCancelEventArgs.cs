@@ -3,8 +3,7 @@ using System.ComponentModel;
 namespace ALBEZO.Controls.ItemsOperations
 {
 	/// <summary>
-	/// Why a group operation failed on an item; Cancel, set when the user stops the operation,
-	/// skips the remaining items.
+	/// Why an item of a group operation failed; Cancel stops the operation.
 	/// </summary>
 	public class ExecuteFailedCancelEventArgs : CancelEventArgs
 	{
