@@ -134,6 +134,7 @@ namespace ALBEZO.GUI
 			GUIHelper.Manager.Commands[Actions.DeleteCustomer.ToString()].CommandInstances.Add(NewButton("Menu Delete Customer", "Delete Customer", "File"));
 			GUIHelper.Manager.Commands[Actions.DeleteProject.ToString()].CommandInstances.Add(NewButton("Menu Delete Project", "Delete Project", "File"));
 			GUIHelper.Manager.Commands[Actions.DeleteTask.ToString()].CommandInstances.Add(NewButton("Menu Delete Task", "Delete Task", "File"));
+			GUIHelper.Manager.Commands[Actions.DeleteTimeEntry.ToString()].CommandInstances.Add(NewButton("Menu Delete Time Entry", "Delete Time Entry", "File"));
 			GUIHelper.Manager.Commands["CreateBackup"].CommandInstances.Add(NewButton("Menu Create Backup", "&Back Up Database", "File"));
 			GUIHelper.Manager.Commands["Exit"].CommandInstances.Add(NewButton("Menu Exit", "E&xit", "File"));
 			GUIHelper.Manager.Commands["About"].CommandInstances.Add(NewButton("Menu About", "&About", "Help"));

@@ -269,6 +269,7 @@ namespace DevAge.Windows.Forms
                 DropDownOpen(this, EventArgs.Empty);
             Location = _owner.PointToScreen(new Point(0, _owner.Height));
             Show();
+            BringToFront();
         }
 
         public void CloseDropDown()
