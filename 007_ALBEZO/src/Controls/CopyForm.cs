@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
 
-using Rensatix.Windows.UI.Framework.Shell;
+using static Rensatix.Windows.UI.Framework.Shell;
 
 using ALBEZO.Common;
 using ALBEZO.Localization;

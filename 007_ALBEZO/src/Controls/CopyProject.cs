@@ -90,7 +90,7 @@ namespace ALBEZO.Controls
 
         public void FillTreeView(TreeView treeView)
         {
-            TreeViewDataProvider.RequestAllNodesForProject(_sourcePr, treeView);
+            new NativeTreeViewDataProvider().RequestAllNodesForProject(_sourcePr, treeView);
         }
 
         #endregion

@@ -90,7 +90,7 @@ namespace ALBEZO.Controls
 
         public void FillTreeView(TreeView treeView)
         {
-            TreeViewDataProvider.RequestAllNodesForTask(_sourceTask, treeView);
+            new NativeTreeViewDataProvider().RequestAllNodesForTask(_sourceTask, treeView);
         }
 
         #endregion
