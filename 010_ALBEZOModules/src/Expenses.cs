@@ -2,6 +2,8 @@ using ALBEZO.Localization;
 using Rensatix.Windows.UI.Framework;
 using ALBEZO.Common.Security;
 using ALBEZO.BusinessLogic.Entities;
+using System.Collections.Generic;
+using ALBEZO.Common.FunctionalConfiguration;
 
 namespace ALBEZO.Modules
 {
@@ -10,11 +12,12 @@ namespace ALBEZO.Modules
     [SystemModuleSecurity(Roles.User)]
     [SystemVersionSecurity(Versions.Professional)]
     [SystemVersionSecurity(Versions.Essential)]
-    public class Expenses : Module
+    [ExpensesUsing]
+    public class ExpensesModule : Module, IModuleDependencyResolve
     {
         private ALBEZO.Modules.ExpensesView expensesView;
 
-        public Expenses()
+        public ExpensesModule()
         {
             expensesView = new ALBEZO.Modules.ExpensesView();
 
@@ -38,6 +41,42 @@ namespace ALBEZO.Modules
         {
             // The view is hidden, not disposed, so a later load shows the same instance.
             expensesView.Hide();
+        }
+
+        #region IModuleDependencyResolve Members
+
+        public void Resolve(List<ConfiguredModule> loadedModules, List<ConfiguredModule> skipedModules)
+        {
+            // Without the invoice module the view drops its invoiced filter and column.
+            if (skipedModules.Exists(cm => cm == ConfiguredModule.Invoice))
+            {
+                expensesView.ResolveInvoiceModuleDependency();
+            }
+        }
+
+        #endregion
+    }
+
+    /// <summary>
+    /// Loads the module only when expenses are used (the setup wizard's "Enable Expenses",
+    /// Preferences); the invoice and report modules leave out their expense parts when it is
+    /// skipped.
+    /// </summary>
+    class ExpensesUsingAttribute : ModuleFunctionalUsingAttribute
+    {
+        public override bool IsUsing
+        {
+            get { return FunctionalUsingManager.IsExpensesUsing; }
+        }
+
+        public override ConfiguredModule ConfiguredModule
+        {
+            get { return ConfiguredModule.Expenses; }
+        }
+
+        public override List<ConfiguredModule> DependentOnModules
+        {
+            get { return new List<ConfiguredModule>() { ConfiguredModule.Invoice }; }
         }
     }
 }

@@ -9,7 +9,6 @@ using ALBEZO.Common;
 using ALBEZO.Common.GUI;
 using ALBEZO.Common.Properties;
 using ALBEZO.Common.Security;
-using ALBEZO.Common.Utils.DateTimeRange;
 using ALBEZO.Controls;
 using ALBEZO.Controls.BaseGrid;
 using ALBEZO.Controls.Filters;
@@ -22,9 +21,7 @@ using SourceGrid3;
 using SourceGrid3.Styles;
 using ALBEZO.Controls.ItemsOperations;
 using ALBEZO.Common.FunctionalConfiguration;
-using ALBEZO.BusinessLogic.Operations.Expenses;
 using ALBEZO.BusinessLogic.Operations;
-using ALBEZO.Controls.Grid.Helpers;
 
 namespace ALBEZO.Modules
 {

@@ -16,6 +16,11 @@ namespace ALBEZO.Common.FunctionalConfiguration
             get { return Properties.MainSettings.Default.IsTodoListUsing; }
         }
 
+        public static bool IsExpensesUsing
+        {
+            get { return Properties.MainSettings.Default.IsExpensesUsing; }
+        }
+
         public static bool IsApproveUsing
         {
             get { return Properties.MainSettings.Default.IsApproveUsing; }

@@ -20,7 +20,7 @@ using ALBEZO.DataFacade.Exceptions;
 using ALBEZO.Localization;
 using ALBEZO.Math;
 using ALBEZO.Math.Interfaces;
-using ALBEZO.DataFacade.Gateway;
+using static ALBEZO.DataFacade.Gateway;
 using SourceGrid3;
 using SourceGrid3.Cells;
 using SourceGrid3.Cells.Editors;

@@ -8,6 +8,7 @@ namespace ALBEZO.Controls.ItemsOperations
 		TimeLog,
 		TimelogGrid,
 		Invocie,
+		Expense,
 		TimeEntry = TimeLog
 	}
 }

@@ -1,10 +1,10 @@
 using System.Data;
 
-namespace ALBEZO.Modules.Timesheet
+namespace ALBEZO.Controls
 {
     /// <summary>
-    /// The Approved column's cell: a tick for an approved time log. It is not edited in the grid;
-    /// logs are approved and unapproved through the group operations.
+    /// The Approved column's cell: a tick for an approved time log or expense. It is not edited in the grid;
+    /// they are approved and unapproved through the group operations.
     /// </summary>
     public class ApprovedCell : SourceGrid3.Cells.DataGrid.CheckBox
     {

@@ -4,11 +4,11 @@ using System.Drawing;
 using System.Windows.Forms;
 using SourceGrid3;
 
-namespace ALBEZO.Modules.Timesheet
+namespace ALBEZO.Controls
 {
     /// <summary>
-    /// The Invoiced column's cell: a tick for a time log on an invoice (the column holds 1 or 0).
-    /// It is not edited in the grid; logs are invoiced by the invoice module.
+    /// The Invoiced column's cell: a tick for a time log or expense on an invoice (the column holds 1 or 0).
+    /// It is not edited in the grid; entries are invoiced by the invoice module.
     /// </summary>
     public class InvoicedCell : SourceGrid3.Cells.DataGrid.Cell
     {
