@@ -29,5 +29,8 @@ namespace ALBEZO.Common
         /// Framework version 3.5.
         /// </summary>
         Fx35 = 4,
+
+        // the names the EP synchronization plug-in (016) reads
+        Version30 = Fx30, Version35 = Fx35,
     }
 }

@@ -31,7 +31,7 @@ namespace ALBEZO.Plugins
         /// </summary>
         public EPSynchronizer()
         {
-            _synchronizerForm = new SyncroDialog();
+            _synchronizerForm = new SyncroDialog(new ALBEZO.Plugins.Synchronization.EPSynchronizer.EPSyncPane());
         }
 
         #endregion

@@ -92,5 +92,35 @@ namespace ALBEZO.Plugins.Synchronization
             SynchronizationContext.Logger.WriteMessageLine(String.Format("found, id = {0}", albezoUser.UserId));
             locObj.UserID = albezoUser.UserId;
         }
+
+        // EP synchronization (issue 18): the status lookups of the EP synch objects
+
+        public static NewProjectStatus GetAlbezoNewProjectStatusByRowId(Guid rowId)
+        {
+            return GetLocalObjectByRemote(rowId, AlbezoSynchObjectsCache.AllAlbezoNewProjectStatuses);
+        }
+
+        public static NewTaskStatus GetAlbezoNewTaskStatusByRowId(Guid rowId)
+        {
+            return GetLocalObjectByRemote(rowId, AlbezoSynchObjectsCache.AllAlbezoNewTaskStatuses);
+        }
+
+        /// <summary>
+        /// The project's copy (numbered with its NewStatusID) of the project status with this row id.
+        /// </summary>
+        public static Status GetAlbezoProjectStatusByRowId(Guid rowId, int projectId)
+        {
+            NewProjectStatus newStatus = GetAlbezoNewProjectStatusByRowId(rowId);
+            return newStatus == null ? null : NewProjectsStatusService.GetStatusByNumber(new Project { ProjectID = projectId, Status = newStatus.NewStatusID });
+        }
+
+        /// <summary>
+        /// The project's copy (numbered with its NewStatusID) of the task status with this row id.
+        /// </summary>
+        public static Status GetAlbezoTaskStatusByRowId(Guid rowId, int projectId)
+        {
+            NewTaskStatus newStatus = GetAlbezoNewTaskStatusByRowId(rowId);
+            return newStatus == null ? null : NewTasksStatusService.GetStatusByNumber(projectId, newStatus.NewStatusID);
+        }
     }
 }

@@ -1,6 +1,6 @@
 using System;
 
-namespace ALBEZO.Plugins.EPSynchronizerNew
+namespace ALBEZO.Plugins.Synchronization.EPSynchronizer.API
 {
     /// <summary>
     /// Marks a property for row filling. The value is the column suffix, joined to the entity name

@@ -1,6 +1,5 @@
 namespace ALBEZO.Plugins.Synchronization.EPSynchronizer
 {
-    using API = EPSynchronizer.API;
 
     /// <summary>
     /// Concrete implementation of ProjectLocalDelete for EP synch objects

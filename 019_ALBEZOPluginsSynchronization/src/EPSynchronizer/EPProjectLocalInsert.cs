@@ -3,7 +3,6 @@ using ALBEZO.BusinessLogic.Entities;
 
 namespace ALBEZO.Plugins.Synchronization.EPSynchronizer
 {
-    using API = EPSynchronizer.API;
       
     /// <summary>
     /// Concrete implementation of ProjectLocalInsert for EP synch objects

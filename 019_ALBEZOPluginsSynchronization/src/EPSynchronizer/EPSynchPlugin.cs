@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using ALBEZO.IPlugin;
 using ALBEZO.Common.Security;
 using ALBEZO.Plugins.Synchronization.EPSynchronizer;
 using ALBEZO.Plugins.Synchronization.EPSynchronizer.API;

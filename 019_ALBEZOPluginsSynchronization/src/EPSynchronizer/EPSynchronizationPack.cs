@@ -4,7 +4,6 @@ using System.Linq;
 using ALBEZO.Plugins.Synchronization.EPSynchronizer.API;
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.Plugins.Synchronization.EPSynchronizer.Adaptors;
-using ALBEZO.BusinessLogic.Entities.CustomFieldEntityLoader.EntityComparers;
 
 namespace ALBEZO.Plugins.Synchronization.EPSynchronizer
 {

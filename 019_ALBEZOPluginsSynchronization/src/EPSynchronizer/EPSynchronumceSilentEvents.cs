@@ -4,6 +4,7 @@ using System.ServiceModel;
 using System.Security.Cryptography.X509Certificates;
 using ALBEZO.Plugins.Synchronization.EPSynchronizer.API;
 using ALBEZO.BusinessLogic.Entities;
+using ALBEZO.BusinessLogic.Operations;
 
 namespace ALBEZO.Plugins.Synchronization.EPSynchronizer
 {
@@ -120,7 +121,10 @@ namespace ALBEZO.Plugins.Synchronization.EPSynchronizer
                 // The returned ID replaces -1, so this entry no longer qualifies for create
                 // parameters.
                 _epTimeEntry.ID = EPSyncObjectTree.EPAdaptor.Insert(_epTimeEntry);
-                throw new Exception("todo : set rowID for local time log");
+                // The local time log gets the EP id as its row id, so later syncs take the EP
+                // entry for this one and do not insert it again.
+                EPLocalObjectUtils.MarkALBEZOObjectWithEPId(_albezoTimeEntry, _epTimeEntry);
+                TimeEntryService.UpdateTimeEntryInfoSync(_albezoTimeEntry);
             }
         }
 

@@ -2,3 +2,5 @@ using System.Runtime.CompilerServices;
 
 // The engine's classes are internal; the tests drive them.
 [assembly: InternalsVisibleTo("ALBEZO.Tests")]
+// The EP synchronization plug-in (016) builds the EP side of the engine on these classes.
+[assembly: InternalsVisibleTo("ALBEZO.Plugins.EPSynchronizer")]

@@ -7,48 +7,48 @@ using System.ServiceModel.Security;
 using System.Data;
 using System.Security.Cryptography.X509Certificates;
 using System.Net.Security;
+using ALBEZO.Plugins.Synchronization.EPSynchronizer.API;
+using ALBEZO.Plugins.Synchronization.EPSynchronizer.APIServices;
+using ALBEZO.Plugins.Synchronization.EPSynchronizer.DAO.DTOAdapters;
 
-namespace ALBEZO.Plugins.EPSynchronizerNew.API
+namespace ALBEZO.Plugins.Synchronization.EPSynchronizer.Adaptors
 {
     /// <summary>
     /// Wraps the service client. Every write validates the entity before its parameter dictionary
-    /// is read.
+    /// is read. Login opens the session (a cookie the binding keeps) that the other calls go in.
     /// </summary>
-    class Adaptor
+    abstract class EpAdaptor
     {
         #region Attributes
 
-        private CommonOperationsServiceClient _api;
+        private IAPICommonOperationService _api;
+        private readonly string _login;
+        private readonly string _password;
 
         #endregion
 
         #region Constructor
 
-        public Adaptor(System.ServiceModel.Channels.Binding binding, EndpointAddress endPointAddress, string login, string pwd)
+        protected EpAdaptor(System.ServiceModel.Channels.Binding binding, EndpointAddress endPointAddress, string login, string pwd)
         {
-            _api = new CommonOperationsServiceClient(binding, endPointAddress);
+            ChannelFactory<IAPICommonOperationService> factory = new ChannelFactory<IAPICommonOperationService>(binding, endPointAddress);
 
-            InitializeClientCredentials(_api, login, pwd);
-
-        }
-
-        public Adaptor(String endpointConfigurationName, string remoteAddress, string login, string pwd)
-        {
-            _api = new CommonOperationsServiceClient(endpointConfigurationName, remoteAddress);
-
-            InitializeClientCredentials(_api, login, pwd);
+            InitializeClientCredentials(factory.Credentials, login, pwd);
+            _api = factory.CreateChannel();
+            _login = login;
+            _password = pwd;
         }
 
         /// <summary>
         /// Credentials are set here, before the first call opens the channel, because WCF does not
         /// accept credential changes once it is open.
         /// </summary>
-        private void InitializeClientCredentials(CommonOperationsServiceClient api, string login, string password)
+        private void InitializeClientCredentials(System.ServiceModel.Description.ClientCredentials credentials, string login, string password)
         {
             //Client Credentials
-            api.ClientCredentials.UserName.UserName = login;
-            api.ClientCredentials.UserName.Password = password;
-            api.ClientCredentials.ServiceCertificate.Authentication.CertificateValidationMode = X509CertificateValidationMode.ChainTrust;
+            credentials.UserName.UserName = login;
+            credentials.UserName.Password = password;
+            credentials.ServiceCertificate.Authentication.CertificateValidationMode = X509CertificateValidationMode.ChainTrust;
             // ServicePointManager holds this callback for the whole process, so it applies to
             // every HTTPS connection, not only this client.
             ServicePointManager.ServerCertificateValidationCallback += new RemoteCertificateValidationCallback(ValidateServerCertificate);
@@ -67,7 +67,15 @@ namespace ALBEZO.Plugins.EPSynchronizerNew.API
 
         #region Methods
 
-        public int Insert(IEntity entity)
+        /// <summary>
+        /// Logs in with the adaptor's login and password; false when the service refuses them.
+        /// </summary>
+        public bool Login()
+        {
+            return _api.Login(_login, _password, false);
+        }
+
+        public int Insert(IEPEntity entity)
         {
             entity.Validate();
 
@@ -77,7 +85,7 @@ namespace ALBEZO.Plugins.EPSynchronizerNew.API
         /// <summary>
         /// True only when the service returns exactly 1. Any other result is reported as false.
         /// </summary>
-        public bool Update(IEntity entity)
+        public bool Update(IEPEntity entity)
         {
             entity.Validate();
 
@@ -88,7 +96,7 @@ namespace ALBEZO.Plugins.EPSynchronizerNew.API
         /// Validate runs here too, so an entity being deleted still needs its required fields
         /// filled.
         /// </summary>
-        public bool Delete(IEntity entity)
+        public bool Delete(IEPEntity entity)
         {
             entity.Validate();
 
@@ -99,11 +107,11 @@ namespace ALBEZO.Plugins.EPSynchronizerNew.API
         /// A throwaway instance supplies the entity name and the filter. Only the first table is
         /// read, and an empty table yields an empty list.
         /// </summary>
-        public List<T> GetCollection<T>() where T : IEntity, new()
+        public List<T> GetCollection<T>() where T : IEPEntity, new()
         {
             List<T> retVal = new List<T>();
             T entity = new T();
-            var dataSet = _api.SelectEntities(entity.Entrity, entity.GetCollectionParameters);
+            var dataSet = EPDataTableAdapter.ToDataSet(_api.SelectEntities(entity.Entrity, entity.GetCollectionParameters));
             foreach (DataRow dr in dataSet.Tables[0].Rows)
             {
                 T item = new T();
@@ -117,7 +125,7 @@ namespace ALBEZO.Plugins.EPSynchronizerNew.API
 
         public DataSet SelectFromView(string viewClassName, Dictionary<string, object> parameters)
         {
-            return _api.SelectFromView(viewClassName, parameters);
+            return EPDataTableAdapter.ToDataSet(_api.SelectFromView(viewClassName, parameters));
         }
 
         /// <summary>
@@ -125,7 +133,7 @@ namespace ALBEZO.Plugins.EPSynchronizerNew.API
         /// collection filter.
         /// </summary>
         public List<T> SelectEntitiesFromView<T>(string viewClassName) 
-            where T : IEntity, new()
+            where T : IEPEntity, new()
         {
             List<T> retVal = new List<T>();
             T entity = new T();

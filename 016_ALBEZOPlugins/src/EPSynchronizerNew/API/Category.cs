@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 
-namespace ALBEZO.Plugins.EPSynchronizerNew.API
+namespace ALBEZO.Plugins.Synchronization.EPSynchronizer.API
 {
    /// <summary>
    /// Category record. An ID of -1 marks one not yet stored on the service.
    /// </summary>
-   class Category : BaseEntity, IEntity
+   class Category : BaseEntity, IEPEntity, IRemoteSynchronizableEntity
     {
         #region Attributes
 
@@ -135,6 +135,22 @@ namespace ALBEZO.Plugins.EPSynchronizerNew.API
 
             return result;
         }
+
+        #region IETTEntity members
+
+        public ISynchronize CreateInsertSynchObj()
+        {
+            return new EPCategoryLocalInsert(this);
+        }
+        public ISynchronize CreateUpdateSynchObj(ALBEZO.BusinessLogic.Entities.SynchronizableEntity albezoExistingObj)
+        {
+            return new EPCategoryLocalUpdate(this, (ALBEZO.BusinessLogic.Entities.NewCategory)albezoExistingObj);
+        }
+        public ISynchronize CreateDeleteSynchObj(ALBEZO.BusinessLogic.Entities.SynchronizableEntity albezoExistingObj)
+        {
+            throw new NotImplementedException();
+        }
+        #endregion
     }
 
 

@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using System.Data;
 
 
-namespace ALBEZO.Plugins.EPSynchronizerNew.API
+namespace ALBEZO.Plugins.Synchronization.EPSynchronizer.API
 {
     /// <summary>
     /// Customer record. An ID of -1 marks one not yet stored on the service, and string fields
     /// start empty rather than null.
     /// </summary>
-    class Customer : BaseEntity, IEntity
+    class Customer : BaseEntity, IEPEntity, IRemoteSynchronizableEntity
     {
         #region Attributes
         static readonly string STR_ENTITY = "Customer";
@@ -247,5 +247,21 @@ namespace ALBEZO.Plugins.EPSynchronizerNew.API
 
             return result;
         }
+
+        #region IETTEntity members
+
+        public ISynchronize CreateInsertSynchObj()
+        {
+            return new EPCustomerLocalInsert(this);
+        }
+        public ISynchronize CreateUpdateSynchObj(ALBEZO.BusinessLogic.Entities.SynchronizableEntity albezoExistingObj)
+        {
+            return new EPCustomerLocalUpdate(this, (ALBEZO.BusinessLogic.Entities.Customer)albezoExistingObj);
+        }
+        public ISynchronize CreateDeleteSynchObj(ALBEZO.BusinessLogic.Entities.SynchronizableEntity albezoExistingObj)
+        {
+            throw new NotImplementedException();
+        }
+        #endregion
     }
 }

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using ALBEZO.Common;
 
 
-namespace ALBEZO.Plugins.EPSynchronizerNew.API
+namespace ALBEZO.Plugins.Synchronization.EPSynchronizer.API
 {
     /// <summary>
     /// Shared base for service entities. Period, EpUser and LogingUserName are static, so one value
@@ -73,7 +73,7 @@ namespace ALBEZO.Plugins.EPSynchronizerNew.API
         /// column throws. DBNull becomes null, which the reflection setter stores as the default
         /// for a value-type property. Each column value must be assignable to its property type.
         /// </summary>
-        protected static void AssignPropertyValuesFromDR(DataRow dr, IEntity entity)
+        protected static void AssignPropertyValuesFromDR(DataRow dr, IEPEntity entity)
         {
             System.Reflection.PropertyInfo[] props = PropertyCache.GetPropertyInfo(entity.GetType());
             foreach (System.Reflection.PropertyInfo prop in props)

@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using System.Data;
 
 
-namespace ALBEZO.Plugins.EPSynchronizerNew.API
+namespace ALBEZO.Plugins.Synchronization.EPSynchronizer.API
 {
     /// <summary>
     /// Project record. An ID of -1 marks one not yet stored. Listing is limited to projects where
     /// the current user is a member.
     /// </summary>
-    class Project : BaseEntity, IEntity
+    class Project : BaseEntity, IEPEntity, IRemoteSynchronizableEntity
     {
         #region Attributes
 
@@ -302,5 +302,21 @@ namespace ALBEZO.Plugins.EPSynchronizerNew.API
 
             return result;
         }
+
+        #region IETTEntity members
+
+        public ISynchronize CreateInsertSynchObj()
+        {
+            return new EPProjectLocalInsert(this);
+        }
+        public ISynchronize CreateUpdateSynchObj(ALBEZO.BusinessLogic.Entities.SynchronizableEntity albezoExistingObj)
+        {
+            return new EPProjectLocalUpdate(this, (ALBEZO.BusinessLogic.Entities.Project)albezoExistingObj);
+        }
+        public ISynchronize CreateDeleteSynchObj(ALBEZO.BusinessLogic.Entities.SynchronizableEntity albezoExistingObj)
+        {
+            return new EPProjectLocalDelete(this, (ALBEZO.BusinessLogic.Entities.Project)albezoExistingObj);
+        }
+        #endregion
     }
 }

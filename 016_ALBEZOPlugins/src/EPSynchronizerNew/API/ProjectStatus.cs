@@ -1,20 +1,9 @@
 using System;
 using System.Collections.Generic;
 
-namespace ALBEZO.Plugins.EPSynchronizerNew.API
+namespace ALBEZO.Plugins.Synchronization.EPSynchronizer.API
 {
-    /// <summary>
-    /// Members start at 1, so InProgress is 2 and Completed is 3. An unset field holds 0, which
-    /// matches no member, and SaveParameters sends it unchanged.
-    /// </summary>
-    internal enum ProjectStatusInternalID
-    {
-        New = 1,
-        InProgress,
-        Completed
-    }
-
-    internal class ProjectStatus : BaseEntity, IEntity
+    internal class ProjectStatus : BaseEntity, IEPEntity, IRemoteSynchronizableEntity
     {
         #region Private Members
 
@@ -206,5 +195,21 @@ namespace ALBEZO.Plugins.EPSynchronizerNew.API
         }
 
         #endregion Private Methodss
+
+        #region IETTEntity members
+
+        public ISynchronize CreateInsertSynchObj()
+        {
+            return new EPNewProjectStatusLocalInsert(this);
+        }
+        public ISynchronize CreateUpdateSynchObj(ALBEZO.BusinessLogic.Entities.SynchronizableEntity albezoExistingObj)
+        {
+            return new EPNewProjectStatusLocalUpdate(this, (ALBEZO.BusinessLogic.Entities.NewProjectStatus)albezoExistingObj);
+        }
+        public ISynchronize CreateDeleteSynchObj(ALBEZO.BusinessLogic.Entities.SynchronizableEntity albezoExistingObj)
+        {
+            throw new NotImplementedException();
+        }
+        #endregion
     }
 }

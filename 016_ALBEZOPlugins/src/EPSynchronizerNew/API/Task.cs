@@ -1,19 +1,9 @@
 using System;
 using System.Collections.Generic;
 
-namespace ALBEZO.Plugins.EPSynchronizerNew.API
+namespace ALBEZO.Plugins.Synchronization.EPSynchronizer.API
 {
-    /// <summary>
-    /// FixedCost is 0 and HourlyRate is 1, so a task whose billing type is never set is sent as
-    /// FixedCost.
-    /// </summary>
-    internal enum TaskBillingType
-    {
-        FixedCost,
-        HourlyRate
-    }
-
-    internal class Task : BaseEntity, IEntity
+    internal class Task : BaseEntity, IEPEntity, IRemoteSynchronizableEntity
     {
         #region Private Members
 
@@ -564,5 +554,21 @@ namespace ALBEZO.Plugins.EPSynchronizerNew.API
         }
 
         #endregion Private Methodss
+
+        #region IETTEntity members
+
+        public ISynchronize CreateInsertSynchObj()
+        {
+            return new EPTaskLocalInsert(this);
+        }
+        public ISynchronize CreateUpdateSynchObj(ALBEZO.BusinessLogic.Entities.SynchronizableEntity albezoExistingObj)
+        {
+            return new EPTaskLocalUpdate(this, (ALBEZO.BusinessLogic.Entities.Task)albezoExistingObj);
+        }
+        public ISynchronize CreateDeleteSynchObj(ALBEZO.BusinessLogic.Entities.SynchronizableEntity albezoExistingObj)
+        {
+            throw new NotImplementedException();
+        }
+        #endregion
     }
 }

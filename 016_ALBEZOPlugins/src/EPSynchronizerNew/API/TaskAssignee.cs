@@ -2,13 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 
-namespace ALBEZO.Plugins.EPSynchronizerNew.API
+namespace ALBEZO.Plugins.Synchronization.EPSynchronizer.API
 {
     /// <summary>
     /// Read-only record. All write parameter getters throw NotSupportedException, so Insert, Update
     /// and Delete through the adaptor fail after the empty Validate.
     /// </summary>
-    class TaskAssignee : BaseEntity, IEntity
+    class TaskAssignee : BaseEntity, IEPEntity
     {
         #region Attributes
 

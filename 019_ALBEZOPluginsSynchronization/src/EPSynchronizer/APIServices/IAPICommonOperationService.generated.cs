@@ -35,12 +35,12 @@ namespace ALBEZO.Plugins.Synchronization.EPSynchronizer.APIServices
         [System.ServiceModel.OperationContractAttribute(Action="https://RenmeVio.Framework.SharedServices/CommonOperations/IAPICommonOperationSer" +
             "vice/SelectEntities", ReplyAction="https://RenmeVio.Framework.SharedServices/CommonOperations/IAPICommonOperationSer" +
             "vice/SelectEntitiesResponse")]
-        ALBEZO.Plugins.Synchronization.EPSynchronizer.SharedServices.EPDataTable SelectEntities(string rootEntity, System.Collections.Generic.Dictionary<string, object> parameters);
+        EPDataTable SelectEntities(string rootEntity, System.Collections.Generic.Dictionary<string, object> parameters);
         
         [System.ServiceModel.OperationContractAttribute(Action="https://RenmeVio.Framework.SharedServices/CommonOperations/IAPICommonOperationSer" +
             "vice/SelectFromView", ReplyAction="https://RenmeVio.Framework.SharedServices/CommonOperations/IAPICommonOperationSer" +
             "vice/SelectFromViewResponse")]
-        ALBEZO.Plugins.Synchronization.EPSynchronizer.SharedServices.EPDataTable SelectFromView(string viewClassName, System.Collections.Generic.Dictionary<string, object> parameters);
+        EPDataTable SelectFromView(string viewClassName, System.Collections.Generic.Dictionary<string, object> parameters);
         
         [System.ServiceModel.OperationContractAttribute(Action="https://RenmeVio.Framework.SharedServices/CommonOperations/IAPICommonOperationSer" +
             "vice/Insert", ReplyAction="https://RenmeVio.Framework.SharedServices/CommonOperations/IAPICommonOperationSer" +
