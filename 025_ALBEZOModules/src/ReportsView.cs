@@ -114,7 +114,7 @@ namespace ALBEZO.Modules
         {
             // Label is null when the edit was cancelled or left unchanged; an edit back to the
             // same name needs no file move either.
-            if ((_lstvPage.SelectedItems[0].Text != e.Label) && e.Label != null)
+            if ((_lstvPage.Items[e.Item].Text != e.Label) && e.Label != null)
             {
                 // Test for invalid path characters
                 if (e.Label.IndexOfAny(System.IO.Path.GetInvalidPathChars()) != -1)
@@ -130,7 +130,7 @@ namespace ALBEZO.Modules
                     // change the filename in the file system
                     try
                     {
-                        string oldPath = Path.Combine(NavigationHelper.ReportFolderForUser, string.Format("{0}.xml", _lstvPage.SelectedItems[0].Text));
+                        string oldPath = Path.Combine(NavigationHelper.ReportFolderForUser, string.Format("{0}.xml", _lstvPage.Items[e.Item].Text));
                         string newPath = Path.Combine(NavigationHelper.ReportFolderForUser, string.Format("{0}.xml", e.Label));
 
                         // Throws if the new name already exists or the old file is gone; the catch
@@ -213,7 +213,9 @@ namespace ALBEZO.Modules
             this._lstvPage.TabIndex = 2;
             this._lstvPage.KeyDown += new KeyEventHandler(_lstvPage_KeyDown);
             this._lstvPage.MouseDown += new System.Windows.Forms.MouseEventHandler(this.OnMouseDown);
-            this._lstvPage.DoubleClick += new System.EventHandler(this.OnItemClicked);
+            // Opened once the double click's mouse-down is done: Mono's ListView goes on with its
+            // clicked item after the event, which a modal dialog opened in between clears.
+            this._lstvPage.DoubleClick += delegate(object sender, EventArgs e) { BeginInvoke(new EventHandler(this.OnItemClicked), sender, e); };
 
             // _imgListReports
             this._imgListReports.ColorDepth = System.Windows.Forms.ColorDepth.Depth32Bit;

@@ -1622,6 +1622,7 @@ namespace ALBEZO.Modules
                     _cbMarkTaxable.Visible = false;
                     _groupPage3.Text = GetString("GBLabel");
                     _rbPage31.Text = GetString("RBPage31");
+                    _rbPage32.Text = GetString("RBPage32");
                     _rbPage33.Text = GetString("RBPage33");
                     _wizardPage3.ResumeLayout();
                     _rbPage31.Checked =
@@ -2007,6 +2008,11 @@ namespace ALBEZO.Modules
                 DetailedExpensesReport report = _report as DetailedExpensesReport;
                 report.SetGroup(GroupIST.Task);
             }
+            else if (_report is SummaryExpensesReport)
+            {
+                SummaryExpensesReport report = _report as SummaryExpensesReport;
+                report.SetGroup(GroupSE.Task);
+            }
             else if (_report is SummaryInvoice)
             {
                 SummaryInvoice report =
@@ -2035,6 +2041,11 @@ namespace ALBEZO.Modules
             {
                 DetailedExpensesReport report = _report as DetailedExpensesReport;
                 report.SetGroup(GroupIST.Category);
+            }
+            else if (_report is SummaryExpensesReport)
+            {
+                SummaryExpensesReport report = _report as SummaryExpensesReport;
+                report.SetGroup(GroupSE.Category);
             }
             else if (_report is SummaryInvoice)
             {

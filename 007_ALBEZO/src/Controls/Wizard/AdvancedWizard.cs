@@ -239,12 +239,10 @@ namespace ALBEZO.Controls.Wizard
 		{
 			int index = advWizard.CurrentIndex;
 			advWizard.BackButtonEnabled = index > 0;
+			// The last page, or any page while FinishButton is set, shows Finish in place of Next.
 			bool last = index == advWizard.WizardPages.Count - 1 || advWizard.FinishButton;
-			if (advWizard.FinishButton)
-			{
-				advWizard.NextButtonVisible = false;
-				advWizard.FinishButtonVisible = true;
-			}
+			advWizard.NextButtonVisible = !last;
+			advWizard.FinishButtonVisible = last;
 			advWizard.NextButtonEnabled = !last;
 		}
 
