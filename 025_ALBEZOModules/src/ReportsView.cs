@@ -213,9 +213,7 @@ namespace ALBEZO.Modules
             this._lstvPage.TabIndex = 2;
             this._lstvPage.KeyDown += new KeyEventHandler(_lstvPage_KeyDown);
             this._lstvPage.MouseDown += new System.Windows.Forms.MouseEventHandler(this.OnMouseDown);
-            // Opened once the double click's mouse-down is done: Mono's ListView goes on with its
-            // clicked item after the event, which a modal dialog opened in between clears.
-            this._lstvPage.DoubleClick += delegate(object sender, EventArgs e) { BeginInvoke(new EventHandler(this.OnItemClicked), sender, e); };
+            this._lstvPage.DoubleClick += new System.EventHandler(this.OnItemClicked);
 
             // _imgListReports
             this._imgListReports.ColorDepth = System.Windows.Forms.ColorDepth.Depth32Bit;
