@@ -38,11 +38,11 @@ namespace Microsoft.InternetExplorer.ActiveX
 
         public string LocationURL { get; private set; }
 
-        /// <summary>Shows the text of the HTML file: tags dropped, entities decoded.</summary>
+        /// <summary>Shows the text of the HTML file as a page shows it: tags (and the title) dropped, entities decoded.</summary>
         public void Navigate(string url)
         {
             string html = File.ReadAllText(url);
-            html = Regex.Replace(html, @"<(script|style)[^>]*>.*?</\1>", string.Empty, RegexOptions.Singleline | RegexOptions.IgnoreCase);
+            html = Regex.Replace(html, @"<(script|style|title)[^>]*>.*?</\1>", string.Empty, RegexOptions.Singleline | RegexOptions.IgnoreCase);
             html = Regex.Replace(html, @"<(br|/p|/tr|/div|/h\d|/li|/table)[^>]*>", "\n", RegexOptions.IgnoreCase);
             html = Regex.Replace(html, @"</t[dh]>", "\t", RegexOptions.IgnoreCase);
             string text = WebUtility.HtmlDecode(Regex.Replace(html, "<[^>]*>", string.Empty));

@@ -6,7 +6,10 @@ using System.Text.RegularExpressions;
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.BusinessLogic.Operations;
 using ALBEZO.Common;
+using ALBEZO.Controls;
+using ALBEZO.DataFacade;
 using ALBEZO.Reports;
+using Infragistics.Win.UltraWinToolbars;
 using Xunit;
 
 namespace ALBEZO.Tests.Reports
@@ -246,6 +249,31 @@ namespace ALBEZO.Tests.Reports
             Assert.Contains("Tax 1 (10%) " + Money(10m), text);
             Assert.Contains("(5%) " + Money((decimal)tax2), text);
             Assert.Contains("Total " + Money((decimal)total), text);
+        }
+    
+        [Fact]
+        public void ViewerMarksTheInvoicesExpensesInvoicedAndSendsTheReportAsAnArchive()
+        {
+            DetailedInvoice invoice = Make<DetailedInvoice>();
+            invoice.InvoiceNumber = 8;
+            invoice.IsIncludeProjectExpenses = true;
+            ReportHelper.Instance.ExpensesToInvoiced.Clear();
+            ReportHelper.Instance.CurrentReport = invoice;
+            string path = ReportGeneratorFacory.CreateForReport(invoice).GenerateReport(invoice);
+
+            using (HtmlViewer viewer = new HtmlViewer("March"))
+            {
+                viewer.OpenFile(path);
+                MethodInfo toolClick = typeof(HtmlViewer).GetMethod("ultraToolbarsManager1_ToolClick", BindingFlags.NonPublic | BindingFlags.Instance);
+                toolClick.Invoke(viewer, new object[] { null, new ToolClickEventArgs(new ButtonTool("Invoiced")) });
+                toolClick.Invoke(viewer, new object[] { null, new ToolClickEventArgs(new ButtonTool("SendMail")) });
+            }
+
+            System.Data.DataRow hotel = Gateway.DataProvider.ExecuteDataset(Gateway.DataProvider.GetGenericCommand(
+                "select Invoiced, InvoiceID from TT_ExpensesLog where Description = ?", "hotel")).Tables[0].Rows[0];
+            Assert.True(Convert.ToBoolean(hotel["Invoiced"]));
+            Assert.Equal(8, Convert.ToInt32(hotel["InvoiceID"]));
+            Assert.StartsWith("MIME-Version: 1.0\r\nContent-Type: multipart/related", File.ReadAllText(_reportFolder + "DetailedInvoice.mht"));
         }
     }
 }
