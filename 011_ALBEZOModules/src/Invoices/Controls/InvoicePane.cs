@@ -50,6 +50,7 @@ namespace ALBEZO.Modules.Invoices.Controls
 			IsDraft = isDraft;
 			IsExpensesUsing = true;
 			_itemsPresenter = new ItemViewPresenter(_itemsGrid);
+			_itemsPresenter.LoadGridLayoutFromXml(MainSettings.Default.ItemViewPresenterGridSettings);
 			InitializeLayout();
 
 			_loading = true;
@@ -262,6 +263,7 @@ namespace ALBEZO.Modules.Invoices.Controls
 
 		public void SaveSettings()
 		{
+			MainSettings.Default.ItemViewPresenterGridSettings = _itemsPresenter.SaveGridLayoutToXml();
 			Settings.Default.Save();
 		}
 
@@ -271,6 +273,8 @@ namespace ALBEZO.Modules.Invoices.Controls
 		public void SaveCurrentInvoice()
 		{
 			ReadInvoice();
+			// New invoices start with the terms chosen last.
+			Settings.Default.LastSelectedTerms = _invoice.MetaData.Terms ?? -1;
 			Invoice saved = _invoice.InvoiceID <= 0 ? InvoiceService.CreateInvoice(_invoice) : InvoiceService.SaveInvoice(_invoice);
 			HasChanges = false;
 			_loading = true;
