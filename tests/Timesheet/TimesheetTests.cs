@@ -29,8 +29,9 @@ namespace ALBEZO.Tests.Timesheet
     /// it), on a new database with the administrator logged in.
     /// </summary>
     [Collection("Database")]
-    public class TimesheetTests : FirstStartDatabase
+    public class TimesheetTests : FirstStartDatabase, IDisposable
     {
+        private readonly SynchronizationContext _otherContext = SynchronizationContext.Current;
         private readonly Task _task;
         private TimesheetView _view;
 
@@ -47,6 +48,13 @@ namespace ALBEZO.Tests.Timesheet
                     GUIHelper.Manager.Commands.Add(new Command(action.ToString(), delegate { }));
             WindowsFormsSynchronizationContext.AutoInstall = false;
             SynchronizationContext.SetSynchronizationContext(new ThreadSynchronizationContext());
+        }
+
+        void IDisposable.Dispose()
+        {
+            SynchronizationContext.SetSynchronizationContext(_otherContext);
+            WindowsFormsSynchronizationContext.AutoInstall = true;
+            Dispose();
         }
 
         private TimesheetView ShowTimesheet()
