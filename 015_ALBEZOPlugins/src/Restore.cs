@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using ALBEZO.IPlugin;
 using ALBEZO.Common;
 using System.Windows.Forms;
 using ALBEZO.Common.Security;

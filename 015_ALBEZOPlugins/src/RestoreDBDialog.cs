@@ -12,7 +12,6 @@ using System.Threading;
 using ALBEZO.Common;
 using ALBEZO.Common.Properties;
 using ALBEZO.Common.Security;
-using ALBEZO.Common.Exceptions;
 using RenmeVio.ALBEZOLicensing;
 using ALBEZO.Common.GUI;
 using ALBEZO.Localization;
@@ -755,7 +754,7 @@ namespace ALBEZO.Plugins
 
 		private void processApplicationDownload()
 		{			
-			ProcessStartInfo pi = new ProcessStartInfo(NavigationHelper.WorkingFolder + @"\ALBEZO.exe");
+			ProcessStartInfo pi = new ProcessStartInfo(Path.Combine(NavigationHelper.WorkingFolder, "ALBEZO.exe"));
             pi.WorkingDirectory = NavigationHelper.WorkingFolder;
 			Process proc = Process.Start(pi);
 		}
