@@ -15,7 +15,6 @@ using ALBEZO.Common;
 using ALBEZO.Controls.Wizard;
 
 using ALBEZO.BusinessLogic.Operations;
-using ALBEZO.BusinessObjects.Common;
 using ALBEZO.BusinessObjects;
 using ALBEZO.BusinessLogic.Entities;
 

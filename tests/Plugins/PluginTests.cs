@@ -23,7 +23,7 @@ namespace ALBEZO.Tests.Plugins
     public class PluginTests
     {
         [Theory]
-        [InlineData(Roles.Administrator, "Import Data from an Earlier Version...,Restore Database...")]
+        [InlineData(Roles.Administrator, "Export Time Entries to CSV...,Import Data from an Earlier Version...,Restore Database...")]
         [InlineData(Roles.User, "")]
         public void APlugInIsLoadedOnlyForTheRolesItNames(Roles role, string items)
         {
@@ -46,6 +46,17 @@ namespace ALBEZO.Tests.Plugins
         public void ImportReadsTheRowsOfAnEarlierDatabase()
         {
             Assert.Equal("ALBEZO.mdb:Earlier Customer", Run("Import", Roles.Administrator));
+        }
+
+        [Fact]
+        public void ExportWritesTheEntriesOfTheChosenUsersAndDatesOnly()
+        {
+            string[] lines = Run("Export", Roles.Administrator).Split('\n');
+            Assert.Equal("User,Customer,Project,Task,Description,EntryDate,From,To,Duration,Billable", lines[0]);
+            Assert.Equal(2, lines.Length);
+            Assert.StartsWith("\"Administrator\",\"" + DefaultDataService.DefaultCustomerName + "\",", lines[1]);
+            Assert.Contains(",\"in January\",", lines[1]);
+            Assert.EndsWith(",01:30,True", lines[1]);
         }
 
         private static string Run(string job, Roles role)
@@ -94,7 +105,7 @@ namespace ALBEZO.Tests.Plugins
                     {
                         case "Menus":
                             result = string.Join(",", MenuItems(form).Select(i => i.Text.Replace("&", ""))
-                                .Where(t => t.StartsWith("Restore") || t.StartsWith("Import")));
+                                .Where(t => t.StartsWith("Restore") || t.StartsWith("Import") || t.StartsWith("Export")).OrderBy(t => t));
                             break;
                         case "Backup":
                             Click(form, "Back Up Database");
@@ -108,6 +119,28 @@ namespace ALBEZO.Tests.Plugins
                             TimeEntryService.SetIsDeleted(entry.EntryLogID, true);
                             Listed(form, "Restore Database...", null, true);
                             result = ((TimeEntry)TimeEntryService.Mapper.Find(entry.EntryLogID)).IsDeleted.ToString();
+                            break;
+                        case "Export":
+                            Task sample = (Task)TaskService.GetAllTasks()[0];
+                            User ann = UserService.AddNewUser(new User { DisplayName = "Ann", UserName = "ann", Password = "x", RoleId = Roles.User });
+                            foreach (Tuple<int, string, DateTime> log in new[] { Tuple.Create(1, "in January", new DateTime(2021, 1, 5)),
+                                Tuple.Create(1, "in February", new DateTime(2021, 2, 10)), Tuple.Create(ann.UserId, "Ann's", new DateTime(2021, 1, 6)) })
+                                TimeEntryService.AddNewTimeEntry(0, log.Item1, sample.ProjectID, sample.CategoryID, sample.TaskID, log.Item2,
+                                    DateTime.Today.AddHours(1).AddMinutes(30), log.Item3, null, null, true, false);
+                            ALBEZO.Controls.ObjectsTree.FillData();
+                            string csv = Path.Combine(Path.GetDirectoryName(dbPath), "entries.csv");
+                            Work<ALBEZO.Plugins.ExportWizard>(form, "Export Time Entries to CSV...", delegate(ALBEZO.Plugins.ExportWizard wizard)
+                            {
+                                Field<ListView>(wizard, "_lvUsers").Items.Cast<ListViewItem>().Single(i => i.Text == "Administrator").Selected = true;
+                                Field<Infragistics.Win.UltraWinEditors.UltraComboEditor>(wizard, "_cmbDateRange").Value = ALBEZO.Reports.ReportDateRange.SelectedPeriod;
+                                Field<DateTimePicker>(wizard, "_dtpFrom").Value = new DateTime(2021, 1, 1);
+                                Field<DateTimePicker>(wizard, "_dtpTo").Value = new DateTime(2021, 1, 31);
+                                Field<TextBox>(wizard, "_txtFileName").Text = csv;
+                                Button[] buttons = Field<Control>(wizard, "_wizard").Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().ToArray();
+                                buttons.Single(b => b.Text == "&Next >").PerformClick();
+                                buttons.Single(b => b.Text == "&Finish").PerformClick();
+                            });
+                            result = string.Join("\n", File.ReadAllLines(csv));
                             break;
                         default:
                             string earlier = Path.Combine(Path.GetDirectoryName(dbPath), "earlier");
@@ -131,43 +164,51 @@ namespace ALBEZO.Tests.Plugins
         /// <summary>
         /// Opens the restore or import dialog from its menu item, lets it search (the folder given,
         /// else the backup folder) and gives the names it lists; with run, the first listed is
-        /// restored or imported, the question about a backup first answered No.
+        /// restored or imported (the question about a backup answered No).
         /// </summary>
         private static List<string> Listed(Form form, string menuItem, string folder, bool run)
         {
             List<string> names = new List<string>();
+            Work<ALBEZO.Plugins.RestoreDBDialog>(form, menuItem, delegate(ALBEZO.Plugins.RestoreDBDialog dialog)
+            {
+                typeof(Form).GetMethod("OnActivated", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { EventArgs.Empty });
+                if (folder != null)
+                    Field<TextBox>(dialog, "_txtFolderPath").Text = folder;
+                ListView list = Field<ListView>(dialog, "_lvDB");
+                names.AddRange(list.Items.Cast<ListViewItem>().Select(i => i.SubItems[i.SubItems.Count - 5].Text));
+                if (!run)
+                {
+                    dialog.Close();
+                    return;
+                }
+                list.Items[0].Selected = true;
+                dialog.BeginInvoke(new MethodInvoker(Field<Button>(dialog, "_btnRestore").PerformClick));
+            });
+            return names;
+        }
+
+        /// <summary>
+        /// Clicks the menu item and works the dialog of type T it opens; message boxes are answered
+        /// No. (Acts that open a dialog needing answers are posted, so that the timer goes on.)
+        /// </summary>
+        private static void Work<T>(Form form, string menuItem, Action<T> act) where T : Form
+        {
             Timer timer = new Timer();
             timer.Interval = 50;
-            bool asked = false;
             timer.Tick += delegate
             {
                 Form open = Application.OpenForms.Cast<Form>().LastOrDefault();
-                if (open is ALBEZO.Plugins.RestoreDBDialog && names.Count == 0 && open.Tag == null)
+                if (open is T && open.Tag == null)
                 {
                     open.Tag = "worked";
-                    typeof(Form).GetMethod("OnActivated", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(open, new object[] { EventArgs.Empty });
-                    if (folder != null)
-                        Field<TextBox>(open, "_txtFolderPath").Text = folder;
-                    ListView list = Field<ListView>(open, "_lvDB");
-                    names.AddRange(list.Items.Cast<ListViewItem>().Select(i => i.SubItems[i.SubItems.Count - 5].Text));
-                    if (!run)
-                    {
-                        open.Close();
-                        return;
-                    }
-                    list.Items[0].Selected = true;
-                    open.BeginInvoke(new MethodInvoker(Field<Button>(open, "_btnRestore").PerformClick));
+                    act((T)open);
                 }
-                else if (open != null && open.GetType().Name == "MessageBoxForm" && !asked)
-                {
-                    asked = true;
+                else if (open != null && open.GetType().Name == "MessageBoxForm")
                     open.DialogResult = DialogResult.No;
-                }
             };
             timer.Start();
             Click(form, menuItem);
             timer.Dispose();
-            return names;
         }
 
         private static T Field<T>(object form, string name)
