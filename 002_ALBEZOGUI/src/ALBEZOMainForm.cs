@@ -199,7 +199,7 @@ namespace ALBEZO.GUI
 		}
 
 		/// <summary>
-		/// Makes each plug-in the user may use (edition and role) once, from the plug-in
+		/// Makes each plug-in the user may use (edition, role and its Is…Using setting) once, from the plug-in
 		/// assemblies in the program's folder: one with menus adds them through AddMenu, a plain
 		/// one gets a Tools item (its localized name, its image) that runs it.
 		/// </summary>
@@ -209,6 +209,9 @@ namespace ALBEZO.GUI
 				foreach (Type type in System.Reflection.Assembly.LoadFrom(file).GetExportedTypes())
 				{
 					if (type.IsAbstract || !typeof(IPlugin).IsAssignableFrom(type) || !SecurityManager.IsAccessGranted(type))
+						continue;
+					SystemFunctionalUsingAttribute pluginUsing = (SystemFunctionalUsingAttribute)Attribute.GetCustomAttribute(type, typeof(SystemFunctionalUsingAttribute));
+					if (pluginUsing != null && !pluginUsing.IsUsing)
 						continue;
 					IPlugin plugin = (IPlugin)Activator.CreateInstance(type);
 					if (plugin is IPluginWithMenu)

@@ -8,6 +8,7 @@ namespace ALBEZO.Plugins.Synchronization.SyncHistory
     using ALBEZO.BusinessLogic.Entities;
     using ALBEZO.Common;
     using ALBEZO.Controls;
+    using ALBEZO.Controls.EmailUtility;
     using ALBEZO.Plugins.Synchronization.SyncHistory.Forms;
 
     class Utils
