@@ -175,6 +175,8 @@ namespace ALBEZO.Plugins
         {
             base.OnShown(e);
             _lbResult.Text = string.Empty;
+            _lbPack.Text = string.Empty;
+            _lbObject.Text = string.Empty;
             _pbPack.Value = 0;
             _pbObject.Value = 0;
             if (ProcessStartedType == SyncProcessStartedType.AfterLoading || ProcessStartedType == SyncProcessStartedType.BaforeClosing)
