@@ -388,11 +388,10 @@ namespace SourceGrid3
             }
         }
 
-        /// <summary>Leaving the edited row ends its edit; a refused row keeps the focus.</summary>
+        /// <summary>Leaving the edited row ends its edit (a new row goes into the table), then the
+        /// FocusRowLeaving handlers, which save the rows, are asked; a refused row keeps the focus.</summary>
         protected override bool OnFocusRowLeaving(int row)
         {
-            if (!base.OnFocusRowLeaving(row))
-                return false;
             if (EditingDataRow != null && _editingRow == row)
             {
                 try
@@ -405,7 +404,7 @@ namespace SourceGrid3
                     return false;
                 }
             }
-            return true;
+            return base.OnFocusRowLeaving(row);
         }
 
         private void DataSource_ListChanged(object sender, System.ComponentModel.ListChangedEventArgs e)

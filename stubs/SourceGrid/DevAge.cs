@@ -104,6 +104,10 @@ namespace DevAge.ComponentModel.Validator
             ConvertingObjectEventArgs e = new ConvertingObjectEventArgs(value);
             if (ConvertingValueToDisplayString != null)
                 ConvertingValueToDisplayString(this, e);
+            // A value the display handlers leave as it is shows as its object (ConvertingValueToObject
+            // turns an id into its name).
+            if (Equals(e.Value, value))
+                e.Value = ValueToObject(value);
             if (e.Value == null || e.Value == DBNull.Value)
                 return NullDisplayString;
             return e.Value.ToString();
@@ -311,6 +315,7 @@ namespace DevAge.Windows.Forms
             Size = new Size(160, 20);
             _list.BorderStyle = System.Windows.Forms.BorderStyle.None;
             _list.IntegralHeight = false;
+            _list.FormattingEnabled = true;
             _list.Format += delegate(object sender, ListControlConvertEventArgs e)
             {
                 e.Value = e.ListItem is AddNewItem ? _addNewString : (Validator == null ? Convert.ToString(e.ListItem) : Validator.ValueToDisplayString(Validator.ObjectToValue(e.ListItem)));
@@ -399,6 +404,8 @@ namespace DevAge.Windows.Forms
             ToolStripControlHost host = (ToolStripControlHost)_dropDown.Items[0];
             host.Size = new Size(Math.Max(Width, 120), Math.Min(200, Math.Max(1, _list.Items.Count) * _list.ItemHeight + 4));
             _dropDown.Show(this, new Point(0, Height));
+            // Mono's drop-down places its hosted control below its top; the list goes back to it.
+            _list.Location = Point.Empty;
             _list.Focus();
         }
 

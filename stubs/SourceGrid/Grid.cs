@@ -660,6 +660,11 @@ namespace SourceGrid3
             Color fore = view.ForeColor;
             Color back = view.BackColor;
             bool selected = e.RowIndex >= 0 && (e.State & DataGridViewElementStates.Selected) != 0;
+            // Mono paints no selection background: without it the selected row's text would be
+            // white on white.
+            if (selected)
+                using (Brush brush = new SolidBrush(SystemColors.Highlight))
+                    e.Graphics.FillRectangle(brush, e.CellBounds);
             try
             {
                 if (selected)
