@@ -114,7 +114,7 @@ namespace ALBEZO.Modules
         {
             // Label is null when the edit was cancelled or left unchanged; an edit back to the
             // same name needs no file move either.
-            if ((_lstvPage.SelectedItems[0].Text != e.Label) && e.Label != null)
+            if ((_lstvPage.Items[e.Item].Text != e.Label) && e.Label != null)
             {
                 // Test for invalid path characters
                 if (e.Label.IndexOfAny(System.IO.Path.GetInvalidPathChars()) != -1)
@@ -130,7 +130,7 @@ namespace ALBEZO.Modules
                     // change the filename in the file system
                     try
                     {
-                        string oldPath = Path.Combine(NavigationHelper.ReportFolderForUser, string.Format("{0}.xml", _lstvPage.SelectedItems[0].Text));
+                        string oldPath = Path.Combine(NavigationHelper.ReportFolderForUser, string.Format("{0}.xml", _lstvPage.Items[e.Item].Text));
                         string newPath = Path.Combine(NavigationHelper.ReportFolderForUser, string.Format("{0}.xml", e.Label));
 
                         // Throws if the new name already exists or the old file is gone; the catch

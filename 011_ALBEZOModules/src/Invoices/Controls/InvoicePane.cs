@@ -50,6 +50,7 @@ namespace ALBEZO.Modules.Invoices.Controls
 			IsDraft = isDraft;
 			IsExpensesUsing = true;
 			_itemsPresenter = new ItemViewPresenter(_itemsGrid);
+			_itemsPresenter.LoadGridLayoutFromXml(MainSettings.Default.ItemViewPresenterGridSettings);
 			InitializeLayout();
 
 			_loading = true;
@@ -194,7 +195,8 @@ namespace ALBEZO.Modules.Invoices.Controls
 		private void ShowInvoice()
 		{
 			InvoiceMetaData metaData = _invoice.MetaData;
-			_lblCustomer.Text = string.Format("{0}\r\n{1}", metaData.CustomerName, metaData.CustomerInfo);
+			Customer customer = _invoice.Customer;
+			_lblCustomer.Text = customer == null ? metaData.CustomerName : string.Format("{0}\r\n{1}", customer.CompanyName, customer.AddressInfo);
 			_txtInvoiceNumber.Text = metaData.InvoiceNumber;
 			if (metaData.Date > DateTimePicker.MinimumDateTime)
 				_dtpDate.Value = metaData.Date;
@@ -261,6 +263,7 @@ namespace ALBEZO.Modules.Invoices.Controls
 
 		public void SaveSettings()
 		{
+			MainSettings.Default.ItemViewPresenterGridSettings = _itemsPresenter.SaveGridLayoutToXml();
 			Settings.Default.Save();
 		}
 
@@ -270,6 +273,8 @@ namespace ALBEZO.Modules.Invoices.Controls
 		public void SaveCurrentInvoice()
 		{
 			ReadInvoice();
+			// New invoices start with the terms chosen last.
+			Settings.Default.LastSelectedTerms = _invoice.MetaData.Terms ?? -1;
 			Invoice saved = _invoice.InvoiceID <= 0 ? InvoiceService.CreateInvoice(_invoice) : InvoiceService.SaveInvoice(_invoice);
 			HasChanges = false;
 			_loading = true;
