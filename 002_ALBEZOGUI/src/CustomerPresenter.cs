@@ -149,11 +149,8 @@ namespace ALBEZO.GUI
 					// The tree node caption follows the new company name.
 					if (treeNodeToSave.Text != currentCustomer.NameOfCompany ) treeNodeToSave.Text = currentCustomer.NameOfCompany;
 					tmpCustomer.CompanyName = currentCustomer.NameOfCompany;
-					tmpCustomer.Address1 = currentCustomer.Address1;
-					tmpCustomer.Address2 = currentCustomer.Address2;
-					tmpCustomer.City = currentCustomer.City;
+					tmpCustomer.AddressInfo = currentCustomer.Address1;
 					tmpCustomer.Country = currentCustomer.Country;
-					tmpCustomer.Zip = currentCustomer.Zip;
 					tmpCustomer.Phone1 = currentCustomer.Phone1;
 					tmpCustomer.Phone2 = currentCustomer.Phone2;
 					tmpCustomer.Fax = currentCustomer.Fax;
@@ -161,7 +158,6 @@ namespace ALBEZO.GUI
 					tmpCustomer.IsEnabled = currentCustomer.IsEnabled;
 					tmpCustomer.Notes = currentCustomer.Notes;
 					tmpCustomer.Email = currentCustomer.Email;
-					tmpCustomer.State = currentCustomer.State;
 				}
 				catch (System.InvalidCastException sice)
 				{

@@ -1,7 +1,6 @@
 using System;
 using Solvetix.Core.Interfaces;
 using ALBEZO.Controls;
-using ALBEZO.GUI.Controls;
 
 namespace ALBEZO.GUI
 {

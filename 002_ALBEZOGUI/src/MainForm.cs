@@ -18,7 +18,6 @@ namespace ALBEZO.GUI {
     using ALBEZO.BusinessLogic.Entities;
     using ALBEZO.BusinessLogic.Operations;
     using static ALBEZO.Localization.GlobalizatorRegisrty;
-    using ALBEZO.Localization.Localizator;
     using Category = ALBEZO.BusinessLogic.Entities.Category;
     using System.Configuration;
     using Solvetix.Core.Interfaces;

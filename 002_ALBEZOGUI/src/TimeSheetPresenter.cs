@@ -22,7 +22,6 @@ using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinMaskedEdit;
 
 using Category = ALBEZO.BusinessLogic.Entities.Category;
-using ALBEZO.BusinessLogic.Entities.Base;
 
 
 namespace ALBEZO.GUI

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 using ALBEZO.Common;
-using Rensatix.Windows.UI.Framework.Shell;
 using ALBEZO.BusinessLogic.Operations;
 using ALBEZO.Common.Security;
 

@@ -7,7 +7,6 @@ using ALBEZO.BusinessLogic.Operations;
 using ALBEZO.Common;
 using ALBEZO.Localization;
 using ALBEZO.Controls;
-using Rensatix.Windows.UI.Framework.Shell;
 
 namespace ALBEZO.GUI
 {

@@ -8,22 +8,13 @@ using Infragistics.Win.Misc;
 using Infragistics.Win.UltraWinEditors;
 
 using ALBEZO.Common;
-using ALBEZO.Common.Exceptions;
-using ALBEZO.Common.BusinessFacade;
 using ALBEZO.Common.GUI;
-using ALBEZO.Common.GUI.Dialogs;
-using ALBEZO.Common.GUI.TabPages;
-using ALBEZO.Common.GUI.Grids;
-using ALBEZO.Common.GUI.Controls;
-using ALBEZO.Common.GUI.DataTimeBase;
 
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.BusinessLogic.Operations;
 using ALBEZO.DataFacade;
 
-using TPLib;
 
-using ALBEZO.BusinessLogic.Prj;
 using ALBEZO.Localization;
 
 using ALBEZO.TALDANEX;
@@ -31,7 +22,6 @@ using ALBEZO.TALDANEX;
 using Rensatix.Windows.UI;
 using RenmeVio.Licensing;
 
-using RenmeVio.Licensing.ALBEZO;
 using System.Xml.Serialization;
 
 namespace ALBEZO.GUI

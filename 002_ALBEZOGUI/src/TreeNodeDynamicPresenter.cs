@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Collections;
 using ALBEZO.Controls;
 using Solvetix.Core.Interfaces;
-using ALBEZO.GUI.Controls;
 namespace ALBEZO.GUI
 {
     /// <summary>

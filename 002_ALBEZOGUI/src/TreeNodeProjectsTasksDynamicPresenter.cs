@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Collections;
 
 using ALBEZO.Controls;
-using ALBEZO.GUI.Controls;
 using Solvetix.Core.Interfaces;
 namespace ALBEZO.GUI
 {

@@ -1,5 +1,6 @@
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinTree;
+using ALBEZO.Controls;
 
 namespace ALBEZO.Common.GUI
 {

@@ -2,10 +2,7 @@ using System;
 using System.Timers;
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.BusinessLogic.Operations;
-using ALBEZO.Common.Entities;
-using ALBEZO.Common.Hepler;
 using ALBEZO.Common.GUI;
-using ALBEZO.Common.Collections;
 
 namespace ALBEZO.Common
 {

@@ -235,9 +235,7 @@ namespace ALBEZO.Controls
 			Customer customer = customerPage.CurrentCustomer;
 
 			_txtCompanyName.Text		= customer.CompanyName;
-			_txtAddressLine1.Text	= customer.Address1;
-			_txtAddressLine2.Text	= customer.Address2;
-			_txtCity.Text					= customer.City;
+			_txtAddressLine1.Text	= customer.AddressInfo;
 			// The country list is re-read from CountryList.xml in the application folder on every
 			// call. Loading throws if that file is missing.
 			FillCbCountryState(_ddlCountryList,Application.StartupPath + "\\CountryList.xml");
@@ -248,7 +246,6 @@ namespace ALBEZO.Controls
 				if(item.ToString() == customer.Country)
 					_ddlCountryList.SelectedItem = item;
 			}
-			_txtZip.Text				= customer.Zip;
 			_txtPhone1.Text			= customer.Phone1;
 			_txtPhone2.Text			= customer.Phone2;
 			_txtFax.Text				= customer.Fax;
@@ -257,7 +254,6 @@ namespace ALBEZO.Controls
 			_chkIsEnabled.Checked = customer.IsEnabled;
 			_txtNotes.Text			= customer.Notes;
             _txtEmail.Text = customer.Email;
-            _txtState.Text = customer.State;
 			SetHandlers();
 		}
 		/// <summary>

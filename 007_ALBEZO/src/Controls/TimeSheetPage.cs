@@ -8,7 +8,7 @@ using ALBEZO;
 
 namespace ALBEZO.Controls
 {
-	public class TimeSheetPage : Infragistics.Win.UltraWinTabControl.UltraTabControl, ALBEZO.IMainPage
+	public class TimeSheetPage : Infragistics.Win.UltraWinTabControl.UltraTabControl, ALBEZO.Controls.IMainPage
 	{
 		#region Implementation of IMainPage
 

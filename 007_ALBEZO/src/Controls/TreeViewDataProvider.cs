@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Runtime.InteropServices;
+using ALBEZO.Common.GUI;
 
 namespace ALBEZO.Controls
 {
@@ -97,7 +98,7 @@ namespace ALBEZO.Controls
 			{
 				// Throws InvalidCastException if the parent's tag is not a Customer.
 				BusinessLogic.Entities.Customer customer = (BusinessLogic.Entities.Customer) parentNode.Tag;
-				BusinessLogic.Entities.ProjectCollection projects = BusinessLogic.Operations.CustomerService.GetProjectsForCustomer(customer);
+				BusinessLogic.Entities.ProjectCollection projects = BusinessLogic.Operations.CustomerService.GetProjectsForCustomer(customer, false);
 				foreach(BusinessLogic.Entities.Project project in projects)
 				{
 					TreeNodeBase node = new TreeNodeBase(project.Name, 1, 1);

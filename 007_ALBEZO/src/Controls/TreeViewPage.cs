@@ -4,12 +4,13 @@ using System.Drawing;
 using System.Windows.Forms;
 using Infragistics.Win.Misc;
 using Infragistics.Win.UltraWinTree;
+using ALBEZO.Common.GUI;
 namespace ALBEZO.Controls
 {
 	/// <summary>
 	/// Page with projects and tasks tree and timesheet panel.
 	/// </summary>
-	public class TreeViewPage : System.Windows.Forms.UserControl, ALBEZO.IMainPage
+	public class TreeViewPage : System.Windows.Forms.UserControl, ALBEZO.Controls.IMainPage
 	{
         #region Members
 		#region Controls

@@ -1,8 +1,5 @@
 using System;
 using System.Drawing;
-using ALBEZO.Common.MVP;
-using ALBEZO.Common.Utilities;
-using ALBEZO.Common.LogHandle;
 using Microsoft.Win32;
 
 
