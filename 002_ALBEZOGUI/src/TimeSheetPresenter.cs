@@ -22,6 +22,7 @@ using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinMaskedEdit;
 
 using Category = ALBEZO.BusinessLogic.Entities.Category;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 
 
 namespace ALBEZO.GUI
@@ -361,7 +362,7 @@ namespace ALBEZO.GUI
 
                 if (!update)
                 {
-                    TimeEntry entry = TimeEntryService.AddNewTimeEntry(1, projectID, categoryID, taskID, description, dur, tEntryDate, tTimeFrom, tTimeTo, billable);
+                    TimeEntry entry = TimeEntryService.AddNewTimeEntry(0, 1, projectID, categoryID, taskID, description, dur, tEntryDate, tTimeFrom, tTimeTo, billable, false);
                 }
                 else
                 {
@@ -416,7 +417,7 @@ namespace ALBEZO.GUI
 
 		private bool IsCustomerHasProjectAndTask(Customer customer)
 		{
-			ProjectCollection projects = CustomerService.GetProjectsForCustomer(customer);
+			ProjectCollection projects = CustomerService.GetProjectsForCustomer(customer, false);
 			foreach(Project project in projects)
 			{
 				TaskCollection tasks = ProjectService.GetParentTasksForProject(project);
@@ -804,7 +805,7 @@ namespace ALBEZO.GUI
             DateTime timeSecond = (DateTime)_gridTimesheet.ActiveRow.Cells["TimeTo"].Value;
             // Only equal times are corrected here; TimeFrom later than TimeTo is let through and
             // gives a negative span to TimeSpanToDateTime.
-            if (DateUtilities.CompareTimes(timeFirst, timeSecond) == TimeComparer.Equal)
+            if (DateUtilities.CompareTimes(timeFirst, timeSecond) == TimeComparer.Equals)
             {
                 MessageBox.Show("Sorry, time from must be less than time to.", "ALBEZO .NET", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 timeFirst = timeSecond;
@@ -887,13 +888,13 @@ namespace ALBEZO.GUI
 
         private bool BadCriterion1(DateTime timeFrom, DateTime timeFromInCell, DateTime timeToInCell)
         {
-            bool res = DateUtilities.CompareTimes(timeFrom, timeFromInCell) == TimeComparer.Equal &&
+            bool res = DateUtilities.CompareTimes(timeFrom, timeFromInCell) == TimeComparer.Equals &&
                 DateUtilities.CompareTimes(timeFrom, timeToInCell) == TimeComparer.Less;
             return res;
         }
         private bool BadCriterion2(DateTime timeTo, DateTime timeFromInCell, DateTime timeToInCell)
         {
-            bool res = DateUtilities.CompareTimes(timeTo, timeFromInCell) == TimeComparer.Equal &&
+            bool res = DateUtilities.CompareTimes(timeTo, timeFromInCell) == TimeComparer.Equals &&
                 DateUtilities.CompareTimes(timeTo, timeToInCell) == TimeComparer.Less;
             return res;
         }

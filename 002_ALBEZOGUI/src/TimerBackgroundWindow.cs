@@ -335,9 +335,9 @@ namespace ALBEZO.GUI
 		{
 			// Button state mirrors the command manager's commands of the same action, so this
 			// window and the toolbar enable the same actions.
-			this.pbStart.Enabled = ALBEZO.Common.GUI.GUIHelper.Manager.Commands[Actions.StartTimerAction.ToString()].Enabled;
-			this.pbPause.Enabled = ALBEZO.Common.GUI.GUIHelper.Manager.Commands[Actions.PauseTimerAction.ToString()].Enabled;
-			this.pbStop.Enabled = ALBEZO.Common.GUI.GUIHelper.Manager.Commands[Actions.StopTimerAction.ToString()].Enabled;
+			this.pbStart.Enabled = ALBEZO.Common.GUI.GUIHelper.Manager.Commands[Actions.TimerStart.ToString()].Enabled;
+			this.pbPause.Enabled = ALBEZO.Common.GUI.GUIHelper.Manager.Commands[Actions.TimerPause.ToString()].Enabled;
+			this.pbStop.Enabled = ALBEZO.Common.GUI.GUIHelper.Manager.Commands[Actions.TimerStop.ToString()].Enabled;
 
 			if(this.pbStart.Enabled)pbStart.Image = (Image)rm.GetObject("play_button");
 			else pbStart.Image = (Image)rm.GetObject("play_button_sel.");

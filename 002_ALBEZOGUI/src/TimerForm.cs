@@ -3,6 +3,7 @@ using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 using ALBEZO.Common;
+using static Rensatix.Windows.UI.Framework.Shell;
 using ALBEZO.BusinessLogic.Operations;
 using ALBEZO.Common.Security;
 
@@ -48,7 +49,7 @@ namespace ALBEZO.GUI
 		private object selectedProject = null;
 		private object selectedTask = null;
         private bool getDurationFromTimer = true;
-        private AddTimeEntryView _addTimeEntryView;
+        private TimeEntryPane _addTimeEntryView;
 
 		public event EventHandler ShowTimerWindowChanged;
 		public event EventHandler TimerResume;
@@ -160,7 +161,7 @@ namespace ALBEZO.GUI
 			this._lbTimerState = new System.Windows.Forms.Label();
 			this._lbInfo = new System.Windows.Forms.Label();
 			this.helpLabel1 = new ALBEZO.Controls.HelpLabel();
-			this._addTimeEntryView = new ALBEZO.Controls.AddTimeEntryView();
+			this._addTimeEntryView = new ALBEZO.Controls.TimeEntryPane();
 			((System.ComponentModel.ISupportInitialize)(this.cbCustomers)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.comboBox1)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.comboBox2)).BeginInit();
@@ -409,17 +410,15 @@ namespace ALBEZO.GUI
 			// 
 			// _addTimeEntryView
 			// 
-			this._addTimeEntryView.EntryMode = ALBEZO.Common.EntryMode.Timer;
-			this._addTimeEntryView.EntryType = ALBEZO.Common.EntryTypes.Customer;
+			this._addTimeEntryView.EntryMode = ALBEZO.Common.EntryMode.Duration;
+			this._addTimeEntryView.EntryType = ALBEZO.Common.EntryTypes.CurrentEntry;
 			this._addTimeEntryView.Location = new System.Drawing.Point(431, 25);
 			this._addTimeEntryView.Name = "_addTimeEntryView";
-			this._addTimeEntryView.SelectedCustomer = null;
-			this._addTimeEntryView.SelectedProject = null;
-			this._addTimeEntryView.SelectedTask = null;
+			this._addTimeEntryView.EntityPane.SelectedCustomer = null;
+			this._addTimeEntryView.EntityPane.SelectedProject = null;
+			this._addTimeEntryView.EntityPane.SelectedTask = null;
 			this._addTimeEntryView.Size = new System.Drawing.Size(398, 359);
 			this._addTimeEntryView.TabIndex = 28;
-			this._addTimeEntryView.TimerState = ALBEZO.Common.TimerStates.Stop;
-            this._addTimeEntryView.VisibleAddButtons = true;
 			// 
 			// TimerForm
 			// 
@@ -854,7 +853,7 @@ namespace ALBEZO.GUI
 
 						TimeEntryService.AddNewTimeEntry( 0, NavigationHelper.CurrentUser.UserId, task.ProjectID,
 														task.CategoryID, task.TaskID, description, duration, dTo,
-														dateFrom, dFrom, cbBillable.Checked);
+														dateFrom, dFrom, cbBillable.Checked, false);
 						dateFrom			= dFrom;
 					}
 
@@ -864,7 +863,7 @@ namespace ALBEZO.GUI
 					DateTime date		= new DateTime( dateFrom.Year, dateFrom.Month, dateFrom.Day );
 					TimeEntryService.AddNewTimeEntry( 0, NavigationHelper.CurrentUser.UserId, task.ProjectID,
 													task.CategoryID, task.TaskID, description, duration, date,
-													dateFrom, dateTo, cbBillable.Checked);
+													dateFrom, dateTo, cbBillable.Checked, false);
 				}
 				else
 				{
@@ -872,7 +871,7 @@ namespace ALBEZO.GUI
 					// no start or end time.
 					TimeEntryService.AddNewTimeEntry( 0, NavigationHelper.CurrentUser.UserId, task.ProjectID,
 						task.CategoryID, task.TaskID, description, duration, DateTime.Today, null, null,
-						cbBillable.Checked);
+						cbBillable.Checked, false);
 				}
 
 				// Deactivating and then reactivating the last view makes it reload, so the new

@@ -6,7 +6,7 @@ namespace ALBEZO.GUI
         /// Required designer variable.
         /// </summary>
         private System.ComponentModel.IContainer components = null;
-        private ALBEZO.Controls.AddTimeEntryView addTimeEntryView1;
+        private ALBEZO.Controls.TimeEntryPane addTimeEntryView1;
 
         /// <summary>
         /// Clean up any resources being used.
@@ -31,7 +31,7 @@ namespace ALBEZO.GUI
         {
             this._btnOK = new System.Windows.Forms.Button();
             this._btnCancel = new System.Windows.Forms.Button();
-            this.addTimeEntryView1 = new ALBEZO.Controls.AddTimeEntryView();
+            this.addTimeEntryView1 = new ALBEZO.Controls.TimeEntryPane();
             this._lbTimerState = new System.Windows.Forms.Label();
             this._lbInfo = new System.Windows.Forms.Label();
             this.helpLabel1 = new ALBEZO.Controls.HelpLabel();
@@ -59,20 +59,18 @@ namespace ALBEZO.GUI
             // 
             // addTimeEntryView1
             // 
-            this.addTimeEntryView1.EntryMode = ALBEZO.Common.EntryMode.Timer;
-            this.addTimeEntryView1.EntryType = ALBEZO.Common.EntryTypes.EntryTime;
+            this.addTimeEntryView1.EntryMode = ALBEZO.Common.EntryMode.Duration;
+            this.addTimeEntryView1.EntryType = ALBEZO.Common.EntryTypes.NewEntry;
             this.addTimeEntryView1.FavoriteTaskCheckBox = true;
-            this.addTimeEntryView1.IsBillable = false;
+            this.addTimeEntryView1.EntityPane.Billable = false;
             this.addTimeEntryView1.Location = new System.Drawing.Point(8, 20);
             this.addTimeEntryView1.Name = "addTimeEntryView1";
-            this.addTimeEntryView1.SelectedCustomer = null;
-            this.addTimeEntryView1.SelectedProject = null;
-            this.addTimeEntryView1.SelectedTask = null;
+            this.addTimeEntryView1.EntityPane.SelectedCustomer = null;
+            this.addTimeEntryView1.EntityPane.SelectedProject = null;
+            this.addTimeEntryView1.EntityPane.SelectedTask = null;
             this.addTimeEntryView1.ShowTimerBgrWindow = false;
             this.addTimeEntryView1.Size = new System.Drawing.Size(398, 355);
             this.addTimeEntryView1.TabIndex = 0;
-            this.addTimeEntryView1.TimerState = ALBEZO.Common.TimerStates.NotStarted;
-            this.addTimeEntryView1.VisibleAddButtons=true;
             this.addTimeEntryView1.ShowTimerWndChanged+=new ALBEZO.Controls.ShowTimerWndChangedEventHandler(addTimeEntryView1_ShowTimerWndChanged);
             // 
             // _lbTimerState

@@ -7,6 +7,7 @@ using ALBEZO.BusinessLogic.Operations;
 using ALBEZO.Common;
 using ALBEZO.Localization;
 using ALBEZO.Controls;
+using static Rensatix.Windows.UI.Framework.Shell;
 
 namespace ALBEZO.GUI
 {
@@ -46,9 +47,9 @@ namespace ALBEZO.GUI
 
         private void InitializeTimeEntryView(Customer selectedCustomer, Project selectedProject, Task selectedTask)
         {
-            addTimeEntryView1.SelectedCustomer = selectedCustomer;
-            addTimeEntryView1.SelectedProject = selectedProject;
-            addTimeEntryView1.SelectedTask = selectedTask;
+            addTimeEntryView1.EntityPane.SelectedCustomer = selectedCustomer;
+            addTimeEntryView1.EntityPane.SelectedProject = selectedProject;
+            addTimeEntryView1.EntityPane.SelectedTask = selectedTask;
         }
 
         private static string GetString(string name)
@@ -63,20 +64,18 @@ namespace ALBEZO.GUI
 
         private void button1_Click(object sender, EventArgs e)
         {
-            addTimeEntryView1.EntryType = addTimeEntryView1.EntryType == EntryTypes.EntryTime ?
-                                                                            EntryTypes.EntryStopwatch : EntryTypes.EntryTime;
+            addTimeEntryView1.EntryType = addTimeEntryView1.EntryType == EntryTypes.NewEntry ?
+                                                                            EntryTypes.CurrentEntry : EntryTypes.NewEntry;
         }
 
         private void TimerFormNew_Load(object sender, EventArgs e)
         {
             this.Text = ApplicationInfo.ALBEZO + " " + ApplicationInfo.MinVersion;
 
-            addTimeEntryView1.TimerState = TimerObjectEx.Instance.TimerState;
             addTimeEntryView1.EntryMode = TimerObjectEx.Instance.EntryMode;
             addTimeEntryView1.ShowTimerBgrWindow = Config.Instance.MainSettings.IsShowTimerBgrWindow;
 
-            if (TimerObjectEx.Instance.TimerState == TimerStates.NotStarted ||
-                TimerObjectEx.Instance.TimerState == TimerStates.Stopped)
+            if (TimerObjectEx.Instance.TimerState == TimerStates.Stoped)
             {
                 _btnOK.Text = GetString("Start");
                 _btnCancel.Text = GetString("Cancel");
@@ -89,7 +88,7 @@ namespace ALBEZO.GUI
                 _btnCancel.Click += _btnCancel_Click;
                 // A new timer takes its billable default from the settings, while a running or
                 // paused timer keeps the flag of its working entry.
-                addTimeEntryView1.IsBillable = Config.Instance.MainSettings.IsBillable;
+                addTimeEntryView1.EntityPane.Billable = Config.Instance.MainSettings.IsBillable;
             }
 
             if(TimerObjectEx.Instance.TimerState == TimerStates.Started)
@@ -98,8 +97,8 @@ namespace ALBEZO.GUI
                 _btnCancel.Text = GetString("Cancel");
                 _lbInfo.Text = GetString("InPositionToStop");
                 _lbTimerState.Text = GetString("StopButtonUsed");
-                addTimeEntryView1.SetTimeEntry(TimerObjectEx.Instance.WorkingTimeEntry);
-                addTimeEntryView1.IsBillable = TimerObjectEx.Instance.WorkingTimeEntry.IsBillable;
+                addTimeEntryView1.SetEntity(TimerObjectEx.Instance.WorkingTimeEntry);
+                addTimeEntryView1.EntityPane.Billable = TimerObjectEx.Instance.WorkingTimeEntry.IsBillable;
                 _btnOK.Click += _btnSave_Click;
                 _btnCancel.Click += _btnResume_Click;
             }
@@ -110,8 +109,8 @@ namespace ALBEZO.GUI
                 _btnCancel.Text = GetString("Cancel");
                 _lbInfo.Text = GetString("InPositionToStop");
                 _lbTimerState.Text = GetString("StopButtonUsed");
-                addTimeEntryView1.SetTimeEntry(TimerObjectEx.Instance.WorkingTimeEntry);
-                addTimeEntryView1.IsBillable = TimerObjectEx.Instance.WorkingTimeEntry.IsBillable;
+                addTimeEntryView1.SetEntity(TimerObjectEx.Instance.WorkingTimeEntry);
+                addTimeEntryView1.EntityPane.Billable = TimerObjectEx.Instance.WorkingTimeEntry.IsBillable;
                 _btnCancel.Click += _btnResume_Click;
             }
         }
@@ -127,16 +126,16 @@ namespace ALBEZO.GUI
 
         private void _btnOK_Click(object sender, EventArgs e)
         {
-            var entry = addTimeEntryView1.GetTimeEntry();
+            var entry = (TimeEntry)addTimeEntryView1.GetEntity();
             // A null entry leaves the dialog open without starting the timer.
             if (entry != null)
             { 
                 // The entry and the customer, project and task are stored before Start so the
                 // timer begins with them in place.
                 TimerObjectEx.Instance.WorkingTimeEntry = entry;
-                TimerObjectEx.Instance.JobCustomer = addTimeEntryView1.SelectedCustomer;
-                TimerObjectEx.Instance.JobProject = addTimeEntryView1.SelectedProject;
-                TimerObjectEx.Instance.JobTask = addTimeEntryView1.SelectedTask;
+                TimerObjectEx.Instance.JobCustomer = addTimeEntryView1.EntityPane.SelectedCustomer;
+                TimerObjectEx.Instance.JobProject = addTimeEntryView1.EntityPane.SelectedProject;
+                TimerObjectEx.Instance.JobTask = addTimeEntryView1.EntityPane.SelectedTask;
                 TimerObjectEx.Instance.Start();
                 Close();
             }
@@ -144,7 +143,7 @@ namespace ALBEZO.GUI
 
         private void _btnResume_Click(object sender, EventArgs e)
         {
-            TimerObjectEx.Instance.WorkingTimeEntry = addTimeEntryView1.GetTimeEntry();
+            TimerObjectEx.Instance.WorkingTimeEntry = (TimeEntry)addTimeEntryView1.GetEntity();
             TimerObjectEx.Instance.Resume();
             Close();
         }
@@ -154,7 +153,7 @@ namespace ALBEZO.GUI
             // The timer is stopped before the save. If SaveTimeEntry returns null, the dialog
             // stays open with the timer already stopped.
             TimerObjectEx.Instance.Stop();
-            if(addTimeEntryView1.SaveTimeEntry() != null)
+            if(addTimeEntryView1.SaveEntity() != null)
                  this.Close();
 
             //update timesheet

@@ -154,9 +154,9 @@ namespace ALBEZO.GUI
 		{
 			_EndTime = DateTime.Now;
 			_IsSoped = true;
-			GUIHelper.Manager.Commands[Actions.Stop.ToString()].Enabled = true;
-			GUIHelper.Manager.Commands[Actions.MenuPauseTimeEntry.ToString()].Enabled = false;
-			GUIHelper.Manager.Commands[Actions.MenuResumeTimeEntry.ToString()].Enabled = false;
+			GUIHelper.Manager.Commands[Actions.TimerStop.ToString()].Enabled = true;
+			GUIHelper.Manager.Commands[Actions.TimerPause.ToString()].Enabled = false;
+			GUIHelper.Manager.Commands[Actions.TimerStart.ToString()].Enabled = false;
 		}
 		
 		public void Start()
@@ -166,9 +166,9 @@ namespace ALBEZO.GUI
 			// read before any stop or pause.
 			_EndTime = _StartTime;
 			_IsSoped = false;
-			GUIHelper.Manager.Commands[Actions.Stop.ToString()].Enabled = false;
-			GUIHelper.Manager.Commands[Actions.MenuPauseTimeEntry.ToString()].Enabled = true;
-			GUIHelper.Manager.Commands[Actions.MenuResumeTimeEntry.ToString()].Enabled = true;
+			GUIHelper.Manager.Commands[Actions.TimerStop.ToString()].Enabled = false;
+			GUIHelper.Manager.Commands[Actions.TimerPause.ToString()].Enabled = true;
+			GUIHelper.Manager.Commands[Actions.TimerStart.ToString()].Enabled = true;
 		}
 
 		public void Pause()
@@ -179,9 +179,9 @@ namespace ALBEZO.GUI
 			_EndTime = DateTime.Now;
 			_IsSoped = false;
 			_IsPaused = true;
-			GUIHelper.Manager.Commands[Actions.Stop.ToString()].Enabled = true;
-			GUIHelper.Manager.Commands[Actions.MenuPauseTimeEntry.ToString()].Enabled = false;
-			GUIHelper.Manager.Commands[Actions.MenuResumeTimeEntry.ToString()].Enabled = true;
+			GUIHelper.Manager.Commands[Actions.TimerStop.ToString()].Enabled = true;
+			GUIHelper.Manager.Commands[Actions.TimerPause.ToString()].Enabled = false;
+			GUIHelper.Manager.Commands[Actions.TimerStart.ToString()].Enabled = true;
 		}
 		
 		public void Resume()
@@ -191,9 +191,9 @@ namespace ALBEZO.GUI
 			pauseTime += DateTime.Now - startPauseTime; //Calculate the total pause time.
 			_IsSoped = false;
 			_IsPaused = false;
-			GUIHelper.Manager.Commands[Actions.Stop.ToString()].Enabled = false;
-			GUIHelper.Manager.Commands[Actions.MenuPauseTimeEntry.ToString()].Enabled = true;
-			GUIHelper.Manager.Commands[Actions.MenuResumeTimeEntry.ToString()].Enabled = true;
+			GUIHelper.Manager.Commands[Actions.TimerStop.ToString()].Enabled = false;
+			GUIHelper.Manager.Commands[Actions.TimerPause.ToString()].Enabled = true;
+			GUIHelper.Manager.Commands[Actions.TimerStart.ToString()].Enabled = true;
 		}
 		
 		#endregion

@@ -137,5 +137,17 @@ namespace ALBEZO.Common
         /// Clone
         /// </summary>
         Clone,
+        /// <summary>
+        /// Start the timer
+        /// </summary>
+        TimerStart,
+        /// <summary>
+        /// Pause the timer
+        /// </summary>
+        TimerPause,
+        /// <summary>
+        /// Stop the timer
+        /// </summary>
+        TimerStop,
     }
 }

@@ -164,6 +164,25 @@ namespace ALBEZO.Common
         public event EventHandler HideThenMinimazedChanged;
         public event EventHandler ShowTimerSettingChanged;
 
+        private bool _isShowTimerBgrWindow = false;
+        /// <summary>
+        /// Whether the small timer window shows while the timer runs (the older timer forms).
+        /// </summary>
+        public bool IsShowTimerBgrWindow
+        {
+            get { return _isShowTimerBgrWindow; }
+            set
+            {
+                if (_isShowTimerBgrWindow != value)
+                {
+                    _isShowTimerBgrWindow = value;
+                    if (ShowTimerSettingChanged != null)
+                        ShowTimerSettingChanged(this, EventArgs.Empty);
+                }
+            }
+        }
+        public Point TimerBgrWindowLocation = new Point(0, 0);
+
         private DurationMeasure _durationMeasure = DurationMeasure.Minutes;
         /// <summary>
         /// [minutes, hours ,10minutes]

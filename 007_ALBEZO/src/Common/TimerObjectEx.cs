@@ -2,6 +2,7 @@ using System;
 using System.Timers;
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.BusinessLogic.Operations;
+using static ALBEZO.Common.Hepler;
 using ALBEZO.Common.GUI;
 
 namespace ALBEZO.Common
@@ -18,8 +19,8 @@ namespace ALBEZO.Common
         private DateTime _startPauseTime;
 		private TimeEntry _timeEntry = null;
 
-		private EntryMode _entryMode = EntryMode.EachDuration;
-		private TimerStates _timerState = TimerStates.IDLE;
+		private EntryMode _entryMode = EntryMode.Duration;
+		private TimerStates _timerState = TimerStates.Stoped;
 		private TimeSpan _pauseTime = new TimeSpan(0, 0, 0, 0, 0);
 
 		private TimeSpan _duration = new TimeSpan(0, 0, 0);
@@ -87,7 +88,7 @@ namespace ALBEZO.Common
                 
 				// EachDuration entries carry no From/To; FromTo entries take the recorded start
 				// and end times.
-				if (_entryMode == EntryMode.EachDuration)
+				if (_entryMode == EntryMode.Duration)
 					_timeEntry.From = _timeEntry.To = null;
 				if (_entryMode == EntryMode.FromTo)
 				{
@@ -136,14 +137,14 @@ namespace ALBEZO.Common
 
 			// Starting again from TEMP_PAUSE resets the count and start time, so a new interval
 			// begins.
-			if (_timerState == TimerStates.TEMP_PAUSE)
+			if (_timerState == TimerStates.PausedFormTo)
 			{
 				EraseDuration();
                 _startTime = DateTime.Now;
 			}
 			// TimerStarted fires only from IDLE and only when it has subscribers; without
 			// subscribers _startTime is not reset here.
-			if (TimerStarted != null && _timerState == TimerStates.IDLE)
+			if (TimerStarted != null && _timerState == TimerStates.Stoped)
 			{
                 _startTime = DateTime.Now;
 				this.TimerStarted(this, new TimerStartedEventArgs(_startTime, _customer, _project, _task));
@@ -151,7 +152,7 @@ namespace ALBEZO.Common
 			
 			// The state is set to TIMING before the timer starts, so handlers already see TIMING
 			// when the first tick arrives.
-			onTimerStateChanged(TimerStates.TIMING);
+			onTimerStateChanged(TimerStates.Started);
 			_timer.Start();
 		}
 
@@ -163,14 +164,14 @@ namespace ALBEZO.Common
 
 			// In EachDuration mode a pause stops the ticks; in FromTo mode the ticks keep running
 			// and only the state changes.
-			if (_entryMode == EntryMode.EachDuration)
+			if (_entryMode == EntryMode.Duration)
 			{
 				_timer.Stop();
-				onTimerStateChanged(TimerStates.PAUSE);
+				onTimerStateChanged(TimerStates.Paused);
 			}
 			else if (_entryMode == EntryMode.FromTo)
 			{
-				onTimerStateChanged(TimerStates.TEMP_PAUSE);
+				onTimerStateChanged(TimerStates.PausedFormTo);
 			}
 			else throw new NotImplementedException(_entryMode.ToString() + " for timer's state pause not implement");
 
@@ -188,7 +189,7 @@ namespace ALBEZO.Common
 			EraseDuration();
 			SetEnabledTimerCommands(true, false, false);
 
-			onTimerStateChanged(TimerStates.IDLE); //last and most important change
+			onTimerStateChanged(TimerStates.Stoped); //last and most important change
 			_timer.Stop();
 			onTimerStoped();
 		}
@@ -201,13 +202,13 @@ namespace ALBEZO.Common
 			
 			// BEFORE_STOPED and TEMP_PAUSE never stopped the ticks, so resuming from them only
 			// changes the state; any other state throws.
-			if (_timerState == TimerStates.BEFORE_STOPED || _timerState == TimerStates.TEMP_PAUSE)
+			if (_timerState == TimerStates.BeforeStopedFromTo || _timerState == TimerStates.PausedFormTo)
 				{ /*do nothing*/ }
-			else if (_timerState == TimerStates.AFTER_STOPED || _timerState == TimerStates.PAUSE)
+			else if (_timerState == TimerStates.BeforeStopedDuration || _timerState == TimerStates.Paused)
 				_timer.Start();
 			else throw new NotImplementedException(_timerState.ToString() + " timer's state not implement");
 			
-			onTimerStateChanged(TimerStates.TIMING);
+			onTimerStateChanged(TimerStates.Started);
 		}
 
 		/// <summary> Called when user should set the timer infos
@@ -219,14 +220,14 @@ namespace ALBEZO.Common
 			SetEnabledTimerCommands(true, false, false);
 			// Mirrors Pause: EachDuration stops the ticks and becomes AFTER_STOPED, while FromTo
 			// keeps ticking as BEFORE_STOPED.
-			if (_entryMode == EntryMode.EachDuration)
+			if (_entryMode == EntryMode.Duration)
 			{
 				_timer.Stop();
-				onTimerStateChanged(TimerStates.AFTER_STOPED);
+				onTimerStateChanged(TimerStates.BeforeStopedDuration);
 			}
 			else if (_entryMode == EntryMode.FromTo)
 			{
-				onTimerStateChanged(TimerStates.BEFORE_STOPED);
+				onTimerStateChanged(TimerStates.BeforeStopedFromTo);
 			}
 			else throw new NotImplementedException(_entryMode.ToString() + " for timer's state BeforeStoped not implement");
 
@@ -280,7 +281,7 @@ namespace ALBEZO.Common
 		private void onTimerStoped()
 		{
 			if (TimerStoped != null)
-				TimerStoped(this, new DurationEventArgs(new TimeSpan(0), TimerStates.IDLE));
+				TimerStoped(this, new DurationEventArgs(new TimeSpan(0), TimerStates.Stoped));
 		}
 
 		// is also a observerable in observer pattern
@@ -298,7 +299,7 @@ namespace ALBEZO.Common
 			// Elapsed wall-clock time since start; in EachDuration mode the accumulated pause time
 			// is subtracted, e.g. 10:00 to 10:30 with 5 minutes paused gives 25 minutes.
 			TimeSpan ts = now - _startTime;
-			if (_entryMode == EntryMode.EachDuration)
+			if (_entryMode == EntryMode.Duration)
 			{
 				ts -= _pauseTime;
 			}
@@ -366,7 +367,7 @@ namespace ALBEZO.Common
 			// Formats by the configured duration measure; any other measure throws.
 			switch (Config.Instance.MainSettings.DurationMeasure)
 			{
-			    case DurationMeasure.Fractions:
+			    case DurationMeasure.FractionsOfHour:
 				    return string.Format("  {0}", DurationMeasureConvert.ToFractionsOfHourString(_duration.Hours, _duration.Minutes));
 				case DurationMeasure.Minutes:
 				    return DurationMeasureConvert.ToMinutes(_duration);
