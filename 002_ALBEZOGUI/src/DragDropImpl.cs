@@ -7,7 +7,6 @@ using Infragistics.Win.UltraWinTree;
 
 using ALBEZO.Common;
 using ALBEZO.Controls;
-using ALBEZO.Common.GUI;
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.BusinessLogic.Operations;
 

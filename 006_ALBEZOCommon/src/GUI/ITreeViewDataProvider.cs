@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinTree;
-using ALBEZO.Controls;
 
 namespace ALBEZO.Common.GUI
 {

@@ -4,7 +4,6 @@ using Infragistics.Win.UltraWinTree;
 using System;
 using System.Windows.Forms;
 using ALBEZO.BusinessLogic.Entities;
-using ALBEZO.Controls;
 
 namespace ALBEZO.Common.GUI
 {
@@ -283,7 +282,7 @@ namespace ALBEZO.Common.GUI
 						{
 							// NewTask is enabled only for regular users, and only when the task
 							// sits directly under a project.
-							GUIHelper.Manager.Commands["NewTask"].Enabled = NavigationHelper.CurrentUser.RoleId == Roles.User;
+							GUIHelper.Manager.Commands["NewTask"].Enabled = NavigationHelper.CurrentUser.RoleId == Roles.Regular;
 						}
 					}
 				}

@@ -8,7 +8,7 @@ using ALBEZO.Common;
 using ALBEZO.BusinessLogic.Operations;
 
 using ALBEZO.Reports;
-using ALBEZO.Reports.Wizard;
+using ALBEZO.Controls.Wizard;
 using ALBEZO.Localization;
 
 using Infragistics.Win.UltraWinTree;
@@ -42,7 +42,7 @@ namespace ALBEZO.Controls
 		/// this initializer is the only source of the starting report.
 		/// </summary>
 		private ALBEZO.Reports.Report _report = ReportFactory.Create(typeof(SummaryTimesheetReport));
-		private ALBEZO.Reports.Wizard.AdvancedWizard _wizard;
+		private ALBEZO.Controls.Wizard.AdvancedWizard _wizard;
 		private System.Windows.Forms.RadioButton _rbPage31;
 		private System.Windows.Forms.RadioButton _rbPage32;
 		private System.Windows.Forms.RadioButton _rbPage33;
@@ -55,12 +55,12 @@ namespace ALBEZO.Controls
 		private System.Windows.Forms.Label _lblTerms;
 		private System.Windows.Forms.TextBox _txtTerms;
 		private Config _config = Config.Instance;
-		private ALBEZO.Reports.Wizard.WizardPage _wizardPage3;
-		private ALBEZO.Reports.Wizard.WizardPage _wizardPage2;
-		private ALBEZO.Reports.Wizard.WizardPage _wizardPage1;
-		private ALBEZO.Reports.Wizard.WizardPage _wizardPage4;
+		private ALBEZO.Controls.Wizard.WizardPage _wizardPage3;
+		private ALBEZO.Controls.Wizard.WizardPage _wizardPage2;
+		private ALBEZO.Controls.Wizard.WizardPage _wizardPage1;
+		private ALBEZO.Controls.Wizard.WizardPage _wizardPage4;
 		private TreeViewStrategy _treeAllInfo;
-		private ALBEZO.Reports.ReportDateRange _dateRange = ReportDateRange.Any;
+		private ALBEZO.Reports.ReportDateRange _dateRange = ReportDateRange.AllDates;
 		private System.Windows.Forms.NumericUpDown _nudTax;
 		private System.Windows.Forms.RadioButton _rbDTReport;
 		private System.Windows.Forms.RadioButton _rbSTReport;
@@ -110,8 +110,8 @@ namespace ALBEZO.Controls
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(ReportsWizard));
 			Infragistics.Win.UltraWinTree.UltraTreeColumnSet _treeUsersTeams_UltraTreeColumnSet = new Infragistics.Win.UltraWinTree.UltraTreeColumnSet();
 			Infragistics.Win.UltraWinTree.Override _treeAllInfo_Override = new Infragistics.Win.UltraWinTree.Override();
-			this._wizard = new ALBEZO.Reports.Wizard.AdvancedWizard();
-			this._wizardPage3 = new ALBEZO.Reports.Wizard.WizardPage();
+			this._wizard = new ALBEZO.Controls.Wizard.AdvancedWizard();
+			this._wizardPage3 = new ALBEZO.Controls.Wizard.WizardPage();
 			this._groupBilling = new System.Windows.Forms.GroupBox();
 			this._txtTerms = new System.Windows.Forms.TextBox();
 			this._lblTerms = new System.Windows.Forms.Label();
@@ -126,10 +126,10 @@ namespace ALBEZO.Controls
 			this.panel3 = new System.Windows.Forms.Panel();
 			this._lblStep3 = new System.Windows.Forms.Label();
 			this._cbxIncludeTimeEntryDesc = new System.Windows.Forms.CheckBox();
-			this._wizardPage2 = new ALBEZO.Reports.Wizard.WizardPage();
+			this._wizardPage2 = new ALBEZO.Controls.Wizard.WizardPage();
 			this._treeAllInfo = new TreeViewStrategy();
 			this.panel2 = new System.Windows.Forms.Panel();
-			this._wizardPage1 = new ALBEZO.Reports.Wizard.WizardPage();
+			this._wizardPage1 = new ALBEZO.Controls.Wizard.WizardPage();
 			this._gbDateRange = new System.Windows.Forms.GroupBox();
 			this._dtpTo = new System.Windows.Forms.DateTimePicker();
 			this._dtpFrom = new System.Windows.Forms.DateTimePicker();
@@ -143,7 +143,7 @@ namespace ALBEZO.Controls
 			this._rbSTReport = new System.Windows.Forms.RadioButton();
 			this._lblStep = new System.Windows.Forms.Label();
 			this.panel1 = new System.Windows.Forms.Panel();
-			this._wizardPage4 = new ALBEZO.Reports.Wizard.WizardPage();
+			this._wizardPage4 = new ALBEZO.Controls.Wizard.WizardPage();
 			this._txtReportName = new System.Windows.Forms.TextBox();
 			this._lblSaveAs = new System.Windows.Forms.Label();
 			this._lblStep4 = new System.Windows.Forms.Label();
@@ -165,7 +165,7 @@ namespace ALBEZO.Controls
 			// 
 			this._wizard.BackButtonEnabled = true;
 			this._wizard.BackButtonText = "< Back";
-			this._wizard.ButtonLayout = ALBEZO.Reports.Wizard.ButtonLayoutKind.RightAligned;
+			this._wizard.ButtonLayout = ALBEZO.Controls.Wizard.ButtonLayoutKind.RightAligned;
 			this._wizard.CancelButtonText = "&Cancel";
 			this._wizard.Controls.Add(this._wizardPage3);
 			this._wizard.Controls.Add(this._wizardPage2);
@@ -191,7 +191,7 @@ namespace ALBEZO.Controls
 			this._wizard.WizardPages.Add(this._wizardPage2);
 			this._wizard.WizardPages.Add(this._wizardPage3);
 			this._wizard.WizardPages.Add(this._wizardPage4);
-			this._wizard.Next += new ALBEZO.Reports.Wizard.WizardEventHandler(this.OnNextClicked);
+			this._wizard.Next += new ALBEZO.Controls.Wizard.WizardEventHandler(this.OnNextClicked);
 			this._wizard.Finish += new System.EventHandler(this.OnFinishClicked);
 			this._wizard.Cancel += new System.EventHandler(this.OnCancelClicked);
 			// 
@@ -696,7 +696,7 @@ namespace ALBEZO.Controls
 				case 0: // ANY
 					dtFrom = TimeEntryService.GetMinEntryDate();
 					dtTo = TimeEntryService.GetMaxEntryDate();
-					_dateRange = ReportDateRange.Any;
+					_dateRange = ReportDateRange.AllDates;
 					break;
 				case 1://selected period
 					dtFrom = TimeEntryService.GetMinEntryDate();
@@ -763,7 +763,7 @@ namespace ALBEZO.Controls
 			_dtpTo.ValueChanged += new System.EventHandler(this.OnTimeToChanged);
 		}
 
-		private void OnNextClicked(object sender, ALBEZO.Reports.Wizard.WizardEventArgs e)
+		private void OnNextClicked(object sender, ALBEZO.Controls.Wizard.WizardEventArgs e)
 		{
 			// fill the selection tree when leaving the first page
 			if (e.CurrentTabIndex == 0)
@@ -999,7 +999,7 @@ namespace ALBEZO.Controls
 			else if(this._report is SummaryInvoice)
 			{
 				SummaryInvoice si = this._report as SummaryInvoice;
-				si.SetGroup(GroupSI.Per_task);
+				si.SetGroup(GroupSI.Task);
 			}
 			else if(this._report is DetailedInvoice)
 			{
@@ -1021,7 +1021,7 @@ namespace ALBEZO.Controls
 			else if(this._report is SummaryInvoice)
 			{
 				SummaryInvoice si = this._report as SummaryInvoice;
-				si.SetGroup(GroupSI.Per_category);
+				si.SetGroup(GroupSI.Category);
 			}
 			else if(this._report is DetailedInvoice)
 			{
@@ -1043,7 +1043,7 @@ namespace ALBEZO.Controls
 			else if(this._report is SummaryInvoice)
 			{
 				SummaryInvoice si = this._report as SummaryInvoice;
-				si.SetGroup(GroupSI.Per_day);
+				si.SetGroup(GroupSI.Day);
 			}
 			else if(this._report is DetailedInvoice)
 			{
@@ -1052,10 +1052,6 @@ namespace ALBEZO.Controls
 
 		private void GetAllInfo()
 		{		
-			// The localized text of the selected item is passed here; _dateRange carries the same
-			// choice as an enum value.
-			string range = (string) _cmbDateRange.SelectedItem;
-			_report.SetTimeRange(range);			
 			_report.From = _dtpFrom.Value;
 			_report.To = _dtpTo.Value;
 			_report.DateRange = _dateRange;	

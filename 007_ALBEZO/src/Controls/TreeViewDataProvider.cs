@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Runtime.InteropServices;
-using ALBEZO.Common.GUI;
 
 namespace ALBEZO.Controls
 {

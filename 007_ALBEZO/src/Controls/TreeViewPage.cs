@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Infragistics.Win.Misc;
 using Infragistics.Win.UltraWinTree;
-using ALBEZO.Common.GUI;
 namespace ALBEZO.Controls
 {
 	/// <summary>

@@ -13,7 +13,8 @@ namespace ALBEZO.Controls.Wizard
 		Default,
 		RightAndLeft,
 		NoLines,
-		DefaultLayout = Default
+		DefaultLayout = Default,
+		RightAligned
 	}
 
 	/// <summary>
