@@ -1,10 +1,8 @@
 using System;
 using System.Drawing;
 using ALBEZO.BusinessLogic.Entities;
-using ALBEZO.BusinessLogic.Entities.Exceptions;
 using ALBEZO.Plugins.FreshBooksSynchronizer.API;
 using ALBEZO.Localization;
-using ALBEZO.Controls.Forms;
 using ALBEZO.Common.Security;
 using ALBEZO.Common;
 

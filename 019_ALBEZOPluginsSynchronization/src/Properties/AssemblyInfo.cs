@@ -4,3 +4,5 @@ using System.Runtime.CompilerServices;
 [assembly: InternalsVisibleTo("ALBEZO.Tests")]
 // The EP synchronization plug-in (016) builds the EP side of the engine on these classes.
 [assembly: InternalsVisibleTo("ALBEZO.Plugins.EPSynchronizer")]
+// The FreshBooks synchronization plug-in (018) builds its engine and pane on these classes.
+[assembly: InternalsVisibleTo("ALBEZO.Plugins.FreshBooksSynchronizer")]
