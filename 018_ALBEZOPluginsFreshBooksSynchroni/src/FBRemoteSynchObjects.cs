@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.Plugins.Synchronization;
 using FB = ALBEZO.Plugins.FreshBooksSynchronizer.API;
@@ -70,6 +71,11 @@ namespace ALBEZO.Plugins.FreshBooksSynchronizer
 
 		protected abstract void Delete(int fbId);
 
+		/// <summary>
+		/// The run's cached local objects of the kind, whose copy of the object gets the id too.
+		/// </summary>
+		protected abstract List<TLocal> Cache { get; }
+
 		public SynchDescription SynchObjectDescription
 		{
 			get
@@ -105,7 +111,12 @@ namespace ALBEZO.Plugins.FreshBooksSynchronizer
 				return;
 			}
 			if (savedId != fbId)
+			{
 				FBLocalObjectUtils.MarkLocalRow(_local, savedId);
+				TLocal cached = Cache.Find(o => o.ID.Equals(_local.ID));
+				if (cached != null)
+					cached.RowID = _local.RowID;
+			}
 			SynchronizationContext.Logger.WriteMessageLine(string.Format("sent, FreshBooks ID = {0}", savedId));
 		}
 
@@ -118,6 +129,7 @@ namespace ALBEZO.Plugins.FreshBooksSynchronizer
 	internal class FBClientRemoteSave : FBRemoteSynchObject<Customer>
 	{
 		public FBClientRemoteSave(FB.Adaptor adaptor, Customer local) : base(adaptor, local) { }
+		protected override List<Customer> Cache { get { return AlbezoSynchObjectsCache.AllAlbezoCustomers; } }
 		protected override string Kind { get { return "Customer"; } }
 		protected override string Name { get { return _local.CompanyName; } }
 		protected override void Delete(int fbId) { _adaptor.DeleteClient(fbId); }
@@ -145,6 +157,7 @@ namespace ALBEZO.Plugins.FreshBooksSynchronizer
 	internal class FBProjectRemoteSave : FBRemoteSynchObject<Project>
 	{
 		public FBProjectRemoteSave(FB.Adaptor adaptor, Project local) : base(adaptor, local) { }
+		protected override List<Project> Cache { get { return AlbezoSynchObjectsCache.AllAlbezoProjects; } }
 		protected override string Kind { get { return "Project"; } }
 		protected override string Name { get { return _local.Name; } }
 		protected override void Delete(int fbId) { _adaptor.DeleteProject(fbId); }
@@ -170,6 +183,7 @@ namespace ALBEZO.Plugins.FreshBooksSynchronizer
 	internal class FBTaskRemoteSave : FBRemoteSynchObject<Task>
 	{
 		public FBTaskRemoteSave(FB.Adaptor adaptor, Task local) : base(adaptor, local) { }
+		protected override List<Task> Cache { get { return AlbezoSynchObjectsCache.AllAlbezoTasks; } }
 		protected override string Kind { get { return "Task"; } }
 		protected override string Name { get { return _local.Title; } }
 		protected override void Delete(int fbId) { _adaptor.DeleteTask(fbId); }
@@ -202,6 +216,7 @@ namespace ALBEZO.Plugins.FreshBooksSynchronizer
 	internal class FBTimeEntryRemoteSave : FBRemoteSynchObject<TimeEntry>
 	{
 		public FBTimeEntryRemoteSave(FB.Adaptor adaptor, TimeEntry local) : base(adaptor, local) { }
+		protected override List<TimeEntry> Cache { get { return AlbezoSynchObjectsCache.AllAlbezoTimeLogs; } }
 		protected override string Kind { get { return "Time entry"; } }
 		protected override string Name { get { return _local.Description; } }
 		protected override void Delete(int fbId) { _adaptor.DeleteTimeEntry(fbId); }

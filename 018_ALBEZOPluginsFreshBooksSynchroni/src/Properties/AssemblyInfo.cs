@@ -1,0 +1,4 @@
+using System.Runtime.CompilerServices;
+
+// The engine's classes are internal; the tests drive them.
+[assembly: InternalsVisibleTo("ALBEZO.Tests")]
