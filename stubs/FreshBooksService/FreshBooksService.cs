@@ -8,7 +8,7 @@
 // sent; a project's tasks as its task ids), filters lists as the Adaptor asks (time entries by
 // project_id, task_id and date_from/date_to, tasks by project_id, projects by task_id, clients by
 // email and username) and, given a folder, writes them to its file records.xml after each change.
-// Arguments: port (default 8092), token (default "token"), folder (default "freshbooks").
+// Arguments: port (default 8093), token (default "token"), folder (default "freshbooks").
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -285,7 +285,7 @@ namespace FreshBooksService
 
 		public static void Main(string[] args)
 		{
-			int port = args.Length > 0 ? int.Parse(args[0]) : 8092;
+			int port = args.Length > 0 ? int.Parse(args[0]) : 8093;
 			FreshBooksServer server = new FreshBooksServer(port, args.Length > 1 ? args[1] : "token", args.Length > 2 ? args[2] : "freshbooks");
 			server.Start();
 			Console.WriteLine("FreshBooks API stand-in at {0}, token {1}", server.Url, server._token);

@@ -18,6 +18,7 @@ namespace ALBEZO.Tests.FreshBooks
     /// A first-start database synchronized with the FreshBooks service stand-in through the
     /// FreshBooks pane of the sync dialog, as its administrator.
     /// </summary>
+    [Collection("Database")]
     public class FreshBooksSyncTests : FirstStartDatabase, IDisposable
     {
         private readonly FreshBooksServer _server = new FreshBooksServer(0, "secret-token", null);
