@@ -246,6 +246,9 @@ namespace ALBEZO.GUI
 			button.Size = new System.Drawing.Size(130, 40);
 			button.Click += delegate
 			{
+				// the module's own command states first; its views then set theirs
+				if (moduleInfo.ModuleInstance is IUpdateViewActions)
+					((IUpdateViewActions)moduleInfo.ModuleInstance).UpdateViewActions.UpdateActions();
 				Shell.NavigationManager.ActivateModule(moduleInfo);
 				if (Shell.NavigationManager.LastError.Length > 0)
 					MessageBox.Show(this, Shell.NavigationManager.LastError, ApplicationInfo.ALBEZO, MessageBoxButtons.OK, MessageBoxIcon.Error);

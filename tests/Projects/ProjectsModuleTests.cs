@@ -49,7 +49,9 @@ namespace ALBEZO.Tests.Projects
             _window.Controls.Add(landing);
             _window.Show();
             Shell.ViewManager = new ViewManager(landing);
-            new ALBEZO.Modules.Projects().OnLoad();
+            ALBEZO.Modules.Projects module = new ALBEZO.Modules.Projects();
+            module.UpdateViewActions.UpdateActions();
+            module.OnLoad();
             _tree = (ObjectsTreeView)Shell.ViewManager.LastView;
         }
 
