@@ -16,6 +16,8 @@ namespace ALBEZO.Reports
         LastYear,
         Today,
         // the name the timesheet's day navigator gives
-        Select = SelectedPeriod
+        Select = SelectedPeriod,
+        // the older to-do list's spelling
+        Lastyear = LastYear
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace ALBEZO.Modules.ToDoList
 {
@@ -18,6 +19,22 @@ namespace ALBEZO.Modules.ToDoList
         {	
 	        get { return _lastGenerateDate;}
 	        set { _lastGenerateDate = value;}
+        }
+
+        /// <summary>
+        /// The days the to-do recurs on since it was last generated, up to today: each day after
+        /// LastGenerateDate, or today alone when it was never generated.
+        /// </summary>
+        public List<DateTime> ToDoDates
+        {
+            get
+            {
+                List<DateTime> dates = new List<DateTime>();
+                DateTime day = _lastGenerateDate == DateTime.MinValue ? DateTime.Today : _lastGenerateDate.Date.AddDays(1);
+                for (; day <= DateTime.Today; day = day.AddDays(1))
+                    dates.Add(day);
+                return dates;
+            }
         }
 
         /// <summary>

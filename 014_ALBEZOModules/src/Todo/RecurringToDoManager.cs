@@ -2,8 +2,6 @@ using System.Collections.Generic;
 
 using Solvetix.Core;
 
-using ALBEZO.Interfaces;
-using ALBEZO.Framework;
 
 namespace ALBEZO.Modules.Todo {
     public class RecurringToDoManager {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using ALBEZO.BusinessLogic.Operations;
 using Rensatix.Windows.UI.Framework;
@@ -104,6 +105,22 @@ namespace ALBEZO.Modules.Todo
         {
             get { return _todo; }
             set { _todo = value; }
+        }
+
+        /// <summary>
+        /// The days the to-do recurs on since it was last generated, up to today: each day after
+        /// LastGenerateDate, or today alone when it was never generated.
+        /// </summary>
+        public List<DateTime> ToDoDates
+        {
+            get
+            {
+                List<DateTime> dates = new List<DateTime>();
+                DateTime day = _lastGenerateDate == DateTime.MinValue ? DateTime.Today : _lastGenerateDate.Date.AddDays(1);
+                for (; day <= DateTime.Today; day = day.AddDays(1))
+                    dates.Add(day);
+                return dates;
+            }
         }
 
         private int _id = 0;

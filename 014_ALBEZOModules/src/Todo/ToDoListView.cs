@@ -11,7 +11,6 @@ using ALBEZO.Common.GUI;
 using ALBEZO.Common;
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.BusinessLogic.Operations;
-using ALBEZO.Common.EntityManager;
 using Rensatix.Windows.UI.Framework;
 using System.Collections.Generic;
 using SourceGrid3.CellModels;
@@ -20,7 +19,6 @@ using ALBEZO.Controls;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win;
 using Infragistics.Win.Misc;
-using ALBEZO.BusinessLogic.DataFacade;
 namespace ALBEZO.Modules.Todo
 {
     /// <summary>
