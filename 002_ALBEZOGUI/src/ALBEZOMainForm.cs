@@ -135,6 +135,9 @@ namespace ALBEZO.GUI
 			GUIHelper.Manager.Commands[Actions.DeleteProject.ToString()].CommandInstances.Add(NewButton("Menu Delete Project", "Delete Project", "File"));
 			GUIHelper.Manager.Commands[Actions.DeleteTask.ToString()].CommandInstances.Add(NewButton("Menu Delete Task", "Delete Task", "File"));
 			GUIHelper.Manager.Commands[Actions.DeleteTimeEntry.ToString()].CommandInstances.Add(NewButton("Menu Delete Time Entry", "Delete Time Entry", "File"));
+			GUIHelper.Manager.Commands[Actions.DeleteExpenseEntry.ToString()].CommandInstances.Add(NewButton("Menu Delete Expense", "Delete Expense", "File"));
+			GUIHelper.Manager.Commands[Actions.DeleteToDo.ToString()].CommandInstances.Add(NewButton("Menu Delete To-do", "Delete To-do", "File"));
+			GUIHelper.Manager.Commands[Actions.Refresh.ToString()].CommandInstances.Add(NewButton("Menu Refresh", "&Refresh", "File"));
 			GUIHelper.Manager.Commands["CreateBackup"].CommandInstances.Add(NewButton("Menu Create Backup", "&Back Up Database", "File"));
 			GUIHelper.Manager.Commands["Exit"].CommandInstances.Add(NewButton("Menu Exit", "E&xit", "File"));
 			GUIHelper.Manager.Commands["About"].CommandInstances.Add(NewButton("Menu About", "&About", "Help"));

@@ -375,16 +375,11 @@ namespace ALBEZO.Controls
         }
 
         /// <summary>
-        /// True when every added and changed row is complete.
+        /// Saves the pending rows before the view is left; false when one is incomplete.
         /// </summary>
         public bool Persist()
         {
-            if (_dsToDo == null || _dsToDo.Tables.Count == 0)
-                return true;
-            foreach (DataRow dr in _dsToDo.Tables[0].Rows)
-                if ((dr.RowState == DataRowState.Added || dr.RowState == DataRowState.Modified) && !validateRow(dr))
-                    return false;
-            return true;
+            return saveTodo(false);
         }
 
         /// <summary>
