@@ -19,6 +19,8 @@ namespace ALBEZO.GUI {
     using ALBEZO.BusinessLogic.Operations;
     using static ALBEZO.Localization.GlobalizatorRegisrty;
     using Category = ALBEZO.BusinessLogic.Entities.Category;
+    using Command = ALBEZO.Common.GUI.Command;
+    using CommandManager = ALBEZO.Common.GUI.CommandManager;
     using System.Configuration;
     using Solvetix.Core.Interfaces;
     using ALBEZO.TALDANEX.ClientForms;
@@ -1393,8 +1395,7 @@ namespace ALBEZO.GUI {
                 // number is 0 and the flag is true.
                 Customer customer = CustomerService.AddNewCustomer
                     (newCustomerName, emptyField, emptyField, emptyField,
-                    emptyField, emptyField, emptyField, emptyField,
-                    emptyField, emptyField, 0, true, emptyField, emptyField);
+                    emptyField, emptyField, emptyField, 0, true, emptyField);
                 TreeNodeBase node = new TreeNodeBase("", 0, 0);
                 node.Tag = customer;
                 _treeViewPage.Tree.Nodes.Add(node);
@@ -1738,7 +1739,7 @@ namespace ALBEZO.GUI {
         private bool IsTaskExistInTree() {            
             foreach (UltraTreeNode customerNode in _treeViewPage.Tree.Nodes) {
                 Customer customer = customerNode.Tag as Customer;
-                ProjectCollection projects = CustomerService.GetProjectsForCustomer(customer);
+                ProjectCollection projects = CustomerService.GetProjectsForCustomer(customer, false);
                 foreach (Project project in projects)
                     if (ProjectService.HasTasks(project)) 
                         return true;
@@ -1889,7 +1890,7 @@ namespace ALBEZO.GUI {
             DeleteTask(null, EventArgs.Empty);
         }
         private void OnCmdProgrammSettings(Command cmd) {
-            SettingsForm settingsForm = new SettingsForm();
+            ALBEZO.GUI.SettingsPages.OptionsForm settingsForm = new ALBEZO.GUI.SettingsPages.OptionsForm(new System.Collections.Generic.List<Type>());
             settingsForm.ShowDialog();
         }
         private void OnCmdALBEZOWebSite(Command cmd) {
@@ -2196,8 +2197,7 @@ namespace ALBEZO.GUI {
             }
             catch (Exception err) {
                 TALDANEX.UIHelper.ExceptionInfo ex =
-                    new TALDANEX.UIHelper.ExceptionInfo(err.Message, err.Source, err.StackTrace,
-                    err.TargetSite.Name, "ALBEZO .NET");
+                    new TALDANEX.UIHelper.ExceptionInfo(err, "ALBEZO .NET");
                 TALDANEX.ClientForms.ExceptionForm exForm = new TALDANEX.ClientForms.ExceptionForm(ex);
                 exForm.ShowDialog();
             }

@@ -93,7 +93,7 @@ namespace ALBEZO.GUI
 			TimeEntry timeEntry;
 			if(update == false)
 			{
-				timeEntry = TimeEntryService.AddNewTimeEntry(1, _tmpTask.ProjectID, _tmpTask.CategoryID, (int)_tmpTask.ID, tmpPage.Description, tmpPage.Duration, tmpPage.Date, tmpPage.From, tmpPage.To, tmpPage.IsBillable);
+				timeEntry = TimeEntryService.AddNewTimeEntry(0, 1, _tmpTask.ProjectID, _tmpTask.CategoryID, (int)_tmpTask.ID, tmpPage.Description, tmpPage.Duration, tmpPage.Date, tmpPage.From, tmpPage.To, tmpPage.IsBillable, false);
 				_tmpTask.CompletedPercent = tmpPage.CompletedPercent;
 			}
 			else if(update == true)
@@ -115,9 +115,7 @@ namespace ALBEZO.GUI
 			TimeEntryInfo timeEntries = new TimeEntryInfo();
 			// Entries are fetched by project and task ID, into a fresh typed data set on every
 			// load.
-			IDataAdapter da = DataFacade.Gateway.GetTimeEntriesDataAdapter(task.ProjectID,task.TaskID);
-			DataSetTimeEntry ds = new DataSetTimeEntry();
-			da.Fill(ds);
+			DataSet ds = DataFacade.Gateway.DataProvider.ExecuteDataset(DataFacade.Gateway.GetTimeEntriesCommand(task.ProjectID, task.TaskID, true, ALBEZO.Common.NavigationHelper.CurrentUser.UserId));
 			timeEntries.AllTimeEntries = ds;
 			timeEntries.ParentTask = task;
 			timeEntries.CategoryID = task.CategoryID;
