@@ -115,6 +115,9 @@ namespace EPService
 		/// <summary>Adds an account; its id is the User row's id.</summary>
 		public int AddUser(string login, string password)
 		{
+			Dictionary<string, object> user = m_rows["User"].FirstOrDefault(r => string.Equals((string)r["User_Login"], login, StringComparison.OrdinalIgnoreCase));
+			if (user != null)
+				return (int)user["User_UserID"];
 			return Insert(null, "User", new Dictionary<string, object> { { "User_Login", login }, { "User_Password", password } });
 		}
 
