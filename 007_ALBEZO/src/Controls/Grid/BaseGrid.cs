@@ -45,7 +45,7 @@ namespace ALBEZO.Controls.Grid
 		public event EventHandler<BeforeSortingEventArgs> BeforeSorting;
 
 		/// <summary>
-		/// Raised when the grid has painted its rows.
+		/// Raised when the grid is about to paint its rows.
 		/// </summary>
 		public event EventHandler<EventArgs> PaintRowRange;
 
@@ -67,7 +67,11 @@ namespace ALBEZO.Controls.Grid
 			_columnsPopup = new ColumnsPopup(this);
 			Controller.AddController(new EditEndedController(this));
 			Columns.ColumnWidthChanged += Columns_ColumnWidthChanged;
-			Surface.Paint += delegate { OnPaintRowRange(EventArgs.Empty); };
+			Surface.RowPrePaint += delegate(object sender, DataGridViewRowPrePaintEventArgs e)
+			{
+				if (e.RowIndex == Surface.FirstDisplayedScrollingRowIndex)
+					OnPaintRowRange(EventArgs.Empty);
+			};
 			Surface.ColumnHeaderMouseClick += delegate(object sender, DataGridViewCellMouseEventArgs e)
 			{
 				if (e.Button == MouseButtons.Right && ShowGridColumnMenuOnRightClick)
@@ -106,11 +110,13 @@ namespace ALBEZO.Controls.Grid
 		}
 
 		/// <summary>
-		/// Begins creating the columns: the caller inserts its columns after this.
+		/// Begins creating the columns anew (the columns of an earlier data source go): the caller
+		/// inserts its columns after this.
 		/// </summary>
 		public void StartColumnsAdding()
 		{
 			Columns.SuspendLayout();
+			Columns.Clear();
 		}
 
 		/// <summary>
@@ -131,7 +137,12 @@ namespace ALBEZO.Controls.Grid
 			{
 				ColumnSettings settings = GetColumnSettings(column);
 				if (settings == null)
+				{
+					// A tagged column the view has no setting for is not part of the view.
+					if (column.Tag is string)
+						column.Visible = false;
 					continue;
+				}
 				column.Visible = settings.Visible;
 				column.Width = settings.Width;
 			}
@@ -289,6 +300,11 @@ namespace ALBEZO.Controls.Grid
 				PlaceSpecialColumns();
 			}
 		}
+
+		/// <summary>
+		/// What starts editing the grid's cells; a cell's editor made later takes it.
+		/// </summary>
+		public EditableMode EditableMode { get; set; } = EditableMode.Default;
 
 		/// <summary>
 		/// Shows the editing state of the rows.
