@@ -134,6 +134,7 @@ namespace ALBEZO.GUI
 			GUIHelper.Manager.Commands[Actions.DeleteCustomer.ToString()].CommandInstances.Add(NewButton("Menu Delete Customer", "Delete Customer", "File"));
 			GUIHelper.Manager.Commands[Actions.DeleteProject.ToString()].CommandInstances.Add(NewButton("Menu Delete Project", "Delete Project", "File"));
 			GUIHelper.Manager.Commands[Actions.DeleteTask.ToString()].CommandInstances.Add(NewButton("Menu Delete Task", "Delete Task", "File"));
+			GUIHelper.Manager.Commands[Actions.DeleteTimeEntry.ToString()].CommandInstances.Add(NewButton("Menu Delete Time Entry", "Delete Time Entry", "File"));
 			GUIHelper.Manager.Commands["CreateBackup"].CommandInstances.Add(NewButton("Menu Create Backup", "&Back Up Database", "File"));
 			GUIHelper.Manager.Commands["Exit"].CommandInstances.Add(NewButton("Menu Exit", "E&xit", "File"));
 			GUIHelper.Manager.Commands["About"].CommandInstances.Add(NewButton("Menu About", "&About", "Help"));
@@ -205,7 +206,7 @@ namespace ALBEZO.GUI
 		}
 
 		/// <summary>
-		/// Makes each plug-in the user may use (edition and role) once, from the plug-in
+		/// Makes each plug-in the user may use (edition, role and its Is…Using setting) once, from the plug-in
 		/// assemblies in the program's folder: one with menus adds them through AddMenu, a plain
 		/// one gets a Tools item (its localized name, its image) that runs it.
 		/// </summary>
@@ -215,6 +216,9 @@ namespace ALBEZO.GUI
 				foreach (Type type in System.Reflection.Assembly.LoadFrom(file).GetExportedTypes())
 				{
 					if (type.IsAbstract || !typeof(IPlugin).IsAssignableFrom(type) || !SecurityManager.IsAccessGranted(type))
+						continue;
+					SystemFunctionalUsingAttribute pluginUsing = (SystemFunctionalUsingAttribute)Attribute.GetCustomAttribute(type, typeof(SystemFunctionalUsingAttribute));
+					if (pluginUsing != null && !pluginUsing.IsUsing)
 						continue;
 					IPlugin plugin = (IPlugin)Activator.CreateInstance(type);
 					if (plugin is IPluginWithMenu)

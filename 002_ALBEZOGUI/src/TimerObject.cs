@@ -8,22 +8,13 @@ using Infragistics.Win.Misc;
 using Infragistics.Win.UltraWinEditors;
 
 using ALBEZO.Common;
-using ALBEZO.Common.Exceptions;
-using ALBEZO.Common.BusinessFacade;
 using ALBEZO.Common.GUI;
-using ALBEZO.Common.GUI.Dialogs;
-using ALBEZO.Common.GUI.TabPages;
-using ALBEZO.Common.GUI.Grids;
-using ALBEZO.Common.GUI.Controls;
-using ALBEZO.Common.GUI.DataTimeBase;
 
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.BusinessLogic.Operations;
 using ALBEZO.DataFacade;
 
-using TPLib;
 
-using ALBEZO.BusinessLogic.Prj;
 using ALBEZO.Localization;
 
 using ALBEZO.TALDANEX;
@@ -31,7 +22,6 @@ using ALBEZO.TALDANEX;
 using Rensatix.Windows.UI;
 using RenmeVio.Licensing;
 
-using RenmeVio.Licensing.ALBEZO;
 using System.Xml.Serialization;
 
 namespace ALBEZO.GUI
@@ -164,9 +154,9 @@ namespace ALBEZO.GUI
 		{
 			_EndTime = DateTime.Now;
 			_IsSoped = true;
-			GUIHelper.Manager.Commands[Actions.Stop.ToString()].Enabled = true;
-			GUIHelper.Manager.Commands[Actions.MenuPauseTimeEntry.ToString()].Enabled = false;
-			GUIHelper.Manager.Commands[Actions.MenuResumeTimeEntry.ToString()].Enabled = false;
+			GUIHelper.Manager.Commands[Actions.TimerStop.ToString()].Enabled = true;
+			GUIHelper.Manager.Commands[Actions.TimerPause.ToString()].Enabled = false;
+			GUIHelper.Manager.Commands[Actions.TimerStart.ToString()].Enabled = false;
 		}
 		
 		public void Start()
@@ -176,9 +166,9 @@ namespace ALBEZO.GUI
 			// read before any stop or pause.
 			_EndTime = _StartTime;
 			_IsSoped = false;
-			GUIHelper.Manager.Commands[Actions.Stop.ToString()].Enabled = false;
-			GUIHelper.Manager.Commands[Actions.MenuPauseTimeEntry.ToString()].Enabled = true;
-			GUIHelper.Manager.Commands[Actions.MenuResumeTimeEntry.ToString()].Enabled = true;
+			GUIHelper.Manager.Commands[Actions.TimerStop.ToString()].Enabled = false;
+			GUIHelper.Manager.Commands[Actions.TimerPause.ToString()].Enabled = true;
+			GUIHelper.Manager.Commands[Actions.TimerStart.ToString()].Enabled = true;
 		}
 
 		public void Pause()
@@ -189,9 +179,9 @@ namespace ALBEZO.GUI
 			_EndTime = DateTime.Now;
 			_IsSoped = false;
 			_IsPaused = true;
-			GUIHelper.Manager.Commands[Actions.Stop.ToString()].Enabled = true;
-			GUIHelper.Manager.Commands[Actions.MenuPauseTimeEntry.ToString()].Enabled = false;
-			GUIHelper.Manager.Commands[Actions.MenuResumeTimeEntry.ToString()].Enabled = true;
+			GUIHelper.Manager.Commands[Actions.TimerStop.ToString()].Enabled = true;
+			GUIHelper.Manager.Commands[Actions.TimerPause.ToString()].Enabled = false;
+			GUIHelper.Manager.Commands[Actions.TimerStart.ToString()].Enabled = true;
 		}
 		
 		public void Resume()
@@ -201,9 +191,9 @@ namespace ALBEZO.GUI
 			pauseTime += DateTime.Now - startPauseTime; //Calculate the total pause time.
 			_IsSoped = false;
 			_IsPaused = false;
-			GUIHelper.Manager.Commands[Actions.Stop.ToString()].Enabled = false;
-			GUIHelper.Manager.Commands[Actions.MenuPauseTimeEntry.ToString()].Enabled = true;
-			GUIHelper.Manager.Commands[Actions.MenuResumeTimeEntry.ToString()].Enabled = true;
+			GUIHelper.Manager.Commands[Actions.TimerStop.ToString()].Enabled = false;
+			GUIHelper.Manager.Commands[Actions.TimerPause.ToString()].Enabled = true;
+			GUIHelper.Manager.Commands[Actions.TimerStart.ToString()].Enabled = true;
 		}
 		
 		#endregion

@@ -9,7 +9,7 @@ namespace ALBEZO.Controls
 	/// <summary>
 	/// Page with projects and tasks tree and timesheet panel.
 	/// </summary>
-	public class TreeViewPage : System.Windows.Forms.UserControl, ALBEZO.IMainPage
+	public class TreeViewPage : System.Windows.Forms.UserControl, ALBEZO.Controls.IMainPage
 	{
         #region Members
 		#region Controls
