@@ -67,6 +67,8 @@ namespace ALBEZO.Plugins.FreshBooksSynchronizer
                 HttpWebResponse response = ex.Response as HttpWebResponse;
                 if (response == null || response.StatusCode != HttpStatusCode.Unauthorized)
                     throw;
+                // the refusal's connection goes back to the pool
+                response.Close();
                 Result = SyncResults.IncorectAccount;
                 messageResult = "FreshBooks refused the token. Please check the token of your account.";
                 return false;

@@ -33,6 +33,7 @@ namespace FreshBooksService
 		private readonly Dictionary<string, List<XElement>> _records = new Dictionary<string, List<XElement>>();
 		private readonly Dictionary<string, int> _lastIds = new Dictionary<string, int>();
 		private Thread _thread;
+		private volatile bool _running;
 
 		/// <summary>Records of a list page.</summary>
 		public int PageSize = 25;
@@ -49,7 +50,6 @@ namespace FreshBooksService
 			}
 			Url = string.Format("http://127.0.0.1:{0}/api/2.1/xml-in", port);
 			_listener.Prefixes.Add(string.Format("http://127.0.0.1:{0}/", port));
-			_listener.AuthenticationSchemes = AuthenticationSchemes.Basic;
 			_token = token;
 			_folder = folder;
 			foreach (string kind in Kinds)
@@ -85,28 +85,31 @@ namespace FreshBooksService
 		public void Start()
 		{
 			_listener.Start();
+			_running = true;
 			_thread = new Thread(Serve) { IsBackground = true };
 			_thread.Start();
 		}
 
+		/// <summary>
+		/// The serving thread ends first (a thread left waiting in the listener would be aborted
+		/// when the program's domain unloads, which Mono does not survive), then the listener.
+		/// </summary>
 		public void Stop()
 		{
+			_running = false;
+			_thread.Join();
 			_listener.Close();
 		}
 
 		private void Serve()
 		{
-			while (true)
+			while (_running)
 			{
-				HttpListenerContext context;
-				try
-				{
-					context = _listener.GetContext();
-				}
-				catch (Exception)
-				{
-					return;
-				}
+				IAsyncResult next = _listener.BeginGetContext(null, null);
+				while (!next.AsyncWaitHandle.WaitOne(200))
+					if (!_running)
+						return;
+				HttpListenerContext context = _listener.EndGetContext(next);
 				try
 				{
 					Answer(context);
@@ -121,17 +124,23 @@ namespace FreshBooksService
 
 		private void Answer(HttpListenerContext context)
 		{
-			HttpListenerBasicIdentity identity = context.User == null ? null : context.User.Identity as HttpListenerBasicIdentity;
-			if (identity == null || identity.Name != _token)
-			{
-				context.Response.StatusCode = 401;
-				context.Response.AddHeader("WWW-Authenticate", "Basic realm=\"FreshBooks\"");
-				context.Response.Close();
-				return;
-			}
+			// the body is read first, so that the connection is free for the next request
 			string body;
 			using (StreamReader reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
 				body = reader.ReadToEnd();
+			string authorization = context.Request.Headers["Authorization"];
+			string user = null;
+			if (authorization != null && authorization.StartsWith("Basic ", StringComparison.OrdinalIgnoreCase))
+				user = Encoding.UTF8.GetString(Convert.FromBase64String(authorization.Substring(6).Trim())).Split(':')[0];
+			if (user != _token)
+			{
+				context.Response.KeepAlive = false;
+				context.Response.StatusCode = 401;
+				context.Response.AddHeader("WWW-Authenticate", "Basic realm=\"FreshBooks\"");
+				context.Response.ContentLength64 = 0;
+				context.Response.Close();
+				return;
+			}
 			XElement response;
 			try
 			{
@@ -144,6 +153,7 @@ namespace FreshBooksService
 				response = Fail(ex.Message);
 			}
 			byte[] data = Encoding.UTF8.GetBytes(new XDeclaration("1.0", "utf-8", null) + response.ToString(SaveOptions.DisableFormatting));
+			context.Response.KeepAlive = false;
 			context.Response.ContentType = "application/xml; charset=utf-8";
 			context.Response.ContentLength64 = data.Length;
 			context.Response.OutputStream.Write(data, 0, data.Length);

@@ -52,16 +52,8 @@ namespace ALBEZO.Tests.FreshBooks
             pane.Token = token;
             pane.Period = new SyncPeriod(from, to);
             bool result;
-            try
-            {
-                pane.Synchronizer.Start();
-                result = true;
-            }
-            catch (SyncException)
-            {
-                result = false;
-            }
-            SyncLogService.AddSyncLog(new SyncLog { RemoteClientId = (int)RemoteClientId.FreshBooks, UserId = 1, EntryTime = DateTime.Now, Status = result ? 0 : 1, Description = string.Empty, Log = string.Empty });
+            using (ALBEZO.Plugins.SyncroDialog dialog = new ALBEZO.Plugins.SyncroDialog(pane))
+                result = dialog.Synchronize();
             // Timestamps are kept to the second: changes after a run come a second later.
             Thread.Sleep(1100);
             return result;
@@ -127,6 +119,9 @@ namespace ALBEZO.Tests.FreshBooks
         {
             Assert.False(Sync("wrong", DateTime.Today, DateTime.Today));
             Assert.Empty(_server.Records("client"));
+            SyncLog refused = (SyncLog)SyncLogService.GetSyncLogs((int)RemoteClientId.FreshBooks)[0];
+            Assert.Equal((int)SyncCompleteStatus.Failed, refused.Status);
+            Assert.Contains("FreshBooks refused the token", refused.Description);
         }
 
         [Fact]
