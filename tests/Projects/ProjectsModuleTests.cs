@@ -42,8 +42,9 @@ namespace ALBEZO.Tests.Projects
             UserService.LogInEx(admin.UserName, admin.Password, true, ref current);
             NavigationHelper.CurrentUser = current;
             ObjectsTree.FillData();
-            if (GUIHelper.Manager.Commands[Actions.SaveEntity.ToString()] == null)
-                GUIHelper.Manager.Commands.Add(new Command(Actions.SaveEntity.ToString(), null));
+            foreach (Actions action in Enum.GetValues(typeof(Actions)))
+                if (GUIHelper.Manager.Commands[action.ToString()] == null)
+                    GUIHelper.Manager.Commands.Add(new Command(action.ToString(), null));
             Panel landing = new Panel();
             landing.Dock = DockStyle.Fill;
             _window.Controls.Add(landing);
