@@ -158,17 +158,17 @@ namespace ALBEZO.Tests.Timesheet
         /// </summary>
         private static void Answer(Func<Form, bool> answer)
         {
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
-            timer.Tick += delegate
+            EventHandler idle = null;
+            idle = delegate
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-                    if (form.Visible && answer(form))
+                    if (form.Visible && form.Modal && answer(form))
                     {
-                        timer.Dispose();
+                        Application.Idle -= idle;
                         return;
                     }
             };
-            timer.Start();
+            Application.Idle += idle;
         }
 
         private static bool ClickButton(Form form, string text)
