@@ -249,6 +249,10 @@ namespace ALBEZO.GUI
 			button.Size = new System.Drawing.Size(130, 40);
 			button.Click += delegate
 			{
+				// Leaving the shown view saves its edits or asks about them (CanClose); a view that
+				// refuses stays.
+				if (Shell.NavigationManager.CurrentModule != moduleInfo && Shell.ViewManager.LastView != null && !Shell.ViewManager.LastView.CanClose())
+					return;
 				// the module's own command states first; its views then set theirs
 				if (moduleInfo.ModuleInstance is IUpdateViewActions)
 					((IUpdateViewActions)moduleInfo.ModuleInstance).UpdateViewActions.UpdateActions();
