@@ -255,6 +255,9 @@ namespace ALBEZO.Tests.Timesheet
             grid.SelectAll();
             Answer(form => form is SelectTaskForm && SelectTask((SelectTaskForm)form, other.TaskID));
             Run<MoveTimeLogsToTask>(table);
+            // The action leaves its closed dialog to the collector; it goes here, before the next tests' dialogs.
+            foreach (Form form in Application.OpenForms.Cast<Form>().OfType<SelectTaskForm>().ToList())
+                form.Dispose();
             Assert.Equal(other.TaskID, Stored(first.EntryLogID).TaskID);
             Assert.Equal(other.TaskID, Stored(second.EntryLogID).TaskID);
 
