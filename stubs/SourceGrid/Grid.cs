@@ -617,8 +617,10 @@ namespace SourceGrid3
                     }
                 }
                 _lastRow = row;
+                // Raised once the DataGridView has moved its selection to the row, so the
+                // handlers find the entered row among the selected ones.
                 if (row >= 0)
-                    _selection.OnFocusRowEntered(row);
+                    BeginInvokeIfCreated(delegate { _selection.OnFocusRowEntered(row); });
             }
             if (current != null)
             {
