@@ -20,6 +20,7 @@ namespace ALBEZO.Tests.Plugins
     /// a timer finds each expected dialog among the open forms and acts on it. The restart the
     /// restore and import end with runs an empty script in the place of ALBEZO.exe.
     /// </summary>
+    [Collection("Database")]
     public class PluginTests
     {
         [Theory]

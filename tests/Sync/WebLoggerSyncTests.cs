@@ -26,6 +26,7 @@ namespace ALBEZO.Tests.Sync
     /// Two first-start databases synchronized with WebLogger through the sync dialog, the
     /// WebLogger pane and the service stand-in, on one account.
     /// </summary>
+    [Collection("Database")]
     public class WebLoggerSyncTests : FirstStartDatabase, IDisposable
     {
         private class SecondDatabase : FirstStartDatabase
