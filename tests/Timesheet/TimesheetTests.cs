@@ -29,8 +29,9 @@ namespace ALBEZO.Tests.Timesheet
     /// it), on a new database with the administrator logged in.
     /// </summary>
     [Collection("Database")]
-    public class TimesheetTests : FirstStartDatabase
+    public class TimesheetTests : FirstStartDatabase, IDisposable
     {
+        private readonly SynchronizationContext _otherContext = SynchronizationContext.Current;
         private readonly Task _task;
         private TimesheetView _view;
 
@@ -47,6 +48,13 @@ namespace ALBEZO.Tests.Timesheet
                     GUIHelper.Manager.Commands.Add(new Command(action.ToString(), delegate { }));
             WindowsFormsSynchronizationContext.AutoInstall = false;
             SynchronizationContext.SetSynchronizationContext(new ThreadSynchronizationContext());
+        }
+
+        void IDisposable.Dispose()
+        {
+            SynchronizationContext.SetSynchronizationContext(_otherContext);
+            WindowsFormsSynchronizationContext.AutoInstall = true;
+            Dispose();
         }
 
         private TimesheetView ShowTimesheet()
@@ -150,17 +158,17 @@ namespace ALBEZO.Tests.Timesheet
         /// </summary>
         private static void Answer(Func<Form, bool> answer)
         {
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
-            timer.Tick += delegate
+            EventHandler idle = null;
+            idle = delegate
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-                    if (form.Visible && answer(form))
+                    if (form.Visible && form.Modal && answer(form))
                     {
-                        timer.Dispose();
+                        Application.Idle -= idle;
                         return;
                     }
             };
-            timer.Start();
+            Application.Idle += idle;
         }
 
         private static bool ClickButton(Form form, string text)
@@ -247,6 +255,9 @@ namespace ALBEZO.Tests.Timesheet
             grid.SelectAll();
             Answer(form => form is SelectTaskForm && SelectTask((SelectTaskForm)form, other.TaskID));
             Run<MoveTimeLogsToTask>(table);
+            // The action leaves its closed dialog to the collector; it goes here, before the next tests' dialogs.
+            foreach (Form form in Application.OpenForms.Cast<Form>().OfType<SelectTaskForm>().ToList())
+                form.Dispose();
             Assert.Equal(other.TaskID, Stored(first.EntryLogID).TaskID);
             Assert.Equal(other.TaskID, Stored(second.EntryLogID).TaskID);
 
