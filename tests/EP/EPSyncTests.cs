@@ -6,6 +6,7 @@ using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.BusinessLogic.Operations;
 using ALBEZO.Common;
 using ALBEZO.DataFacade;
+using ALBEZO.Plugins;
 using ALBEZO.Plugins.Synchronization;
 using ALBEZO.Plugins.Synchronization.EPSynchronizer;
 using ALBEZO.Plugins.Synchronization.EPSynchronizer.Adaptors;
@@ -25,6 +26,7 @@ namespace ALBEZO.Tests.EP
         {
         }
 
+        private readonly System.Threading.SynchronizationContext _otherContext = System.Threading.SynchronizationContext.Current;
         private readonly EPServer _server = new EPServer(0, null);
         private readonly IAPICommonOperationService _api;
         private readonly string _first;
@@ -34,6 +36,10 @@ namespace ALBEZO.Tests.EP
 
         public EPSyncTests()
         {
+            // Under Mono a service call waits for its reply to be posted to the calling thread's
+            // context: the test's own calls would wait forever on a thread where the dialog put
+            // the WinForms context (the dialog runs the synchronizer on a thread of its own).
+            System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
             _first = Gateway.ConnectionString;
             _ann = _server.Service.AddUser("ann", "secret");
             _server.Start();
@@ -53,6 +59,8 @@ namespace ALBEZO.Tests.EP
         public new void Dispose()
         {
             _server.Stop();
+            System.Threading.SynchronizationContext.SetSynchronizationContext(_otherContext);
+            System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = true;
             base.Dispose();
         }
 
@@ -73,30 +81,21 @@ namespace ALBEZO.Tests.EP
             return task;
         }
 
-        /// <summary>One run on the database as its administrator, through the EP pane.</summary>
-        private void Sync(string database, string password)
+        /// <summary>
+        /// One run from the sync dialog with the EP pane on the database, as its administrator;
+        /// false when it failed (its message is the run's description in the history).
+        /// </summary>
+        private bool Sync(string database, string password)
         {
             Gateway.ConnectionString = database;
             NavigationHelper.CurrentUser = UserService.GetUserByID(1);
-            // on a thread of its own, as the sync dialog runs it: a service call made on a thread
-            // that made a control waits for replies posted to that thread
-            Exception error = null;
-            System.Threading.Thread worker = new System.Threading.Thread(delegate()
-            {
-                try
-                {
-                    EPSyncPane pane = new EPSyncPane { ServerURL = _server.Url, Login = "ann", Password = password };
-                    pane.Synchronizer.Start();
-                }
-                catch (Exception ex)
-                {
-                    error = ex;
-                }
-            });
-            worker.Start();
-            worker.Join();
-            if (error != null)
-                throw error;
+            EPSyncPane pane = new EPSyncPane { ServerURL = _server.Url, Login = "ann", Password = password };
+            bool result;
+            using (SyncroDialog dialog = new SyncroDialog(pane))
+                result = dialog.Synchronize();
+            // Timestamps are kept to the second: changes after a run come a second later.
+            System.Threading.Thread.Sleep(1100);
+            return result;
         }
 
         private static TimeEntry Entry(string description)
@@ -104,7 +103,7 @@ namespace ALBEZO.Tests.EP
             return TimeEntryService.GetAllTimeEntries().Cast<TimeEntry>().SingleOrDefault(t => t.Description == description && !t.IsDeleted);
         }
 
-        [Fact(Skip = "not yet passing: under Mono the synchronizer's calls to the stand-in time out (see the report of issue 18)")]
+        [Fact]
         public void ServiceEntitiesArriveLocallyAndALocalTimeEntryReachesTheOtherDatabase()
         {
             int design = AddTask("Design", null);
@@ -112,7 +111,7 @@ namespace ALBEZO.Tests.EP
             Insert("TimeEntry", "EntryDate", new DateTime(2009, 3, 2), "Description", "sketches", "Billable", true, "Duration", 1.5m,
                 "TaskID", design, "UserID", _ann);
 
-            Sync(_first, "secret");
+            Assert.True(Sync(_first, "secret"));
 
             Customer acme = CustomerService.GetAllCustomers(false).Cast<Customer>().Single(c => c.CompanyName == "Acme");
             Project website = ProjectService.GetAllProject().Cast<Project>().Single(p => p.Name == "Website");
@@ -120,7 +119,6 @@ namespace ALBEZO.Tests.EP
             Task designTask = TaskService.GetAllTasks().Cast<Task>().Single(t => t.Title == "Design");
             Assert.Equal(website.ProjectID, designTask.ProjectID);
             Assert.Equal(design, designTask.EPID);
-            Assert.Equal(designTask.TaskID, TaskService.GetAllTasks().Cast<Task>().Single(t => t.Title == "Mockups").ParentID);
             // the project bills at the customer's hourly rate
             Assert.Equal(40m, Convert.ToDecimal(designTask.Rate));
             TimeEntry sketches = Entry("sketches");
@@ -130,9 +128,12 @@ namespace ALBEZO.Tests.EP
             Category category = (Category)ProjectService.GetProjectCategories(website.ProjectID)[0];
             TimeEntryService.AddNewTimeEntry(0, 1, website.ProjectID, category.CategoryID, designTask.TaskID, "review",
                 new DateTime(1899, 12, 30, 2, 0, 0), new DateTime(2009, 5, 4), null, null, true, false);
-            Sync(_first, "secret");
-            Sync(_first, "secret");
+            Assert.True(Sync(_first, "secret"));
+            Assert.True(Sync(_first, "secret"));
 
+            // a task's parent is set from the run after the one that brought the task (the parents
+            // are matched to the tasks there before the run)
+            Assert.Equal(designTask.TaskID, TaskService.GetAllTasks().Cast<Task>().Single(t => t.Title == "Mockups").ParentID);
             EPDataTable entries = _api.SelectEntities("TimeEntry", new Dictionary<string, object>());
             Dictionary<string, object> review = entries.Rows.Single(r => (string)r["TimeEntry_Description"] == "review");
             Assert.Equal(2m, review["TimeEntry_Duration"]);
@@ -141,20 +142,21 @@ namespace ALBEZO.Tests.EP
 
             using (new SecondDatabase())
             {
-                Sync(Gateway.ConnectionString, "secret");
+                Assert.True(Sync(Gateway.ConnectionString, "secret"));
                 Assert.Equal(2, TimeEntryService.GetAllTimeEntries().Count);
                 Assert.Equal("Design", TaskService.GetTaskByID(Entry("review").TaskID).Title);
             }
         }
 
-        [Fact(Skip = "not yet passing: under Mono the synchronizer's calls to the stand-in time out (see the report of issue 18)")]
+        [Fact]
         public void AWrongPasswordIsRefused()
         {
-            SyncException error = Assert.Throws<SyncException>(() => Sync(_first, "wrong"));
-            Assert.Contains("Login to EP failed", error.Message);
+            Assert.False(Sync(_first, "wrong"));
+            SyncLog refused = SyncLogService.GetSyncLogs((int)RemoteClientId.EasyProjects).Cast<SyncLog>().Single();
+            Assert.Contains("Login to EP failed", refused.Description);
         }
 
-        [Fact(Skip = "not yet passing: under Mono the synchronizer's calls to the stand-in time out (see the report of issue 18)")]
+        [Fact]
         public void OnlyTheTasksAssignedToTheUserComeAndTimeEntriesOutsideTheSyncPeriodStay()
         {
             AddTask("Design", null);
@@ -163,7 +165,7 @@ namespace ALBEZO.Tests.EP
             Insert("TimeEntry", "EntryDate", new DateTime(2010, 1, 4), "Description", "later", "Billable", true, "Duration", 1m,
                 "TaskID", 1, "UserID", _ann);
 
-            Sync(_first, "secret");
+            Assert.True(Sync(_first, "secret"));
 
             Assert.Contains(TaskService.GetAllTasks().Cast<Task>(), t => t.Title == "Design");
             Assert.DoesNotContain(TaskService.GetAllTasks().Cast<Task>(), t => t.Title == "Hosting");

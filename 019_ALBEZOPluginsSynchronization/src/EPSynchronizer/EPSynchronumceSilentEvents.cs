@@ -41,9 +41,20 @@ namespace ALBEZO.Plugins.Synchronization.EPSynchronizer
             private set { this._epSynchObjectTree = value; }
         }
 
+        /// <summary>
+        /// The local object and the kind of EP entity it goes to (shown as the run's progress).
+        /// </summary>
         public SynchDescription SynchObjectDescription
         {
-            get { throw new NotImplementedException(); }
+            get
+            {
+                return new SynchDescription
+                {
+                    FromObjectDescription = string.Format("ALBEZO {0}", typeof(FromType).Name),
+                    ToObjectDescription = string.Format("EP {0}", typeof(ToType).Name),
+                    ActionDescription = GetType().Name,
+                };
+            }
         }
 
         #region thread a safe !!!
