@@ -17,9 +17,10 @@ using Xunit;
 namespace ALBEZO.Tests.EP
 {
     /// <summary>
-    /// First-start databases synchronized with EP through the EP pane's synchronizer and the EP
+    /// First-start databases synchronized with EP from the sync dialog with the EP pane and the EP
     /// service stand-in, as the EP user ann.
     /// </summary>
+    [Collection("Database")]
     public class EPSyncTests : FirstStartDatabase, IDisposable
     {
         private class SecondDatabase : FirstStartDatabase
