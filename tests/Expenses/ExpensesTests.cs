@@ -82,7 +82,7 @@ namespace ALBEZO.Tests.Expenses
             timer.Tick += delegate
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-                    if (form.Modal)
+                    if (form.Modal && !form.InvokeRequired)
                     {
                         // Mono's message box draws its text itself (field msgbox_text).
                         System.Reflection.FieldInfo text = form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);

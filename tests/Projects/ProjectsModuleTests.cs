@@ -185,7 +185,7 @@ namespace ALBEZO.Tests.Projects
             EventHandler idle = null;
             idle = delegate
             {
-                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !f.InvokeRequired);
                 if (dialog == null)
                     return;
                 Application.Idle -= idle;

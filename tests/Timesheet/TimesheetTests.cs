@@ -162,7 +162,7 @@ namespace ALBEZO.Tests.Timesheet
             idle = delegate
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-                    if (form.Visible && form.Modal && answer(form))
+                    if (form.Visible && form.Modal && !form.InvokeRequired && answer(form))
                     {
                         Application.Idle -= idle;
                         return;

@@ -99,7 +99,7 @@ namespace ALBEZO.Tests.Todo
             timer.Tick += delegate
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-                    if (form.Modal)
+                    if (form.Modal && !form.InvokeRequired)
                     {
                         asked.Add(form.Text);
                         form.DialogResult = DialogResult.Yes;
