@@ -53,6 +53,10 @@ namespace ALBEZO.Tests.Program
                     Field<Button>(form, "buttonOk").PerformClick();
                 }
                 Assert.Equal(!hide, MainSettings.Default.IsHideThenMinimazed);
+                // The settings the save left at their defaults read back as such, so the time
+                // tracking page (a user's first page) still loads.
+                MainSettings.Default.Reload();
+                new TimeTrackingAndTimerPage().LoadSettings();
             }
             finally
             {

@@ -158,10 +158,7 @@ namespace ALBEZO.Tests.Projects
             Assert.Equal(new object[] { 3, DBNull.Value, DBNull.Value }, new object[] { saved.RateType, saved.Amount, saved.Rate });
         }
 
-        // Mono: once the Preferences dialog has shown its time tracking page in the same test process
-        // (ProgramJobsTests), a later MessageBox.Show returns at once without showing, so whether the
-        // delete questions can be answered depends on the order the tests run in.
-        [Fact(Skip = "the confirmation's MessageBox returns unshown after another test showed the time tracking options page (Mono)")]
+        [Fact]
         public void TaskProjectAndCustomerAreDeletedAndLeaveTheTree()
         {
             Task task = Select<Task>(t => t.Title == DefaultDataService.DefaultTaskName);

@@ -3,6 +3,7 @@ namespace ALBEZO.Common.Properties {
     
     
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "10.0.0.0")]
+    [global::System.Configuration.SettingsProviderAttribute(typeof(DefaultValueSettingsProvider))]
     public sealed partial class CommonSyncSettings : global::System.Configuration.ApplicationSettingsBase {
         
         private static CommonSyncSettings defaultInstance = ((CommonSyncSettings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new CommonSyncSettings())));

@@ -10,6 +10,7 @@ namespace ALBEZO.Common.Properties {
     /// The MainSettings group of the program's user settings, kept by the .NET settings store.
     /// </summary>
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "10.0.0.0")]
+    [global::System.Configuration.SettingsProviderAttribute(typeof(DefaultValueSettingsProvider))]
     public sealed partial class MainSettings : global::System.Configuration.ApplicationSettingsBase {
 
         private static MainSettings defaultInstance = ((MainSettings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new MainSettings())));

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 namespace ALBEZO.Common.Properties {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "10.0.0.0")]
+    [global::System.Configuration.SettingsProviderAttribute(typeof(DefaultValueSettingsProvider))]
     public sealed partial class MultiTimerSettings : global::System.Configuration.ApplicationSettingsBase {
         
         private static MultiTimerSettings defaultInstance = ((MultiTimerSettings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new MultiTimerSettings())));

@@ -4,6 +4,7 @@ namespace ALBEZO.Common.Properties {
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "10." +
         "0.0.0")]
+    [global::System.Configuration.SettingsProviderAttribute(typeof(DefaultValueSettingsProvider))]
     public sealed class ReportSettings : global::System.Configuration.ApplicationSettingsBase {
         
         private static ReportSettings defaultInstance = ((ReportSettings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new ReportSettings())));
