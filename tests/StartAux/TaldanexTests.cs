@@ -40,6 +40,36 @@ namespace ALBEZO.Tests.StartAux
             return Directory.GetFiles(_folder).OrderBy(f => f).Select(File.ReadAllText).ToArray();
         }
 
+        /// <summary>
+        /// The program's config file points the feedback service and the FreshBooks API at this
+        /// machine, read as the program reads them.
+        /// </summary>
+        [Fact]
+        public void TheProgramsConfigPointsTheServiceAddressesAtThisMachine()
+        {
+            AppDomain domain = AppDomain.CreateDomain("program config", null, new AppDomainSetup
+            {
+                ApplicationBase = AppDomain.CurrentDomain.BaseDirectory,
+                ConfigurationFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ALBEZO.exe.config")
+            });
+            try
+            {
+                domain.DoCallBack(ReadServiceAddresses);
+                Assert.Equal(new[] { "http://127.0.0.1:8090/ALBEZOFeedback/ALBEZOService.asmx", "http://127.0.0.1:8093/api/2.1/xml-in" },
+                    (string[])domain.GetData("result"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        private static void ReadServiceAddresses()
+        {
+            AppDomain.CurrentDomain.SetData("result", new[] { TALDANEX.Properties.Settings.Default.FeedbackServiceUrl,
+                ALBEZO.Common.Properties.FreshBooksSettings.Default.ServerURL });
+        }
+
         [Fact]
         public void ExceptionReportShowsTheErrorAndSubmitsIt()
         {

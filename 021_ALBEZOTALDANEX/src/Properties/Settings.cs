@@ -6,6 +6,7 @@ namespace ALBEZO.TALDANEX.Properties
 	/// Settings of the exception report, feedback and uninstall survey forms: the address of the
 	/// feedback web service they send to.
 	/// </summary>
+	[SettingsProvider(typeof(ALBEZO.Common.Properties.DefaultValueSettingsProvider))]
 	public sealed class Settings : ApplicationSettingsBase
 	{
 		private static Settings defaultInstance = ((Settings)(ApplicationSettingsBase.Synchronized(new Settings())));
