@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.BusinessLogic.Operations;
 using ALBEZO.Common;
@@ -10,7 +11,10 @@ using ALBEZO.Controls;
 using ALBEZO.Modules.Invoices;
 using ALBEZO.Modules.Invoices.Controls;
 using ALBEZO.Modules.Invoices.InvoiceDependent;
+using ALBEZO.Modules.Invoices.Forms;
 using ALBEZO.Modules.Invoices.TelerikPresentation;
+using Infragistics.Win.UltraWinToolbars;
+using Rensatix.Windows.UI.Framework;
 using Xunit;
 
 namespace ALBEZO.Tests.Invoices
@@ -21,9 +25,12 @@ namespace ALBEZO.Tests.Invoices
     /// taxes and grouping rules the totals rest on. The sample task bills 50 an hour.
     /// </summary>
     [Collection("Database")]
-    public class InvoicesTests : FirstStartDatabase
+    public class InvoicesTests : FirstStartDatabase, IDisposable
     {
         private readonly Task _task;
+        private readonly Form _window = new Form();
+        private readonly ViewManager _otherViewManager = Shell.ViewManager;
+        private readonly NavigationManager _otherNavigationManager = Shell.NavigationManager;
 
         public InvoicesTests()
         {
@@ -34,6 +41,58 @@ namespace ALBEZO.Tests.Invoices
             _task.Taxable = true;
             Assert.True(TaskService.UpdateTaskInfo(_task));
             ObjectsTree.FillData();
+        }
+
+        void IDisposable.Dispose()
+        {
+            _window.Dispose();
+            Shell.ViewManager = _otherViewManager;
+            Shell.NavigationManager = _otherNavigationManager;
+            Dispose();
+        }
+
+        /// <summary>
+        /// The module made, its toolbar button taken and the module shown, as the main window does
+        /// (beside this test assembly's module); returns the Quick billing button.
+        /// </summary>
+        private ToolBase ShowInvoicesModule()
+        {
+            Panel landing = new Panel();
+            _window.Controls.Add(landing);
+            _window.Show();
+            Shell.ViewManager = new ViewManager(landing);
+            Shell.NavigationManager = new NavigationManager(string.Format("<modules><module url=\"{0}\"/><module url=\"{1}\"/></modules>",
+                typeof(InvoiceModule).Assembly.Location, GetType().Assembly.Location));
+            ModuleInfo invoices = Shell.NavigationManager.Modules[0];
+            invoices.ModuleInstance = (Rensatix.Windows.UI.Framework.Module)invoices.Assembly.CreateInstance(invoices.Type);
+            Shell.NavigationManager.ActivateModule(invoices);
+            return ((InvoiceModule)invoices.ModuleInstance).ToolBarItem;
+        }
+
+        /// <summary>Clicks the tool; the invoice editor it opens is saved and closed.</summary>
+        private static List<string> ClickSavingTheInvoice(ToolBase tool)
+        {
+            List<string> opened = new List<string>();
+            EventHandler idle = null;
+            idle = delegate
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !f.InvokeRequired);
+                if (dialog == null)
+                    return;
+                Application.Idle -= idle;
+                opened.Add(dialog.GetType().Name);
+                foreach (string caption in new[] { "Save", "Close" })
+                    AllControls(dialog).OfType<Button>().First(b => b.Text == caption).PerformClick();
+            };
+            Application.Idle += idle;
+            typeof(ToolBase).GetMethod("RaiseToolClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tool, new object[] { new ToolClickEventArgs(tool) });
+            Application.Idle -= idle;
+            return opened;
+        }
+
+        private static IEnumerable<Control> AllControls(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
         }
 
         private TimeEntry LogTime(int hours, int minutes, DateTime day)
@@ -99,6 +158,38 @@ namespace ALBEZO.Tests.Invoices
             Assert.Equal(new[] { 100m, 75m }, saved.ItemViews.Select(v => v.Price).OrderByDescending(p => p));
             Assert.Equal(175m, Assert.Single(SavedInvoices()).StaticBilling.GetSubTotal());
             Assert.Empty(TimeEntryService.GetUninvoicedTimeLogs());
+        }
+
+        [Fact]
+        public void ModuleShownAgainHasItsViewAndTheQuickBillingButtonStillOpensTheEditor()
+        {
+            ToolBase quickBilling = ShowInvoicesModule();
+            ModuleInfo invoices = Shell.NavigationManager.Modules[0];
+            for (int visit = 0; visit < 2; visit++)
+            {
+                Shell.NavigationManager.ActivateModule(Shell.NavigationManager.Modules[1]);
+                Shell.NavigationManager.ActivateModule(invoices);
+                Assert.Equal("", Shell.NavigationManager.LastError);
+                Assert.Same(_window.Controls[0], Shell.ViewManager.LastView.Parent);
+            }
+            LogTime(1, 0, new DateTime(2026, 3, 2));
+
+            Assert.Equal(new[] { typeof(InvoiceForm).Name }, ClickSavingTheInvoice(quickBilling));
+        }
+
+        [Fact]
+        public void QuickBillingForOneCustomerShowsTheInvoiceAndTheNextNewInvoiceGetsTheNextNumber()
+        {
+            LogTime(2, 0, new DateTime(2026, 3, 2));
+            LogTime(1, 30, new DateTime(2026, 3, 3));
+            ToolBase quickBilling = ShowInvoicesModule();
+
+            ClickSavingTheInvoice(quickBilling);
+
+            ALBEZO.Modules.InvoiceGrid list = AllControls(Shell.ViewManager.LastView).OfType<ALBEZO.Modules.InvoiceGrid>().Single();
+            Invoice saved = Assert.Single(list.InvoiceSource);
+            Assert.Equal(Assert.Single(SavedInvoices()).MetaData.InvoiceNumber, saved.MetaData.InvoiceNumber);
+            Assert.NotEqual(saved.MetaData.InvoiceNumber, ALBEZO.Modules.InvoiceGrid.GetNewInvoiceNumber(list.InvoiceSource));
         }
 
         [Fact]

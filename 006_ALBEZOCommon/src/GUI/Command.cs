@@ -122,7 +122,8 @@ namespace ALBEZO.Common.GUI
 	}
 
 	/// <summary>
-	/// Commands by their tag.
+	/// Commands by their tag. A command added under a tag already listed takes its place (a module
+	/// made anew adds its commands again); tools keep the command they were added to.
 	/// </summary>
 	public class CommandsList : IEnumerable
 	{
@@ -142,7 +143,7 @@ namespace ALBEZO.Common.GUI
 		public void Add(Command command)
 		{
 			command.Manager = _manager;
-			_commands.Add(command.Tag, command);
+			_commands[command.Tag] = command;
 		}
 
 		public IEnumerator GetEnumerator()

@@ -9,6 +9,7 @@ using ALBEZO.Modules.Invoices.Forms;
 using static ALBEZO.Localization.GlobalizatorRegisrty;
 using ALBEZO.Common;
 using ALBEZO.Common.Security;
+using Rensatix.Windows.UI.Framework;
 
 namespace ALBEZO.Modules.Invoices
 {
@@ -50,8 +51,8 @@ namespace ALBEZO.Modules.Invoices
 		}
 
         /// <summary>
-        /// Returns true only when the multi-customer dialog closes with OK; the empty and
-        /// single-item paths always return false.
+        /// Returns true when the multi-customer dialog closes with OK or the one customer's invoice
+        /// is saved; the empty path returns false.
         /// </summary>
         public static bool ShowUnbilledData(List<TimeEntry> unbilledTimeLogs,
                                             List<ExpenseEntry> unbilledExpenses,
@@ -77,7 +78,16 @@ namespace ALBEZO.Modules.Invoices
                 InvoiceForm form = new InvoiceForm(invoice,false,isExpensesUsing);
                 
                 form.ShowDialog(winOwner);
-                return false;
+                // A saved invoice counts as the multi-customer dialog's OK, which reloads the last
+                // view (the invoice list) first.
+                bool saved = form.Invoice.InvoiceID > 0;
+                if (saved && Shell.ViewManager.LastView != null)
+                {
+                    bool cancel = false;
+                    Shell.ViewManager.LastView.Deactivate(ref cancel);
+                    Shell.ViewManager.LastView.Activate();
+                }
+                return saved;
             }
             else
             {
