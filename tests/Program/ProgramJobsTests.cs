@@ -7,11 +7,13 @@ using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.BusinessLogic.Operations;
 using ALBEZO.Common;
 using ALBEZO.Common.GUI;
+using ALBEZO.Common.Security;
 using MainSettings = ALBEZO.Common.Properties.MainSettings;
 using ALBEZO.Controls;
 using ALBEZO.DataFacade;
 using ALBEZO.GUI;
 using ALBEZO.GUI.SettingsPages;
+using ALBEZO.Modules.Invoices;
 using Infragistics.Win.UltraWinTree;
 using RenmeVio.ALBEZO.Timer.DataProvider;
 using RenmeVio.ALBEZO.Timer.ViewModel;
@@ -35,12 +37,14 @@ namespace ALBEZO.Tests.Program
         public void PreferencesListTheGeneralPageForAUserTheRolePagesForAnAdministratorAndOkSavesAChange()
         {
             NavigationHelper.CurrentUser.RoleId = Roles.User;
-            Assert.Equal(new[] { "General: Time tracking & timer, System", "Module: Module page" }, PreferencesTree());
+            Assert.Equal(new[] { "General: Time tracking & timer, System", "Module: Module page" }, PreferencesTree(new List<Type> { typeof(ModulePage) }));
 
             NavigationHelper.CurrentUser.RoleId = Roles.Administrator;
+            // The database page shows the connection string that the first start records.
+            SecurityRegistry.WriteConnectionString(Gateway.ConnectionString);
             Assert.Equal(new[] { "General: System, Database, Date Lockout",
                 "Default lists: Categories & statuses, To-do list priorities, Payment terms",
-                "Reports: Layout & logo", "Module: Module page" }, PreferencesTree());
+                "Reports: Layout & logo", "Invoices: Company info, Customize, Taxes" }, PreferencesTree(new InvoiceModule().ModuleOptionsPage));
 
             bool hide = MainSettings.Default.IsHideThenMinimazed;
             try
@@ -65,11 +69,14 @@ namespace ALBEZO.Tests.Program
             }
         }
 
-        private static string[] PreferencesTree()
+        /// <summary>The groups and pages listed, each page opened.</summary>
+        private static string[] PreferencesTree(List<Type> modulePages)
         {
-            using (OptionsForm form = new OptionsForm(new List<Type> { typeof(ModulePage) }))
+            using (OptionsForm form = new OptionsForm(modulePages))
             {
                 form.Show();
+                foreach (UltraTreeNode page in Field<UltraTree>(form, "treeViewOptionsGroup").Nodes.Cast<UltraTreeNode>().SelectMany(group => group.Nodes.Cast<UltraTreeNode>()))
+                    page.Selected = true;
                 return Field<UltraTree>(form, "treeViewOptionsGroup").Nodes.Cast<UltraTreeNode>()
                     .Select(group => group.Text + ": " + string.Join(", ", group.Nodes.Cast<UltraTreeNode>().Select(page => page.Text)))
                     .ToArray();

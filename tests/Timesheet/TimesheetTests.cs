@@ -196,6 +196,7 @@ namespace ALBEZO.Tests.Timesheet
             TimesheetView view = ShowTimesheet();
             DailyLoggerView logger = (DailyLoggerView)view.Panes[0];
             BaseGrid grid = Find<BaseGrid>(logger);
+            Assert.Equal("Select all", AllControls(logger).OfType<CheckBox>().Single(box => box.Name == "_cbSelectAll").Text);
 
             DataRowView row = NewRow(grid, DateTime.Today.AddHours(2).AddMinutes(30));
 
