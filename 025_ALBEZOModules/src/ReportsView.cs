@@ -91,6 +91,8 @@ namespace ALBEZO.Modules
             // is open.
             _watcher = new System.IO.FileSystemWatcher();
             _watcher.Path = NavigationHelper.ReportFolderForUser;
+            // Its events come on another thread; they are raised on the view's.
+            _watcher.SynchronizingObject = this;
             // Add event handlers.
             _watcher.Created += new FileSystemEventHandler(OnReportFileCreated);
             // Only watch xml files.
@@ -411,6 +413,10 @@ namespace ALBEZO.Modules
             if (item != null && item.Index == 0)
             {
                 _lstvPage.ContextMenu = null;
+                // A click on the create entry while selected starts its label edit, which the
+                // cancel above ends; Mono's list then handles the pending mouse-up inside the
+                // mouse-down and fails on its cleared clicked item. Unselected, it is selected anew.
+                item.Selected = false;
             }
             else
             {
@@ -642,6 +648,10 @@ namespace ALBEZO.Modules
             if (item != null && item.Index == 0)
             {
                 _lstvPage.ContextMenu = null;
+                // A click on the create entry while selected starts its label edit, which the
+                // cancel above ends; Mono's list then handles the pending mouse-up inside the
+                // mouse-down and fails on its cleared clicked item. Unselected, it is selected anew.
+                item.Selected = false;
             }
             else
             {

@@ -29,13 +29,19 @@ namespace ALBEZO.Tests.Reports
             Directory.CreateDirectory(_reportFolder);
             typeof(NavigationHelper).GetField("_userApplicationDataFolder", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, _reportFolder);
 
-            SummaryTimesheetReport report = new SummaryTimesheetReport { FileName = "Weekly", AllowedUsers = "0,", From = DateTime.Today, To = DateTime.Today };
-            report.AddCustomer((Customer)CustomerService.GetAllCustomers(false)[0]);
-            ReportMetadataGeneratorFactory.CreateForReport(report).GenerateMetaData(report);
+            SaveReport("Weekly");
 
             _view = new ReportsView();
             _list = (ListView)typeof(ReportsView).GetField("_lstvPage", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_view);
             _view.CreateControl();
+        }
+
+        /// <summary>Saves a report as the wizard's last step does.</summary>
+        private static void SaveReport(string name)
+        {
+            SummaryTimesheetReport report = new SummaryTimesheetReport { FileName = name, AllowedUsers = "0,", From = DateTime.Today, To = DateTime.Today };
+            report.AddCustomer((Customer)CustomerService.GetAllCustomers(false)[0]);
+            ReportMetadataGeneratorFactory.CreateForReport(report).GenerateMetaData(report);
         }
 
         void IDisposable.Dispose()
@@ -64,6 +70,26 @@ namespace ALBEZO.Tests.Reports
         {
             Assert.Equal("Create a new report", _list.Items[0].Text);
             Assert.Equal(new[] { "Weekly" }, _list.Items.Cast<ListViewItem>().Skip(1).Select(i => i.Text).Where(t => t != ""));
+        }
+
+        /// <summary>
+        /// The folder's watcher lists a report saved while the list is shown, through the list's
+        /// own thread: not before that thread handles its messages.
+        /// </summary>
+        [Fact]
+        public void AReportSavedWhileTheListIsShownIsListedOnItsThread()
+        {
+            SaveReport("Monthly");
+            System.Threading.Thread.Sleep(1000);
+            Assert.DoesNotContain("Monthly", _list.Items.Cast<ListViewItem>().Select(i => i.Text));
+
+            DateTime end = DateTime.Now.AddSeconds(10);
+            while (!_list.Items.Cast<ListViewItem>().Any(i => i.Text == "Monthly") && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+            Assert.Contains("Monthly", _list.Items.Cast<ListViewItem>().Select(i => i.Text));
         }
 
         [Fact]
