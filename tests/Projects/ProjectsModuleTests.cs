@@ -97,6 +97,15 @@ namespace ALBEZO.Tests.Projects
         public void SecondCustomerWithTheSameNameIsRefused()
         {
             Run(Actions.AddCustomer, Named("Acme"));
+            // The add dialog warns of the name and stays open.
+            DialogResult secondAdd = DialogResult.OK;
+            Run(Actions.AddCustomer, dialog =>
+            {
+                Answer(warning => warning != dialog, warning => warning.Close(), () => Named("Acme")(dialog));
+                secondAdd = dialog.DialogResult;
+                dialog.Close();
+            });
+            Assert.Equal(DialogResult.None, secondAdd);
             Customer acme = Select<Customer>(c => c.CompanyName == "Acme");
 
             Field<TextBox>("_txtCompanyName").Text = DefaultDataService.DefaultCustomerName;
@@ -182,17 +191,25 @@ namespace ALBEZO.Tests.Projects
         /// </summary>
         private void Run(Actions action, Action<Form> answer)
         {
+            Answer(dialog => true, answer, () => Shell.ViewManager.LastView.PerformAction(action));
+        }
+
+        /// <summary>
+        /// Does the action; the first dialog of those it opens that is one of them is answered.
+        /// </summary>
+        private static void Answer(Func<Form, bool> which, Action<Form> answer, Action action)
+        {
             EventHandler idle = null;
             idle = delegate
             {
-                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !f.InvokeRequired);
+                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !f.InvokeRequired && which(f));
                 if (dialog == null)
                     return;
                 Application.Idle -= idle;
                 answer(dialog);
             };
             Application.Idle += idle;
-            Shell.ViewManager.LastView.PerformAction(action);
+            action();
             Application.Idle -= idle;
         }
 

@@ -19,10 +19,18 @@ namespace ALBEZO.Controls
             NameForm form = new NameForm("Add Customer", "Company name:", null, null, null);
             form.Save = delegate(string name, object parent)
             {
+                // A company name is unique, as the customer pane's Validate has it.
+                foreach (Customer other in ObjectsTree.Customers.Values)
+                    if (other.CompanyName.Equals(name))
+                    {
+                        MessageBox.Show(form, "A customer with this name already exists.", ApplicationInfo.ALBEZO, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        return false;
+                    }
                 Customer customer = new Customer();
                 customer.CompanyName = name;
                 customer.UserID = NavigationHelper.CurrentUser.UserId;
                 CustomerService.AddNewCustomer(customer);
+                return true;
             };
             return Show(form);
         }
@@ -46,6 +54,7 @@ namespace ALBEZO.Controls
                 project.ManagerUserID = NavigationHelper.CurrentUser.UserId;
                 project.Status = ((NewProjectStatus)NewProjectsStatusService.GetAllStatuses()[0]).NewStatusID;
                 ProjectService.AddNewProject(project);
+                return true;
             };
             return Show(form);
         }
@@ -76,7 +85,8 @@ namespace ALBEZO.Controls
         {
             private readonly TextBox _txtName = new TextBox();
             private readonly ComboBox _cbParent;
-            public Action<string, object> Save;
+            /// <summary>Saves the entity; false keeps the dialog open.</summary>
+            public Func<string, object, bool> Save;
 
             public NameForm(string caption, string nameLabel, ICollection parents, object parent, string parentMember)
             {
@@ -90,8 +100,7 @@ namespace ALBEZO.Controls
                 {
                     if (_txtName.Text.Trim().Length == 0 || (_cbParent != null && _cbParent.SelectedItem == null))
                         return false;
-                    Save(_txtName.Text.Trim(), _cbParent == null ? null : _cbParent.SelectedItem);
-                    return true;
+                    return Save(_txtName.Text.Trim(), _cbParent == null ? null : _cbParent.SelectedItem);
                 });
                 Text = caption;
             }
