@@ -7,7 +7,6 @@ using ALBEZO.BusinessLogic.Entities;
 using ALBEZO.BusinessLogic.Operations;
 using ALBEZO.Common;
 using ALBEZO.Common.GUI;
-using ALBEZO.Common.Security;
 using MainSettings = ALBEZO.Common.Properties.MainSettings;
 using ALBEZO.Controls;
 using ALBEZO.DataFacade;
@@ -15,6 +14,7 @@ using ALBEZO.GUI;
 using ALBEZO.GUI.SettingsPages;
 using ALBEZO.Modules.Invoices;
 using Infragistics.Win.UltraWinTree;
+using Microsoft.Win32;
 using RenmeVio.ALBEZO.Timer.DataProvider;
 using RenmeVio.ALBEZO.Timer.ViewModel;
 using Xunit;
@@ -28,6 +28,8 @@ namespace ALBEZO.Tests.Program
     [Collection("Database")]
     public class ProgramJobsTests : FirstStartDatabase
     {
+        private const string ConnectionStringKey = @"Software\RenmeVio\ALBEZO\Access\DB ver.6.1";
+
         public ProgramJobsTests()
         {
             NavigationHelper.CurrentUser = UserService.GetAdminWithMinId();
@@ -41,14 +43,19 @@ namespace ALBEZO.Tests.Program
 
             NavigationHelper.CurrentUser.RoleId = Roles.Administrator;
             // The database page shows the connection string that the first start records.
-            SecurityRegistry.WriteConnectionString(Gateway.ConnectionString);
-            Assert.Equal(new[] { "General: System, Database, Date Lockout",
-                "Default lists: Categories & statuses, To-do list priorities, Payment terms",
-                "Reports: Layout & logo", "Invoices: Company info, Customize, Taxes" }, PreferencesTree(new InvoiceModule().ModuleOptionsPage));
-
+            object recorded;
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(ConnectionStringKey))
+            {
+                recorded = key.GetValue("ConnectionString");
+                key.SetValue("ConnectionString", Gateway.ConnectionString);
+            }
             bool hide = MainSettings.Default.IsHideThenMinimazed;
             try
             {
+                Assert.Equal(new[] { "General: System, Database, Date Lockout",
+                    "Default lists: Categories & statuses, To-do list priorities, Payment terms",
+                    "Reports: Layout & logo", "Invoices: Company info, Customize, Taxes" }, PreferencesTree(new InvoiceModule().ModuleOptionsPage));
+
                 using (OptionsForm form = new OptionsForm(new List<Type>()))
                 {
                     form.Show();
@@ -66,6 +73,12 @@ namespace ALBEZO.Tests.Program
             {
                 MainSettings.Default.IsHideThenMinimazed = hide;
                 MainSettings.Default.Save();
+                // Deleting the key also drops the values Mono keeps for the key the page left open
+                // (a later read would miss what DbUtility writes).
+                Registry.LocalMachine.DeleteSubKey(ConnectionStringKey, false);
+                if (recorded != null)
+                    using (RegistryKey key = Registry.LocalMachine.CreateSubKey(ConnectionStringKey))
+                        key.SetValue("ConnectionString", recorded);
             }
         }
 
