@@ -648,10 +648,6 @@ namespace ALBEZO.Modules
             if (item != null && item.Index == 0)
             {
                 _lstvPage.ContextMenu = null;
-                // A click on the create entry while selected starts its label edit, which the
-                // cancel above ends; Mono's list then handles the pending mouse-up inside the
-                // mouse-down and fails on its cleared clicked item. Unselected, it is selected anew.
-                item.Selected = false;
             }
             else
             {
