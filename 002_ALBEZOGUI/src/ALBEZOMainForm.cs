@@ -39,6 +39,8 @@ namespace ALBEZO.GUI
 		private Panel _landingPanel;
 		private FlowLayoutPanel _modulesPanel;
 		private readonly List<Type> _moduleOptionsPages = new List<Type>();
+		private readonly List<ConfiguredModule> _loadedModules = new List<ConfiguredModule>();
+		private readonly List<ConfiguredModule> _skipedModules = new List<ConfiguredModule>();
 
 		/// <summary>
 		/// The splash window, set by the Launcher (by reflection) before this form is made; it is
@@ -168,8 +170,6 @@ namespace ALBEZO.GUI
 		/// </summary>
 		private void LoadModules()
 		{
-			List<ConfiguredModule> loadedModules = new List<ConfiguredModule>();
-			List<ConfiguredModule> skipedModules = new List<ConfiguredModule>();
 			foreach (ModuleInfo moduleInfo in Shell.NavigationManager.Modules)
 			{
 				Type type = moduleInfo.Assembly.GetType(moduleInfo.Type);
@@ -178,11 +178,11 @@ namespace ALBEZO.GUI
 				if (!SecurityManager.IsAccessGranted(type) || (usingAttribute != null && !usingAttribute.IsUsing))
 				{
 					if (moduleUsing != null)
-						skipedModules.Add(moduleUsing.ConfiguredModule);
+						_skipedModules.Add(moduleUsing.ConfiguredModule);
 					continue;
 				}
 				if (moduleUsing != null)
-					loadedModules.Add(moduleUsing.ConfiguredModule);
+					_loadedModules.Add(moduleUsing.ConfiguredModule);
 
 				moduleInfo.ModuleInstance = (Module)moduleInfo.Assembly.CreateInstance(moduleInfo.Type);
 				AddModuleButton(moduleInfo);
@@ -193,7 +193,7 @@ namespace ALBEZO.GUI
 			}
 			foreach (ModuleInfo moduleInfo in Shell.NavigationManager.Modules)
 				if (moduleInfo.ModuleInstance is IModuleDependencyResolve)
-					((IModuleDependencyResolve)moduleInfo.ModuleInstance).Resolve(loadedModules, skipedModules);
+					((IModuleDependencyResolve)moduleInfo.ModuleInstance).Resolve(_loadedModules, _skipedModules);
 			// The group operations a module exports go to the modules whose items they work on.
 			foreach (ModuleInfo importer in Shell.NavigationManager.Modules)
 			{
@@ -256,11 +256,21 @@ namespace ALBEZO.GUI
 				// the module's own command states first; its views then set theirs
 				if (moduleInfo.ModuleInstance is IUpdateViewActions)
 					((IUpdateViewActions)moduleInfo.ModuleInstance).UpdateViewActions.UpdateActions();
+				Module instance = moduleInfo.ModuleInstance;
 				Shell.NavigationManager.ActivateModule(moduleInfo);
+				// a module that is not cached is made anew here: it is told what it was told at start
+				if (moduleInfo.ModuleInstance != instance && moduleInfo.ModuleInstance is IModuleDependencyResolve)
+					((IModuleDependencyResolve)moduleInfo.ModuleInstance).Resolve(_loadedModules, _skipedModules);
 				if (Shell.NavigationManager.LastError.Length > 0)
 					MessageBox.Show(this, Shell.NavigationManager.LastError, ApplicationInfo.ALBEZO, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			};
 			_modulesPanel.Controls.Add(button);
+			// a module that asks for another (quick billing from another module) shows it as its button does
+			NavigationHelper.Navigating += delegate(object sender, NavigationEventArgs e)
+			{
+				if (e.NextModule == moduleInfo.Name)
+					button.PerformClick();
+			};
 		}
 
 		/// <summary>

@@ -193,6 +193,65 @@ namespace ALBEZO.Tests.Invoices
         }
 
         [Fact]
+        public void InvoicesMadeAnewOnASecondVisitKeepTheExpensesChoiceHidden()
+        {
+            Assert.Equal("Invoices:0:False", InMainWindow(delegate { WorkTheMainWindow(false); }));
+        }
+
+        [Fact]
+        public void QuickBillingFromAnotherModuleShowsInvoicesWithTheNewInvoice()
+        {
+            Assert.Equal("Invoices:1:False", InMainWindow(delegate { WorkTheMainWindow(true); }));
+        }
+
+        /// <summary>
+        /// Runs the job where the main window is made over the Expenses and Invoices modules and
+        /// this test assembly's module.
+        /// </summary>
+        private static string InMainWindow(CrossAppDomainDelegate job)
+        {
+            return ALBEZO.Tests.Program.MainWindowJobsTests.RunInDomain(job, string.Format("<module url=\"{0}\"/><module url=\"{1}\"/><module url=\"{2}\"/>",
+                typeof(ALBEZO.Modules.ExpensesModule).Assembly.Location, typeof(InvoiceModule).Assembly.Location, typeof(InvoicesTests).Assembly.Location))[0];
+        }
+
+        /// <summary>
+        /// With Expenses off, the main window made as the program makes it shows Invoices, the test
+        /// module, then Invoices again or runs quick billing; gives the module shown, its invoices
+        /// and whether its grid offers expenses.
+        /// </summary>
+        private static void WorkTheMainWindow(bool quickBilling)
+        {
+            AppDomain.CurrentDomain.SetData("used", true);
+            InvoicesTests database = new InvoicesTests();
+            try
+            {
+                ALBEZO.Common.Properties.MainSettings.Default.IsExpensesUsing = false;
+                using (ALBEZO.GUI.ALBEZOMainForm form = new ALBEZO.GUI.ALBEZOMainForm())
+                {
+                    form.Show();
+                    ToolBase tool = ((InvoiceModule)Shell.NavigationManager.Modules[1].ModuleInstance).ToolBarItem;
+                    Button[] buttons = AllControls(form).OfType<Button>().ToArray();
+                    buttons.Single(b => b.Text == "Invoices").PerformClick();
+                    buttons.Single(b => b.Text == "Test module").PerformClick();
+                    if (quickBilling)
+                    {
+                        database.LogTime(2, 0, DateTime.Today);
+                        ClickSavingTheInvoice(tool);
+                    }
+                    else
+                        buttons.Single(b => b.Text == "Invoices").PerformClick();
+                    ALBEZO.Modules.InvoiceGrid grid = AllControls(Shell.ViewManager.LastView).OfType<ALBEZO.Modules.InvoiceGrid>().Single();
+                    AppDomain.CurrentDomain.SetData("result", new[] { string.Join(":", Shell.NavigationManager.CurrentModule.Name, grid.InvoiceSource.Count,
+                        typeof(ALBEZO.Modules.InvoiceGrid).GetProperty("IsExpensesUsing", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(grid)) });
+                }
+            }
+            finally
+            {
+                ((IDisposable)database).Dispose();
+            }
+        }
+
+        [Fact]
         public void InvoiceByHandWithALineAndATaxHasItsTotal()
         {
             DependentInvoice invoice = HandMadeInvoice(Line("Consulting", 40m, 2.5m, true), Line("Travel", 30m, 1m, false));

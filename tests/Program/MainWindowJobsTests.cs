@@ -66,12 +66,13 @@ namespace ALBEZO.Tests.Program
             }
         }
 
-        private static string[] RunInDomain(CrossAppDomainDelegate job)
+        /// <summary>Runs the job where the config lists the modules given (module elements).</summary>
+        internal static string[] RunInDomain(CrossAppDomainDelegate job, string modules = "")
         {
             string config = Path.Combine(Path.GetTempPath(), "albezo-program-" + Guid.NewGuid().ToString("N") + ".config");
             File.WriteAllText(config,
                 "<configuration><configSections><section name=\"RensatixConfig\" type=\"Rensatix.Windows.UI.Framework.FrameworkConfigSectionHanlder, Rensatix.Windows.UI.Framework\"/></configSections>" +
-                "<RensatixConfig><modules/></RensatixConfig></configuration>");
+                "<RensatixConfig><modules>" + modules + "</modules></RensatixConfig></configuration>");
             AppDomain domain = AppDomain.CreateDomain("main window", null, new AppDomainSetup
             {
                 ApplicationBase = AppDomain.CurrentDomain.BaseDirectory,
