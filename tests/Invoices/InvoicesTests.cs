@@ -73,20 +73,12 @@ namespace ALBEZO.Tests.Invoices
         private static List<string> ClickSavingTheInvoice(ToolBase tool)
         {
             List<string> opened = new List<string>();
-            EventHandler idle = null;
-            idle = delegate
+            ALBEZO.Tests.Projects.ProjectsModuleTests.Answer(dialog => true, dialog =>
             {
-                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !f.InvokeRequired);
-                if (dialog == null)
-                    return;
-                Application.Idle -= idle;
                 opened.Add(dialog.GetType().Name);
                 foreach (string caption in new[] { "Save", "Close" })
                     AllControls(dialog).OfType<Button>().First(b => b.Text == caption).PerformClick();
-            };
-            Application.Idle += idle;
-            typeof(ToolBase).GetMethod("RaiseToolClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tool, new object[] { new ToolClickEventArgs(tool) });
-            Application.Idle -= idle;
+            }, () => typeof(ToolBase).GetMethod("RaiseToolClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tool, new object[] { new ToolClickEventArgs(tool) }));
             return opened;
         }
 

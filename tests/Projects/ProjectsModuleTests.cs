@@ -197,7 +197,7 @@ namespace ALBEZO.Tests.Projects
         /// <summary>
         /// Does the action; the first dialog of those it opens that is one of them is answered.
         /// </summary>
-        private static void Answer(Func<Form, bool> which, Action<Form> answer, Action action)
+        internal static void Answer(Func<Form, bool> which, Action<Form> answer, Action action)
         {
             EventHandler idle = null;
             idle = delegate
