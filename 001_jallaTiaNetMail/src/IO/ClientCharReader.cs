@@ -166,8 +166,10 @@ namespace jallaTia.Net.Mail.IO
 
 		internal bool HasFoldingWhiteSpace()
 		{
-			// Unlike Eof, this does not refill, so a fold split across a chunk boundary is not
-			// detected until more text has been buffered.
+			// Like Eof, this refills the buffer when fewer than three chars remain, so it can block
+			// on the source reader.
+			while((m_pos + 3) > m_file.Length && this.ReadBuffer() > 0){
+			}
 			if((m_pos + 3) <= m_file.Length){
 				if(m_file.IndexOf("\r\n ",m_pos,3) >= 0){
 					return true;
