@@ -1912,7 +1912,7 @@ namespace jallaTia.Net.Mail
 						if (downloadOptions.EmbedExternalScripts)
 						{
 							downloadOptions.WriteLineToLog("Trying to find scripts in 'script' tag...");
-							htmlMatcher = Regex.Match(htmlData, @"<sc[iI]pt[^>]*?.*(?<replacement>src\s*=\s*(?:""(?<resource>[^""]*)""|'(?<resource>[^""]*)'|(?<resource>[^>\s]*))).*", RegexOptions.IgnoreCase);
+							htmlMatcher = Regex.Match(htmlData, @"<scr[iI]pt[^>]*?.*(?<replacement>src\s*=\s*(?:""(?<resource>[^""]*)""|'(?<resource>[^""]*)'|(?<resource>[^>\s]*))).*", RegexOptions.IgnoreCase);
 							while (htmlMatcher.Success)
 							{
 								try
