@@ -223,6 +223,7 @@ namespace jallaTia.Net.Mail
 					throw new Exception("Unable to read data from supplied stream!");
 
 				m_modified = true;
+				m_bodyStream.SetLength(0);
 				MailUtils.CopyStream(value, m_bodyStream);
 			}
 
@@ -1558,6 +1559,11 @@ namespace jallaTia.Net.Mail
 				MessageHeader ct = m_headers["Content-Type"];
 				if (ct == null) 
 					m_headers.Add(ct = new MessageHeader("Content-Type", m_contentType));
+				else
+				{
+					m_headers.SetValueOf("Content-Type", m_contentType);
+					ct = m_headers["Content-Type"];
+				}
 				// A fresh boundary is created only when none exists. A parsed boundary is kept
 				// unchanged.
 				if (this.IsMultipart && (""+m_mimeBoundary).Length == 0)
@@ -2202,13 +2208,13 @@ namespace jallaTia.Net.Mail
 
 						if (shouldClearScripts) 
 						{
-							for (Match m = Regex.Match(downloadOptions.m_content, @"<scr[iI]pt[^>]*>(.|\n)+?</scr[iI]pt>", RegexOptions.IgnoreCase); m.Success; m = m.NextMatch()) 
+							for (Match m = Regex.Match(downloadOptions.m_content, @"<scr[iI]pt[^>]*>(.|\n)*?</scr[iI]pt>", RegexOptions.IgnoreCase); m.Success; m = m.NextMatch()) 
 							{
 								downloadOptions.WriteLineToLog("Cleared a script.");
 							}
 							// Script blocks are removed non-greedily, so each opening tag pairs
 							// with the nearest closing tag.
-							downloadOptions.m_content = Regex.Replace(downloadOptions.m_content, @"<scr[iI]pt[^>]*>(.|\n)+?</scr[iI]pt>", string.Empty, RegexOptions.IgnoreCase);
+							downloadOptions.m_content = Regex.Replace(downloadOptions.m_content, @"<scr[iI]pt[^>]*>(.|\n)*?</scr[iI]pt>", string.Empty, RegexOptions.IgnoreCase);
 						}
 					}
 
