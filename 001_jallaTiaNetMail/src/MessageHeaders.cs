@@ -1084,7 +1084,9 @@ namespace jallaTia.Net.Mail
 
 			XmlTextWriter xmlW = new XmlTextWriter(strWriter);
 			xmlW.Formatting = Formatting.Indented;
+			xmlW.WriteStartElement("MIME");
 			this.SerializeAsXml(xmlW);
+			xmlW.WriteEndElement();
 			xmlW.Close();
 			
 			return strWriter.GetStringBuilder().ToString();
@@ -1099,7 +1101,9 @@ namespace jallaTia.Net.Mail
 			// Sace MIME source as XML
 			XmlTextWriter xmlW = new XmlTextWriter(stream,System.Text.Encoding.UTF8);
 			xmlW.Formatting = Formatting.Indented;
+			xmlW.WriteStartElement("MIME");
 			this.SerializeAsXml(xmlW);
+			xmlW.WriteEndElement();
 			xmlW.Close();
 		}
 
