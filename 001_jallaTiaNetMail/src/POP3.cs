@@ -866,6 +866,7 @@ namespace jallaTia.Net.Mail
 			}
 			catch(POP3LoginException ex)
 			{
+				this.DisconnectGracefully();
 				this.TraceError(ex);
 				this.DoOnLogin(false);
 				// DisableExceptions defaults to true, so failures become a false return and
@@ -1287,13 +1288,16 @@ namespace jallaTia.Net.Mail
 				this.CheckConnection();
 
 				bool success = true;
+				int total = this.NumberOfMessages + this.m_removedMessages.Count;
 
 				// With an empty cache, no cached copies need flagging or purging, so only DELE is
 				// sent.
 				if (this.m_messagesCache.Count == 0) 
 				{
-					for (int pop3Index = 1 ; pop3Index <= this.NumberOfMessages ; pop3Index++) 
+					for (int pop3Index = 1 ; pop3Index <= total ; pop3Index++) 
 					{
+						if (this.m_removedMessages.Contains(pop3Index)) continue;
+
 						this.m_popClient.SendCommand("DELE {0}", pop3Index);
 						this.WriteLineToLog("{0}\tTx: {1}", DateTime.Now, this.m_popClient.LastClientRequest);
 						this.m_popClient.ReadLine();
@@ -1310,13 +1314,13 @@ namespace jallaTia.Net.Mail
 				}
 				else
 				{
-					for (int pop3Index = 1 ; pop3Index <= this.NumberOfMessages ; pop3Index++) 
+					for (int pop3Index = 1 ; pop3Index <= total ; pop3Index++) 
 					{
 						// Messages already deleted earlier are not sent DELE again. Their cached
 						// copies are still purged or flagged, according to the argument.
 						if (this.m_removedMessages.Contains(pop3Index))
 						{
-							if (deleteFromInboxCollection) this.PurgeCacheMessage(pop3Index);
+							if (deleteFromInboxCollection) this.ClearMessagesCache(pop3Index);
 							else if (this.HasCacheMessage(pop3Index)) this.GetCacheMessage(pop3Index).m_pop3MessageDeleted = true;
 
 							continue;
@@ -2028,6 +2032,7 @@ namespace jallaTia.Net.Mail
 		{
 			string currentLine = null;
 			int position = 0;
+			bool complete = false;
 			// The reply "+OK 1200 octets" gives 1200. A reply with no second token, such as a bare
 			// "+OK" to TOP, fails to parse, so 2048 is used instead.
 			if (messageSize == 0)
@@ -2070,6 +2075,7 @@ namespace jallaTia.Net.Mail
 								// estimate was too small.
 								this.DoOnProgress(position, messageSize >= position ? messageSize : position);
 							}
+							complete = true;
 							break;
 						} 
 						else 
@@ -2113,6 +2119,17 @@ namespace jallaTia.Net.Mail
 				{
 					this.TraceError(ex);
 					throw ex;
+				}
+			}
+
+			if (!complete)
+			{
+				// After Abort, the rest of the reply is read and discarded up to the lone ".",
+				// so the next reply is read from its start.
+				string rest = this.m_popClient.ReadLine();
+				while (rest != null && rest != ".")
+				{
+					rest = this.m_popClient.ReadLine();
 				}
 			}
 
@@ -2352,12 +2369,14 @@ namespace jallaTia.Net.Mail
 		internal int GetMessageIndex(int clientIndex)
 		{
 			clientIndex++;
-			for (int i = 0; i < this.m_removedMessages.Count ; i++)
+			ArrayList removed = (ArrayList) this.m_removedMessages.Clone();
+			removed.Sort();
+			for (int i = 0; i < removed.Count ; i++)
 			{
-				// Entries are compared in the order they were deleted, each against the value
+				// Entries are compared in ascending order, each against the value
 				// already advanced by earlier entries.
-				if((int) this.m_removedMessages[i] <= clientIndex &&
-					!this.HasCacheMessage((int) this.m_removedMessages[i]))
+				if((int) removed[i] <= clientIndex &&
+					!this.HasCacheMessage((int) removed[i]))
 				{
 					clientIndex++;
 				}
@@ -2367,7 +2386,7 @@ namespace jallaTia.Net.Mail
 
 		private void CheckPop3MessageIndex(int pop3Index)
 		{
-			if(pop3Index < 1 && pop3Index > this.NumberOfMessages + this.m_removedMessages.Count)
+			if(pop3Index < 1 || pop3Index > this.NumberOfMessages + this.m_removedMessages.Count)
 				throw new POP3Exception("No such message exists!");
 		}
 
