@@ -100,7 +100,8 @@ namespace jallaTia.Net.Mail.Parsing
 				}
 				else
 				{
-					break;
+					m_reader.UnGet();
+					return builder.ToString();
 				}
 			}
 
