@@ -1069,7 +1069,7 @@ namespace jallaTia.Net.Mail
 					SendRecipientList(message, message.m_bcc);
 				}
 
-				if(!m_allowRefusedRecipients)
+				if(!m_allowRefusedRecipients && RefusedRecipients.Count > 0)
 				{
 					Reset();
 					throw new SMTPTransactionException(string.Format("The message could not be sent because some of the recipients are not accepted by the server. Refused Recipients: {0}.", m_refusedRecipients.ToString()));
@@ -1131,6 +1131,13 @@ namespace jallaTia.Net.Mail
 					}
 
 					lastEnd = mimeStreamReader.LineEnd;
+				}
+				if(m_aborted)
+				{
+					m_smtpClient.Close();
+					m_connected = false;
+					m_smtpClient = null;
+					throw new SMTPTransactionException("Sending has been manually aborted.");
 				}
 				m_smtpClient.Writer.WriteLine();
 				m_smtpClient.SendCommand(".");
@@ -1536,7 +1543,7 @@ namespace jallaTia.Net.Mail
 			SMTP.MessagerThread r = new SMTP.MessagerThread(this, message, mergeTable);
 			Thread thread = new Thread(new ThreadStart(r.SendMessage));
 			thread.Start();
-			while(!thread.IsAlive);
+			while((thread.ThreadState & System.Threading.ThreadState.Unstarted) != 0);
 			Thread.Sleep(1);
 		}
 	
