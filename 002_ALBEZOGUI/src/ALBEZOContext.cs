@@ -217,6 +217,10 @@ namespace ALBEZO.GUI
                 {
                     TimerController.Instance.StopTimer();
                 }
+                else
+                {
+                    e.Cancel = true;
+                }
             }
         }
 
