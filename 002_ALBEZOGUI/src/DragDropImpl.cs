@@ -83,7 +83,7 @@ namespace ALBEZO.GUI
                 _currentEffect = DragDropEffects.Copy;
             
             // Customers can never be dropped anywhere.
-            if (_dragNode.Tag is Customer)
+            if (_dragNode == null || _dragNode.Tag is Customer)
                 _currentEffect = DragDropEffects.None;
 
             Point formP = _tree.PointToClient(new Point(e.X, e.Y));
@@ -222,7 +222,7 @@ namespace ALBEZO.GUI
                         // the new node with the copy returned by the service.
                         affectedItem = _dragNode.Tag as Solvetix.Core.Interfaces.IDomainObject;
                     }
-                    else if (targetNode.Tag is Task)
+                    else if (targetNode.Tag is Task && targetNode != _dragNode)
                     {
                         Task moveTask = _dragNode.Tag as Task;
                         Task parentTask = targetNode.Tag as Task;
