@@ -22,6 +22,8 @@ namespace ALBEZO.GUI
 			InitializeComponent();
 
 			FillDataSet(grid, date);
+
+			_gridIntervals.DataSource = _dsIntervals.Intervals;
 		}
 		#endregion
 
