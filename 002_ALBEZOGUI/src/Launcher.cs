@@ -392,8 +392,8 @@ namespace ALBEZO.GUI
         {
             _pbLoading.Maximum = dllsCount;
             _pbLoading.Maximum = dllsCount;
-            _pbLoading.Value = loadedDllsCount;
-            _pbLoading.Value = loadedDllsCount;
+            _pbLoading.Value = System.Math.Min(loadedDllsCount, dllsCount);
+            _pbLoading.Value = System.Math.Min(loadedDllsCount, dllsCount);
             loadedDllsCount++;
         }
         /// <summary>
