@@ -2134,8 +2134,10 @@ namespace ALBEZO.GUI {
         private void OnMainFormClosed(object sender, EventArgs e) {
             // Size and location are stored on close and applied again by Main before
             // Application.Run.
-            Config.Instance.MainSettings.MainFormSize = this.Size;
-            Config.Instance.MainSettings.MainFormLocation = this.Location;
+            if (this.WindowState != FormWindowState.Minimized) {
+                Config.Instance.MainSettings.MainFormSize = this.Size;
+                Config.Instance.MainSettings.MainFormLocation = this.Location;
+            }
             Config.Instance.Save();
         }
 
@@ -2180,9 +2182,10 @@ namespace ALBEZO.GUI {
 
                 MainForm form = new MainForm();                
                 // Keeps only the first five characters of the product version, for example
-                // "2.1.0.12345" becomes "2.1.0". Remove(5, 6) needs a version string of at least
-                // 11 characters; a shorter one throws, and the outer catch handles it.
-                String ver2 = Application.ProductVersion.Remove(5, 6);
+                // "2.1.0.12345" becomes "2.1.0". A version string of five characters or fewer is
+                // used whole.
+                String ver2 = Application.ProductVersion.Length > 5
+                    ? Application.ProductVersion.Substring(0, 5) : Application.ProductVersion;
                 form.Text = form.Text + " " + ver2;
                 // Subscribed before Init, because Init raises FormLoaded and a later subscription
                 // would leave the splash screen open.
