@@ -107,6 +107,7 @@ namespace ALBEZO.GUI
 			bool returnVal = TaskService.UpdateTaskInfo(_tmpTask);
 			// Reloads entries from the store so the grid shows the saved state.
 			TimeEntryInfo timeEntries = LoadInfo(_tmpTask);
+			timeEntries.AllTimeEntries.Tables[0].RowDeleting += new DataRowChangeEventHandler(OnTimeEntryDelete);
 			_viewPage.View(timeEntries);
 			return returnVal;
 		}
