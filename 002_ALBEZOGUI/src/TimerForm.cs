@@ -610,6 +610,12 @@ namespace ALBEZO.GUI
 							return;
 						}
 					}
+					else
+					{
+						_dtpDuration.Value = _timer.Duration;
+						_dtpFrom.Value = _timer.DateFrom;
+						_dtpTo.Value = _timer.DateTo;
+					}
                     
                     CreateNewTimeEntity();
 				}
@@ -780,15 +786,14 @@ namespace ALBEZO.GUI
 			if (cbCustomers.SelectedItem != null)
 			{
 				selectedCustomer = cbCustomers.SelectedItem.DataValue;
-				// Project and task lists are only cleared when the new customer has projects;
-				// otherwise the previous lists stay.
+				// Project and task lists are always cleared; they are refilled only when the new
+				// customer has projects.
+				comboBox1.Items.Clear();
+				selectedProject = null;
+				comboBox2.Items.Clear();
+				selectedTask = null;
 				if (selectedCustomer != null && ObjectsTree.Projects.ContainsKey(((Customer)selectedCustomer).CustomerID))
 				{
-					comboBox1.Items.Clear();
-					selectedProject = null;
-					comboBox2.Items.Clear();
-					selectedTask = null;
-
 					ArrayList projects = (ArrayList)ObjectsTree.Projects[((Customer)selectedCustomer).CustomerID];
 					foreach (object item in projects)
 					{
