@@ -113,9 +113,9 @@ namespace ALBEZO.BusinessLogic.Entities
 		public override object ID
 		{
 			get{return _companyInfoID;}
-			// Casting null to Int32 throws, so the key cannot be reset to null through this
+			// Casting to Nullable<Int32> keeps null, so the key can be reset to null through this
 			// setter.
-			set{_companyInfoID = (Int32)value;}
+			set{_companyInfoID = (Nullable<Int32>)value;}
 		}
 		#endregion
 	}
