@@ -30,12 +30,13 @@ namespace ALBEZO.BusinessLogic.Operations {
         public static System.DateTime GetMinEntryDate() {
             using (System.Transactions.TransactionScope scope = new System.Transactions.TransactionScope()) {
                 string sql = "SELECT CASE WHEN Min(EntryDate) is not null THEN Min(EntryDate) ELSE GetDate() END as MinDate FROM TT_ExpensesLog ";
-                System.Data.IDataReader Reader = ALBEZO.DataFacade.Gateway.DataProvider.ExecuteReader(sql);
-                System.DateTime MinDate = System.DateTime.Today;
-                if (Reader.Read()) {
-                    MinDate = Reader.GetDateTime(0);
+                using (System.Data.IDataReader Reader = ALBEZO.DataFacade.Gateway.DataProvider.ExecuteReader(sql)) {
+                    System.DateTime MinDate = System.DateTime.Today;
+                    if (Reader.Read()) {
+                        MinDate = Reader.GetDateTime(0);
+                    }
+                    return MinDate;
                 }
-                return MinDate;
             }
         }
         
@@ -46,12 +47,13 @@ namespace ALBEZO.BusinessLogic.Operations {
         public static System.DateTime GetMaxEntryDate() {
             using (System.Transactions.TransactionScope scope = new System.Transactions.TransactionScope()) {
                 string sql = "SELECT CASE WHEN Max(EntryDate) is not null THEN Max(EntryDate) ELSE GetDate() END as MaxDate from TT_ExpensesLog ";
-                System.Data.IDataReader Reader = ALBEZO.DataFacade.Gateway.DataProvider.ExecuteReader(sql);
-                System.DateTime MaxDate = System.DateTime.Today;
-                if (Reader.Read()) {
-                    MaxDate = Reader.GetDateTime(0);
+                using (System.Data.IDataReader Reader = ALBEZO.DataFacade.Gateway.DataProvider.ExecuteReader(sql)) {
+                    System.DateTime MaxDate = System.DateTime.Today;
+                    if (Reader.Read()) {
+                        MaxDate = Reader.GetDateTime(0);
+                    }
+                    return MaxDate;
                 }
-                return MaxDate;
             }
         }
         
@@ -192,8 +194,9 @@ namespace ALBEZO.BusinessLogic.Operations {
             System.Collections.ArrayList returnValue = new System.Collections.ArrayList();
             using (System.Transactions.TransactionScope scope = new System.Transactions.TransactionScope()) {
                 System.Data.IDbCommand Command = ALBEZO.DataFacade.Gateway.DataProvider.GetGenericCommand(_sql, from, to, customer.CustomerID);
-                System.Data.IDataReader myReader = ALBEZO.DataFacade.Gateway.DataProvider.ExecuteReader(Command);
-                ExpenseEntryService.FillExpensesArray(returnValue, myReader, projects, tasks, allowedUsersID, getInvoiced, getOnlyApproved);
+                using (System.Data.IDataReader myReader = ALBEZO.DataFacade.Gateway.DataProvider.ExecuteReader(Command)) {
+                    ExpenseEntryService.FillExpensesArray(returnValue, myReader, projects, tasks, allowedUsersID, getInvoiced, getOnlyApproved);
+                }
                 return returnValue;
             }
         }
@@ -289,7 +292,7 @@ namespace ALBEZO.BusinessLogic.Operations {
                 bool expNeed;
                 // Ordinal 15 is the Invoiced CASE column, and ordinal 11 is Approved. GetBoolean
                 // throws if Approved is NULL.
-                bool currentInvoiced = (System.Convert.ToSByte(myReader.GetValue(15)) == -1);
+                bool currentInvoiced = (System.Convert.ToSByte(myReader.GetValue(15)) == 1);
                 bool currentApproved = myReader.GetBoolean(11);
                 if (((currentInvoiced == false)
                             || (getInvoiced == true))
