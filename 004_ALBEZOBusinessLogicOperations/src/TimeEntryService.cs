@@ -400,13 +400,15 @@ namespace ALBEZO.BusinessLogic.Operations
                 // On an empty table the query returns GetDate(), which includes the time of day.
                 // DateTime.Today is used only if no row comes back at all.
                 string MinEntryDateQuery = "SELECT CASE WHEN Min(EntryDate) is not null THEN Min(EntryDate) ELSE GetDate() END as MinDate from TT_EntryLog ";
-                IDataReader reader = DataProvider.ExecuteReader(MinEntryDateQuery);
-                DateTime minDate = DateTime.Today;
-                if (reader.Read())
+                using (IDataReader reader = DataProvider.ExecuteReader(MinEntryDateQuery))
                 {
-                    minDate = reader.GetDateTime(0);
+                    DateTime minDate = DateTime.Today;
+                    if (reader.Read())
+                    {
+                        minDate = reader.GetDateTime(0);
+                    }
+                    return minDate;
                 }
-                return minDate;
             }
         }
 
@@ -420,13 +422,15 @@ namespace ALBEZO.BusinessLogic.Operations
                 // On an empty table the query returns GetDate(), which includes the time of day.
                 // DateTime.Today is used only if no row comes back at all.
                 string MaxEntryDateQuery = "SELECT CASE WHEN Max(EntryDate) is not null THEN Max(EntryDate) ELSE GetDate() END as MaxDate from TT_EntryLog ";
-                IDataReader reader = DataProvider.ExecuteReader(MaxEntryDateQuery);
-                DateTime maxDate = DateTime.Today;
-                if (reader.Read())
+                using (IDataReader reader = DataProvider.ExecuteReader(MaxEntryDateQuery))
                 {
-                    maxDate = reader.GetDateTime(0);
+                    DateTime maxDate = DateTime.Today;
+                    if (reader.Read())
+                    {
+                        maxDate = reader.GetDateTime(0);
+                    }
+                    return maxDate;
                 }
-                return maxDate;
             }
         }
 
@@ -746,9 +750,9 @@ namespace ALBEZO.BusinessLogic.Operations
             while (myReader.Read())
             {
                 bool needByTask = tasks.FindByID(myReader.GetValue(4)) != null;
-                // A row counts as invoiced only when column 21, read as a signed byte, equals -1.
+                // A row counts as invoiced only when column 21, read as a signed byte, equals 1.
                 // The grid path in ApplyFilter tests the same kind of column for 1.
-                bool currentInvoiced = Convert.ToSByte(myReader.GetValue(21)) == -1;
+                bool currentInvoiced = Convert.ToSByte(myReader.GetValue(21)) == 1;
                 bool billable = myReader.GetBoolean(10);
                 bool approved = myReader.GetBoolean(22);
                 if (((!currentInvoiced) || getInvoiced == true) &&

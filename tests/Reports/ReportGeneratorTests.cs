@@ -179,6 +179,15 @@ namespace ALBEZO.Tests.Reports
             Assert.Contains("Design 50 " + Hours(2, 0) + " 100.00T", text);
             Assert.Contains("hotel " + Money(80m), text);
             Assert.Contains("Total " + Money(180m), text);
+
+            // Entries and expenses already on an invoice (quick billing) are not billed again.
+            Gateway.DataProvider.ExecuteNonQuery(Gateway.DataProvider.GetGenericCommand(
+                "insert into InvoiceTimeLog (TimeLogID, InvoiceItemID) select EntryLogID, 1 from TT_EntryLog where TaskID = ?", _design.TaskID));
+            Gateway.DataProvider.ExecuteNonQuery(Gateway.DataProvider.GetGenericCommand(
+                "insert into InvoiceExpenses (ExpensesID, InvoiceItemID) select ExpenseLogID, 1 from TT_ExpensesLog where Description = ?", "hotel"));
+            text = Generate(invoice);
+            Assert.DoesNotContain("Design 50", text);
+            Assert.DoesNotContain("hotel", text);
         }
 
         [Theory]
