@@ -72,7 +72,7 @@ namespace ALBEZO.BusinessLogic.Operations {
         {
             ToDo objToDo = new ToDo();
             objToDo.ToDoID = (int)dr["ToDoID"];
-            objToDo.ProjectID = (int)dr["ProjectID"];
+            objToDo.ProjectID = dr["ProjectID"];
             objToDo.UserID = (int)dr["UserID"];
             objToDo.PriorityID = (int)dr["PriorityID"];
             objToDo.Title = (string)dr["Title"].ToString();
