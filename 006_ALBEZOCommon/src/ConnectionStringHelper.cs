@@ -14,12 +14,12 @@ namespace ALBEZO.Common
 			string[] keyValue;
 			foreach (string token in splittedConnectionString)
 			{
-				keyValue = token.Trim("\"".ToCharArray()).Split("=".ToCharArray());
+				keyValue = token.Trim("\"".ToCharArray()).Split("=".ToCharArray(), 2);
 				if (keyValue.Length > 1)
 				{
-					// A repeated key makes Hashtable.Add throw. Only the text between the first
-					// and second '=' becomes the value.
-					parseConnectionString.Add(keyValue[0],keyValue[1]);
+					// A repeated key makes Hashtable.Add throw. Everything after the first
+					// '=' becomes the value.
+					parseConnectionString.Add(keyValue[0].Trim(),keyValue[1]);
 				}
 			}
 		}
