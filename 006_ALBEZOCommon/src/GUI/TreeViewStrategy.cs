@@ -182,15 +182,15 @@ namespace ALBEZO.Common.GUI
 
 			base.OnMouseDown(e);
 
-			// The empty-tree events fire only when ObjectSelected has a subscriber. They are
-			// raised for right and left clicks whether or not a node was hit.
+			// The empty-tree events fire only when ObjectSelected has a subscriber. The right-click
+			// event is raised whether or not a node was hit; the left-click one only on empty space.
 			if (ObjectSelected != null)
 			{
 				if (e.Button == MouseButtons.Right && EmptyPopupMenuSelected != null)
 				{
 					EmptyPopupMenuSelected(this, this.ContextMenu);
 				}
-				else if (e.Button == MouseButtons.Left && EmptyTreeobjectSelected != null)
+				else if (e.Button == MouseButtons.Left && _selectedNode == null && EmptyTreeobjectSelected != null)
 				{
 					EmptyTreeobjectSelected();
 				}
