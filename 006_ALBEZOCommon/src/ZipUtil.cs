@@ -60,7 +60,7 @@ namespace ALBEZO.Common
                         }
                         catch
                         {
-
+                            throw;
                         }
                     }
                 }
