@@ -82,6 +82,8 @@ namespace ALBEZO.Common
 		{
 			get
 			{
+				if (_timeEntry == null)
+					return null;
 				// Duration comes from the per-second tick count, not from _startTime/_endTime, so
 				// it only grows while the timer is running.
 				_timeEntry.Duration = DateUtilities.TimeSpanToDateTime(_duration);
