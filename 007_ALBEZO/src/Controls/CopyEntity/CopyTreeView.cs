@@ -29,6 +29,7 @@ namespace ALBEZO.Controls.CopyEntity
             {
                 // Parents are ticked before their children, so the parent rule in OnBeforeCheck
                 // never cancels a child here.
+                e.Node.Checked = true;
                 CheckedChildNodes(e.Node.Nodes, true, true);
                 e.Node.ExpandAll();
             }
