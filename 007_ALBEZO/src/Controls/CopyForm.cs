@@ -135,6 +135,7 @@ namespace ALBEZO.Controls
 				_btnCopy.Enabled = false;
 				Cursor = Cursors.WaitCursor;
 
+				_copyEntity.NewName = _txtNewName.Text;
 				AsyncCallback cb = new AsyncCallback(OnCopyEntityComplete);
 				CopyEntityDelegate del = new CopyEntityDelegate(CopyEntity);
 				// The copy runs on a thread-pool thread; exceptions it throws do not reach the
@@ -156,17 +157,21 @@ namespace ALBEZO.Controls
 
         private void CopyEntity()
         {
-            // This runs on the background thread and reads the text box and tree from there.
-            _copyEntity.NewName = _txtNewName.Text;
+            // This runs on the background thread; the new name was taken on the UI thread before it started.
             _copyEntity.DoCopy(_treeView);
         }
 
         /// <summary>
         /// Called on the background thread once CopyEntity finishes, whether or not it threw, since
-        /// EndInvoke is never called.
+        /// EndInvoke is never called; it moves itself to the UI thread before touching the form.
         /// </summary>
         private void OnCopyEntityComplete(IAsyncResult iResult)
         {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new AsyncCallback(OnCopyEntityComplete), iResult);
+                return;
+            }
             // Set before Close so FormClosed can tell a finished copy from a cancel.
             _copyComplete = true;
             Cursor = Cursors.Default;
