@@ -54,11 +54,11 @@ namespace ALBEZO.Controls
             if (ImageList.Images.Count-1 >= imageIndex)
                 iWidth = ImageList.Images[imageIndex].Size.Width + 3;
 
-            // Example: Bounds.X 40, box 13, image 16+3 gives X 8 and width 72; the width uses X
-            // plus the sizes, so it runs past the text.
+            // Example: Bounds.X 40, box 13, image 16+3 gives X 8 and width 32; the width is the
+            // sum of the sizes, so it ends where the text starts.
             return new Rectangle(node.Bounds.X - checkSize.Width - iWidth
                 , node.Bounds.Y
-                , node.Bounds.X + checkSize.Width + iWidth
+                , checkSize.Width + iWidth
                 , node.Bounds.Height);
         }
 
