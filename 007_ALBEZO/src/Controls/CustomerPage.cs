@@ -200,14 +200,15 @@ namespace ALBEZO.Controls
 			InitializeComponent();
 		}
 		/// <summary>
-		/// View also calls SetHandlers, so after this constructor each change handler is attached
-		/// twice.
+		/// View also calls SetHandlers, so this constructor attaches them again only when View
+		/// did not.
 		/// </summary>
 		public CustomerPage(CustomerViewInfo page)
 		{
 			InitializeComponent();
 			View(page);
-			SetHandlers();
+			if (!_isHandlersSet)
+				SetHandlers();
 		}
 
 		/// <summary> 
@@ -1018,6 +1019,7 @@ namespace ALBEZO.Controls
 			this._btnCancel.Name = "_btnCancel";
 			this._btnCancel.TabIndex = 47;
 			this._btnCancel.Text = "Cancel";
+			this._btnCancel.CausesValidation = false;
 			this._btnCancel.Click += new System.EventHandler(this._btnCancel_Click);
 			// 
 			// _btnSave
@@ -1094,7 +1096,7 @@ namespace ALBEZO.Controls
 		}
 		/// <summary>
 		/// While the company name is empty, this cancels the Validating event, so focus cannot
-		/// leave the box. Entering a name clears the error icon again.
+		/// leave the box, except to the Cancel button. Entering a name clears the error icon again.
 		/// </summary>
 		private void _txtCompanyName_Validating(object sender, System.ComponentModel.CancelEventArgs e)
 		{
