@@ -519,13 +519,13 @@ namespace ALBEZO.Controls
         }
 
         /// <summary>
-        /// The value is cast straight to int, so this only works when it converts that way.
+        /// The entry's key is the id of the user whose display name is shown.
         /// </summary>
         private void cb_Users_ConvertingValueToDisplayString(object sender, DevAge.ComponentModel.ConvertingObjectEventArgs e)
         {
             if (e.Value is DictionaryEntry)
             {
-                e.Value = SecurityHelper.GetUserByID((int)e.Value).DisplayName;
+                e.Value = SecurityHelper.GetUserByID((int)((DictionaryEntry)e.Value).Key).DisplayName;
             }
         }
 
@@ -814,6 +814,12 @@ namespace ALBEZO.Controls
                 DataSet deleteDataSet = _dsExpenseSheet.GetChanges(DataRowState.Deleted);
                 if (deleteDataSet != null)
                 {
+                    // The table's own deleted rows, in the same order as the rows of the copy;
+                    // each is accepted once the database has removed it.
+                    ArrayList deletedRows = new ArrayList();
+                    foreach (DataRow row in _dsExpenseSheet.Tables[0].Rows)
+                        if (row.RowState == DataRowState.Deleted)
+                            deletedRows.Add(row);
                     // revert table (required to see deleted rows in it
                     deleteDataSet.RejectChanges();
 
@@ -825,11 +831,13 @@ namespace ALBEZO.Controls
                             // approved entry undoes every pending change in the whole sheet, not
                             // only the delete.
                             ExpenseEntryService.DeleteExpenseEntry(deleteDataSet.Tables[0].Rows[i]);
+                            ((DataRow)deletedRows[i]).AcceptChanges();
                         }
                         catch (ALBEZO.DataFacade.Exceptions.AttemptOfEditApprovedObjectException)
                         {
                             MessageBox.Show(GetString("CannotDelete"), "", MessageBoxButtons.OK, MessageBoxIcon.Error);
                             _dsExpenseSheet.RejectChanges();
+                            break;
                         }
                     }
                     calculateAmount();
@@ -837,8 +845,10 @@ namespace ALBEZO.Controls
             }
             if (e.ListChangedType == ListChangedType.ItemChanged)
             {
-                // Only ItemChanged events whose row data truly differs trigger a recalculation.
-                if (IsRowDataChanged(((DataView)sender).Table.Rows[e.NewIndex]))
+                // Only ItemChanged events whose row data truly differs, or whose row has no
+                // original version yet, trigger a recalculation.
+                DataRow changedRow = ((DataView)sender)[e.NewIndex].Row;
+                if (!changedRow.HasVersion(DataRowVersion.Original) || IsRowDataChanged(changedRow))
                 {
                     calculateAmount();
                 }
@@ -973,7 +983,7 @@ namespace ALBEZO.Controls
                     dataColumn = dataColumns["EntryDate"];
 
                     cell = new SourceGrid3.Cells.DataGrid.Cell(dataColumn);
-                    cell.Format = "{yy:MM:dd}";
+                    cell.Format = "{0:yy:MM:dd}";
                     cell.Editor = new SourceGrid3.Cells.Editors.DateTimePicker();
                     cell.Editor.Validating += new ValidatingCellEventHandler(EntriDate_Validating);
                     cell.Editor.EditableMode = EditableMode.F2Key;
@@ -1549,7 +1559,7 @@ namespace ALBEZO.Controls
         /// <summary>
         /// Writes every pending row to the database, inserting Added rows and updating Modified
         /// ones whose data columns really differ. It returns false, leaving later rows unsaved, as
-        /// soon as one row fails validateRow. skipCheck stays true for the whole pass, so
+        /// soon as one row fails validateRow or cannot be inserted. skipCheck stays true for the whole pass, so
         /// ListChanged events raised by AcceptChanges and RejectChanges here do not recalculate or
         /// re-enter the save logic. Every return path must reset it to false.
         /// </summary>
@@ -1629,6 +1639,8 @@ namespace ALBEZO.Controls
                     }
                     catch
                     {
+                        skipCheck = false;
+                        return false;
                     }
                     GUIHelper.Manager.Commands[Actions.Save.ToString()].Enabled = false;
                     GUIHelper.Manager.Commands[Actions.SaveGrid.ToString()].Enabled = false;
