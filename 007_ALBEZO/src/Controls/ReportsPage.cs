@@ -38,6 +38,7 @@ namespace ALBEZO.Controls
 			// Built from the current directory at construction; a later change of working
 			// directory does not move the watcher.
 			_watcher.Path = Environment.CurrentDirectory + @"\reports\";
+			_watcher.SynchronizingObject = this;
 			_watcher.Created += new FileSystemEventHandler(OnReportFileCreated);
 			_watcher.Filter = "*.xml";
 
