@@ -1152,7 +1152,7 @@ namespace ALBEZO.Controls
 
                     IReportMetadataGenerator rmg = ReportMetadataGeneratorFactory.CreateForReport(_report);
 					// int.Parse throws on text that is empty, not numeric or outside the int
-					// range. The catch then stores the text exactly as typed, does not set Tax and
+					// range. The catch then stores the text exactly as typed, sets Tax and
 					// leaves the stored invoice counter unchanged.
 					try
 					{
@@ -1184,12 +1184,14 @@ namespace ALBEZO.Controls
 						{
 							SummaryInvoice si = _report as SummaryInvoice;
 							si.InvoiceNumber = _txtInvoiceNumber.Text;
+							si.Tax = (int)_nudTax.Value;
 							si.Terms = _txtTerms.Text;
 						}
 						if(_report is DetailedInvoice)
 						{
 							DetailedInvoice di = _report as DetailedInvoice;
 							di.InvoiceNumber = _txtInvoiceNumber.Text;							
+							di.Tax = (int)_nudTax.Value;
 							di.Terms = _txtTerms.Text;
 						}
 					}
