@@ -283,11 +283,9 @@ namespace ALBEZO.Controls
             _cboWeekStatrs.Items.Add( GetString( "DayMonday" ) );
 
             DayOfWeek dow = Settings.DayOfWeekStart;
-            // Enum.Format with "g" gives the member name, e.g. DayOfWeek.Monday becomes "Monday".
-            // IndexOf finds an item only if its text equals that name exactly; otherwise n is -1
-            // and no item is selected.
-            string sdow = Enum.Format( typeof( DayOfWeek), dow, "g" );
-            int n = _cboWeekStatrs.Items.IndexOf( sdow );
+            // Items are in DayOfWeek order (Sunday, Monday), so the enum value is the index; any
+            // other day selects nothing.
+            int n = ( dow == DayOfWeek.Sunday || dow == DayOfWeek.Monday ) ? (int) dow : -1;
             // Setting SelectedIndex raises SelectedValueChanged, so loading the page also writes
             // and saves the week start.
             _cboWeekStatrs.SelectedIndex = n;
@@ -301,9 +299,8 @@ namespace ALBEZO.Controls
 
         private void _cboWeekStatrs_SelectedValueChanged(object sender, System.EventArgs e)
         {
-            string sdow = _cboWeekStatrs.SelectedItem.ToString();
-            // Parsing ignores case, but the item text must still be a DayOfWeek member name.
-            Config.Instance.MainSettings.DayOfWeekStart = (DayOfWeek) Enum.Parse( typeof( DayOfWeek ), sdow, true );
+            // Items are added in DayOfWeek order (Sunday, Monday), so the index is the enum value.
+            Config.Instance.MainSettings.DayOfWeekStart = (DayOfWeek) _cboWeekStatrs.SelectedIndex;
             // Only the week start is saved straight away. The radio button handlers change
             // Settings in memory and never call Save.
             Config.Instance.Save();
