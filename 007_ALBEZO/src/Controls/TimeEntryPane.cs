@@ -72,10 +72,11 @@ namespace ALBEZO.Controls
             get { return _entryMode;}
             set
             {
-                // The pane is updated before the field is stored; SetEntryMode uses only its
-                // argument.
+                // The pickers are updated before the field is stored; SetEntryMode uses only its
+                // argument. The duration editor is rebuilt afterwards from the stored field.
                 SetEntryMode(value);
                 _entryMode = value;
+                SetDurationMeasure(_currentDurationMeasure);
             }
         }
 
