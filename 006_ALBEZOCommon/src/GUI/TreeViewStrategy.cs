@@ -33,6 +33,7 @@ namespace ALBEZO.Common.GUI
 
 		//Holds reference to TreeNodeBase selected by Mouse Down action.
 		private TreeNodeBase _selectedNode;
+		private bool _emptyPopupRaised;
 
 		// reference to old selected node
 		private TreeNodeBase _oldSelectedNode;
@@ -184,10 +185,12 @@ namespace ALBEZO.Common.GUI
 
 			// The empty-tree events fire only when ObjectSelected has a subscriber. The right-click
 			// event is raised whether or not a node was hit; the left-click one only on empty space.
+			_emptyPopupRaised = false;
 			if (ObjectSelected != null)
 			{
 				if (e.Button == MouseButtons.Right && EmptyPopupMenuSelected != null)
 				{
+					_emptyPopupRaised = true;
 					EmptyPopupMenuSelected(this, this.ContextMenu);
 				}
 				else if (e.Button == MouseButtons.Left && _selectedNode == null && EmptyTreeobjectSelected != null)
@@ -254,10 +257,11 @@ namespace ALBEZO.Common.GUI
 			TreeNodeBase selectedNode = _selectedNode;
 			ContextMenu popupMenu = this.ContextMenu;
 
-			// Both events can fire for the same popup. PopupMenuSelected always gets the node,
-			// which may be null.
-			if (selectedNode == null && EmptyPopupMenuSelected != null)
+			// EmptyPopupMenuSelected fires here unless OnMouseDown already raised it for this
+			// right-click. PopupMenuSelected always gets the node, which may be null.
+			if (selectedNode == null && EmptyPopupMenuSelected != null && !_emptyPopupRaised)
 				EmptyPopupMenuSelected(null, popupMenu);
+			_emptyPopupRaised = false;
 
 			if (PopupMenuSelected != null)
 				PopupMenuSelected(selectedNode, popupMenu);

@@ -25,6 +25,7 @@ namespace ALBEZO.Controls
 		private TreeNodeBase _selectedNode;
 		
 		private TreeNodeBase _oldSelectedNode;
+		private bool _emptyPopupRaised;
 		#endregion
 
 		#region Constructors
@@ -87,10 +88,11 @@ namespace ALBEZO.Controls
 		{
 			TreeNodeBase selectedNode = _selectedNode;
 			System.Windows.Forms.ContextMenu popupMenu = this.ContextMenu;
-			// With no node under the last click both events fire, EmptyPopupMenuSelected first,
-			// then PopupMenuSelected with a null node.
-			if (selectedNode == null && EmptyPopupMenuSelected != null)
+			// With no node under the last click, EmptyPopupMenuSelected fires first (unless
+			// OnMouseDown already raised it for this right-click), then PopupMenuSelected with a null node.
+			if (selectedNode == null && EmptyPopupMenuSelected != null && !_emptyPopupRaised)
 				EmptyPopupMenuSelected(null, popupMenu);
+			_emptyPopupRaised = false;
 			
 			if ( PopupMenuSelected != null)
 				PopupMenuSelected(selectedNode, this.ContextMenu);
@@ -144,11 +146,15 @@ namespace ALBEZO.Controls
 			base.OnMouseDown (e);
 			
 			// The empty-space events only fire when ObjectSelected also has a handler.
+			_emptyPopupRaised = false;
 			if (ObjectSelected != null)
 				if (_selectedNode != null)
 					ObjectSelected(_selectedNode.Tag);
 				else if (e.Button == System.Windows.Forms.MouseButtons.Right && EmptyPopupMenuSelected != null)
+				{
+					_emptyPopupRaised = true;
 					EmptyPopupMenuSelected(this, this.ContextMenu);
+				}
 				else if (e.Button == System.Windows.Forms.MouseButtons.Left && EmptyTreeobjectSelected != null)
 					EmptyTreeobjectSelected();
 		}
