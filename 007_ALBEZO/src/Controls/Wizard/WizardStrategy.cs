@@ -4,7 +4,7 @@ namespace ALBEZO.Controls.Wizard
 {
   public abstract class WizardStrategy
   {
-	  protected static AdvancedWizard advWizard = null;
+	  protected AdvancedWizard advWizard = null;
 
 	  public abstract void Loading();
 	  public abstract void SetButtonStates();
@@ -17,22 +17,24 @@ namespace ALBEZO.Controls.Wizard
 	  public abstract void GoToPage(WizardPage page);
 
 	  /// <summary>
-	  /// Chooses navigation behaviour by design mode and rebinds the shared wizard.
+	  /// Chooses navigation behaviour by design mode and binds the given wizard to it.
 	  /// </summary>
 	  public static WizardStrategy CreateWizardStrategy(bool designMode, AdvancedWizard wizard)
 	  {
-		  // This is a static field, so every strategy instance sees the wizard from the most
-		  // recent call.
-		  advWizard = wizard;
+		  // Each strategy instance keeps its own wizard.
+		  WizardStrategy strategy;
 
 		  if (designMode)
 		  {
-			  return new DesignWizardStrategy();
+			  strategy = new DesignWizardStrategy();
 		  }
 		  else
 		  {
-			  return new RuntimeWizardStrategy();
+			  strategy = new RuntimeWizardStrategy();
 		  }
+
+		  strategy.advWizard = wizard;
+		  return strategy;
 
 
 	  }
