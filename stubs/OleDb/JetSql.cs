@@ -38,6 +38,9 @@ namespace OleDbSqlite
             // Jet's + joins text: beside a text literal or Chr(n) it is SQLite's ||
             s = Regex.Replace(s, "(\u0001\\d+\u0002|char\\(\\d+\\))\\s*\\+", "$1 ||", Ci);
             s = Regex.Replace(s, "\\+(\\s*)(?=\u0001\\d+\u0002|char\\()", "||$1", Ci);
+            // Jet's & joins text and reads a Null column beside it as empty text
+            s = Regex.Replace(s, @"\b([a-z_]\w*(?:\.\w+)?)(?=\s*&)|(?<=&\s*)([a-z_]\w*(?:\.\w+)?)\b(?![(.])", "ifnull($1$2,'')", Ci);
+            s = s.Replace("&", "||");
             s = Regex.Replace(s, @"\btrue\b", "-1", Ci);
             s = Regex.Replace(s, @"\bfalse\b", "0", Ci);
             s = Regex.Replace(s, @"@@identity\b", "last_insert_rowid()", Ci);

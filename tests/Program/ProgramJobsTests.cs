@@ -153,10 +153,13 @@ namespace ALBEZO.Tests.Program
             }
         }
 
-        [Fact]
-        public void AnOlderDatabaseIsUpgradedAndKeepsItsRows()
+        [Theory]
+        [InlineData("Suite 5", "1 Main St\r\nSpringfield IL 62701\r\nSuite 5")]
+        [InlineData(null, "1 Main St\r\nSpringfield IL 62701\r\n")]
+        public void AnOlderDatabaseIsUpgradedAndKeepsItsRows(string address2, string address)
         {
             MakeOlderDatabase();
+            Gateway.DataProvider.ExecuteNonQuery(Gateway.DataProvider.GetGenericCommand("UPDATE TT_CustomerDetails SET Address2 = ?", (object)address2 ?? DBNull.Value));
             ExporterHelper helper = new ExporterHelper();
             Assert.False(helper.IsDBCorrect());
 
@@ -166,8 +169,7 @@ namespace ALBEZO.Tests.Program
             Assert.True(helper.IsDBCorrect());
             TimeEntry entry = (TimeEntry)TimeEntryService.GetAllTimeEntriesForUser(1)[0];
             Assert.Equal("kept entry", entry.Description);
-            Assert.Equal("1 Main St\r\nSpringfield IL 62701\r\nSuite 5",
-                Convert.ToString(Gateway.DataProvider.ExecuteScalar("SELECT Address FROM TT_CustomerDetails")));
+            Assert.Equal(address, Convert.ToString(Gateway.DataProvider.ExecuteScalar("SELECT Address FROM TT_CustomerDetails")));
         }
 
         [Fact]

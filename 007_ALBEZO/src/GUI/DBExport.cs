@@ -548,7 +548,7 @@ namespace ALBEZO.GUI
            {
                // Before 5.0 the address was split across several columns; they are joined into the
                // single Address column as line 1, CR LF, "City State ZIP", CR LF, line 2.
-               cust_id_1 = " TT_CustomerDetails.Address1 + Chr(13) + Chr(10) + TT_CustomerDetails.City + ' '+ TT_CustomerDetails.State + ' '+ TT_CustomerDetails.ZIP + Chr(13) + Chr(10)+ TT_CustomerDetails.Address2";
+               cust_id_1 = " TT_CustomerDetails.Address1 & Chr(13) & Chr(10) & TT_CustomerDetails.City & ' ' & TT_CustomerDetails.State & ' ' & TT_CustomerDetails.ZIP & Chr(13) & Chr(10) & TT_CustomerDetails.Address2";
            }
 			possibleConnection.Open();
 			mainConnection.Open();
