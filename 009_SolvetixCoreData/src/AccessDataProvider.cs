@@ -304,7 +304,6 @@ using System.Runtime.Remoting.Contexts;
                 // команду необходимо связать с текущей транзакцией и подключением
                 sqlCmd.Transaction = (OleDbTransaction)ConnectionManager.Transaction;
 
-                // Rewriting lowercases the whole text, including string literals in the query.
                 sqlCmd.CommandText = AccessHelper.MakeAccessCompatibleSyntax(sqlCmd.CommandText);
                 AccessHelper.PostProcessParameters(ref sqlCmd);
                 //Выбрать использованный компонент доступа к БД

@@ -134,12 +134,11 @@ namespace Solvetix.Core.Data
 
 
 		/// <summary>
-		/// Lowercases the whole text, then brackets the first whole-word occurrence of each listed
-		/// name. Only the first occurrence of each is changed.
+		/// Brackets every whole-word occurrence of each listed name, matching case-insensitively.
 		/// </summary>
 		public static string MakeAccessCompatibleSyntax(string cmdText)
 		{
-			string lsDbCmd = FixReturnString(cmdText.ToLower());
+			string lsDbCmd = FixReturnString(cmdText);
 			string[] befs = new[]{"number", "action","password","filename", "type", "size"};
 			string[] aftr = new[] { "[number]", "[action]", "[password]", "[filename]", "[type]", "[size]" };
 			// Whole-word matching treats '_' as a separator, so bracketing can land inside
@@ -150,10 +149,11 @@ namespace Solvetix.Core.Data
 			for (int i = 0; i < befs.Length; i++)
 			{
 				int pos = FindWordPosition(lsDbCmd, befs[i], 0);
-				if (pos > -1)
+				while (pos > -1)
 				{
 					lsDbCmd = lsDbCmd.Remove(pos - 1, befs[i].Length);
 					lsDbCmd = lsDbCmd.Insert(pos - 1, aftr[i]);
+					pos = FindWordPosition(lsDbCmd, befs[i], pos - 1 + aftr[i].Length);
 				}
 			}
 			for (int i = 0; i < befstrs.Length; i++)

@@ -126,7 +126,6 @@ namespace ALBEZO.Tests.Data
         [Fact]
         public void JetSqlRunsWithJetResults()
         {
-            // The provider lower-cases the whole text: the literal still matches the stored 'Net 30'.
             DataTable t = Provider.ExecuteDataset("SELECT * FROM TT_Terms WHERE Title = 'Net 30'").Tables[0];
             Assert.Equal(3, t.Rows[0]["TermsID"]);
 
