@@ -673,6 +673,12 @@ namespace ALBEZO.Modules.Expenses
                     // RejectChanges on the copy brings back the deleted rows' original values, so
                     // the service receives readable rows. Field access on a row in the Deleted
                     // state would throw.
+                    // The table's own deleted rows, in the same order as the rows of the copy.
+                    // Each is accepted once the store has removed it.
+                    List<DataRow> deletedRows = new List<DataRow>();
+                    foreach (DataRow row in _dsExpenseSheet.Tables[0].Rows)
+                        if (row.RowState == DataRowState.Deleted)
+                            deletedRows.Add(row);
                     dsDeleted.RejectChanges();
 
                     for (int i = 0; i < dsDeleted.Tables[0].Rows.Count; i++)
@@ -680,6 +686,7 @@ namespace ALBEZO.Modules.Expenses
                         try
                         {
                             ExpenseEntryService.DeleteExpenseEntry(dsDeleted.Tables[0].Rows[i]);
+                            deletedRows[i].AcceptChanges();
                         }
                         catch (AttemptOfEditApprovedObjectException)
                         {
@@ -687,6 +694,12 @@ namespace ALBEZO.Modules.Expenses
                             // When an approved entry cannot be deleted, every pending change in
                             // the sheet is rolled back, not only the rejected deletion.
                             _dsExpenseSheet.RejectChanges();
+                            break;
+                        }
+                        catch (Exception ex)
+                        {
+                            MessageBox.Show(ex.Message, ApplicationInfo.ALBEZO, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            deletedRows[i].RejectChanges();
                         }
 
                     }
@@ -694,9 +707,8 @@ namespace ALBEZO.Modules.Expenses
                     calculateAmount();
                 }
             }
-            // NewIndex points into the view. Here it indexes Table.Rows, which match only while
-            // the view has no sort or filter.
-            if (e.ListChangedType == ListChangedType.ItemChanged && grid.IsDataRowChanged(((DataView)sender).Table.Rows[e.NewIndex]))
+            // NewIndex points into the view, so the row is taken from the view itself.
+            if (e.ListChangedType == ListChangedType.ItemChanged && grid.IsDataRowChanged(((DataView)sender)[e.NewIndex].Row))
             {
                 calculateAmount();
             }
@@ -932,6 +944,7 @@ namespace ALBEZO.Modules.Expenses
                 return true;
             }
             DateTime dt;
+            bool saved = true;
 
             for (int i = 0; i < _dsExpenseSheet.Tables[0].Rows.Count; i++)
             {
@@ -1014,8 +1027,11 @@ namespace ALBEZO.Modules.Expenses
                         // change would try to insert the row again.
                         dr.AcceptChanges();
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        if (showMessage)
+                            MessageBox.Show(ex.Message, ApplicationInfo.ALBEZO, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        saved = false;
                     }
                     GUIHelper.Manager.Commands[Actions.SaveEntity.ToString()].Enabled = false;
                     GUIHelper.Manager.Commands[Actions.AddOrIncreaseBudget.ToString()].Enabled = false;
@@ -1076,14 +1092,19 @@ namespace ALBEZO.Modules.Expenses
                         // pass then continues with the remaining rows.
                         dr.RejectChanges();
                     }
+                    catch
+                    {
+                        skipCheck = false;
+                        throw;
+                    }
                 }
             }
 
             // Reached only after every row has been handled. Rows whose insert threw are left in
-            // the Added state and will be retried on the next save.
+            // the Added state, make the pass return false, and will be retried on the next save.
             skipCheck = false;
 
-            return true;
+            return saved;
         }
         #endregion
 
