@@ -215,7 +215,7 @@ namespace ALBEZO.Modules
 
     void BindDataTableToGrid(DataTable table)
     {
-      // Grid columns are appended on every call, since CreateAndInsertColumn inserts at the end.
+      // CreateColumns starts with StartColumnsAdding, which clears the earlier columns.
       CreateColumns(_dataGrid.Columns, table.Columns);
       _dataGrid.DataSource = table.DefaultView;
       // New rows and in-grid edits are turned off; changes go only through the Add and Edit
@@ -445,9 +445,13 @@ namespace ALBEZO.Modules
         {
           // The grid row is removed only when the database delete reports success, so a failed
           // delete leaves the row visible.
-          if (CustomItemService.DeleteCustomItem(item))
+          foreach (var dataRow in _dataGrid.SelectedDataRows)
           {
-            _dataGrid.DeleteSelectedRows();
+            var selected = CustomItemService.AssignValueFromDataRow(dataRow.Row);
+            if (CustomItemService.DeleteCustomItem(selected))
+            {
+              dataRow.Row.Delete();
+            }
           }
         }
       }
