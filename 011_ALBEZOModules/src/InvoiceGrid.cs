@@ -314,6 +314,8 @@ namespace ALBEZO.Modules
                 // grid.
                 if (invoice.InvoiceID != 0 && invoice.InvoiceID != -1)
                 {
+                    if (InvoiceSource == null)
+                        InvoiceSource = new List<Invoice>();
                     InvoiceSource.Add(invoice);
                     UpdateGrid(InvoiceSource);
                 }
