@@ -226,7 +226,7 @@ namespace ALBEZO.Modules.Invoices
             if (dr["InvoiceID"] != DBNull.Value)
                 invoiceID = (int)dr["InvoiceID"];
             ItemView item = new ItemView(itemId, invoiceID, (TypeAdded)dr["TypeAdded"], (string)dr["ItemName"],
-                                                 (string)dr["Description"], (decimal)dr["UnitCost"], (decimal)dr["Qty"], 0, (bool)dr["Taxable"], (int)dr["OrdinalNumber"]);
+                                                 (string)dr["Description"], (decimal)dr["UnitCost"], (decimal)dr["Qty"], (decimal)dr["Discount"], (bool)dr["Taxable"], (int)dr["OrdinalNumber"]);
             return item;
         }
 
