@@ -55,7 +55,16 @@ namespace ALBEZO.Modules.Invoices.TelerikPresentation
             FileStream fs = GetTmpFileStream(extension.Extension, _invoiceName);
             if (fs != null)
             {
-                CreateFile(fs, extension);
+                try
+                {
+                    CreateFile(fs, extension);
+                }
+                catch (Exception ex)
+                {
+                    // CreateFile has cleared the path, so the caller sends nothing.
+                    MessageBox.Show(ex.Message, ALBEZO.Common.ApplicationInfo.ALBEZO, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
                 // The path is read before CreateFile returns, but CreateFile has already disposed
                 // fs. Name stays readable after disposal.
                 _createdFilePath = fs.Name;
@@ -115,7 +124,7 @@ namespace ALBEZO.Modules.Invoices.TelerikPresentation
             if (dlg.ShowDialog(this) == DialogResult.OK)
             {
 
-                // The path is recorded before the file is written, so it is set even if rendering
+                // The path is recorded before the file is written; it is cleared again if rendering
                 // later fails.
                 _createdFilePath = dlg.FileName;
                 return dlg.OpenFile();
@@ -173,15 +182,18 @@ namespace ALBEZO.Modules.Invoices.TelerikPresentation
                     }
                     catch (Exception)
                     {
-
+                        _createdFilePath = string.Empty;
+                        throw;
                     }
                 }
             }
         }
         private void _bgWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // OK is reported whether or not a file was written.
-            this.DialogResult = DialogResult.OK;
+            // OK is reported unless rendering or writing the file failed; a failure is shown.
+            if (e.Error != null)
+                MessageBox.Show(this, e.Error.Message, ALBEZO.Common.ApplicationInfo.ALBEZO, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            this.DialogResult = e.Error != null ? DialogResult.Abort : DialogResult.OK;
             this.Close();
         }
         private void InvoiceExportDialog_FormClosing(object sender, FormClosingEventArgs e)
