@@ -709,7 +709,7 @@ namespace ALBEZO.Modules
         {
             // Changes only enable the buttons when EPID is zero or below, excluding -1; a customer
             // with EPID 5 or -1 keeps both buttons disabled while editing.
-            if (!(glCustomer.EPID > 0 || glCustomer.EPID == -1))
+            if (_editingCustomer != null && !(_editingCustomer.EPID > 0 || _editingCustomer.EPID == -1))
             {
                 UpdateButtonsState(true);
             }
