@@ -76,8 +76,7 @@ namespace ALBEZO.Modules
 			// The rate group is shown only to administrators. Non-administrators still save
 			// whatever the hidden controls hold.
 			this.groupBox1.Visible = NavigationHelper.CurrentUser.RoleId == Roles.Admininstrator;			
-			// This view subscribes to a singleton event, and Dispose never unsubscribes it, so the
-			// timer controller keeps a reference to the view.
+			// This view subscribes to a singleton event, so Dispose unsubscribes it again.
 			TimerController.Instance.FavoriteTaskUpdated += new EventHandler<EventArgs>(Instance_FavoriteTaskUpdated);
 		}
 
@@ -107,6 +106,7 @@ namespace ALBEZO.Modules
 		{
 			if( disposing ) 
 			{
+				TimerController.Instance.FavoriteTaskUpdated -= new EventHandler<EventArgs>(Instance_FavoriteTaskUpdated);
 				if (components != null) 
 				{
 					components.Dispose();
@@ -799,15 +799,15 @@ namespace ALBEZO.Modules
 			if (base.Validate())
 			{
 				// The name must contain something besides leading or trailing whitespace. A
-				// missing category only shows an error icon and does not fail validation, so
-				// Save's cast of _cboCategory.Value can throw, and the empty catch then swallows
-				// it.
+				// missing category shows an error icon and fails validation, so Save never
+				// casts a null _cboCategory.Value.
 				if( _txtTaskName.Text != string.Empty && (_txtTaskName.Text.TrimEnd(new char[]{}).TrimStart(new char[]{})).Length >0)
 				{	
 					errorProvider1.SetError( this._txtTaskName, "" );
 					if (_cboCategory.Value==null)
 					{
 						this.errorProvider1.SetError(_cboCategory, GetString("SelectCategory"));
+						return false;
 					}
 					return true;
 				}
@@ -914,7 +914,10 @@ namespace ALBEZO.Modules
 								    this.Activate();
 								}
 							}
-							catch{}
+							catch (Exception ex)
+							{
+								MessageBox.Show(ex.Message);
+							}
 						}
 					}
 				}
