@@ -1292,13 +1292,22 @@ namespace ALBEZO.Modules
             _uceInvoiced.Value = null;
             
             // Unchecking by index while walking CheckedIndices changes that collection during the
-            // loop; afterwards the first item is checked and selected.
+            // loop; afterwards the "All" entry is checked and selected.
             foreach(int index in _clbUsers.CheckedIndices)
             {
                 _clbUsers.SetItemChecked(index, false);
             }
-            _clbUsers.SetItemChecked(0, true);
-            _clbUsers.SelectedIndex = 0;
+            int allIndex = 0;
+            for (int i = 0; i < _clbUsers.Items.Count; i++)
+            {
+                if (((User)_clbUsers.Items[i]).UserId == 0)
+                {
+                    allIndex = i;
+                    break;
+                }
+            }
+            _clbUsers.SetItemChecked(allIndex, true);
+            _clbUsers.SelectedIndex = allIndex;
         }
 
         /// <summary>
