@@ -29,6 +29,7 @@ namespace ALBEZO.Modules.Timesheet
             provider.RequestCustomerNodes(_treeView, true);
 
             _treeView.ExpandAll();
+            _btnOK.Enabled = _treeView.SelectedNode != null && _treeView.SelectedNode.Tag is Task;
         }
 
         /// <summary>
