@@ -650,13 +650,20 @@ namespace ALBEZO.Modules.Timesheet
         /// </summary>
         private void worker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
-            var res = (List<ALBEZO.BusinessObjects.TimeLogInfo>)e.Result;
-            _timeLogGrid.UpdateGrid(res);
-            _timeLogGrid.ApplyFilter(GetDefaultPartialFilter());
+            if (e.Error == null)
+            {
+                var res = (List<ALBEZO.BusinessObjects.TimeLogInfo>)e.Result;
+                _timeLogGrid.UpdateGrid(res);
+                _timeLogGrid.ApplyFilter(GetDefaultPartialFilter());
+            }
             // Hidden only when visible, since the splash may never have been shown for this load.
             if (BusySplash.SplashForm.Visible)
             {
                 BusySplash.Hide();
+            }
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message);
             }
         }
 
