@@ -2193,7 +2193,13 @@ namespace ALBEZO.Modules.Timesheet
         private void cb_Users_ValueChanged(object sender, EventArgs e)
         {
             // Keeps the User name column in step with the chosen id. A selected row is needed.
-            int id = (int)((ComboBoxTyped)sender).Value;
+            object value = ((ComboBoxTyped)sender).Value;
+            if (value == null)
+            {
+                _dgTimeLogs.SelectedDataRows[0][Column_UserName] = DBNull.Value;
+                return;
+            }
+            int id = (int)value;
             _dgTimeLogs.SelectedDataRows[0][Column_UserName] = UserService.GetUserByID(id).DisplayName;
         }
 
