@@ -32,8 +32,8 @@ namespace ALBEZO.Modules.Timesheet
             this.Load += new System.EventHandler(TimesheetView_Load);
             this.TabSetControl.Selecting += new TabControlCancelEventHandler(TabSetControl_Selecting);
             this.TabSetControl.SelectedIndexChanged += new EventHandler(TabSetControl_SelectedIndexChanged);
-            // These handlers subscribe to a shared singleton, so the singleton keeps this view
-            // referenced and calling it after the view is gone.
+            // These handlers subscribe to a shared singleton, so they are removed again in
+            // Dispose to keep the singleton from holding and calling a disposed view.
             TimerController.Instance.TimeLogCreated += new EventHandler<ALBEZO.Controls.TimeLogEventArgs>(TimerManager_TimeLogChanged);
             TimerController.Instance.TimeLogUpdated += new EventHandler<ALBEZO.Controls.TimeLogEventArgs>(TimerManager_TimeLogChanged);
         }
@@ -90,6 +90,8 @@ namespace ALBEZO.Modules.Timesheet
         {
             if (disposing)
             {
+                TimerController.Instance.TimeLogCreated -= new EventHandler<ALBEZO.Controls.TimeLogEventArgs>(TimerManager_TimeLogChanged);
+                TimerController.Instance.TimeLogUpdated -= new EventHandler<ALBEZO.Controls.TimeLogEventArgs>(TimerManager_TimeLogChanged);
                 if (components != null)
                 {
                     components.Dispose();
