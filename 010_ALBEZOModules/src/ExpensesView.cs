@@ -667,12 +667,14 @@ namespace ALBEZO.Modules
 		    }
 			persistCount = 1;
             DataRowView dr = null;
+            bool wasEditing = false;
             
             // Ends the pending edit on the first selected row so its values reach the data before
             // the presenter validates them.
             if (dataGrid1.SelectedDataRows.Length > 0) 
             {
                 dr = dataGrid1.SelectedDataRows[0];
+                wasEditing = dr.IsEdit;
                 dr.EndEdit();
             } 
             
@@ -685,7 +687,7 @@ namespace ALBEZO.Modules
 				result = MessageBox.Show(GetString("NeedEdit"), ApplicationInfo.ALBEZO, MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
 				if (result == DialogResult.No)
 				{
-                    if (dr != null && dr.IsEdit) 
+                    if (dr != null && wasEditing) 
                     {
                         // Cancels the open cell edit first, then the row edit, so the discarded
                         // values are not written back into the row.

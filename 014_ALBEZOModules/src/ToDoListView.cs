@@ -132,12 +132,14 @@ namespace ALBEZO.Modules
             }
             persistCount = 1;
             DataRowView currentRow = null;
+            bool wasEditing = false;
 
             // Committing the selected row first makes its pending edits visible to the presenter's
             // Persist.
             if (dataGrid1.SelectedDataRows.Length > 0)
             {
                 currentRow = dataGrid1.SelectedDataRows[0];
+                wasEditing = currentRow.IsEdit;
                 currentRow.EndEdit();
             }
 
@@ -156,7 +158,7 @@ namespace ALBEZO.Modules
                 //if the user doesn't wants to save in DB
                 //reject changes made so far
                
-                if(currentRow!=null && currentRow.IsEdit)
+                if(currentRow!=null && wasEditing)
                 {
                     CellContext cnt = new CellContext(dataGrid1, dataGrid1.Selection.ActivePosition);
                     if (cnt.Cell != null)

@@ -293,10 +293,12 @@ namespace ALBEZO.Modules.Todo
             persistCount = 1;
 
             DataRowView editedRow = null;
+            bool wasEditing = false;
 
             if (dataGrid1.SelectedDataRows.Length > 0)
             {
                 editedRow = dataGrid1.SelectedDataRows[0];
+                wasEditing = editedRow.IsEdit;
                 // This commits the pending row edit, so the presenter sees it when persisting.
                 editedRow.EndEdit();
             }
@@ -324,7 +326,7 @@ namespace ALBEZO.Modules.Todo
                     // saved.
                     if (editedRow != null)
                     {
-                        if (editedRow.IsEdit)
+                        if (wasEditing)
                         {
                             CellContext currentCell = new CellContext(dataGrid1, dataGrid1.Selection.ActivePosition);
                             if (currentCell.Cell != null)
