@@ -601,10 +601,20 @@ namespace ALBEZO.Plugins
 
             if (dbInfo.LicenseStatusValue)
             {
-                // The current database is deleted before the copy, so a failed copy leaves no
-                // database at the current location; nothing here restores it.
+                // The selected database is copied beside the current one first, so a failed copy
+                // leaves the current database in place.
+                string tempDBLocation = currentDBLocation + ".new";
+                try
+                {
+                    File.Copy(csh.GetValue("Data Source"), tempDBLocation, true);
+                }
+                catch (SystemException ex)
+                {
+                    MessageBox.Show(ex.Message, ApplicationInfo.ALBEZO, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
                 File.Delete(currentDBLocation);
-                File.Copy(csh.GetValue("Data Source"), currentDBLocation);
+                File.Move(tempDBLocation, currentDBLocation);
 
                 // The licence file is carried over only when the running installation has no valid
                 // licence, so an existing valid licence is never overwritten.
@@ -639,8 +649,18 @@ namespace ALBEZO.Plugins
                         }
                     }
                 }
+                string tempDBLocation = currentDBLocation + ".new";
+                try
+                {
+                    File.Copy(csh.GetValue("Data Source"), tempDBLocation, true);
+                }
+                catch (SystemException ex)
+                {
+                    MessageBox.Show(ex.Message, ApplicationInfo.ALBEZO, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
                 File.Delete(currentDBLocation);
-                File.Copy(csh.GetValue("Data Source"), currentDBLocation);
+                File.Move(tempDBLocation, currentDBLocation);
             }
 
             // Reports are only copied for the two oldest entries; their reports live in a
@@ -700,12 +720,13 @@ namespace ALBEZO.Plugins
 					GUIHelper.Manager.Commands["CreateBackup"].Execute();
 				}
 
-                // A SystemException from delete, copy or upgrade is shown to the user; if the
-                // delete succeeded and the copy failed, the current database file is already gone.
+                // A SystemException from copy, delete or upgrade is shown to the user; the backup is
+                // copied beside the current database first, so a failed copy leaves it in place.
                 try
                 {
+                    File.Copy(csh.GetValue("Data Source"), dbLocation + ".new", true);
                     File.Delete(dbLocation);
-                    File.Copy(csh.GetValue("Data Source"), dbLocation);
+                    File.Move(dbLocation + ".new", dbLocation);
                     DBUpgrade((DBRestoreInfo)_lvDB.SelectedItems[0].Tag);
                     ApplicationRestart();
                 }

@@ -47,6 +47,8 @@ namespace ALBEZO.Tests.Plugins
         public void ImportReadsTheRowsOfAnEarlierDatabase()
         {
             Assert.Equal("ALBEZO.mdb:Earlier Customer", Run("Import", Roles.Administrator));
+            // A listed file that cannot be read when Restore is clicked leaves the current database.
+            Assert.Equal("ALBEZO.mdb:" + DefaultDataService.DefaultCustomerName, Run("ImportUnreadable", Roles.Administrator));
         }
 
         [Fact]
@@ -153,7 +155,11 @@ namespace ALBEZO.Tests.Plugins
                                 connection.Open();
                                 new OleDbSqlite.OleDbCommand("UPDATE TT_CustomerDetails SET CompanyName = 'Earlier Customer'", connection).ExecuteNonQuery();
                             }
-                            string listed = string.Join(",", Listed(form, "Import Data from an Earlier Version...", earlier, true));
+                            string listed = string.Join(",", Listed(form, "Import Data from an Earlier Version...", earlier, true,
+                                (string)AppDomain.CurrentDomain.GetData("job") == "Import" ? null : (Action)delegate
+                                {
+                                    File.Delete(Path.Combine(earlier, "ALBEZO.mdb"));
+                                }));
                             result = listed + ":" + ((Customer)CustomerService.GetAllCustomers(false)[0]).CompanyName;
                             break;
                     }
@@ -167,7 +173,7 @@ namespace ALBEZO.Tests.Plugins
         /// else the backup folder) and gives the names it lists; with run, the first listed is
         /// restored or imported (the question about a backup answered No).
         /// </summary>
-        private static List<string> Listed(Form form, string menuItem, string folder, bool run)
+        private static List<string> Listed(Form form, string menuItem, string folder, bool run, Action beforeClick = null)
         {
             List<string> names = new List<string>();
             Work<ALBEZO.Plugins.RestoreDBDialog>(form, menuItem, delegate(ALBEZO.Plugins.RestoreDBDialog dialog)
@@ -183,7 +189,14 @@ namespace ALBEZO.Tests.Plugins
                     return;
                 }
                 list.Items[0].Selected = true;
-                dialog.BeginInvoke(new MethodInvoker(Field<Button>(dialog, "_btnRestore").PerformClick));
+                if (beforeClick != null)
+                    beforeClick();
+                dialog.BeginInvoke(new MethodInvoker(delegate
+                {
+                    Field<Button>(dialog, "_btnRestore").PerformClick();
+                    if (dialog.Visible)
+                        dialog.Close();
+                }));
             });
             return names;
         }
