@@ -63,9 +63,10 @@ namespace ALBEZO.GUI
 				{ 
 					Stream receiveStream = response.GetResponseStream();
 				
-					Byte[] bytes = new Byte[response.ContentLength];
-
-					receiveStream.Read(bytes, 0, (int) response.ContentLength);
+					// The body is read to its end, so it does not depend on a Content-Length header.
+					MemoryStream body = new MemoryStream();
+					receiveStream.CopyTo(body);
+					Byte[] bytes = body.ToArray();
 
 					string version;
 					ASCIIEncoding encod = new ASCIIEncoding();

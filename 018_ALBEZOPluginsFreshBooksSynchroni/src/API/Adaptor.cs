@@ -117,18 +117,23 @@ namespace ALBEZO.Plugins.FreshBooksSynchronizer.API
 				if (resp.StatusCode == HttpStatusCode.OK)
 				{
 					Stream stmResponse = resp.GetResponseStream();
-					// The buffer is sized from the Content-Length header of the response.
-					byte[] bInput = new byte[resp.ContentLength];
+					// The body is gathered in memory, so it does not depend on a Content-Length header.
+					MemoryStream msInput = new MemoryStream();
+					byte[] chunk = new byte[4096];
 					int total = 0;
 					int read;
-					// Read may return fewer bytes than asked, so the loop keeps filling the buffer
-					// until it holds ContentLength bytes or the stream ends.
-					while (total < bInput.Length && (read = stmResponse.Read(bInput, total, bInput.Length - total)) > 0)
+					// Read may return fewer bytes than asked, so the loop keeps reading until the
+					// stream ends.
+					while ((read = stmResponse.Read(chunk, 0, chunk.Length)) > 0)
+					{
+						msInput.Write(chunk, 0, read);
 						total += read;
+					}
+					byte[] bInput = msInput.ToArray();
 					res = Encoding.UTF8.GetString(bInput);
-					// The body is decoded as UTF-8, and HTML entities are turned into characters
-					// before the text is returned for XML parsing.
-					res = System.Web.HttpUtility.HtmlDecode(Encoding.UTF8.GetString(bInput));
+					// The body is decoded as UTF-8 and returned as is for XML parsing, which
+					// handles entities itself.
+					res = Encoding.UTF8.GetString(bInput, 0, total);
 				}
 				else
 				{
