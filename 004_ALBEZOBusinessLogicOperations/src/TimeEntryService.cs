@@ -577,7 +577,7 @@ namespace ALBEZO.BusinessLogic.Operations
                 Format("SELECT * FROM TT_EntryLog " +
                        "WHERE UserID={0} and EntryDate >= #{1}# and EntryDate <= #{2}# " +
                        "and exists(select 1 from TT_Tasks where TT_EntryLog.TaskID=TaskID and (EPID is not null and EPID > 0) and IsDeleted = false )",
-                       userID, from.ToString("yyyy-MM-dd"), to.ToString("yyyy-MM-dd"));
+                       userID, from.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture), to.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture));
             DataSet myDataSet = new DataSet("EntryLog");
             myDataSet = DataProvider.ExecuteDataset(SQL_GET_COLLECTION);
             TimeEntryCollection TECollection = new TimeEntryCollection();

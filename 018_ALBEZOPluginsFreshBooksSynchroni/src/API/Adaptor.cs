@@ -938,10 +938,10 @@ namespace ALBEZO.Plugins.FreshBooksSynchronizer.API
 				// month and day, then 24-hour time with seconds; for example, half past two in the
 				// afternoon is "14:30:00".
 				if(from != DateTime.MinValue)
-					writer.WriteElementString("date_from", from.ToString("yyyy-MM-dd HH:mm:ss"));
+					writer.WriteElementString("date_from", from.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture));
 
 				if(to != DateTime.MinValue)
-					writer.WriteElementString("date_to", to.ToString("yyyy-MM-dd HH:mm:ss"));
+					writer.WriteElementString("date_to", to.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture));
 
 				writer.WriteElementString("page", page.ToString());
 				writer.WriteEndElement();		
@@ -1001,9 +1001,8 @@ namespace ALBEZO.Plugins.FreshBooksSynchronizer.API
 
 			retVal.Notes = selectNode(node, mgr, "notes");
 			retVal.Hours = Double.Parse(selectNode(node, mgr, "hours"), CultureInfo.InvariantCulture);
-			// date is parsed with the current culture, unlike hours, which uses the invariant
-			// culture.
-			retVal.Date = DateTime.Parse(selectNode(node, mgr, "date"));
+			// date and hours are parsed with the invariant culture.
+			retVal.Date = DateTime.Parse(selectNode(node, mgr, "date"), CultureInfo.InvariantCulture);
 			return retVal;
 		}
 

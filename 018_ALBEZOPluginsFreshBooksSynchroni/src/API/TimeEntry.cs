@@ -78,7 +78,7 @@ namespace ALBEZO.Plugins.FreshBooksSynchronizer.API
 			writer.WriteElementString("hours",this.hours.ToString("F",CultureInfo.InvariantCulture));
 			writer.WriteElementString("notes",this.notes);
 			// Only the date part is written; the time of day is dropped.
-			writer.WriteElementString("date",this.date.ToString("yyyy-MM-dd"));
+			writer.WriteElementString("date",this.date.ToString("yyyy-MM-dd",CultureInfo.InvariantCulture));
 
 			writer.WriteEndElement();
 		}
