@@ -24,10 +24,11 @@ namespace ALBEZO.Plugins.Synchronization
         public override void InsertLocalObject(Project localObject)
         {
             // The cache receives the object returned by the service, not the argument, so cached
-            // entries carry what the service gave back. Unlike tasks, a null result is added to
-            // the cache too.
+            // entries carry what the service gave back. As with tasks, a null result is not added
+            // to the cache.
             _project = ProjectService.AddNewProject(localObject);
-            AlbezoSynchObjectsCache.AllAlbezoProjects.Add(_project);
+            if (_project != null)
+                AlbezoSynchObjectsCache.AllAlbezoProjects.Add(_project);
         }
 
         /// <summary>
