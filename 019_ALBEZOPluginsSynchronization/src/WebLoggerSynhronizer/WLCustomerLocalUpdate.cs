@@ -17,7 +17,7 @@ namespace ALBEZO.Plugins.Synchronization.WebLoggerSynhronizer
 
         /// <summary>
         /// Looks up the ALBEZO customer by row Id at construction, so the lookup reflects the database
-        /// at that moment; a null result flows into GetExistingObject and the description.
+        /// at that moment; with a null result nothing is updated.
         /// </summary>
         public WLCustomerLocalUpdate(LocalEntities.Customer wlCustomer)
             :this(wlCustomer, GetAlbezoCustoemrByRowId(wlCustomer.InnerCustomer.RowId))
@@ -56,7 +56,18 @@ namespace ALBEZO.Plugins.Synchronization.WebLoggerSynhronizer
         {
             // The converter is given the existing customer so the conversion works on that object
             // rather than creating a fresh one.
-            return new WebLoggerCustomerConverter(this.GetExistingObject());
+            return _existingAlbezoCustomer == null ? new WebLoggerCustomerConverter() : new WebLoggerCustomerConverter(this.GetExistingObject());
+        }
+
+        protected override void SynchronizeAction(BusinessLogic.Entities.Customer localObject)
+        {
+            // No ALBEZO customer carries this row Id: there is nothing to update.
+            if (_existingAlbezoCustomer == null)
+            {
+                SynchronizationContext.Logger.WriteLogLine(new LogItem("ALBEZO customer not found, not updated", MessageLevel.Warning));
+                return;
+            }
+            base.SynchronizeAction(localObject);
         }
 
         public override SynchDescription SynchObjectDescription
@@ -65,7 +76,9 @@ namespace ALBEZO.Plugins.Synchronization.WebLoggerSynhronizer
             {
                 return new SynchDescription{ ActionDescription = "update",
                                              FromObjectDescription = string.Format("WebLogger Customer '{0}', WL_ID = {1}", this.SynchronizableObject.InnerCustomer.Customer.Name, this.SynchronizableObject.Id),
-                                             ToObjectDescription = string.Format("ALBEZO Customer '{0}', ALBEZO_ID = {1}", this._existingAlbezoCustomer.CompanyName, this._existingAlbezoCustomer.CustomerID)};
+                                             ToObjectDescription = this._existingAlbezoCustomer == null
+                                                 ? "ALBEZO Customer (not found)"
+                                                 : string.Format("ALBEZO Customer '{0}', ALBEZO_ID = {1}", this._existingAlbezoCustomer.CompanyName, this._existingAlbezoCustomer.CustomerID)};
             }
         }
 
