@@ -68,12 +68,11 @@ namespace ALBEZO.Reports
             else if (_detailedReport.Group == GroupIST.Weekly)
             {
                 // move back to the start of the week
-                from = from.AddDays( - (int) from.DayOfWeek + (int) MainSettings.Default.DayOfWeekStart );
+                from = from.AddDays( - ( ( (int) from.DayOfWeek - (int) MainSettings.Default.DayOfWeekStart + 7 ) % 7 ) );
                 GroupByWeek(detailedExpensesXmlWriter, table, from, to);
             }
             else if (_detailedReport.Group == GroupIST.Monthly)
             {
-                from = from.AddDays( - (int) from.DayOfWeek + (int) MainSettings.Default.DayOfWeekStart );
                 GroupByMonth(detailedExpensesXmlWriter, table, from, to);
             }
             #endregion
@@ -195,14 +194,14 @@ namespace ALBEZO.Reports
             DateTime e = new DateTime(from.Year, from.Month, DateTime.DaysInMonth(from.Year,from.Month) );
 
             int j = 0;
-            // j is 1 for a Monday start and 0 otherwise. The loop step 7 - (DayOfWeek - j) moves
-            // from a week start to the next one. For example, Monday (1) with j = 1 gives +7.
+            // j is 1 for a Monday start and 0 otherwise. The loop steps to the day after weekEnd,
+            // which is the next week start.
             if ( MainSettings.Default.DayOfWeekStart == DayOfWeek.Monday )
                 j = 1;
 
             DateTime weekEnd = DateTime.MinValue;
 
-            for (DateTime i = from; i <= to; i = i.AddDays(7 - ( (int)i.DayOfWeek - j ) ) )
+            for (DateTime i = from; i <= to; i = weekEnd.AddDays(1) )
             {
                 // Example with a Monday start: GetBasePoint gives 7, so for a Monday i (1) weekEnd
                 // = i + 6, the Sunday after.
