@@ -120,7 +120,7 @@ namespace ALBEZO.Reports
             {
                 writer.WriteElementString("Terms", _detailedInvoice.Terms);
             }
-            writer.WriteElementString("InvoiceNumber", _detailedInvoice.InvoiceNumber.ToString());
+            writer.WriteElementString("InvoiceNumber", _detailedInvoice.InvoiceNumber == null ? string.Empty : _detailedInvoice.InvoiceNumber.ToString());
             writer.WriteElementString("IsReportInvoiced", _detailedInvoice.IsReportInvoiced.ToString());
             writer.WriteElementString("IsTimeIncluded", _detailedInvoice.IsTimeIncluded.ToString().ToLower());
             writer.WriteElementString("IsCustExpIncluded", _detailedInvoice.IsIncludeGeneralCustomerExpenses.ToString().ToLower());

@@ -225,7 +225,7 @@ namespace ALBEZO.Reports
 
             writer.WriteElementString("IsUserIncluded", _detailedInvoice.IsIncludeUserColumn.ToString().ToLower());
 
-            writer.WriteElementString( "InvoiceNumber", _detailedInvoice.InvoiceNumber.ToString() );
+            writer.WriteElementString( "InvoiceNumber", _detailedInvoice.InvoiceNumber == null ? string.Empty : _detailedInvoice.InvoiceNumber.ToString() );
 
 			writer.WriteStartElement( "Date" );
 				writer.WriteElementString( "From", _detailedInvoice.From.ToShortDateString() );
