@@ -260,6 +260,7 @@ namespace ALBEZO.Reports
 			
 			foreach( DataRow drCustomer in ds.Tables["Customers"].Rows )
 			{
+				if( drCustomer != ds.Tables["Customers"].Rows[0] ) writer.WriteEndElement();
 				WriteCustomerInfo( writer, drCustomer );
 
                 if (_detailedInvoice.IsIncludeGeneralCustomerExpenses)
