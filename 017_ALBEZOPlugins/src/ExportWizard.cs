@@ -523,12 +523,13 @@ namespace ALBEZO.Plugins
                     start = DateUtilities.GetStartOfCurrentWeek();
                     end = DateUtilities.GetEndOfCurrentWeek();
 
-                    // With a Monday week start, both ends move one day later than the
-                    // DateUtilities result, so the span stays seven days long.
+                    // With a Monday week start, both ends move one day later (six days earlier on
+                    // a Sunday) than the DateUtilities result, so the span stays seven days long.
                     if (MainSettings.Default.DayOfWeekStart == DayOfWeek.Monday)
                     {
-                        start = start.AddDays(1);
-                        end = end.AddDays(1);
+                        int shift = now.DayOfWeek == DayOfWeek.Sunday ? -6 : 1;
+                        start = start.AddDays(shift);
+                        end = end.AddDays(shift);
                     }
                     break;
                 case ReportDateRange.LastWeek:

@@ -190,12 +190,14 @@ namespace ALBEZO.Reports
 				case ReportDateRange.ThisWeek:
 					report.From = DateUtilities.GetStartOfCurrentWeek();
 					report.To = DateUtilities.GetEndOfCurrentWeek();
-					// The week helpers are shifted by one day when weeks start on Monday; for
-					// example, a Sunday to Saturday range becomes Monday to Sunday.
+					// The week helpers are shifted when weeks start on Monday (forward one day, or
+					// back six days on a Sunday); for example, a Sunday to Saturday range becomes
+					// Monday to Sunday.
 					if (MainSettings.Default.DayOfWeekStart == DayOfWeek.Monday)
 					{
-						report.From = report.From.AddDays(1);
-						report.To = report.To.AddDays(1);
+						int shift = today.DayOfWeek == DayOfWeek.Sunday ? -6 : 1;
+						report.From = report.From.AddDays(shift);
+						report.To = report.To.AddDays(shift);
 					}
 					break;
 				case ReportDateRange.LastWeek:

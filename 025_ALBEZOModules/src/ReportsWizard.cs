@@ -1397,12 +1397,13 @@ namespace ALBEZO.Modules
                 case ReportDateRange.ThisWeek:
                     from = DateUtilities.GetStartOfCurrentWeek();
                     to = DateUtilities.GetEndOfCurrentWeek();
-                    // When weeks start on Monday, both ends move one day later, keeping a
-                    // seven-day span. For example, 7th–13th becomes 8th–14th.
+                    // When weeks start on Monday, both ends move one day later (six days earlier on
+                    // a Sunday), keeping a seven-day span. For example, 7th–13th becomes 8th–14th.
                     if (MainSettings.Default.DayOfWeekStart == DayOfWeek.Monday)
                     {
-                        from = from.AddDays(1);
-                        to = to.AddDays(1);
+                        int shift = currentDay.DayOfWeek == DayOfWeek.Sunday ? -6 : 1;
+                        from = from.AddDays(shift);
+                        to = to.AddDays(shift);
                     }
                     break;
 
