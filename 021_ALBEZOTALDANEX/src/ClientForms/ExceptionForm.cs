@@ -299,7 +299,7 @@ namespace ALBEZO.TALDANEX.ClientForms
 			System.Drawing.Graphics graph= this.CreateGraphics();
 			System.Drawing.SizeF statustextSize=graph.MeasureString(statusText.Text,statusText.Font,300);  
 			statusText.Width = 420;
-			statusText.Height = System.Convert.ToInt32(statustextSize.Height) - 50;
+			statusText.Height = System.Convert.ToInt32(statustextSize.Height) + 80;
 			statusText.Location = new System.Drawing.Point(25, (this.Height-statusText.Height)/2 - 20 );			
 
 			// _btnCancel_Click closes without cancelling once the button reads Finish.
