@@ -315,7 +315,7 @@ namespace ALBEZO.TALDANEX.ClientForms
 				System.Drawing.Graphics graph= this.CreateGraphics();
 				System.Drawing.SizeF statustextSize=graph.MeasureString(statusText.Text,statusText.Font,300);  
 				statusText.Width = 350;
-				statusText.Height = System.Convert.ToInt32(statustextSize.Height) - 40;
+				statusText.Height = System.Convert.ToInt32(statustextSize.Height) + 50;
 				statusText.Location = new System.Drawing.Point(25, (this.Height-statusText.Height)/2 - 20 );
 				
 			}catch {}
