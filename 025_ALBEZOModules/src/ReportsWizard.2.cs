@@ -28,6 +28,7 @@ namespace ALBEZO.Modules
     public class ReportsWizard : System.Windows.Forms.Form
     {
         private bool isEditing;
+        private string _originalFileName;
         private System.Windows.Forms.Panel panel1;
         private System.Windows.Forms.DateTimePicker _dtpTo;
         private System.Windows.Forms.DateTimePicker _dtpFrom;
@@ -92,9 +93,12 @@ namespace ALBEZO.Modules
             users.Add(GetString("All"), 0);
             foreach (User user in all)
             {
-                // Display names are the Hashtable keys, so two users with the same display name
-                // make Add throw an ArgumentException.
-                users.Add(user.DisplayName, user.UserId);
+                // Display names are the Hashtable keys, so a repeated display name gets the user
+                // id appended to keep the key unique.
+                string name = user.DisplayName;
+                if (users.ContainsKey(name))
+                    name += " (" + user.UserId + ")";
+                users.Add(name, user.UserId);
             }
             foreach (string s in users.Keys)
             {
@@ -142,6 +146,7 @@ namespace ALBEZO.Modules
             _isInitialization = false;
 
             isEditing = true;
+            _originalFileName = report.FileName;
 
             ArrayList all = SecurityHelper.Users();
             _clbUsers.Items.Clear();
@@ -150,7 +155,10 @@ namespace ALBEZO.Modules
 
             foreach (User user in all)
             {
-                users.Add(user.DisplayName, user.UserId);
+                string name = user.DisplayName;
+                if (users.ContainsKey(name))
+                    name += " (" + user.UserId + ")";
+                users.Add(name, user.UserId);
             }
             string allowedUsers = report.AllowedUsers;
 
@@ -871,6 +879,12 @@ namespace ALBEZO.Modules
                     {
                         from = from.AddDays(1);
                         to = to.AddDays(1);
+                        // On a Sunday the shifted week would start tomorrow, so the week ending today is used.
+                        if (from > now)
+                        {
+                            from = from.AddDays(-7);
+                            to = to.AddDays(-7);
+                        }
                     }
 					break;
 				case ReportDateRange.LastWeek:
@@ -1467,9 +1481,9 @@ namespace ALBEZO.Modules
             // Check where report file with the same name exists
             if( IsFileExists( file + ".xml" ) && file != String.Empty )
             {
-                // When editing, an existing file with the same name is overwritten without asking.
-                // A new report asks first.
-                if( !isEditing ) 
+                // When editing, the report's own file is overwritten without asking. Any other
+                // existing file asks first.
+                if( !isEditing || file != _originalFileName ) 
                 { 
                     // Report with the same name exists. Warn user
                     if (System.Windows.Forms.MessageBox.Show(String.Format(GetString("ReportExistsMessage"), file), VersionHelper.ALBEZO,
@@ -1484,8 +1498,11 @@ namespace ALBEZO.Modules
 				File.Delete( report + file + ".xml" );
             }
             IReportMetadataGenerator metaDataGenerator = ReportMetadataGeneratorFactory.CreateForReport(_report);
-            // Saving the config here persists any invoice counter changed by
-            // _txtInvoiceNumber_TextChanged during this wizard run.
+            // Saving the config here persists the invoice counter, set from the finished invoice's
+            // number whether proposed on page 3 or typed.
+            IInvoice invoice = _report as IInvoice;
+            if (invoice != null && invoice.InvoiceNumber is int)
+                _config.ReportSettings.SummaryInvoiceNumber = (int)invoice.InvoiceNumber;
             _config.Save();
 
             metaDataGenerator.GenerateMetaData( _report );
@@ -1542,8 +1559,9 @@ namespace ALBEZO.Modules
         }
 
         /// <summary>
-        /// The combo items are added with localized labels before AllDates is selected, and
-        /// selecting it sets the pickers through OnDateRangeChanged.
+        /// The combo items are added with localized labels before the range is selected (AllDates
+        /// for a new report, the stored range when editing), and selecting it sets the pickers
+        /// through OnDateRangeChanged. A stored selected period is then put back.
         /// </summary>
         private void ReportsWizard_Load(object sender, EventArgs e)
         {
@@ -1558,7 +1576,8 @@ namespace ALBEZO.Modules
             _cmbDateRange.Items.Add(ReportDateRange.LastMonth, GetString("CbIndexLastMonth"));
             _cmbDateRange.Items.Add(ReportDateRange.ThisYear, GetString("CbIndexThisYear"));
             _cmbDateRange.Items.Add(ReportDateRange.LastYear, GetString("CbIndexLastyear"));
-            _cmbDateRange.Value = ReportDateRange.AllDates;
+            _cmbDateRange.Value = isEditing ? _report.DateRange : ReportDateRange.AllDates;
+            RestoreSelectedPeriod();
             _cbxIncludeTimeEntryDesc.Text = GetString("InclTimeEntryDesc");
         }
 
@@ -1622,12 +1641,24 @@ namespace ALBEZO.Modules
             // is not gated, so it still recomputes the date pickers.
             _isInitialization = true;
             _cmbDateRange.Value = _report.DateRange;
+            RestoreSelectedPeriod();
             _txtReportName.Text = _report.FileName;
             _rbSTReport.Checked = _report is SummaryTimesheetReport;
             _rbDTReport.Checked = _report is DetailedTimesheetReport;
             _rbSI.Checked = _report is SummaryInvoice;
             _rbDI.Checked = _report is DetailedInvoice;
             _isInitialization = false;
+        }
+
+        private void RestoreSelectedPeriod()
+        {
+            if (!isEditing || _report.DateRange != ReportDateRange.SelectedPeriod)
+                return;
+            bool wasInitialization = _isInitialization;
+            _isInitialization = true;
+            _dtpFrom.Value = _report.From;
+            _dtpTo.Value = _report.To;
+            _isInitialization = wasInitialization;
         }
 
 
