@@ -367,6 +367,7 @@ namespace ALBEZO.Modules
                     {
                         ReportsWizard rw = new ReportsWizard(isExpensesUsing);
                         rw.ShowDialog();
+                        rw.Dispose();
                     }
                     else
                     {
@@ -392,6 +393,7 @@ namespace ALBEZO.Modules
                 report.FileName = lvItem.Text;
                 ReportsWizard rw = new ReportsWizard(report, isExpensesUsing);
                 rw.ShowDialog();
+                rw.Dispose();
             }
             else
             {
@@ -461,6 +463,7 @@ namespace ALBEZO.Modules
         {
             ReportsWizard rw = new ReportsWizard(isExpensesUsing);
             rw.ShowDialog();
+            rw.Dispose();
         }
         private void OpenReport(object sender, System.EventArgs e)
         {
@@ -593,6 +596,7 @@ namespace ALBEZO.Modules
             {
                 ReportsWizard rw = new ReportsWizard(isExpensesUsing);
                 rw.ShowDialog();
+                rw.Dispose();
             }
             else
             {

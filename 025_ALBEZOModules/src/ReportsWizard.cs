@@ -33,6 +33,7 @@ namespace ALBEZO.Modules
         /// expense billing stays visible.
         /// </summary>
         bool isEditing = false;
+        string _originalFileName;
         bool IsExpensesUsing { get; set; }
 
         INativeTreeViewDataProvider _dataProvider = null;
@@ -158,11 +159,16 @@ namespace ALBEZO.Modules
             if (SecurityManager.IsProVersion())
             {
 
-                // The "All" entry maps to id 0. Hashtable.Add throws ArgumentException if two
-                // users share a display name, or if one matches the "All" text.
+                // The "All" entry maps to id 0. A repeated display name gets the user id appended
+                // to keep the Hashtable key unique.
                 this.users.Add(GetString("All"), 0);
                 foreach (User user in users)
-                    this.users.Add(user.DisplayName, user.UserId);
+                {
+                    string name = user.DisplayName;
+                    if (this.users.ContainsKey(name))
+                        name += " (" + user.UserId + ")";
+                    this.users.Add(name, user.UserId);
+                }
                 foreach (String key in this.users.Keys)
                 {
                     // Only the current user starts checked. "All" is pre-checked only if the
@@ -229,6 +235,7 @@ namespace ALBEZO.Modules
             this._report = report;
             this._isInitialization = false;
             this.isEditing = true;
+            this._originalFileName = report.FileName;
 
             if (report is DetailedInvoice)
             {
@@ -250,7 +257,12 @@ namespace ALBEZO.Modules
             this.users.Clear();
             this.users.Add(" All", 0);
             foreach (User user in users)
-                this.users.Add(user.DisplayName, user.UserId);
+            {
+                string name = user.DisplayName;
+                if (this.users.ContainsKey(name))
+                    name += " (" + user.UserId + ")";
+                this.users.Add(name, user.UserId);
+            }
             // AllowedUsers is a comma-separated id list with a trailing comma, so "3,7," splits
             // into "3", "7" and "". The empty piece makes Convert.ToInt32 throw FormatException,
             // and the empty catch swallows it. Any non-numeric piece is skipped the same way.
@@ -310,6 +322,7 @@ namespace ALBEZO.Modules
                 {
                     components.Dispose();
                 }
+                GUIHelper.Manager.Commands[Actions.Refresh.ToString()].OnExecute -= ObjectsTreeView_OnExecuteRefresh;
             }
             base.Dispose(disposing);
         }
@@ -2241,8 +2254,8 @@ namespace ALBEZO.Modules
                     if (IsFileExists(title + ".xml") && title != string.Empty)
                     {
                         // A new report asks before replacing a file with the same name. An edited
-                        // report overwrites it without asking.
-                        if (!isEditing)
+                        // report overwrites its own file without asking.
+                        if (!isEditing || title != _originalFileName)
                             if (MessageBox.Show(string.Format(GetString("ReportExistsMessage"), title), ApplicationInfo.ALBEZO, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.No)
                             {
                                 _txtReportName.Focus();
@@ -2329,7 +2342,7 @@ namespace ALBEZO.Modules
 
         #region Load
         /// <summary>
-        /// The minimum and maximum dates load before the range is set to "All dates". Setting it
+        /// The minimum and maximum dates load before the date range is set. Setting it
         /// fires OnDateRangeChanged, which uses those values.
         /// </summary>
         private void ReportsWizard_Load(object sender, EventArgs e)
@@ -2353,7 +2366,12 @@ namespace ALBEZO.Modules
             _cmbDateRange.Items.Add(ReportDateRange.ThisYear, GetString("CbIndexThisYear"));
             _cmbDateRange.Items.Add(ReportDateRange.LastYear, GetString("CbIndexLastyear"));
 
-            _cmbDateRange.Value = ReportDateRange.AllDates;
+            _cmbDateRange.Value = isEditing ? _report.DateRange : ReportDateRange.AllDates;
+            if (isEditing && _report.DateRange == ReportDateRange.SelectedPeriod)
+            {
+                _dtpFrom.Value = _report.From;
+                _dtpTo.Value = _report.To;
+            }
             _cbxIncludeTimeEntryDesc.Text = GetString("InclTimeEntryDesc");
             _cbShowEmptyLogs.Checked = ReportSettings.Default.ShowEmptyLogs;
 
