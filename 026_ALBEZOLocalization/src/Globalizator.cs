@@ -197,6 +197,10 @@ namespace ALBEZO.Localization {
 			// For a missing name, SelectSingleNode returns null.
 			string quer = "//locale/reports/strings/text[@name=\""+name+"\"]";
 			XmlNode reportStrNode = locXmlDoc.SelectSingleNode(quer);
+			if(reportStrNode == null) {
+				Console.WriteLine(String.Format("Localization Error: report name:{0}",name));
+				return string.Empty;
+			}
 			// Reads the second attribute, so the value must follow name in the XML.
 			return reportStrNode.Attributes[1].Value;
 
