@@ -15,12 +15,10 @@ namespace ALBEZO.Localization
 			}
 		}	
 	
-		private Globalizator _globalizator=new Globalizator();
+		private Globalizator _globalizator=new Globalizator{TranslateCulture = new System.Globalization.CultureInfo("en-US")};
 		public static Globalizator Globalizator{
 			get{
-				// Every access resets the culture to en-US, so a caller's change lasts only until
-				// the next access.
-				Instance._globalizator.TranslateCulture = new System.Globalization.CultureInfo("en-US");
+				// The culture starts as en-US when the registry is created; a caller's change is kept.
 				return Instance._globalizator;}
 		}
 		public GlobalizatorRegisrty() {		   
