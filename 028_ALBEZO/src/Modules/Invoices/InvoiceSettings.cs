@@ -172,8 +172,7 @@ namespace ALBEZO.Modules.Invoices
         private static InvoiceSettings _instance = null;
         public static readonly string ConfigFileName = "InvoiceSettings.xml";
         /// <summary>
-        /// Yields a leading backslash then the file name, so the path is rooted at the current
-        /// drive rather than the working folder.
+        /// Yields a backslash then the file name; XmlUtility puts the working folder in front of it.
         /// </summary>
         private static readonly string ConfigPath =
             string.Format("\\{0}", ConfigFileName);
