@@ -23,7 +23,7 @@ namespace Rensatix.Windows.UI.Framework
 		/// </summary>
 		public override void Cancel()
 		{
-			base.Save();
+			base.Cancel();
 			if (ActivePane != null)
 				ActivePane.Cancel();
 		}
