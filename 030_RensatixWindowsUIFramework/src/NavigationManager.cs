@@ -62,11 +62,12 @@ namespace Rensatix.Windows.UI.Framework
             NavTree.Add(ni, ni.ItemPath);
           }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
           // Falhou ao criar o ModuleInfo.
           mi = null;
-          break;
+          LastError = ex.Message;
+          continue;
         }
 
         // Adiciona o ModuleInfo na lista.

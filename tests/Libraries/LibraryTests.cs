@@ -104,12 +104,12 @@ namespace ALBEZO.Tests.Libraries
     public class NavigationManagerTests
     {
         [Fact]
-        public void ModuleListStopsAtAModuleThatFailsToLoad()
+        public void ModuleListSkipsAModuleThatFailsToLoad()
         {
             string self = typeof(NavigationTestModule).Assembly.Location;
             var manager = new NavigationManager(string.Format(
                 "<modules><module url=\"{0}\"/><module url=\"missing.dll\"/><module url=\"{0}\"/></modules>", self));
-            Assert.Equal(1, manager.Modules.Count);
+            Assert.Equal(2, manager.Modules.Count);
             Assert.Equal("Test module", manager.Modules[0].Name);
             Assert.Equal("Open", manager.NavTree[0].ItemName);
         }
