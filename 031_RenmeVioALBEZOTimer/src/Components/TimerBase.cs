@@ -89,6 +89,7 @@ namespace RenmeVio.ALBEZO.Timer.Components
                             TimeCounter.StopCount();
                             To = DateTime.Now;
                             SaveTimelog();
+                            TimeCounter.Duration = 0;
                             _task = value;
                             BeginNewTimelog();
                             TimeCounter.StartCount();
@@ -453,6 +454,7 @@ namespace RenmeVio.ALBEZO.Timer.Components
                 To = To.Value.AddSeconds(-idleTime);
                 TimeCounter.Duration -= idleTime;
                 SaveTimelog();
+                TimeCounter.Duration = 0;
                 BeginNewTimelog();
                 TimeCounter.StartCount();
             }
