@@ -960,7 +960,19 @@ namespace RenmeVio.ALBEZO.Timer.ViewModel
             RefreshTaskListInvoker invoker = (RefreshTaskListInvoker)((System.Runtime.Remoting.Messaging.AsyncResult)result).AsyncDelegate;
             // EndInvoke rethrows any exception raised by ReloadTasksCache, here on the callback
             // thread.
-            invoker.EndInvoke(result);
+            try
+            {
+                invoker.EndInvoke(result);
+            }
+            catch (Exception ex)
+            {
+                SafeThredingExecute(new Action(() =>
+                {
+                    ManualRefreshInProcess = false;
+                    DialogService.ShowMessageBox(this, ex.Message, "Timer", MessageBoxButton.OK, MessageBoxImage.Error);
+                }));
+                return;
+            }
 
             Action action = new Action(() =>
             {
