@@ -65,6 +65,7 @@ using System.Runtime.Remoting.Contexts;
 					Context.SetData(conStore,dbCon);
 				}
 
+				IDbTransaction outerTr=Configuration.Provider.Transaction;
 				if (trMode==null)
 				{
 					dbTr=Configuration.Provider.CreateTransaction(dbCon);
@@ -113,10 +114,13 @@ using System.Runtime.Remoting.Contexts;
 					// Bare throw keeps the original stack trace.
 					throw;
 				}
-				Configuration.Provider.Transaction.Commit();
-				Configuration.Provider.Transaction.Dispose();
-				if (dbCon.State == ConnectionState.Open)
-					dbCon.Close();
+				if (dbTr != outerTr)
+				{
+					Configuration.Provider.Transaction.Commit();
+					Configuration.Provider.Transaction.Dispose();
+					if (dbCon.State == ConnectionState.Open)
+						dbCon.Close();
+				}
 			}
 			else
 			{
