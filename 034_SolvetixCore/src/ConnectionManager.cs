@@ -172,7 +172,7 @@ namespace Solvetix.Core
 
             #region IEnlistmentNotification Members
             /// <summary>
-            /// Commits the ADO.NET transaction if one was started. The connection is closed even if
+            /// Commits the ADO.NET transaction if one is still pending. The connection is closed even if
             /// the commit throws, but in that case the map entry is not cleaned up and Done is not
             /// called.
             /// </summary>
@@ -210,10 +210,27 @@ namespace Solvetix.Core
             }
 
             /// <summary>
-            /// Always votes prepared; any failure only surfaces later in Commit.
+            /// Commits the ADO.NET transaction, if one was started, before voting; a failed commit
+            /// votes to roll back the whole transaction.
             /// </summary>
             public void Prepare(PreparingEnlistment preparingEnlistment)
             {
+                try
+                {
+                    if (Transaction != null)
+                    {
+                        Transaction.Commit();
+                        Transaction = null;
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Connection.Close();
+                    CleanupEnlistment(transactionLocalIdentifier);
+                    preparingEnlistment.ForceRollback(ex);
+                    return;
+                }
+
                 preparingEnlistment.Prepared();
             }
 
