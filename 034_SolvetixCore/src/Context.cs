@@ -270,9 +270,14 @@ namespace Solvetix.Core
 		public virtual void RegisterRemoved(ref IDomainObject domainObj)
 		{
 			//if new or dirty remove from collection
-			if (this.ContainsObjectInState(StateEnum.New,ref domainObj) || 
+			bool isNew = this.ContainsObjectInState(StateEnum.New,ref domainObj);
+			if (isNew || 
 				this.ContainsObjectInState(StateEnum.Changed,ref domainObj))
 				_items.Remove(ref domainObj);
+
+			//objects that may already be stored are registered for deletion
+			if (!isNew && !this.ContainsObjectInState(StateEnum.Removed,ref domainObj))
+				_items.Add(ref domainObj,StateEnum.Removed);
 
 			// The cast throws if SupportedChildrenTypes is not an ArrayList.
 			ArrayList objTypes = (ArrayList)domainObj.SupportedChildrenTypes;
