@@ -249,9 +249,11 @@ namespace Solvetix.Core
 					return entry;
 				else
 				{
-					// Throws if the parent map lacks the key too, because Clone is then called on
-					// null.
-					entry = _parentMap.Items[key].Clone();
+					// Returns null if the parent map lacks the key too.
+					entry = _parentMap.Items[key];
+					if (entry==null)
+						return null;
+					entry = entry.Clone();
 					// The clone is cached here, so later lookups return the same copy and changes
 					// to it never reach the parent's object.
 					Add(ref entry);
@@ -274,9 +276,11 @@ namespace Solvetix.Core
 					return entry;
 				else
 				{
-					// Same as the key indexer: a miss in the parent map throws when Clone is
-					// called on null.
-					entry = _parentMap.Items[objectID,objectType].Clone();
+					// Same as the key indexer: a miss in the parent map returns null.
+					entry = _parentMap.Items[objectID,objectType];
+					if (entry==null)
+						return null;
+					entry = entry.Clone();
 					Add(ref entry);
 					return entry;
 				}
