@@ -35,7 +35,10 @@ namespace Solvetix.Core
 							col.Add(new PropertyMapping (pi.Name, fm.FieldName, pi, fm.IsPrimaryKey,fm.IsReadonly));
 						}
 					}
-					mappingHash.Add (obj.GetType(),col);
+					if (mappingHash.ContainsKey (obj.GetType()))
+						col = (PropertyMappingCollection)mappingHash[obj.GetType()];
+					else
+						mappingHash.Add (obj.GetType(),col);
 				}
 			}
 			return col;
