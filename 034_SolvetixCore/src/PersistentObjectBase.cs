@@ -25,12 +25,12 @@ namespace Solvetix.Core {
 		/// <returns></returns>
 		public virtual object InvokeMapperMember(MapperBase mapper,string methodName,object[] pparams){
 			MethodInfo mi=null;
-			// The argument types collected here are not used in the lookup below, and a null
-			// element in pparams throws NullReferenceException.
+			// The argument types collected here are not used in the lookup below; a null
+			// element in pparams leaves its entry null.
 			Type[] tParams=new Type[pparams.Length];
 			int i=0;
 			foreach(object o in pparams) {
-				tParams[i]=o.GetType();
+				tParams[i]=o==null?null:o.GetType();
 				i++;
 			}
 			// GetMethod by name alone throws AmbiguousMatchException when the mapper has overloads
