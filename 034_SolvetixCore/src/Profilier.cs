@@ -74,9 +74,9 @@ namespace Solvetix.Core
     		
 			_itemTicks[item]=(int) _itemTicks[item]+Environment.TickCount-_currentItemTicks;
 			
-			// Remove deletes the first match, so with a repeated name on the stack an outer entry
-			// is removed instead of the top one.
-			_itemStack.Remove(item);
+			// The top entry is removed by index, so with a repeated name on the stack the outer
+			// entries stay in place.
+			_itemStack.RemoveAt(_itemStack.Count-1);
 			_currentItemTicks=Environment.TickCount;
 		}
 
