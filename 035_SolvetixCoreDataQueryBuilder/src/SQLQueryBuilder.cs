@@ -55,7 +55,7 @@ namespace Solvetix.Core.Data.QueryBuilder
 						CriteriaEntry leftField = join.Left.Criteria[i] as CriteriaEntry;
 						if( rightField.Criteria != CriteriaEnum.Equal )
 							throw new InvalidOperationException( rightField.Criteria + " operation is not supported for joins" );
-						b.Append( join.Left.TableName + "." + rightField.FieldName + "=" + join.TableName + "." + leftField.FieldName );
+						b.Append( join.Left.TableName + "." + leftField.FieldName + "=" + join.TableName + "." + rightField.FieldName );
 						if( i < join.Criteria.Count - 1 )
 							b.Append( " AND " );
 					}
@@ -75,6 +75,13 @@ namespace Solvetix.Core.Data.QueryBuilder
 			}
 			b.Append( Environment.NewLine );
 			return b.ToString();
+		}
+		private bool hasPlainFilterAfter( int index )
+		{
+			for( int k = index + 1; k < Filters.Count; k++ )
+				if( Filters[k].GetType() == typeof( FilterEntry ) )
+					return true;
+			return false;
 		}
 		private string processWhereClause()
 		{
@@ -98,7 +105,7 @@ namespace Solvetix.Core.Data.QueryBuilder
 						if( j < filter.Criteria.Count - 1 )
 							b.Append( " AND " + Environment.NewLine );
 					}
-					if( i < Filters.Count - 1 )
+					if( hasPlainFilterAfter( i ) )
 						b.Append( " AND " + Environment.NewLine );
 				}
 				i++;
