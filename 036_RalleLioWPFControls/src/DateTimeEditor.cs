@@ -154,9 +154,9 @@ namespace RalleLio.WPF.Controls
                 if (value < this.Maximum)
                 {
                     this.minimum = value;
-                    if (this.Value < this.Minimum)
+                    if (this.Value < value)
                     {
-                        this.Value = this.Minimum;
+                        this.Value = value;
                     }
 
                     this.SetValue(MinimumProperty, value);
@@ -181,9 +181,9 @@ namespace RalleLio.WPF.Controls
                 if (value > this.Minimum)
                 {
                     this.maximum = value;
-                    if (this.Value > this.Maximum)
+                    if (this.Value > value)
                     {
-                        this.Value = this.Maximum;
+                        this.Value = value;
                     }
 
                     this.SetValue(MaximumProperty, value);
@@ -562,6 +562,7 @@ namespace RalleLio.WPF.Controls
             string ItemFormat = this.GetFormatValue(mask, dateTimeFormatInfo);
             this.items = ParseFormatValue(ItemFormat, dateTimeFormatInfo);
             this.editors.Clear();
+            this.currentEditor = null;
             for (int i = 0; i < this.items.Count; i++)
             {
                 IDateTimeEditor e = items[i].GetDateTimeEditorByItemType(this.Value);
@@ -675,12 +676,13 @@ namespace RalleLio.WPF.Controls
 
 
         /// <summary>
-        /// DoKeyDown sees every key during the preview pass, whether or not the box is read-only.
+        /// DoKeyDown sees every key during the preview pass unless the box is read-only.
         /// </summary>
         protected override void OnPreviewKeyDown(KeyEventArgs e)
         {
             base.OnPreviewKeyDown(e);
-            this.DoKeyDown(e);
+            if (!this.IsReadOnly)
+                this.DoKeyDown(e);
         }
 
         protected override void OnKeyDown(KeyEventArgs e)
