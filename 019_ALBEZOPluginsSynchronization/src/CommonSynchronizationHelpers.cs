@@ -93,7 +93,7 @@ namespace ALBEZO.Plugins.Synchronization
             locObj.UserID = albezoUser.UserId;
         }
 
-        // EP synchronization (issue 18): the status lookups of the EP synch objects
+        // EP synchronization: the status lookups of the EP synch objects
 
         public static NewProjectStatus GetAlbezoNewProjectStatusByRowId(Guid rowId)
         {
