@@ -67,7 +67,7 @@ namespace ALBEZO.Tests.Data
         {
             for (DirectoryInfo d = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); d != null; d = d.Parent)
             {
-                string f = Path.Combine(d.FullName, "006_ALBEZOCommon", "Schema", "ALBEZO.sql");
+                string f = Path.Combine(d.FullName, "ALBEZO.Common", "Schema", "ALBEZO.sql");
                 if (File.Exists(f)) return f;
             }
             throw new FileNotFoundException("ALBEZO.sql");
