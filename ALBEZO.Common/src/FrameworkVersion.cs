@@ -30,7 +30,7 @@ namespace ALBEZO.Common
         /// </summary>
         Fx35 = 4,
 
-        // the names the EP synchronization plug-in (016) reads
+        // the names the EP synchronization plug-in (ALBEZO.Plugins.EPSynchronizer) reads
         Version30 = Fx30, Version35 = Fx35,
     }
 }

@@ -28,7 +28,7 @@ namespace ALBEZO.GUI
 		public const string ConfigSectionName = "RensatixConfig";
 
 		/// <summary>
-		/// The plug-in assemblies in the program's folder (015–019, named by their namespace).
+		/// The plug-in assemblies in the program's folder (named by their namespace).
 		/// </summary>
 		public const string PluginFiles = "ALBEZO.Plugins.*.dll";
 

@@ -1,5 +1,5 @@
-// Example for the feedback forms (021): with no argument it shows FeedbackForm, with "uninstall"
-// UninstallReasonForm. Each sends through 021's own code to the feedback service that the
+// Example for the feedback forms (ALBEZO.TALDANEX): with no argument it shows FeedbackForm, with "uninstall"
+// UninstallReasonForm. Each sends through ALBEZO.TALDANEX's own code to the feedback service that the
 // FeedbackServiceUrl setting of FeedbackExample.exe.config names (stubs/FeedbackService on
 // 127.0.0.1:8090).
 using System;

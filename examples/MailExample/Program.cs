@@ -1,4 +1,4 @@
-// Example for the mail library (001): sends a message with an attachment through SMTP and
+// Example for the mail library (jallaTia.Net.Mail): sends a message with an attachment through SMTP and
 // downloads it back through POP3. Arguments: [host [smtpPort [pop3Port [user [password]]]]],
 // defaults 127.0.0.1 2525 2110 demo demo (those of stubs/MailServer).
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for the feedback web service that 021 (ALBEZO.TALDANEX) sends exception reports,
+// Stand-in for the feedback web service that ALBEZO.TALDANEX sends exception reports,
 // feedback and uninstall surveys to: a small SOAP 1.1 endpoint over HTTP on one local address
 // that answers SubmitException, SubmitFeedback and SubmitUninstallSurvey and stores each request
 // it receives as one XML file (the operation element with its parameters) in a folder.

@@ -1,4 +1,4 @@
-// Stand-in for the FreshBooks API that the FreshBooks synchronization of 018 talks to (its
+// Stand-in for the FreshBooks API that the FreshBooks synchronization of ALBEZO.Plugins.FreshBooksSynchronizer talks to (its
 // Adaptor): HTTP POST of a <request method="…"> XML document on one local address, answered after
 // basic authentication whose user name is the account's token (a request without it gets the 401
 // challenge, a wrong token a 401 again). The answer is <response status="ok"> with the new id

@@ -1,4 +1,4 @@
-// Stand-in for the SMTP and POP3 servers the mail library (001) talks to: a small working
+// Stand-in for the SMTP and POP3 servers the mail library (jallaTia.Net.Mail) talks to: a small working
 // server on one address, that stores in memory what SMTP receives (AUTH LOGIN checked against
 // the configured user) and serves it to that user over POP3.
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for the WebLogger sync service (ISyncService, the contract of 022) that 019 synchronizes
+// Stand-in for the WebLogger sync service (ISyncService, the contract of ALBEZOWebLogger.SyncService.Contract) that ALBEZO.Plugins.Synchronization synchronizes
 // the local database with: SOAP 1.1 over HTTP (WCF basicHttpBinding) on one local address. It
 // keeps accounts (alias and password) and, per account, the last state of every user, customer,
 // project, task and time log row it was sent, with the server timestamp of its insert and last

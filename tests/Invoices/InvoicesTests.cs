@@ -20,7 +20,7 @@ using Xunit;
 namespace ALBEZO.Tests.Invoices
 {
     /// <summary>
-    /// The invoices module (011) on a first-start database: invoices made from unbilled time and
+    /// The invoices module (ALBEZO.Modules.Invoices) on a first-start database: invoices made from unbilled time and
     /// by hand in the invoice editor, edited, deleted, paid and exported; custom items; the
     /// taxes and grouping rules the totals rest on. The sample task bills 50 an hour.
     /// </summary>

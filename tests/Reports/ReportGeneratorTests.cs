@@ -15,7 +15,7 @@ using Xunit;
 namespace ALBEZO.Tests.Reports
 {
     /// <summary>
-    /// The report generators (020) and their XSLT files (bin/reports/xslt) on a first-start
+    /// The report generators (ALBEZO.Reports) and their XSLT files (bin/reports/xslt) on a first-start
     /// database with known entries on the sample task and a task billed at 50 an hour: each kind
     /// of report as its HTML, then the rules the reports rest on.
     /// </summary>

@@ -13,7 +13,7 @@ using Xunit;
 namespace ALBEZO.Tests.Reports
 {
     /// <summary>
-    /// The reports module's list of saved reports (025 ReportsView) over the user's report folder:
+    /// The reports module's list of saved reports (ALBEZO.Modules.Reports ReportsView) over the user's report folder:
     /// the create entry first, then one item per saved report; rename and delete of a report.
     /// </summary>
     [Collection("Database")]
