@@ -2242,11 +2242,11 @@ namespace ALBEZO.Modules
                     // A name is rejected if it contains an invalid path character, starts with a
                     // backslash, or contains "/", "*" or ":" anywhere. For example, "Q1:sales" is
                     // refused.
-                    int a = title.IndexOfAny(Path.GetInvalidPathChars());
-                    bool b1 = title.IndexOf("\\") == 0;
-                    bool b2 = title.IndexOf("/") > -1;
-                    bool b3 = title.IndexOfAny(new char[] { '*', ':' }) > -1;
-                    if (a > -1 || b1 || b2 || b3)
+                    int invalidCharAt = title.IndexOfAny(Path.GetInvalidPathChars());
+                    bool startsWithBackslash = title.IndexOf("\\") == 0;
+                    bool hasSlash = title.IndexOf("/") > -1;
+                    bool hasStarOrColon = title.IndexOfAny(new char[] { '*', ':' }) > -1;
+                    if (invalidCharAt > -1 || startsWithBackslash || hasSlash || hasStarOrColon)
                     {
                         MessageBox.Show(GetString("InvalidFileName"), ApplicationInfo.ALBEZO, MessageBoxButtons.OK, MessageBoxIcon.Stop);
                         return;
