@@ -124,6 +124,18 @@ namespace ALBEZO.Modules
         private System.Windows.Forms.FlowLayoutPanel flowLayoutPanel1;
         private System.Windows.Forms.FlowLayoutPanel flowLayoutPanel2;
 
+        /// <summary>
+        /// Adds the user under its display name; a repeated display name gets the user id appended
+        /// to keep the Hashtable key unique.
+        /// </summary>
+        private void AddUser(User user)
+        {
+            string name = user.DisplayName;
+            if (this.users.ContainsKey(name))
+                name += " (" + user.UserId + ")";
+            this.users.Add(name, user.UserId);
+        }
+
         private static string GetString( string name )
         {
             return GlobalizatorRegisrty.Globalizator.GetString(typeof(ReportsWizard), name);
@@ -159,16 +171,10 @@ namespace ALBEZO.Modules
             if (SecurityManager.IsProVersion())
             {
 
-                // The "All" entry maps to id 0. A repeated display name gets the user id appended
-                // to keep the Hashtable key unique.
+                // The "All" entry maps to id 0.
                 this.users.Add(GetString("All"), 0);
                 foreach (User user in users)
-                {
-                    string name = user.DisplayName;
-                    if (this.users.ContainsKey(name))
-                        name += " (" + user.UserId + ")";
-                    this.users.Add(name, user.UserId);
-                }
+                    AddUser(user);
                 foreach (String key in this.users.Keys)
                 {
                     // Only the current user starts checked. "All" is pre-checked only if the
@@ -257,12 +263,7 @@ namespace ALBEZO.Modules
             this.users.Clear();
             this.users.Add(" All", 0);
             foreach (User user in users)
-            {
-                string name = user.DisplayName;
-                if (this.users.ContainsKey(name))
-                    name += " (" + user.UserId + ")";
-                this.users.Add(name, user.UserId);
-            }
+                AddUser(user);
             // AllowedUsers is a comma-separated id list with a trailing comma, so "3,7," splits
             // into "3", "7" and "". The empty piece makes Convert.ToInt32 throw FormatException,
             // and the empty catch swallows it. Any non-numeric piece is skipped the same way.

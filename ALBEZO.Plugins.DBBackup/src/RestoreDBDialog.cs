@@ -601,20 +601,8 @@ namespace ALBEZO.Plugins
 
             if (dbInfo.LicenseStatusValue)
             {
-                // The selected database is copied beside the current one first, so a failed copy
-                // leaves the current database in place.
-                string tempDBLocation = currentDBLocation + ".new";
-                try
-                {
-                    File.Copy(csh.GetValue("Data Source"), tempDBLocation, true);
-                }
-                catch (SystemException ex)
-                {
-                    MessageBox.Show(ex.Message, ApplicationInfo.ALBEZO, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                if (!ReplaceDatabase(csh.GetValue("Data Source"), currentDBLocation))
                     return;
-                }
-                File.Delete(currentDBLocation);
-                File.Move(tempDBLocation, currentDBLocation);
 
                 // The licence file is carried over only when the running installation has no valid
                 // licence, so an existing valid licence is never overwritten.
@@ -649,18 +637,8 @@ namespace ALBEZO.Plugins
                         }
                     }
                 }
-                string tempDBLocation = currentDBLocation + ".new";
-                try
-                {
-                    File.Copy(csh.GetValue("Data Source"), tempDBLocation, true);
-                }
-                catch (SystemException ex)
-                {
-                    MessageBox.Show(ex.Message, ApplicationInfo.ALBEZO, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                if (!ReplaceDatabase(csh.GetValue("Data Source"), currentDBLocation))
                     return;
-                }
-                File.Delete(currentDBLocation);
-                File.Move(tempDBLocation, currentDBLocation);
             }
 
             // Reports are only copied for the two oldest entries; their reports live in a
@@ -720,13 +698,12 @@ namespace ALBEZO.Plugins
 					GUIHelper.Manager.Commands["CreateBackup"].Execute();
 				}
 
-                // A SystemException from copy, delete or upgrade is shown to the user; the backup is
-                // copied beside the current database first, so a failed copy leaves it in place.
+                // A SystemException from delete or upgrade is shown to the user; a failed copy is
+                // shown by ReplaceDatabase and leaves the current database in place.
                 try
                 {
-                    File.Copy(csh.GetValue("Data Source"), dbLocation + ".new", true);
-                    File.Delete(dbLocation);
-                    File.Move(dbLocation + ".new", dbLocation);
+                    if (!ReplaceDatabase(csh.GetValue("Data Source"), dbLocation))
+                        return;
                     DBUpgrade((DBRestoreInfo)_lvDB.SelectedItems[0].Tag);
                     ApplicationRestart();
                 }
@@ -739,6 +716,26 @@ namespace ALBEZO.Plugins
 			{
 				MessageBox.Show(GetString("IncorrectDB"), ApplicationInfo.ALBEZO, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
+		}
+
+		/// <summary>
+		/// Copies the selected database beside the current one, then puts it in the current one's
+		/// place. A failed copy is shown, leaves the current database and gives false.
+		/// </summary>
+		private static bool ReplaceDatabase(string source, string current)
+		{
+			try
+			{
+				File.Copy(source, current + ".new", true);
+			}
+			catch (SystemException ex)
+			{
+				MessageBox.Show(ex.Message, ApplicationInfo.ALBEZO, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return false;
+			}
+			File.Delete(current);
+			File.Move(current + ".new", current);
+			return true;
 		}
 
 		private void DBUpgrade(DBRestoreInfo dbInfo)
