@@ -19,9 +19,9 @@ namespace ALBEZO.Modules
         /// <returns></returns>
         private string GetDayNavigatorFilter(DateTime from, DateTime to)
         {
-            // The dates are formatted with the current culture before going into the RowFilter
-            // expression. The expression parser has to read the date back in that same format.
-            return string.Format("PaymentDate >='{0}' and PaymentDate<='{1}'", from, to);
+            // Date literals between # are read by the expression parser in the invariant culture,
+            // so they are written in it whatever the current culture is.
+            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "PaymentDate >=#{0}# and PaymentDate<=#{1}#", from, to);
         }
 
         private string GetCustomerFilter(int customreID)
