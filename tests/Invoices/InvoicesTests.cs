@@ -263,9 +263,11 @@ namespace ALBEZO.Tests.Invoices
         {
             LogTime(2, 0, new DateTime(2026, 3, 2));
             Invoice invoice = new GenerateInvoiceHelper().BuildInvoices(TimeEntryService.GetUninvoicedTimeLogs(), new List<ExpenseEntry>())[0];
+            invoice.MetaData.LoadOnlyApprovedData = true;
             SaveInEditor(invoice);
 
             Invoice stored = Assert.Single(SavedInvoices());
+            Assert.True(stored.MetaData.LoadOnlyApprovedData);
             stored.MetaData.Notes = "second look";
             stored.MetaData.Discount = 10m;
             SaveInEditor(stored);
@@ -288,6 +290,20 @@ namespace ALBEZO.Tests.Invoices
             Payment first = PaymentsService.AddPayment(new Payment(invoiceId, DateTime.Today, 30m, "cheque"));
             PaymentsService.AddPayment(new Payment(invoiceId, DateTime.Today, 20m, "cash"));
             Assert.Equal(50m, Assert.Single(SavedInvoices()).StaticBilling.GetBalanceDue());
+            // The Payments tab lists them by date under a culture whose dates do not read back.
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("et-EE");
+            try
+            {
+                BaseView payments = (BaseView)Activator.CreateInstance(typeof(Invoice).Assembly.GetType("ALBEZO.Modules.PaymentsView"));
+                payments.Activate();
+                System.Data.DataTable table = (System.Data.DataTable)payments.GetType().GetField("_table", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(payments);
+                Assert.Equal(2, table.DefaultView.Count);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
 
             Assert.True(PaymentsService.DeletePayment(first));
             Assert.Equal(80m, Assert.Single(SavedInvoices()).StaticBilling.GetBalanceDue());
@@ -338,6 +354,22 @@ namespace ALBEZO.Tests.Invoices
             Assert.Equal(15.5m, new BillingInfo(100m, 0m, 0m, 0m, cumulative).GetTaxes());
             // The discount (percent) lowers the taxed amount: 10% off 100 taxes 90.
             Assert.Equal(103.5m, new BillingInfo(100m, 0m, 0m, 10m, notCumulative).GetTotal());
+
+            // A new invoice takes the taxes of the settings, where Tax2 is kept without its Tax1.
+            object settings = typeof(Invoice).Assembly.GetType("ALBEZO.Modules.Invoices.Properties.Settings").GetProperty("Default").GetValue(null);
+            PropertyInfo taxOne = settings.GetType().GetProperty("Tax1"), taxTwo = settings.GetType().GetProperty("Tax2");
+            object otherTax1 = taxOne.GetValue(settings), otherTax2 = taxTwo.GetValue(settings);
+            taxOne.SetValue(settings, tax1);
+            taxTwo.SetValue(settings, new Tax2("Tax 2", 5m, new Tax(), TaxType.Cumulative));
+            try
+            {
+                Assert.Equal(15.5m, HandMadeInvoice(Line("Consulting", 100m, 1m, true)).CalculateBilling().GetTaxes());
+            }
+            finally
+            {
+                taxOne.SetValue(settings, otherTax1);
+                taxTwo.SetValue(settings, otherTax2);
+            }
         }
 
         [Fact]

@@ -43,6 +43,8 @@ namespace ALBEZO.Modules.Invoices
 			_loadOnlyApprovedData = Properties.Settings.Default.LoadOnlyApprovedData;
 			_tax = Properties.Settings.Default.Tax1;
 			_tax2 = Properties.Settings.Default.Tax2; 
+			// The settings' Tax2 is read from XML without its first tax.
+			_tax2.Tax1 = _tax;
 			_status = InvoiceStatus.NotPaid;
 			_date = DateTime.Today;
 			_notes = "";
@@ -54,10 +56,8 @@ namespace ALBEZO.Modules.Invoices
 		}
 
 		/// <summary>
-		/// XmlSerializer does not write this value when it equals true. On load, a missing element
-		/// keeps the value the constructor read from settings.
+		/// Always written to the XML, since the constructor's value comes from settings.
 		/// </summary>
-		[DefaultValue(true)]
 		public virtual bool LoadOnlyApprovedData
 		{
 			get { return _loadOnlyApprovedData; }
