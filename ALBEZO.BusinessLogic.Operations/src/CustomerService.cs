@@ -88,9 +88,8 @@ namespace ALBEZO.BusinessLogic.Operations
 
         public static Customer DuplicateCustomer(Customer customer)
         {
-            // This is the same instance, not a copy: the caller's object gets the new name and ID
-            // 0.
-            Customer newCustomer = customer;
+            // A copy of the mapped fields, so the caller's object keeps its name and ID.
+            Customer newCustomer = (Customer)customer.Clone();
             newCustomer.CompanyName += "Copy";
             // ID 0 makes the mapper insert a new row rather than touch the source one.
             newCustomer.ID = 0;
@@ -116,14 +115,15 @@ namespace ALBEZO.BusinessLogic.Operations
 
         /// <summary>
         /// The customer's projects and expenses are removed only when the customer delete succeeds;
-        /// the scope is completed and true returned either way.
+        /// the scope is completed either way and the delete's result returned.
         /// </summary>
         public static bool SetIsDeleted(Customer objCustomer)
         {
             IDomainObject dom = objCustomer.GetAsDomainObject();
             using( TransactionScope ts = new TransactionScope() )
             {
-                if (Mapper.Delete(ref dom))
+                bool result = Mapper.Delete(ref dom);
+                if (result)
                 {
                     // Only projects and expenses not already deleted are visited.
                     foreach (Project project in GetProjectsForCustomer(objCustomer, false))
@@ -138,7 +138,7 @@ namespace ALBEZO.BusinessLogic.Operations
                 }
 
                 ts.Complete();
-                return true;
+                return result;
             }
         }
 

@@ -332,7 +332,8 @@ namespace ALBEZO.BusinessLogic.Operations
             // CannotDeleteObjWithApprovedDataException before anything is deleted.
             if (value && time.Approved)
                 throw new CannotDeleteObjWithApprovedDataException();
-            return DeleteTimeEntry(time);
+            // Value false restores the entry: the update clears its delete flag.
+            return value ? DeleteTimeEntry(time) : UpdateTimeEntryInfo(time);
         }
 
         public static bool DeleteCascadeTask(TimeEntry te)

@@ -49,6 +49,10 @@ namespace ALBEZO.Tests.Domain
             Assert.True(CustomerService.GetCustomerByID(sample.CustomerID).IsDeleted);
             Assert.True(ProjectService.GetProjectByID(SampleProject().ProjectID).IsDeleted);
             Assert.Empty(Gateway.GetTableOfTasks(false, true).Rows);
+
+            Customer copy = CustomerService.DuplicateCustomer(customer);
+            Assert.Equal("Acme Ltd", customer.CompanyName);
+            Assert.Equal("Acme LtdCopy", CustomerService.GetCustomerByID(copy.CustomerID).CompanyName);
         }
 
         [Fact]
@@ -104,6 +108,9 @@ namespace ALBEZO.Tests.Domain
             Assert.Throws<AttemptOfEditApprovedObjectException>(() => TimeEntryService.UpdateTimeEntryInfo(stored));
             TimeEntryService.UnapproveTimeLog(entry.EntryLogID);
             Assert.False(((TimeEntry)TimeEntryService.Mapper.Find(entry.EntryLogID)).Approved);
+            Assert.True(TimeEntryService.SetIsDeleted(entry.EntryLogID, true));
+            Assert.True(TimeEntryService.SetIsDeleted(entry.EntryLogID, false));
+            Assert.False(((TimeEntry)TimeEntryService.Mapper.Find(entry.EntryLogID)).IsDeleted);
 
             AlbezoOptionsService.UpdateOption("LockoutDate", new DateTime(2020, 5, 31));
             AlbezoOptionsService.UpdateOption("LockoutDateEnabled", true);
