@@ -121,11 +121,10 @@ namespace ALBEZO.GUI
 
 			// Modified rows are written as updates of existing entries and added rows as new
 			// entries. Deleted rows are not handled here, since OnRowDeleting removes them from
-			// the database as soon as the table row is deleted.
-			DataTable modifiedDT = ds.GetChanges(DataRowState.Modified);
-			DataTable addedDT = ds.GetChanges(DataRowState.Added);
-			if (modifiedDT != null) InsertRecords(modifiedDT, true);
-			if (addedDT != null) InsertRecords(addedDT, false);
+			// the database as soon as the table row is deleted. The bound rows themselves are
+			// passed, so accepting them clears their pending state in the grid's table.
+			InsertRecords(ds.Select(null, null, DataViewRowState.ModifiedCurrent), true);
+			InsertRecords(ds.Select(null, null, DataViewRowState.Added), false);
 			_isDirty = false;
 			return true;
 		}
@@ -306,14 +305,14 @@ namespace ALBEZO.GUI
         /// <summary>
         /// Записывает данные из таблицы в базу.
         /// </summary>
-        private void InsertRecords(DataTable table, bool update)
+        private void InsertRecords(DataRow[] rows, bool update)
         {
             DateTime tTimeFrom;
             DateTime tTimeTo;
             DateTime tEntryDate;
 
             bool b = true;
-            foreach (DataRow row in table.Rows)
+            foreach (DataRow row in rows)
             {
                 object o1 = row["CustomerID"];
                 object o2 = row["ProjectID"];
@@ -363,6 +362,9 @@ namespace ALBEZO.GUI
                 if (!update)
                 {
                     TimeEntry entry = TimeEntryService.AddNewTimeEntry(0, 1, projectID, categoryID, taskID, description, dur, tEntryDate, tTimeFrom, tTimeTo, billable, false);
+                    // The row keeps the new entry's keys, so a later edit updates this entry.
+                    row["EntryLogID"] = entry.ID;
+                    row["CategoryID"] = categoryID;
                 }
                 else
                 {
@@ -803,9 +805,8 @@ namespace ALBEZO.GUI
             }
             DateTime timeFirst = (DateTime)mc.Value;
             DateTime timeSecond = (DateTime)_gridTimesheet.ActiveRow.Cells["TimeTo"].Value;
-            // Only equal times are corrected here; TimeFrom later than TimeTo is let through and
-            // gives a negative span to TimeSpanToDateTime.
-            if (DateUtilities.CompareTimes(timeFirst, timeSecond) == TimeComparer.Equals)
+            // If TimeFrom is later than TimeTo, TimeFrom is set to TimeTo, giving a zero duration.
+            if (DateUtilities.CompareTimes(timeFirst, timeSecond) == TimeComparer.Greater)
             {
                 MessageBox.Show("Sorry, time from must be less than time to.", "ALBEZO .NET", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 timeFirst = timeSecond;

@@ -115,8 +115,7 @@ namespace ALBEZO.GUI
 					}
 					else
 					{
-						// pauseTime only grows in Resume, so a pause still open when Stop is
-						// called is not subtracted here.
+						// pauseTime grows in Resume, and in Stop for a pause still open then.
 						return DateUtilities.TimeSpanToDateTime(_EndTime - _StartTime - pauseTime);
 					}
 				}
@@ -152,6 +151,8 @@ namespace ALBEZO.GUI
 		/// </summary>
 		public void Stop()
 		{
+			// A pause still open when the timer stops is pause time, not worked time.
+			if (_IsPaused) pauseTime += DateTime.Now - startPauseTime;
 			_EndTime = DateTime.Now;
 			_IsSoped = true;
 			GUIHelper.Manager.Commands[Actions.TimerStop.ToString()].Enabled = true;
@@ -173,6 +174,8 @@ namespace ALBEZO.GUI
 
 		public void Pause()
 		{
+			// Pausing a paused timer keeps the open pause and its start.
+			if (_IsPaused) return;
 			startPauseTime = DateTime.Now;	
 			// Freezing _EndTime here lets Duration report the time up to the pause, while
 			// _IsPaused is set.
@@ -186,9 +189,8 @@ namespace ALBEZO.GUI
 		
 		public void Resume()
 		{
-			// Resume must follow a Pause; otherwise startPauseTime is stale or DateTime.MinValue
-			// and the added span is wrong or huge.
-			pauseTime += DateTime.Now - startPauseTime; //Calculate the total pause time.
+			// Only an open pause is added; resuming a running timer adds nothing.
+			if (_IsPaused) pauseTime += DateTime.Now - startPauseTime; //Calculate the total pause time.
 			_IsSoped = false;
 			_IsPaused = false;
 			GUIHelper.Manager.Commands[Actions.TimerStop.ToString()].Enabled = false;

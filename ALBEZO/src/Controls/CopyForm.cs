@@ -35,6 +35,7 @@ namespace ALBEZO.Controls
         private bool _copyComplete = false;
         private ICopyEntity _copyEntity;
         private TreeNode _selectedNode = null;
+        private TreeView _treeCopy = new TreeView();
 
         private TreeViewState _treeViewState = TreeViewState.Shown;
 
@@ -136,6 +137,9 @@ namespace ALBEZO.Controls
 				Cursor = Cursors.WaitCursor;
 
 				_copyEntity.NewName = _txtNewName.Text;
+				// The copy reads a detached copy of the tree, made here on the UI thread.
+				foreach (TreeNode node in _treeView.Nodes)
+					_treeCopy.Nodes.Add((TreeNode)node.Clone());
 				AsyncCallback cb = new AsyncCallback(OnCopyEntityComplete);
 				CopyEntityDelegate del = new CopyEntityDelegate(CopyEntity);
 				// The copy runs on a thread-pool thread; exceptions it throws do not reach the
@@ -157,8 +161,8 @@ namespace ALBEZO.Controls
 
         private void CopyEntity()
         {
-            // This runs on the background thread; the new name was taken on the UI thread before it started.
-            _copyEntity.DoCopy(_treeView);
+            // This runs on the background thread; the new name and the tree were taken on the UI thread before it started.
+            _copyEntity.DoCopy(_treeCopy);
         }
 
         /// <summary>
