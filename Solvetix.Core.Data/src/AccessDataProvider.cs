@@ -22,10 +22,9 @@ using System.Runtime.Remoting.Contexts;
 
 	    
 		/// <summary>
-		/// Both slot names are the same string, so Transaction and Connection read the same slot
-		/// and differ only by the cast.
+		/// The slots TransactionProxy fills with the context's transaction and connection.
 		/// </summary>
-		private const string transSlotName = "_connection";
+		private const string transSlotName = "_transaction";
         private const string connSlotName = "_connection";
 		internal PostProcessDataSetHandler PostProcessRequest;
 		

@@ -41,8 +41,9 @@ namespace Solvetix.Core
 		{
 			lock(SyncRoot)
 			{
+				// Matched by the object itself, since two objects can share a hash-code key.
 				foreach(MapEntry entry in this)
-					if (MapperBase.CompareIDs(entry.ID,GetKey(ref queryObject)))
+					if (Object.ReferenceEquals(entry.EntryObject,queryObject))
 						return true;
 			}
 			return false;
